@@ -1,0 +1,15 @@
+#!/usr/bin/env bash
+# Starts what the programs and tests need on this machine, when it is not running yet:
+# PostgreSQL on 127.0.0.1:5432 with role/database cdms (schema 005_MELNOVOCDMSServer/sql/cdms.sql),
+# and vsftpd on 127.0.0.1:21 with the storage user.
+set -euo pipefail
+cd "$(dirname "$0")/.."
+if ! pg_isready -h 127.0.0.1 -q 2>/dev/null; then
+  service postgresql start >/dev/null
+  for i in $(seq 1 30); do pg_isready -h 127.0.0.1 -q && break; sleep 1; done
+fi
+su postgres -c "psql -tAc \"select 1 from pg_roles where rolname='cdms'\"" | grep -q 1 ||
+  su postgres -c "psql -qc \"create user cdms with password 'cdms' superuser\""
+su postgres -c "psql -tAc \"select 1 from pg_database where datname='cdms'\"" | grep -q 1 ||
+  su postgres -c "createdb -O cdms cdms"
+PGPASSWORD=cdms psql -q -h 127.0.0.1 -U cdms cdms -v ON_ERROR_STOP=1 -f 005_MELNOVOCDMSServer/sql/cdms.sql >/dev/null
