@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using MELNOVO.CDMS.Common;
-using MELNOVO.CDMS.LanguageResource;
 using MELNOVO.CDMS.WcfService;
 using LanguageResource = CDMSServer.Properties.Resources;
 

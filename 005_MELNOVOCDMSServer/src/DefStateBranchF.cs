@@ -17,7 +17,6 @@ using System.Linq.Expressions;
 using MELNOVO.CDMS.Common;
 using MELNOVO.CDMS.WcfService;
 using MELNOVO.CDMS.DBOperation;
-using MELNOVO.CDMS.LanguageResource;
 using LanguageResource = CDMSServer.Properties.Resources;
 
 #pragma warning disable 1591

@@ -126,7 +126,7 @@ namespace MELNOVO.CDMS.Server
             bool create = true;
 
             /*检查是否是索引了; */
-            if (File.Exists(indexDirectory + @"\segments.gen"))
+            if (File.Exists(Path.Combine(indexDirectory, "segments.gen")))
             {
                 create = false;
             }
@@ -136,7 +136,7 @@ namespace MELNOVO.CDMS.Server
           
                 // LIMITED caps each field at the default of 10,000 terms, so text beyond that in a
                 // long file is not searchable.
-                IndexWriter writer = new IndexWriter(tmpdir, analyzer, create, IndexWriter.MaxFieldLength.LIMITED);//创建写库
+                IndexWriter writer = new IndexWriter(tmpdir, new IndexWriterConfig(Lucene.Net.Util.LuceneVersion.LUCENE_48, new Lucene.Net.Analysis.Miscellaneous.LimitTokenCountAnalyzer(analyzer, 10000)) { OpenMode = create ? OpenMode.CREATE : OpenMode.CREATE_OR_APPEND });//创建写库
 
                 try
                 {
@@ -152,7 +152,7 @@ namespace MELNOVO.CDMS.Server
                         writer.AddDocument(file.LuceneDocument);//添加文件索引;
                     }
                     // Merges the index into a single segment after every add or update.
-                    writer.Optimize();//索引优化;
+                    writer.ForceMerge(1);//索引优化;
                 }
                 catch (Exception ex)
                 {
@@ -165,8 +165,8 @@ namespace MELNOVO.CDMS.Server
                     // committed and the handles are released. The lock check then uses the
                     // separate Dir instance on the same folder.
                     writer.Commit();
-                    writer.Close();
-                    tmpdir.Close();
+                    writer.Dispose();
+                    tmpdir.Dispose();
                     if (IndexWriter.IsLocked(Dir))
                     {
                         IndexWriter.Unlock(Dir);
@@ -195,12 +195,12 @@ namespace MELNOVO.CDMS.Server
                 
                 // Without a create flag, this constructor opens the existing index, first creating
                 // an empty one if the folder has none.
-                IndexWriter writer = new IndexWriter(tmpdir, analyzer, IndexWriter.MaxFieldLength.UNLIMITED);//创建写库
+                IndexWriter writer = new IndexWriter(tmpdir, new IndexWriterConfig(Lucene.Net.Util.LuceneVersion.LUCENE_48, analyzer));//创建写库
 
                 try
                 {
                     //试了好多方法,才发现需要加入该句;
-                    bool indexExists = global::Lucene.Net.Index.IndexReader.IndexExists(tmpdir);
+                    bool indexExists = global::Lucene.Net.Index.DirectoryReader.IndexExists(tmpdir);
                     if (indexExists)
                     {
                         if (global::Lucene.Net.Index.IndexWriter.IsLocked(tmpdir))
@@ -219,8 +219,8 @@ namespace MELNOVO.CDMS.Server
                 }
                 finally
                 {
-                    writer.Close();
-                    tmpdir.Close();
+                    writer.Dispose();
+                    tmpdir.Dispose();
                 }
             }
             catch (Exception ex)

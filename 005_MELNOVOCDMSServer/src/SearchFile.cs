@@ -13,7 +13,7 @@ using Lucene.Net.Index;
 using Lucene.Net.Documents;
 using Lucene.Net.Analysis;
 using Lucene.Net.Analysis.Standard;
-using Lucene.Net.QueryParsers;
+using Lucene.Net.QueryParsers.Classic;
 using Lucene.Net.Util;
 using System.IO;
 
@@ -89,7 +89,7 @@ namespace MELNOVO.CDMS.Server
 
                 // The read-only reader sees the index as committed at this moment, so later writes
                 // need a new Search call.
-                IndexReader indexreader = IndexReader.Open(directory, true);//创建一个动态的indexReader
+                IndexReader indexreader = DirectoryReader.Open(directory);//创建一个动态的indexReader
                 IndexSearcher indexsearcher = new IndexSearcher(indexreader);
 
                 Analyzer anlyzer = new ChineseAnalyzer();
@@ -97,7 +97,7 @@ namespace MELNOVO.CDMS.Server
 
                 if (searchWord.Contains(" "))//多词查找
                 {
-                    QueryParser qp = new QueryParser(Lucene.Net.Util.Version.LUCENE_29, Constants.Content, anlyzer);
+                    QueryParser qp = new QueryParser(LuceneVersion.LUCENE_48, Constants.Content, anlyzer);
                     // Only plain spaces split words, and empty pieces are dropped. "pump  valve"
                     // gives two words, while " pump " gives one and falls through to the
                     // single-word branch.
@@ -110,13 +110,13 @@ namespace MELNOVO.CDMS.Server
                             // Each word is parsed on its own and every clause is MUST, so "pump
                             // valve" matches only documents containing both words.
                             Query tmpquery = qp.Parse(iWord);
-                            (query as BooleanQuery).Add(tmpquery, Lucene.Net.Search.BooleanClause.Occur.MUST);
+                            (query as BooleanQuery).Add(tmpquery, Lucene.Net.Search.Occur.MUST);
                         }
                     }
                 }
                 if (query == null)//单次查找;
                 {
-                    QueryParser qp = new QueryParser(Lucene.Net.Util.Version.LUCENE_29, Constants.Content, anlyzer);
+                    QueryParser qp = new QueryParser(LuceneVersion.LUCENE_48, Constants.Content, anlyzer);
                     // A null SearchWord throws at Contains above, and text the parser rejects
                     // throws here. Either way the error is logged and Search returns null instead
                     // of an array.
@@ -125,19 +125,19 @@ namespace MELNOVO.CDMS.Server
                 // Asking for MaxDoc hits leaves room for every document, so TopDocs holds all
                 // matches in descending score order. The false argument tells the collector that
                 // documents may not arrive in order.
-                TopScoreDocCollector scoreDocs = TopScoreDocCollector.create(indexsearcher.MaxDoc(), false);//搜索所有索引文档;
+                TopScoreDocCollector scoreDocs = TopScoreDocCollector.Create(indexreader.MaxDoc, false);//搜索所有索引文档;
                 indexsearcher.Search(query, scoreDocs);
-                ScoreDoc[] docs = scoreDocs.TopDocs().scoreDocs;
+                ScoreDoc[] docs = scoreDocs.GetTopDocs().ScoreDocs;
 
                 // The total hit count never exceeds MaxDoc, so docs[i] stays in range in the loop
                 // below.
-                SearchResultInfo[] list = new SearchResultInfo[scoreDocs.GetTotalHits()];
+                SearchResultInfo[] list = new SearchResultInfo[scoreDocs.TotalHits];
 
-                for (int i = 0; i < scoreDocs.GetTotalHits(); i++)
+                for (int i = 0; i < scoreDocs.TotalHits; i++)
                 {
                     // Both fields come back because TorrivelFile stores them, and a field a
                     // document lacks yields null.
-                    Document doc = indexsearcher.Doc(docs[i].doc);
+                    Document doc = indexsearcher.Doc(docs[i].Doc);
                     string value = doc.Get(Constants.Content);
                     string keyWord = doc.Get(Constants.KeyWord);
                     SearchResultInfo info = new SearchResultInfo();
@@ -145,8 +145,7 @@ namespace MELNOVO.CDMS.Server
                     info.KeyWord = keyWord;
                     list[i] = info;
                 }
-                indexreader.Close();
-                indexsearcher.Close();
+                indexreader.Dispose();
 
                 return list;
             }

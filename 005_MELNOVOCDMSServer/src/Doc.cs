@@ -1,0 +1,487 @@
+/*
+ * Maps one row of dbo.CDMS_Doc: a document (file) inside a project folder, with its storage,
+ * template definition, creator and workflow. Columns and Write/Delete/Modify follow Storage.cs;
+ * Delete() marks the row deleted (O_dmsstatus), Delete(true) removes it.
+ */
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data.Linq;
+using System.Data.Linq.Mapping;
+using System.Linq;
+using System.Reflection;
+
+namespace MELNOVO.CDMS.Server
+{
+    [Serializable]
+    [Table(Name="dbo.CDMS_Doc")]
+    public class Doc : Table, INotifyPropertyChanging, INotifyPropertyChanged
+    {
+        private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(string.Empty);
+        public event PropertyChangingEventHandler PropertyChanging;
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        private int _O_itemno;
+        private int _O_projectno;
+        private string _O_itemname;
+        private string _O_itemdesc;
+        private string _O_filename;
+        private enFileType _O_filetype;
+        private enDocStatus _O_dmsstatus;
+        private string _O_version;
+        private bool _O_cuversion;
+        private string _O_docguid;
+        private int? _O_size;
+        private DateTime _O_credatetime;
+        private DateTime? _O_updatetime;
+        private int _O_creatorno;
+        private int? _O_updaterno;
+        private int _O_storno;
+        private int? _O_DefnID;
+        private int? _O_WorkFlowno;
+        private int? _O_applno;
+        private int? _O_iuser1;
+        private string _O_refCode;
+        private int? _O_refID;
+        private int? _O_shortDocID;
+
+        [Column(Name="o_itemno", Storage="_O_itemno", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true)]
+        public int O_itemno { get { return _O_itemno; } set { if (_O_itemno != value) { SendPropertyChanging(); _O_itemno = value; SendPropertyChanged("O_itemno"); } } }
+
+        [Column(Name="o_projectno", Storage="_O_projectno", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+        public int O_projectno { get { return _O_projectno; } set { if (_O_projectno != value) { SendPropertyChanging(); _O_projectno = value; SendPropertyChanged("O_projectno"); } } }
+
+        [Column(Name="o_itemname", Storage="_O_itemname", DbType="NVarChar(200)", UpdateCheck=UpdateCheck.Never)]
+        public string O_itemname { get { return _O_itemname; } set { if (_O_itemname != value) { SendPropertyChanging(); _O_itemname = value; SendPropertyChanged("O_itemname"); } } }
+
+        [Column(Name="o_itemdesc", Storage="_O_itemdesc", DbType="NVarChar(500)", UpdateCheck=UpdateCheck.Never)]
+        public string O_itemdesc { get { return _O_itemdesc; } set { if (_O_itemdesc != value) { SendPropertyChanging(); _O_itemdesc = value; SendPropertyChanged("O_itemdesc"); } } }
+
+        [Column(Name="o_filename", Storage="_O_filename", DbType="NVarChar(260)", UpdateCheck=UpdateCheck.Never)]
+        public string O_filename { get { return _O_filename; } set { if (_O_filename != value) { SendPropertyChanging(); _O_filename = value; SendPropertyChanged("O_filename"); } } }
+
+        [Column(Name="o_filetype", Storage="_O_filetype", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+        public enFileType O_filetype { get { return _O_filetype; } set { if (_O_filetype != value) { SendPropertyChanging(); _O_filetype = value; SendPropertyChanged("O_filetype"); } } }
+
+        [Column(Name="o_dmsstatus", Storage="_O_dmsstatus", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+        public enDocStatus O_dmsstatus { get { return _O_dmsstatus; } set { if (_O_dmsstatus != value) { SendPropertyChanging(); _O_dmsstatus = value; SendPropertyChanged("O_dmsstatus"); } } }
+
+        [Column(Name="o_version", Storage="_O_version", DbType="NVarChar(50)", UpdateCheck=UpdateCheck.Never)]
+        public string O_version { get { return _O_version; } set { if (_O_version != value) { SendPropertyChanging(); _O_version = value; SendPropertyChanged("O_version"); } } }
+
+        [Column(Name="o_cuversion", Storage="_O_cuversion", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
+        public bool O_cuversion { get { return _O_cuversion; } set { if (_O_cuversion != value) { SendPropertyChanging(); _O_cuversion = value; SendPropertyChanged("O_cuversion"); } } }
+
+        [Column(Name="o_docguid", Storage="_O_docguid", DbType="NVarChar(50)", UpdateCheck=UpdateCheck.Never)]
+        public string O_docguid { get { return _O_docguid; } set { if (_O_docguid != value) { SendPropertyChanging(); _O_docguid = value; SendPropertyChanged("O_docguid"); } } }
+
+        [Column(Name="o_size", Storage="_O_size", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+        public int? O_size { get { return _O_size; } set { if (_O_size != value) { SendPropertyChanging(); _O_size = value; SendPropertyChanged("O_size"); } } }
+
+        [Column(Name="o_credatetime", Storage="_O_credatetime", DbType="DateTime NOT NULL", UpdateCheck=UpdateCheck.Never)]
+        public DateTime O_credatetime { get { return _O_credatetime; } set { if (_O_credatetime != value) { SendPropertyChanging(); _O_credatetime = value; SendPropertyChanged("O_credatetime"); } } }
+
+        [Column(Name="o_updatetime", Storage="_O_updatetime", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+        public DateTime? O_updatetime { get { return _O_updatetime; } set { if (_O_updatetime != value) { SendPropertyChanging(); _O_updatetime = value; SendPropertyChanged("O_updatetime"); } } }
+
+        [Column(Name="o_creatorno", Storage="_O_creatorno", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+        public int O_creatorno { get { return _O_creatorno; } set { if (_O_creatorno != value) { SendPropertyChanging(); _O_creatorno = value; SendPropertyChanged("O_creatorno"); } } }
+
+        [Column(Name="o_updaterno", Storage="_O_updaterno", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+        public int? O_updaterno { get { return _O_updaterno; } set { if (_O_updaterno != value) { SendPropertyChanging(); _O_updaterno = value; SendPropertyChanged("O_updaterno"); } } }
+
+        [Column(Name="o_storno", Storage="_O_storno", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+        public int O_storno { get { return _O_storno; } set { if (_O_storno != value) { SendPropertyChanging(); _O_storno = value; SendPropertyChanged("O_storno"); } } }
+
+        [Column(Name="o_defnid", Storage="_O_DefnID", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+        public int? O_DefnID { get { return _O_DefnID; } set { if (_O_DefnID != value) { SendPropertyChanging(); _O_DefnID = value; SendPropertyChanged("O_DefnID"); } } }
+
+        [Column(Name="o_workflowno", Storage="_O_WorkFlowno", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+        public int? O_WorkFlowno { get { return _O_WorkFlowno; } set { if (_O_WorkFlowno != value) { SendPropertyChanging(); _O_WorkFlowno = value; SendPropertyChanged("O_WorkFlowno"); } } }
+
+        [Column(Name="o_applno", Storage="_O_applno", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+        public int? O_applno { get { return _O_applno; } set { if (_O_applno != value) { SendPropertyChanging(); _O_applno = value; SendPropertyChanged("O_applno"); } } }
+
+        [Column(Name="o_iuser1", Storage="_O_iuser1", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+        public int? O_iuser1 { get { return _O_iuser1; } set { if (_O_iuser1 != value) { SendPropertyChanging(); _O_iuser1 = value; SendPropertyChanged("O_iuser1"); } } }
+
+        [Column(Name="o_refcode", Storage="_O_refCode", DbType="NVarChar(200)", UpdateCheck=UpdateCheck.Never)]
+        public string O_refCode { get { return _O_refCode; } set { if (_O_refCode != value) { SendPropertyChanging(); _O_refCode = value; SendPropertyChanged("O_refCode"); } } }
+
+        [Column(Name="o_refid", Storage="_O_refID", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+        public int? O_refID { get { return _O_refID; } set { if (_O_refID != value) { SendPropertyChanging(); _O_refID = value; SendPropertyChanged("O_refID"); } } }
+
+        [Column(Name="o_shortdocid", Storage="_O_shortDocID", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+        public int? O_shortDocID { get { return _O_shortDocID; } set { if (_O_shortDocID != value) { SendPropertyChanging(); _O_shortDocID = value; SendPropertyChanged("O_shortDocID"); } } }
+
+        private EntityRef<Project> _Project;
+        private EntityRef<Storage> _Storage;
+        private EntityRef<TempDefn> _TempDefn;
+        private EntityRef<User> _Creater;
+        private EntityRef<WorkFlow> _WorkFlow;
+
+        public Doc()
+        {
+            _Project = default(EntityRef<Project>);
+            _Storage = default(EntityRef<Storage>);
+            _TempDefn = default(EntityRef<TempDefn>);
+            _Creater = default(EntityRef<User>);
+            _WorkFlow = default(EntityRef<WorkFlow>);
+        }
+
+        [Association(Name="FK_Doc_Project", Storage="_Project", ThisKey="O_projectno", OtherKey="O_projectno", IsForeignKey=true)]
+        public Project Project
+        {
+            get { return Own(_Project.Entity); }
+            set { if (SetRef(ref _Project, value, "Project")) _O_projectno = value != null ? value.O_projectno : 0; }
+        }
+
+        [Association(Name="FK_Doc_Storage", Storage="_Storage", ThisKey="O_storno", OtherKey="O_storno", IsForeignKey=true)]
+        public Storage Storage
+        {
+            get { return Own(_Storage.Entity); }
+            set { if (SetRef(ref _Storage, value, "Storage")) _O_storno = value != null ? value.O_storno : 0; }
+        }
+
+        [Association(Name="FK_Doc_TempDefn", Storage="_TempDefn", ThisKey="O_DefnID", OtherKey="DefnID", IsForeignKey=true)]
+        public TempDefn TempDefn
+        {
+            get { return Own(_TempDefn.Entity); }
+            set
+            {
+                if (SetRef(ref _TempDefn, value, "TempDefn"))
+                {
+                    _O_DefnID = value != null ? (int?)value.DefnID : null;
+                    mAttrDataList = null;
+                }
+            }
+        }
+
+        [Association(Name="FK_Doc_Creater", Storage="_Creater", ThisKey="O_creatorno", OtherKey="O_userno", IsForeignKey=true)]
+        public User Creater
+        {
+            get { return Own(_Creater.Entity); }
+            set { if (SetRef(ref _Creater, value, "Creater")) _O_creatorno = value != null ? value.O_userno : 0; }
+        }
+
+        /// <summary>
+        /// The workflow this document is bound to; a deleted workflow reads as none, as for Project.
+        /// </summary>
+        [Association(Name="FK_Doc_WorkFlow", Storage="_WorkFlow", ThisKey="O_WorkFlowno", OtherKey="O_WorkFlowno", IsForeignKey=true)]
+        public WorkFlow WorkFlow
+        {
+            get
+            {
+                WorkFlow wf = _WorkFlow.Entity;
+                if (wf != null && wf.O_WorkFlowStatus == enWorkFlowStatus.Delete)
+                    return null;
+                return Own(wf);
+            }
+            set { if (SetRef(ref _WorkFlow, value, "WorkFlow")) _O_WorkFlowno = value != null ? (int?)value.O_WorkFlowno : null; }
+        }
+
+        private T Own<T>(T entity) where T : Table
+        {
+            if (entity != null && entity.dBSource == null)
+                entity.dBSource = dBSource;
+            return entity;
+        }
+
+        private bool SetRef<T>(ref EntityRef<T> reference, T value, string name) where T : class
+        {
+            if (reference.Entity == value && reference.HasLoadedOrAssignedValue)
+                return false;
+            SendPropertyChanging();
+            reference.Entity = value;
+            SendPropertyChanged(name);
+            return true;
+        }
+
+        protected virtual void SendPropertyChanging()
+        {
+            if (PropertyChanging != null)
+                PropertyChanging(this, emptyChangingEventArgs);
+        }
+
+        protected virtual void SendPropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            StatusModify = true;
+        }
+
+        /// <summary>
+        /// Runs a query under the console mutex, gives every row the owner's dBSource and returns an
+        /// empty list when the query fails. Shared by the workflow entities.
+        /// </summary>
+        internal static List<T> QueryList<T>(Table owner, Func<IEnumerable<T>> query) where T : Table
+        {
+            owner.dBSource.muxConsole.WaitOne();
+            try
+            {
+                List<T> list = query().ToList();
+                foreach (T t in list)
+                    t.dBSource = owner.dBSource;
+                return list;
+            }
+            catch (Exception e)
+            {
+                owner.dBSource.CDMSLog(enLogLevel.Error, "  Class:" + owner.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, owner.dBSource.IsDebug ? e.ToString() : e.Message);
+                return new List<T>();
+            }
+            finally
+            {
+                owner.dBSource.muxConsole.ReleaseMutex();
+            }
+        }
+
+        public override bool Write()
+        {
+            dBSource.muxConsole.WaitOne();
+            try
+            {
+                if (!dBSource.IsWriteToDataBase)
+                    return false;
+                if (WriteDataBase)
+                {
+                    dBSource.DContext.Doc.InsertOnSubmit(this);
+                    dBSource.DataBaseSubmit();
+                    dBSource.NewAudit(enActionType.DocCreate, O_itemno);
+                    StatusWriteToDB = true;
+                }
+                else if (ModifyDataBase)
+                {
+                    Modify();
+                }
+            }
+            catch (Exception ex)
+            {
+                dBSource.DContext.Doc.DeleteOnSubmit(this);
+                dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name,
+                    CDMSServer.Properties.Resources.RsInsertSQLErr, dBSource.IsDebug ? ex.ToString() : ex.Message);
+                return false;
+            }
+            finally
+            {
+                dBSource.muxConsole.ReleaseMutex();
+            }
+            return true;
+        }
+
+        public override bool Delete()
+        {
+            return Delete(false);
+        }
+
+        /// <summary>
+        /// Without DeleteMark the document is only marked deleted (it then shows in the recycle
+        /// bin); with DeleteMark the row is removed.
+        /// </summary>
+        public bool Delete(bool DeleteMark)
+        {
+            if (O_itemno == 0)
+                return true;
+            if (!DeleteMark)
+            {
+                O_dmsstatus = enDocStatus.Delete;
+                O_updatetime = dBSource.GetServerDateTime();
+                if (!Modify())
+                    return false;
+                dBSource.NewAudit(enActionType.DocDelete, O_itemno);
+                return true;
+            }
+            dBSource.muxConsole.WaitOne();
+            try
+            {
+                dBSource.DContext.Doc.DeleteOnSubmit(this);
+                dBSource.DataBaseSubmit();
+                dBSource.NewAudit(enActionType.DocDelete, O_itemno, this.ToString + " 操作计算机:" + dBSource.ComputerName);
+            }
+            catch (Exception ex)
+            {
+                dBSource.DContext.Doc.InsertOnSubmit(this);
+                dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsDeleteSQLErr, ex.Message);
+                return false;
+            }
+            finally
+            {
+                dBSource.muxConsole.ReleaseMutex();
+            }
+            return true;
+        }
+
+        public override bool Modify()
+        {
+            try
+            {
+                if (ModifyDataBase)
+                {
+                    dBSource.DataBaseSubmit(RefreshMode.KeepChanges);
+                    dBSource.NewAudit(enActionType.DocModify, O_itemno);
+                    StatusModifyToDB = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name,
+                    CDMSServer.Properties.Resources.RsUpDateSQLErr, ex.Message);
+                return false;
+            }
+            return true;
+        }
+
+        public bool Refresh()
+        {
+            return Refresh(true);
+        }
+
+        /// <summary>
+        /// Reloads the row and drops the cached lists.
+        /// </summary>
+        public bool Refresh(bool RefreshRow)
+        {
+            try
+            {
+                if (RefreshRow)
+                    dBSource.DContextRefresh(RefreshMode.OverwriteCurrentValues, this);
+            }
+            catch (Exception e)
+            {
+                dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, dBSource.IsDebug ? e.ToString() : e.Message);
+                return false;
+            }
+            mAttrDataList = null;
+            mWorkFlowList = null;
+            mShortDocList = null;
+            return true;
+        }
+
+        public int ID { get { return O_itemno; } }
+        /// <summary>Source code, the letter D and the document number, e.g. A1D15.</summary>
+        public string KeyWord { get { return dBSource.DBSourceCode + "D" + O_itemno; } }
+        public new string ToString { get { return dBSource.ToStrings(Code, Description); } }
+        public string Code { get { return O_itemname != null ? O_itemname : ""; } }
+        public string Description { get { return O_itemdesc != null ? O_itemdesc : ""; } }
+
+        /// <summary>The file in its storage: storage path, project code, file name.</summary>
+        public string FullPathFile
+        {
+            get
+            {
+                if (Storage == null || Project == null)
+                    return null;
+                return Storage.O_path + Project.O_projectcode + "\\" + O_filename;
+            }
+        }
+
+        /// <summary>The local copy of the file in the login user's working folder.</summary>
+        public string WorkingFileName { get { return dBSource.LoginUser.WorkingPath + O_filename; } }
+
+        private AttrDataList mAttrDataList = null;
+        public AttrDataList AttrDataList
+        {
+            get
+            {
+                if (mAttrDataList == null && TempDefn != null)
+                    mAttrDataList = new AttrDataList(this, TempDefn);
+                return mAttrDataList;
+            }
+            set { mAttrDataList = value; }
+        }
+
+        /// <summary>
+        /// Looks the keyword up among this document's attributes, then along its project's.
+        /// </summary>
+        public AttrData GetAttrDataByKeyWord(string keyWord)
+        {
+            keyWord = keyWord.ToUpper();
+            if (AttrDataList != null)
+            {
+                foreach (AttrData ad in AttrDataList)
+                {
+                    if (ad.TempDefn.KeyWord == keyWord)
+                        return ad;
+                }
+            }
+            return Project != null ? Project.GetAttrDataByKeyWord(keyWord) : null;
+        }
+
+        public string[] ExcuteDefnExpression(string expression, Hashtable keywordValueList)
+        {
+            return dBSource.ExcuteDefnExpression(Project, this, expression, keywordValueList);
+        }
+
+        public string[] ExcuteDefnExpression(string expression)
+        {
+            return dBSource.ExcuteDefnExpression(Project, this, expression, null);
+        }
+
+        public Group GetGroupByKeyWord(string keyword)
+        {
+            return dBSource.GetGroupByKeyWord(keyword, this);
+        }
+
+        /// <summary>Rights on a document are those of its project.</summary>
+        public AcceData ParentAcceData { get { return Project != null ? Project.acceData : null; } }
+        public AcceData acceData { get { return ParentAcceData; } }
+        public List<AcceData> acceDataList { get { return new List<AcceData> { acceData }; } }
+
+        private List<WorkFlow> mWorkFlowList = null;
+        /// <summary>
+        /// The document's own workflow and every workflow it is attached to (Attach rows of type
+        /// WorkFlow: O_itemno the workflow, O_inote the document); deleted workflows are left out.
+        /// </summary>
+        public List<WorkFlow> WorkFlowList
+        {
+            get
+            {
+                if (mWorkFlowList == null)
+                {
+                    mWorkFlowList = QueryList(this, () => dBSource.DContext.WorkFlow.SelectMany(WF => dBSource.DContext.Attach, (WF, AT) => new { WF, AT })
+                        .Where(h => h.AT.O_typeno == enAttachFileType.WorkFlow && h.AT.O_itemno == h.WF.O_WorkFlowno && h.AT.O_inote == O_itemno && h.WF.O_WorkFlowStatus != enWorkFlowStatus.Delete)
+                        .OrderBy(h => h.WF.O_WorkFlowno).Select(h => h.WF));
+                    if (WorkFlow != null && !mWorkFlowList.Contains(WorkFlow))
+                        mWorkFlowList.Add(WorkFlow);
+                }
+                return mWorkFlowList;
+            }
+        }
+
+        /// <summary>The document this one is a shortcut of (O_shortDocID), or null.</summary>
+        public Doc ShortCutDoc
+        {
+            get
+            {
+                if (O_shortDocID == null || O_shortDocID <= 0)
+                    return null;
+                int no = O_shortDocID.Value;
+                return QueryList(this, () => dBSource.DContext.Doc.Where(d => d.O_itemno == no)).FirstOrDefault();
+            }
+        }
+
+        private List<Doc> mShortDocList = null;
+        /// <summary>The shortcuts made of this document.</summary>
+        public List<Doc> ShortDocList
+        {
+            get
+            {
+                if (mShortDocList == null)
+                    mShortDocList = QueryList(this, () => dBSource.DContext.Doc.Where(d => d.O_shortDocID == O_itemno && d.O_dmsstatus != enDocStatus.Delete));
+                return mShortDocList;
+            }
+        }
+
+        // Status, versions, reference documents and file transfer belong to the documents work;
+        // these members only give callers their signatures for now.
+        public enDocStatus OperateDocStatus { get { return O_dmsstatus; } set { O_dmsstatus = value; } }
+        public List<Doc> DocVersionList { get { return new List<Doc>(); } }
+        public List<Doc> RefDocList { get { return new List<Doc>(); } }
+        public Doc MainDoc { get { return this; } }
+        public List<Attach> AttachList { get { return new List<Attach>(); } }
+        public string GetNewVersion() { return ""; }
+        public string GetCDMSObjectAddress() { return ""; }
+        public bool UpLoadFile() { return false; }
+        public bool DownLoadFile() { return false; }
+    }
+}

@@ -1,0 +1,309 @@
+/*
+ * Maps one row of dbo.CDMS_WorkFlow: a running workflow of a definition (DefWorkFlow), bound to a
+ * project (O_ProjectNo) or to documents (Doc.O_WorkFlowno and Attach rows of type WorkFlow), with
+ * its current state (O_StateNo) and its states (CDMS_WorkState). Columns and Write/Delete/Modify
+ * follow Storage.cs. The workflow engine itself (moving between states, the diagram XML, audits)
+ * is not here yet: those members only carry the signatures their callers use.
+ */
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data.Linq;
+using System.Data.Linq.Mapping;
+using System.Linq;
+using System.Reflection;
+
+namespace MELNOVO.CDMS.Server
+{
+    [Serializable]
+    [Table(Name="dbo.CDMS_WorkFlow")]
+    public class WorkFlow : Table, INotifyPropertyChanging, INotifyPropertyChanged
+    {
+        private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(string.Empty);
+        public event PropertyChangingEventHandler PropertyChanging;
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        private int _O_WorkFlowno;
+        private int _O_DefWorkFlowNo;
+        private int? _O_StateNo;
+        private int _O_ProjectNo;
+        private enWorkFlowStatus _O_WorkFlowStatus;
+        private DateTime? _O_CreateDate;
+        private int? _O_iuser4;
+
+        [Column(Name="o_workflowno", Storage="_O_WorkFlowno", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true)]
+        public int O_WorkFlowno { get { return _O_WorkFlowno; } set { if (_O_WorkFlowno != value) { SendPropertyChanging(); _O_WorkFlowno = value; SendPropertyChanged("O_WorkFlowno"); } } }
+
+        [Column(Name="o_defworkflowno", Storage="_O_DefWorkFlowNo", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+        public int O_DefWorkFlowNo { get { return _O_DefWorkFlowNo; } set { if (_O_DefWorkFlowNo != value) { SendPropertyChanging(); _O_DefWorkFlowNo = value; SendPropertyChanged("O_DefWorkFlowNo"); } } }
+
+        [Column(Name="o_stateno", Storage="_O_StateNo", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+        public int? O_StateNo { get { return _O_StateNo; } set { if (_O_StateNo != value) { SendPropertyChanging(); _O_StateNo = value; SendPropertyChanged("O_StateNo"); } } }
+
+        [Column(Name="o_projectno", Storage="_O_ProjectNo", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+        public int O_ProjectNo { get { return _O_ProjectNo; } set { if (_O_ProjectNo != value) { SendPropertyChanging(); _O_ProjectNo = value; SendPropertyChanged("O_ProjectNo"); } } }
+
+        [Column(Name="o_workflowstatus", Storage="_O_WorkFlowStatus", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+        public enWorkFlowStatus O_WorkFlowStatus { get { return _O_WorkFlowStatus; } set { if (_O_WorkFlowStatus != value) { SendPropertyChanging(); _O_WorkFlowStatus = value; SendPropertyChanged("O_WorkFlowStatus"); } } }
+
+        [Column(Name="o_createdate", Storage="_O_CreateDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
+        public DateTime? O_CreateDate { get { return _O_CreateDate; } set { if (_O_CreateDate != value) { SendPropertyChanging(); _O_CreateDate = value; SendPropertyChanged("O_CreateDate"); } } }
+
+        [Column(Name="o_iuser4", Storage="_O_iuser4", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+        public int? O_iuser4 { get { return _O_iuser4; } set { if (_O_iuser4 != value) { SendPropertyChanging(); _O_iuser4 = value; SendPropertyChanged("O_iuser4"); } } }
+
+        private EntityRef<Project> _Project;
+        private EntityRef<DefWorkFlow> _DefWorkFlow;
+        private EntityRef<WorkState> _CuWorkState;
+
+        public WorkFlow()
+        {
+            _Project = default(EntityRef<Project>);
+            _DefWorkFlow = default(EntityRef<DefWorkFlow>);
+            _CuWorkState = default(EntityRef<WorkState>);
+        }
+
+        [Association(Name="FK_WorkFlow_Project", Storage="_Project", ThisKey="O_ProjectNo", OtherKey="O_projectno", IsForeignKey=true)]
+        public Project Project
+        {
+            get { return Own(_Project.Entity); }
+            set
+            {
+                if (_Project.Entity == value && _Project.HasLoadedOrAssignedValue)
+                    return;
+                SendPropertyChanging();
+                _Project.Entity = value;
+                _O_ProjectNo = value != null ? value.O_projectno : 0;
+                SendPropertyChanged("Project");
+            }
+        }
+
+        [Association(Name="FK_WorkFlow_DefWorkFlow", Storage="_DefWorkFlow", ThisKey="O_DefWorkFlowNo", OtherKey="O_No", IsForeignKey=true)]
+        public DefWorkFlow DefWorkFlow { get { return Own(_DefWorkFlow.Entity); } }
+
+        /// <summary>The current state (O_StateNo).</summary>
+        [Association(Name="FK_WorkFlow_WorkState", Storage="_CuWorkState", ThisKey="O_StateNo", OtherKey="O_stateno", IsForeignKey=true)]
+        public WorkState CuWorkState { get { return Own(_CuWorkState.Entity); } }
+
+        private T Own<T>(T entity) where T : Table
+        {
+            if (entity != null && entity.dBSource == null)
+                entity.dBSource = dBSource;
+            return entity;
+        }
+
+        protected virtual void SendPropertyChanging()
+        {
+            if (PropertyChanging != null)
+                PropertyChanging(this, emptyChangingEventArgs);
+        }
+
+        protected virtual void SendPropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            StatusModify = true;
+        }
+
+        public override bool Write()
+        {
+            dBSource.muxConsole.WaitOne();
+            try
+            {
+                if (!dBSource.IsWriteToDataBase)
+                    return false;
+                if (WriteDataBase)
+                {
+                    dBSource.DContext.WorkFlow.InsertOnSubmit(this);
+                    dBSource.DataBaseSubmit();
+                    dBSource.NewAudit(enActionType.WorkFlowCreate, O_WorkFlowno);
+                    StatusWriteToDB = true;
+                }
+                else if (ModifyDataBase)
+                {
+                    Modify();
+                }
+            }
+            catch (Exception ex)
+            {
+                dBSource.DContext.WorkFlow.DeleteOnSubmit(this);
+                dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name,
+                    CDMSServer.Properties.Resources.RsInsertSQLErr, dBSource.IsDebug ? ex.ToString() : ex.Message);
+                return false;
+            }
+            finally
+            {
+                dBSource.muxConsole.ReleaseMutex();
+            }
+            return true;
+        }
+
+        public override bool Delete()
+        {
+            return Delete(false);
+        }
+
+        /// <summary>
+        /// Without DeleteMark the workflow is only marked deleted (recycle bin); with DeleteMark the
+        /// row is removed.
+        /// </summary>
+        public bool Delete(bool DeleteMark)
+        {
+            if (O_WorkFlowno == 0)
+                return true;
+            if (!DeleteMark)
+            {
+                O_WorkFlowStatus = enWorkFlowStatus.Delete;
+                if (!Modify())
+                    return false;
+                dBSource.NewAudit(enActionType.WorkFlowDelete, O_WorkFlowno);
+                return true;
+            }
+            dBSource.muxConsole.WaitOne();
+            try
+            {
+                dBSource.DContext.WorkFlow.DeleteOnSubmit(this);
+                dBSource.DataBaseSubmit();
+                dBSource.NewAudit(enActionType.WorkFlowDelete, O_WorkFlowno, this.ToString + " 操作计算机:" + dBSource.ComputerName);
+            }
+            catch (Exception ex)
+            {
+                dBSource.DContext.WorkFlow.InsertOnSubmit(this);
+                dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsDeleteSQLErr, ex.Message);
+                return false;
+            }
+            finally
+            {
+                dBSource.muxConsole.ReleaseMutex();
+            }
+            return true;
+        }
+
+        public override bool Modify()
+        {
+            try
+            {
+                if (ModifyDataBase)
+                {
+                    dBSource.DataBaseSubmit(RefreshMode.KeepChanges);
+                    dBSource.NewAudit(enActionType.WorkFlowModify, O_WorkFlowno);
+                    StatusModifyToDB = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name,
+                    CDMSServer.Properties.Resources.RsUpDateSQLErr, ex.Message);
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>Reloads the row and drops the cached lists.</summary>
+        public bool Refresh()
+        {
+            try
+            {
+                dBSource.DContextRefresh(RefreshMode.OverwriteCurrentValues, this);
+            }
+            catch (Exception e)
+            {
+                dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, dBSource.IsDebug ? e.ToString() : e.Message);
+                return false;
+            }
+            mDocList = null;
+            mWorkStateList = null;
+            mAllWorkAuditList = null;
+            return true;
+        }
+
+        public int ID { get { return O_WorkFlowno; } }
+        /// <summary>Source code, WF and the workflow number, e.g. A1WF4.</summary>
+        public string KeyWord { get { return dBSource.DBSourceCode + "WF" + O_WorkFlowno; } }
+        public new string ToString { get { return DefWorkFlow != null ? DefWorkFlow.ToString : O_WorkFlowno.ToString(); } }
+
+        /// <summary>Set by the recycle bin; not stored.</summary>
+        public bool DeleteWorkflow { get; set; }
+
+        private List<Doc> mDocList = null;
+        /// <summary>The documents bound to this workflow that are not deleted.</summary>
+        public List<Doc> DocList
+        {
+            get
+            {
+                if (mDocList == null)
+                    mDocList = Doc.QueryList(this, () => dBSource.DContext.Doc.Where(d => d.O_WorkFlowno == O_WorkFlowno && d.O_dmsstatus != enDocStatus.Delete).OrderBy(d => d.O_itemno));
+                return mDocList;
+            }
+        }
+
+        /// <summary>The first document of the workflow.</summary>
+        public Doc doc { get { return DocList.Count > 0 ? DocList[0] : null; } }
+
+        /// <summary>Removes the Attach rows that attach the document to this workflow.</summary>
+        public bool DeleteDoc(Doc doc)
+        {
+            List<Attach> list = Doc.QueryList(this, () => dBSource.DContext.Attach.Where(a => a.O_typeno == enAttachFileType.WorkFlow && a.O_itemno == O_WorkFlowno && a.O_inote == doc.O_itemno));
+            foreach (Attach a in list)
+            {
+                if (!a.Delete())
+                    return false;
+            }
+            return true;
+        }
+
+        private List<WorkState> mWorkStateList = null;
+        public List<WorkState> WorkStateList
+        {
+            get
+            {
+                if (mWorkStateList == null)
+                    mWorkStateList = Doc.QueryList(this, () => dBSource.DContext.WorkState.Where(ws => ws.O_WorkFlowNo == O_WorkFlowno).OrderBy(ws => ws.O_stateno));
+                return mWorkStateList;
+            }
+        }
+
+        private List<WorkAudit> mAllWorkAuditList = null;
+        /// <summary>The audit remarks written in all states of this workflow.</summary>
+        public List<WorkAudit> AllWorkAuditList
+        {
+            get
+            {
+                if (mAllWorkAuditList == null)
+                {
+                    List<int> states = WorkStateList.Select(ws => ws.O_stateno).ToList();
+                    mAllWorkAuditList = Doc.QueryList(this, () => dBSource.DContext.WorkAudit.Where(wa => states.Contains(wa.O_WorkStateNo)));
+                }
+                return mAllWorkAuditList;
+            }
+        }
+
+        public string[] ExcuteDefnExpression(string expression)
+        {
+            return dBSource.ExcuteDefnExpression(Project, doc, this, null, expression, null);
+        }
+
+        /// <summary>The group a role keyword names, looked up on the workflow's project or first document.</summary>
+        public Group GetAllGroupByKeyWord(string keyword)
+        {
+            if (Project != null)
+                return Project.GetGroupByKeyWord(keyword);
+            return doc != null ? doc.GetGroupByKeyWord(keyword) : null;
+        }
+
+        // The workflow engine: signatures only for now.
+        public enWKUserStatus UserStatus { get { return enWKUserStatus.NoActive; } }
+        public List<Audit> AllAuditList { get { return new List<Audit>(); } }
+        public List<DictData> ProblomTypeList { get { return new List<DictData>(); } }
+        public List<WorkFlow> OtherWorkflowsList { get { return new List<WorkFlow>(); } }
+        public string CurrentWSDefaultAuditList { get { return ""; } }
+        public List<WorkFlow> HistoryWorkflowList(int docID) { return new List<WorkFlow>(); }
+        public string GetENDWorkStateKeyword() { return ""; }
+        public string GetWorkFlowXML() { return ""; }
+        public string GetWorkFlowOtherPageXML() { return ""; }
+        public bool MoveToState(WorkState workState) { return false; }
+        public WorkState NewWorkState(DefWorkState defWorkState) { return null; }
+        public WorkAudit NewAudit(string audit, int problomType) { return null; }
+    }
+}

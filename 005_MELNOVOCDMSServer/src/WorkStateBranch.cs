@@ -1,0 +1,162 @@
+/*
+ * Maps one row of dbo.CDMS_WorkStateBranch: a way out of a workflow state, made from a branch
+ * definition (DefStateBranch), leading to the next state once that exists. Taking a branch
+ * belongs to the workflow engine and only carries its callers' signatures here.
+ */
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data.Linq;
+using System.Data.Linq.Mapping;
+using System.Linq;
+using System.Reflection;
+
+namespace MELNOVO.CDMS.Server
+{
+    [Serializable]
+    [Table(Name="dbo.CDMS_WorkStateBranch")]
+    public class WorkStateBranch : Table, INotifyPropertyChanging, INotifyPropertyChanged
+    {
+        private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(string.Empty);
+        public event PropertyChangingEventHandler PropertyChanging;
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        private int _O_No;
+        private int _O_stateno;
+        private int _O_DefStateBranchNo;
+        private int? _O_NextStateNo;
+
+        [Column(Name="o_no", Storage="_O_No", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true)]
+        public int O_No { get { return _O_No; } set { if (_O_No != value) { SendPropertyChanging(); _O_No = value; SendPropertyChanged("O_No"); } } }
+
+        [Column(Name="o_stateno", Storage="_O_stateno", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+        public int O_stateno { get { return _O_stateno; } set { if (_O_stateno != value) { SendPropertyChanging(); _O_stateno = value; SendPropertyChanged("O_stateno"); } } }
+
+        [Column(Name="o_defstatebranchno", Storage="_O_DefStateBranchNo", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
+        public int O_DefStateBranchNo { get { return _O_DefStateBranchNo; } set { if (_O_DefStateBranchNo != value) { SendPropertyChanging(); _O_DefStateBranchNo = value; SendPropertyChanged("O_DefStateBranchNo"); } } }
+
+        [Column(Name="o_nextstateno", Storage="_O_NextStateNo", DbType="Int", UpdateCheck=UpdateCheck.Never)]
+        public int? O_NextStateNo { get { return _O_NextStateNo; } set { if (_O_NextStateNo != value) { SendPropertyChanging(); _O_NextStateNo = value; SendPropertyChanged("O_NextStateNo"); } } }
+
+        private EntityRef<WorkState> _workState;
+        private EntityRef<DefStateBranch> _defStateBrach;
+        private EntityRef<WorkState> _NextWorkState;
+
+        public WorkStateBranch()
+        {
+            _workState = default(EntityRef<WorkState>);
+            _defStateBrach = default(EntityRef<DefStateBranch>);
+            _NextWorkState = default(EntityRef<WorkState>);
+        }
+
+        [Association(Name="FK_WorkStateBranch_WorkState", Storage="_workState", ThisKey="O_stateno", OtherKey="O_stateno", IsForeignKey=true)]
+        public WorkState workState { get { return Own(_workState.Entity); } }
+
+        [Association(Name="FK_WorkStateBranch_DefStateBranch", Storage="_defStateBrach", ThisKey="O_DefStateBranchNo", OtherKey="O_No", IsForeignKey=true)]
+        public DefStateBranch defStateBrach { get { return Own(_defStateBrach.Entity); } }
+
+        [Association(Name="FK_WorkStateBranch_NextWorkState", Storage="_NextWorkState", ThisKey="O_NextStateNo", OtherKey="O_stateno", IsForeignKey=true)]
+        public WorkState NextWorkState { get { return Own(_NextWorkState.Entity); } }
+
+        private T Own<T>(T entity) where T : Table
+        {
+            if (entity != null && entity.dBSource == null)
+                entity.dBSource = dBSource;
+            return entity;
+        }
+
+        protected virtual void SendPropertyChanging()
+        {
+            if (PropertyChanging != null)
+                PropertyChanging(this, emptyChangingEventArgs);
+        }
+
+        protected virtual void SendPropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            StatusModify = true;
+        }
+
+        public override bool Write()
+        {
+            dBSource.muxConsole.WaitOne();
+            try
+            {
+                if (!dBSource.IsWriteToDataBase)
+                    return false;
+                if (WriteDataBase)
+                {
+                    dBSource.DContext.WorkStateBranch.InsertOnSubmit(this);
+                    dBSource.DataBaseSubmit();
+                    StatusWriteToDB = true;
+                }
+                else if (ModifyDataBase)
+                {
+                    Modify();
+                }
+            }
+            catch (Exception ex)
+            {
+                dBSource.DContext.WorkStateBranch.DeleteOnSubmit(this);
+                dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name,
+                    CDMSServer.Properties.Resources.RsInsertSQLErr, dBSource.IsDebug ? ex.ToString() : ex.Message);
+                return false;
+            }
+            finally
+            {
+                dBSource.muxConsole.ReleaseMutex();
+            }
+            return true;
+        }
+
+        public override bool Delete()
+        {
+            dBSource.muxConsole.WaitOne();
+            try
+            {
+                dBSource.DContext.WorkStateBranch.DeleteOnSubmit(this);
+                dBSource.DataBaseSubmit();
+                StatusDeleteToDB = true;
+            }
+            catch (Exception ex)
+            {
+                dBSource.DContext.WorkStateBranch.InsertOnSubmit(this);
+                dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsDeleteSQLErr, ex.Message);
+                return false;
+            }
+            finally
+            {
+                dBSource.muxConsole.ReleaseMutex();
+            }
+            return true;
+        }
+
+        public override bool Modify()
+        {
+            try
+            {
+                if (ModifyDataBase)
+                {
+                    dBSource.DataBaseSubmit(RefreshMode.KeepChanges);
+                    StatusModifyToDB = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name,
+                    CDMSServer.Properties.Resources.RsUpDateSQLErr, ex.Message);
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>Source code, WSB and the branch number, e.g. A1WSB5.</summary>
+        public string KeyWord { get { return dBSource.DBSourceCode + "WSB" + O_No; } }
+
+        // The workflow engine: signatures only for now.
+        public void NextStateAddGroup(Group group) { }
+        public void SetCurrent() { }
+        public void SetCurrentUserPass() { }
+    }
+}
