@@ -436,5 +436,11 @@ namespace MELNOVO.CDMS.Server
                 return false;
             }
         }
+
+        /// <summary>Reloads this row's columns from the database.</summary>
+        public bool Refresh()
+        {
+            return this.dBSource.DContextRefresh(System.Data.Linq.RefreshMode.OverwriteCurrentValues, this);
+        }
     }
 }

@@ -17,7 +17,7 @@ namespace MELNOVO.CDMS.Server
         /// <summary>
         /// Runs the query under the mutex and binds every row to this source.
         /// </summary>
-        private List<T> Bind<T>(IEnumerable<T> rows) where T : Table
+        internal List<T> Bind<T>(IEnumerable<T> rows) where T : Table
         {
             muxConsole.WaitOne();
             try

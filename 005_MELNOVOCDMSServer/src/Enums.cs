@@ -244,7 +244,17 @@ namespace MELNOVO.CDMS.Server
         UserDelete,
         WorkFlowCreate,
         WorkFlowModify,
-        WorkFlowDelete
+        WorkFlowDelete,
+        DefWorkFlowModify,
+        DefWorkStateCreate,
+        DefWorkStateModify,
+        DefWorkStateDelete,
+        DefPluginCreate,
+        DefPluginModify,
+        DefPluginDelete,
+        TaskCreate,
+        TaskModify,
+        TaskDelete
     }
 
     /// <summary>Audit action type of a workflow start (compared with Audit.O_actiontype).</summary>

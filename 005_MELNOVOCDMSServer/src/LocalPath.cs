@@ -281,7 +281,7 @@ namespace MELNOVO.CDMS.Server
                     // and if neither resolves, no audit is written.
                     if (CuProject != null)
                     {
-                        dBSource.NewAudit(enActionType.SynchrFileCreate, this.UserID,"将目录:" + CuProject.ToString() + "和计算机:" + this.ComputerName + " 目录:" + this.PathFileName + "同步");
+                        dBSource.NewAudit(enActionType.SynchrFileCreate, this.UserID,"将目录:" + CuProject.ToString + "和计算机:" + this.ComputerName + " 目录:" + this.PathFileName + "同步");
                     }
                     else if (CuDoc != null)
                     {
@@ -326,7 +326,7 @@ namespace MELNOVO.CDMS.Server
                 // action and the same message text.
                 if (CuProject != null)
                 {
-                    dBSource.NewAudit(enActionType.SynchrFileDelete, this.UserID, "将目录:" + CuProject.ToString() + "和计算机:" + this.ComputerName + " 目录:" + this.PathFileName + "同步");
+                    dBSource.NewAudit(enActionType.SynchrFileDelete, this.UserID, "将目录:" + CuProject.ToString + "和计算机:" + this.ComputerName + " 目录:" + this.PathFileName + "同步");
                 }
                 else if (CuDoc != null)
                 {

@@ -552,9 +552,9 @@ namespace MELNOVO.CDMS.Server
                     O_type = enProjectType.Delete;
                     base.dBSource.DContext.Project.DeleteOnSubmit(this);
                     base.dBSource.DataBaseSubmit();
-                    // The audit text is built from ToString() and ComputerName, so the entry still
+                    // The audit text is built from ToString and ComputerName, so the entry still
                     // describes the folder after its row is gone.
-                    base.dBSource.NewAudit(enActionType.ProjectDeleted, O_projectno, (((("删除目录:" + this.ToString()) + " 操作计算机:") + base.dBSource.ComputerName)));
+                    base.dBSource.NewAudit(enActionType.ProjectDeleted, O_projectno, (((("删除目录:" + this.ToString) + " 操作计算机:") + base.dBSource.ComputerName)));
                     base.dBSource.DeletedProjectList.Add(this);
                 }
                 catch (Exception ex)

@@ -183,6 +183,12 @@ namespace System.Data.Linq
                 }
             }
             var cols = meta.Columns.Where(c => !c.IsGenerated).ToList();
+            if (meta.Keys.Length > 0 && !meta.Keys.Any(c => c.IsGenerated))
+            {
+                var key = meta.KeyOf(t.Entity);
+                object held;
+                if (key != null && Map(meta).TryGetValue(key, out held) && held != t.Entity) throw new DuplicateKeyException(t.Entity);
+            }
             var back = meta.Columns.Where(c => c.SyncOnInsert).ToList();
             var sql = "INSERT INTO " + meta.Table + (cols.Count == 0 ? " DEFAULT VALUES" :
                 " (" + string.Join(", ", cols.Select(c => c.Quoted)) + ") VALUES (" + string.Join(", ", cols.Select((c, i) => "@p" + i)) + ")");

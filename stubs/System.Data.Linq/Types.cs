@@ -18,6 +18,21 @@ namespace System.Data.Linq
         public ChangeConflictException(string message, Exception innerException) : base(message, innerException) { }
     }
 
+    /// <summary>A foreign key was set while its association already holds an entity.</summary>
+    [Serializable]
+    public class ForeignKeyReferenceAlreadyHasValueException : InvalidOperationException
+    {
+        public ForeignKeyReferenceAlreadyHasValueException() : base("Operation is not valid due to the current state of the object.") { }
+    }
+
+    /// <summary>An inserted entity has the key of an entity the context already holds.</summary>
+    [Serializable]
+    public class DuplicateKeyException : InvalidOperationException
+    {
+        public DuplicateKeyException(object duplicate) : base("Cannot add an entity with a key that is already in use.") { Object = duplicate; }
+        public object Object { get; private set; }
+    }
+
     /// <summary>Immutable byte array (bytea columns).</summary>
     [Serializable]
     public sealed class Binary : IEquatable<Binary>
