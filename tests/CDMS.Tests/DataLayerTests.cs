@@ -1,0 +1,37 @@
+using System.Linq;
+using MELNOVO.CDMS.Server;
+using Xunit;
+
+namespace CDMS.Tests
+{
+    public class DataLayerTests
+    {
+        [Fact]
+        public void StorageRowIsWrittenQueriedUpdatedAndDeleted()
+        {
+            string prefix = TestDb.Unique("st");
+            DBSource dbs = TestDb.LoginAdmin();
+            foreach (string name in new[] { prefix + "b", prefix + "a" })
+            {
+                Storage s = new Storage { O_storname = name, O_node = "127.0.0.1", O_path = "/home/FTP_USER/", O_protocol = "" };
+                s.dBSource = dbs;
+                s.StatusNew = true;
+                Assert.True(s.Write());
+                Assert.True(s.O_storno > 0);
+            }
+
+            DBSource other = TestDb.LoginAdmin();
+            var rows = other.DContext.Storage.Where(x => x.O_storname.StartsWith(prefix)).OrderBy(x => x.O_storname).ToList();
+            Assert.Equal(new[] { prefix + "a", prefix + "b" }, rows.Select(x => x.O_storname).ToArray());
+
+            Storage first = rows[0];
+            first.dBSource = other;
+            first.O_stordesc = "changed";
+            Assert.True(first.Modify());
+            Assert.Equal("changed", TestDb.LoginAdmin().DContext.Storage.Single(x => x.O_storno == first.O_storno).O_stordesc);
+
+            foreach (Storage s in rows) { s.dBSource = other; Assert.True(s.Delete()); }
+            Assert.False(TestDb.LoginAdmin().DContext.Storage.Any(x => x.O_storname.StartsWith(prefix)));
+        }
+    }
+}
