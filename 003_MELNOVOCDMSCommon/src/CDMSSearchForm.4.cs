@@ -165,11 +165,6 @@ namespace MELNOVO.CDMS.Common
            
         }
 
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
         private static string FormatBetweenValue(string value)
         {
             if (value == null)

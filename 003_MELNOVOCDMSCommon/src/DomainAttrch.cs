@@ -2,7 +2,7 @@ using System;
 using System.DirectoryServices;
 using System.Collections.Generic;
 using MELNOVO.CDMS.Server;
-using MELNOVO.CDMS.Server.CDMS;
+using static MELNOVO.CDMS.Server.CDMS;
 using System.DirectoryServices.ActiveDirectory;
 
 

@@ -669,7 +669,7 @@ insert into dbo.CDMS_Groupm (o_groupno, o_memtype, o_memberno, o_number)
     select 1, 0, 1, 1
     where not exists (select 1 from dbo.CDMS_Groupm);
 insert into dbo.CDMS_Storage (o_storno, o_storname, o_stordesc, o_node, o_path, o_protocol)
-    select 1, 'LOCAL', 'Local storage', '127.0.0.1', 'CDMS', ''
+    select 1, 'LOCAL', 'Local storage', '127.0.0.1', '/home/FTP_USER/CDMS/', ''
     where not exists (select 1 from dbo.CDMS_Storage);
 -- The seed gave its ids explicitly: start the identities after them.
 do $$ begin

@@ -24,9 +24,10 @@ namespace MELNOVO.CDMS.Server
     public static class CDMS
     {
         /// <summary>
-        /// Divides the code from the description in one attribute value ("code__desc").
+        /// Divides the code from the description in one attribute value ("code_desc", as
+        /// DBSource.ToStrings writes it and AttrData.SetCodeDesc's message shows it).
         /// </summary>
-        public const string cnCodeDescDivide = "__";
+        public const string cnCodeDescDivide = "_";
         /// <summary>
         /// Most values a multi-value attribute takes from a default expression.
         /// </summary>
@@ -89,7 +90,7 @@ namespace MELNOVO.CDMS.Server
         }
 
         /// <summary>
-        /// "c1__d1,c2__d2" gives the pairs (c1,d1) and (c2,d2); a value without a divider has an
+        /// "c1_d1, c2_d2" gives the pairs (c1,d1) and (c2,d2); a value without a divider has an
         /// empty description.
         /// </summary>
         public static List<CodeDesc> DividStrToCodeDescList(string value)
@@ -97,7 +98,7 @@ namespace MELNOVO.CDMS.Server
             List<CodeDesc> list = new List<CodeDesc>();
             foreach (string item in DivideStr(value, ","))
             {
-                string[] pair = DivideStr(item, cnCodeDescDivide);
+                string[] pair = DivideStr(item.Trim(), cnCodeDescDivide);
                 list.Add(new CodeDesc { Code = pair[0], Desc = pair.Length > 1 ? pair[1] : "" });
             }
             return list;

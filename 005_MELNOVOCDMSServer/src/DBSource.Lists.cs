@@ -240,7 +240,7 @@ namespace MELNOVO.CDMS.Server
         private List<Project> RootProjects(enProjectType type, bool ownOnly)
         {
             int userNo = LoginUser != null ? LoginUser.O_userno : 0;
-            return Bind(DContext.Project.Where(p => p.O_parentno == 0 && p.O_type == type && (!ownOnly || p.O_creatorno == userNo)).OrderBy(p => p.O_projectname));
+            return Bind(DContext.Project.Where(p => p.O_parentno == 0 && p.O_type == type && (!ownOnly || p.O_projectmgr == userNo)).OrderBy(p => p.O_projectname));
         }
 
         /// <summary>Root folders by type; setting null makes the next read load again.</summary>
@@ -452,15 +452,26 @@ namespace MELNOVO.CDMS.Server
         }
 
         /// <summary>
-        /// A task for one assignee, written to the database. Only the assignee and the note are
-        /// stored until the task's other columns are mapped.
+        /// A task for one assignee, written to the database. CDMS_Task has no columns for the
+        /// folders, documents, related and copied users, so those are not kept.
         /// </summary>
         public Task NewTask(Task parentTask, enTaskLevel level, enTaskStatus status, string taskType, string topics, string content, User user, User director,
             DateTime planStart, DateTime planFinish, int planTime, string note, WorkState workState, List<Project> projects, List<Doc> docs, List<User> relateUsers, List<User> ccUsers)
         {
             Task task = new Task();
             task.dBSource = this;
+            task.O_ParentNo = parentTask != null ? parentTask.O_No : (int?)null;
+            task.O_Level = level;
+            task.O_Status = status;
+            task.O_TaskType = taskType;
+            task.O_Topics = topics;
+            task.O_Content = content;
             task.O_UserID = user != null ? user.O_userno : 0;
+            task.O_DirectorID = director != null ? director.O_userno : (int?)null;
+            task.O_PlanStartDate = planStart;
+            task.O_PlanFinishDate = planFinish;
+            task.O_PlanTime = planTime;
+            task.O_WorkStateNo = workState != null ? workState.O_stateno : (int?)null;
             task.O_Note = note;
             task.StatusNew = true;
             return task.Write() ? task : null;

@@ -13,6 +13,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Npgsql;
 
@@ -298,7 +299,21 @@ namespace MELNOVO.CDMS.Server
         }
 
         /// <summary>
-        /// Runs the SQL as written and returns the first column of every row as text.
+        /// The given SQL is SQL Server's dialect; outside quoted literals it reaches PostgreSQL with
+        /// "delete T where" as "delete from T where", "[name]" as name, and "col like" as
+        /// "col::text like" (SQL Server matches numbers and dates with LIKE as text).
+        /// </summary>
+        private static readonly Regex sqlServerSpelling = new Regex(@"('(?:[^']|'')*')|\bdelete\s+(?!from\b)(\w+)\s+where\b|\[(\w+)\]|([\w.]+)(\s+(?:not\s+)?like\b)", RegexOptions.IgnoreCase);
+
+        private static string ToPostgreSql(string sql)
+        {
+            return sqlServerSpelling.Replace(sql, m => m.Groups[2].Success ? "delete from " + m.Groups[2].Value + " where"
+                : m.Groups[3].Success ? m.Groups[3].Value
+                : m.Groups[4].Success ? m.Groups[4].Value + "::text" + m.Groups[5].Value : m.Value);
+        }
+
+        /// <summary>
+        /// Runs the SQL (adapted by ToPostgreSql) and returns the first column of every row as text.
         /// </summary>
         public string[] DBExecuteSQL(string sql)
         {
@@ -308,7 +323,7 @@ namespace MELNOVO.CDMS.Server
                 List<string> values = new List<string>();
                 using (IDbCommand command = Connection.CreateCommand())
                 {
-                    command.CommandText = sql;
+                    command.CommandText = ToPostgreSql(sql);
                     using (IDataReader reader = command.ExecuteReader())
                         while (reader.Read())
                             values.Add(reader.IsDBNull(0) ? null : Convert.ToString(reader.GetValue(0)));
@@ -328,7 +343,7 @@ namespace MELNOVO.CDMS.Server
             {
                 using (IDbCommand command = Connection.CreateCommand())
                 {
-                    command.CommandText = sql;
+                    command.CommandText = ToPostgreSql(sql);
                     return command.ExecuteNonQuery();
                 }
             }

@@ -2,8 +2,7 @@
  * Maps one row of dbo.CDMS_WorkFlow: a running workflow of a definition (DefWorkFlow), bound to a
  * project (O_ProjectNo) or to documents (Doc.O_WorkFlowno and Attach rows of type WorkFlow), with
  * its current state (O_StateNo) and its states (CDMS_WorkState). Columns and Write/Delete/Modify
- * follow Storage.cs. The workflow engine itself (moving between states, the diagram XML, audits)
- * is not here yet: those members only carry the signatures their callers use.
+ * follow Storage.cs. DBSource.NewWorkFlow starts one; WorkStateBranch moves it between states.
  */
 using System;
 using System.Collections;
@@ -284,26 +283,136 @@ namespace MELNOVO.CDMS.Server
             return dBSource.ExcuteDefnExpression(Project, doc, this, null, expression, null);
         }
 
-        /// <summary>The group a role keyword names, looked up on the workflow's project or first document.</summary>
+        /// <summary>
+        /// The group a role keyword names: the users of this workflow's latest state of that code,
+        /// else the role on the workflow's project or first document.
+        /// </summary>
         public Group GetAllGroupByKeyWord(string keyword)
         {
+            WorkState ws = string.IsNullOrEmpty(keyword) ? null : WorkStateList.LastOrDefault(s => s.Code.ToUpper() == keyword.ToUpper() && s.WorkUserList.Count > 0);
+            if (ws != null)
+                return ws.group;
             if (Project != null)
                 return Project.GetGroupByKeyWord(keyword);
             return doc != null ? doc.GetGroupByKeyWord(keyword) : null;
         }
 
-        // The workflow engine: signatures only for now.
-        public enWKUserStatus UserStatus { get { return enWKUserStatus.NoActive; } }
-        public List<Audit> AllAuditList { get { return new List<Audit>(); } }
+        /// <summary>
+        /// What the login user may do: act while listed and not yet passed in the current state
+        /// (MODIFY in the state that follows START, CHECK elsewhere), view a workflow taken part in,
+        /// or nothing.
+        /// </summary>
+        public enWKUserStatus UserStatus
+        {
+            get
+            {
+                WorkState ws = CuWorkState;
+                if (ws == null || dBSource.LoginUser == null)
+                    return enWKUserStatus.NoActive;
+                WorkUser wu = ws.CuWorkUser;
+                if (wu != null && wu.O_pass != true && O_WorkFlowStatus == 0)
+                {
+                    WorkState pre = ws.PreWorkState;
+                    return pre != null && pre.Code.ToUpper() == "START" ? enWKUserStatus.MODIFY : enWKUserStatus.CHECK;
+                }
+                return WorkStateList.Any(s => s.CuWorkUser != null) ? enWKUserStatus.VIEW : enWKUserStatus.NoActive;
+            }
+        }
+
+        /// <summary>The audit rows of this workflow (created, changed, passed, withdrawn, deleted).</summary>
+        public List<Audit> AllAuditList
+        {
+            get
+            {
+                enActionType[] types = { enActionType.WorkFlowCreate, enActionType.WorkFlowModify, enActionType.WorkFlowReBack, enActionType.WorkFlowDelete };
+                return Doc.QueryList(this, () => dBSource.DContext.Audit.Where(a => a.O_objno == O_WorkFlowno && types.Contains(a.O_actiontype)).OrderBy(a => a.O_acttime));
+            }
+        }
+
         public List<DictData> ProblomTypeList { get { return new List<DictData>(); } }
-        public List<WorkFlow> OtherWorkflowsList { get { return new List<WorkFlow>(); } }
-        public string CurrentWSDefaultAuditList { get { return ""; } }
-        public List<WorkFlow> HistoryWorkflowList(int docID) { return new List<WorkFlow>(); }
-        public string GetENDWorkStateKeyword() { return ""; }
+
+        /// <summary>The other workflows that the documents of this one take part in.</summary>
+        public List<WorkFlow> OtherWorkflowsList
+        {
+            get { return DocList.SelectMany(d => HistoryWorkflowList(d.O_itemno)).Distinct().ToList(); }
+        }
+
+        /// <summary>The workflows other than this one that the document is attached to.</summary>
+        public List<WorkFlow> HistoryWorkflowList(int docID)
+        {
+            List<Attach> list = Doc.QueryList(this, () => dBSource.DContext.Attach.Where(a => a.O_typeno == enAttachFileType.WorkFlow && a.O_inote == docID && a.O_itemno != O_WorkFlowno));
+            return list.Select(a => dBSource.GetWorkFlowByID(a.O_itemno)).Where(w => w != null && w.O_WorkFlowStatus != enWorkFlowStatus.Delete).Distinct().ToList();
+        }
+
+        public string CurrentWSDefaultAuditList
+        {
+            get { return CuWorkState != null && CuWorkState.DefWorkState != null ? CuWorkState.DefWorkState.DefualtAuditList ?? "" : ""; }
+        }
+
+        /// <summary>The keyword of this workflow's END state (the Note of the messages sent on ending), or "".</summary>
+        public string GetENDWorkStateKeyword()
+        {
+            WorkState end = WorkStateList.LastOrDefault(s => s.Code.ToUpper() == "END");
+            return end != null ? end.KeyWord : "";
+        }
+
+        // The remote (XML) view of a workflow is not served.
         public string GetWorkFlowXML() { return ""; }
         public string GetWorkFlowOtherPageXML() { return ""; }
-        public bool MoveToState(WorkState workState) { return false; }
-        public WorkState NewWorkState(DefWorkState defWorkState) { return null; }
-        public WorkAudit NewAudit(string audit, int problomType) { return null; }
+
+        /// <summary>
+        /// Makes workState the current state (a finished workflow runs again) and gives it its
+        /// branches.
+        /// </summary>
+        public bool MoveToState(WorkState workState)
+        {
+            if (workState == null)
+                return false;
+            O_StateNo = workState.O_stateno;
+            _CuWorkState.Entity = workState;
+            if (O_WorkFlowStatus == enWorkFlowStatus.END)
+                O_WorkFlowStatus = 0;
+            return Modify() && workState.CreateBranches();
+        }
+
+        /// <summary>A new state of this workflow made from defWorkState, written at once; null when writing fails.</summary>
+        public WorkState NewWorkState(DefWorkState defWorkState)
+        {
+            if (defWorkState == null)
+                return null;
+            WorkState ws = new WorkState();
+            ws.dBSource = dBSource;
+            ws.O_WorkFlowNo = O_WorkFlowno;
+            ws.O_DefStateNo = defWorkState.O_No;
+            ws.O_Index = defWorkState.O_Index;
+            ws.StatusNew = true;
+            if (!ws.Write())
+                return null;
+            WorkStateList.Add(ws);
+            return ws;
+        }
+
+        /// <summary>An audit remark of the login user in the current state, written at once; null when that fails.</summary>
+        public WorkAudit NewAudit(string audit, int problomType)
+        {
+            WorkState ws = CuWorkState;
+            if (ws == null || dBSource.LoginUser == null)
+                return null;
+            WorkAudit wa = new WorkAudit();
+            wa.dBSource = dBSource;
+            wa.O_WorkStateNo = ws.O_stateno;
+            wa.O_CheckerID = dBSource.LoginUser.O_userno;
+            wa.O_CheckDate = dBSource.GetServerDateTime();
+            wa.O_Problom = audit;
+            wa.O_ProblomType = problomType;
+            wa.workUser = ws.CuWorkUser;
+            wa.StatusNew = true;
+            if (!wa.Write())
+                return null;
+            if (mAllWorkAuditList != null)
+                mAllWorkAuditList.Add(wa);
+            ws.WorkAuditList.Add(wa);
+            return wa;
+        }
     }
 }

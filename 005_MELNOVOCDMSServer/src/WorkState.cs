@@ -1,8 +1,7 @@
 /*
  * Maps one row of dbo.CDMS_WorkState: one state a workflow has reached, made from a state
  * definition (DefWorkState), with its users (CDMS_WorkUser), its branches (CDMS_WorkStateBranch)
- * and the audit remarks written in it. Choosing the users of a next state belongs to the
- * workflow engine and only carries its callers' signatures here.
+ * and the audit remarks written in it.
  */
 using System;
 using System.Collections.Generic;
@@ -44,7 +43,7 @@ namespace MELNOVO.CDMS.Server
         [Column(Name="o_finishdate", Storage="_O_FinishDate", DbType="DateTime", UpdateCheck=UpdateCheck.Never)]
         public DateTime? O_FinishDate { get { return _O_FinishDate; } set { if (_O_FinishDate != value) { SendPropertyChanging(); _O_FinishDate = value; SendPropertyChanged("O_FinishDate"); } } }
 
-        /// <summary>Position of the state in its workflow, from 1.</summary>
+        /// <summary>The O_Index of the state's definition (START 0, END 99).</summary>
         [Column(Name="o_index", Storage="_O_Index", DbType="Int NOT NULL", UpdateCheck=UpdateCheck.Never)]
         public int O_Index { get { return _O_Index; } set { if (_O_Index != value) { SendPropertyChanging(); _O_Index = value; SendPropertyChanged("O_Index"); } } }
 
@@ -212,7 +211,11 @@ namespace MELNOVO.CDMS.Server
             get
             {
                 if (mWorkAuditList == null)
+                {
                     mWorkAuditList = Doc.QueryList(this, () => dBSource.DContext.WorkAudit.Where(wa => wa.O_WorkStateNo == O_stateno));
+                    foreach (WorkAudit wa in mWorkAuditList)
+                        wa.workUser = WorkUserList.Find(wu => wu.O_userno == wa.O_CheckerID);
+                }
                 return mWorkAuditList;
             }
         }
@@ -227,13 +230,101 @@ namespace MELNOVO.CDMS.Server
             return true;
         }
 
-        // The workflow engine: signatures only for now.
-        public Group CheckGroup { get { return null; } }
-        public Group group { get { return null; } }
-        public List<WorkStateHistory> HistoryList { get { return new List<WorkStateHistory>(); } }
-        public bool SaveSelectUser(Group group) { return false; }
-        public void AfterAddUser(User user) { }
-        public void SetCuWorkStatePass() { }
+        /// <summary>The users of this state as a group, or null while it has none.</summary>
+        public Group group { get { return WorkUserList.Count > 0 ? dBSource.NewGroup(SelectUserList) : null; } }
+
+        /// <summary>
+        /// The users who check this state: its own users, else the group its role names (an
+        /// O_Role of one keyword), else null.
+        /// </summary>
+        public Group CheckGroup
+        {
+            get
+            {
+                if (WorkUserList.Count > 0)
+                    return group;
+                string role = DefWorkState != null ? DefWorkState.O_Role : null;
+                return string.IsNullOrEmpty(role) || role.Contains(":") ? null : WorkFlow.GetAllGroupByKeyWord(role);
+            }
+        }
+
+        /// <summary>Who passed this state, from the pass audits (WorkFlowModify rows with this state in O_objno1).</summary>
+        public List<WorkStateHistory> HistoryList
+        {
+            get
+            {
+                return Doc.QueryList(this, () => dBSource.DContext.Audit.Where(a => a.O_actiontype == enActionType.WorkFlowModify && a.O_objno == O_WorkFlowNo && a.O_objno1 == O_stateno))
+                    .Select(a => new WorkStateHistory { CheckUser = dBSource.GetUserByID(a.O_userno) }).ToList();
+            }
+        }
+
+        /// <summary>Adds the users of group not yet in this state; false when group is null or a write fails.</summary>
+        public bool SaveSelectUser(Group group)
+        {
+            if (group == null)
+                return false;
+            foreach (User user in group.AllUserList)
+            {
+                if (!WorkUserList.Exists(wu => wu.O_userno == user.O_userno) && !AfterAddUser(user))
+                    return false;
+            }
+            return true;
+        }
+
+        /// <summary>Adds the user to this state, last in order.</summary>
+        public bool AfterAddUser(User user)
+        {
+            WorkUser wu = new WorkUser();
+            wu.dBSource = dBSource;
+            wu.O_stateno = O_stateno;
+            wu.O_userno = user.O_userno;
+            wu.O_indx = WorkUserList.Count + 1;
+            wu.StatusNew = true;
+            if (!wu.Write())
+                return false;
+            WorkUserList.Add(wu);
+            return true;
+        }
+
+        /// <summary>
+        /// Moves the workflow on once this state is passed: by all its users when the state is
+        /// O_Union, else by any one. The branch taken is the one the login user (or else the last
+        /// user who passed) chose.
+        /// </summary>
+        public void SetCuWorkStatePass()
+        {
+            List<WorkUser> passed = WorkUserList.Where(wu => wu.O_pass == true).ToList();
+            if (passed.Count == 0 || (DefWorkState != null && DefWorkState.O_Union == true && passed.Count < WorkUserList.Count))
+                return;
+            WorkUser chooser = passed.Contains(CuWorkUser) ? CuWorkUser : passed.Last();
+            if (chooser.workStateBranch != null)
+                chooser.workStateBranch.SetCurrent();
+        }
+
+        /// <summary>
+        /// Gives this state its branches once: one for each branch definition whose condition holds
+        /// for the workflow, leading to the workflow's state of the next definition (unless the
+        /// branch asks for a new one) or to a new state.
+        /// </summary>
+        internal bool CreateBranches()
+        {
+            if (DefWorkState == null || workStateBranchList.Count > 0)
+                return true;
+            WorkFlow wf = WorkFlow;
+            foreach (DefStateBranch db in DefWorkState.DefStateBranchList)
+            {
+                if (!dBSource.CanRunActive(wf, db.O_Condition))
+                    continue;
+                WorkState next = db.O_NextIsNewState ? null : wf.WorkStateList.Find(s => s.O_DefStateNo == db.O_NextDefWorkStateNo);
+                if (next == null)
+                    next = wf.NewWorkState(db.NextDefWorkState);
+                WorkStateBranch branch = new WorkStateBranch(this, db, next);
+                if (next == null || !branch.Write())
+                    return false;
+                workStateBranchList.Add(branch);
+            }
+            return true;
+        }
     }
 
     /// <summary>One pass of a user through a state.</summary>

@@ -1,7 +1,7 @@
 /*
  * Maps one row of dbo.CDMS_WorkStateBranch: a way out of a workflow state, made from a branch
- * definition (DefStateBranch), leading to the next state once that exists. Taking a branch
- * belongs to the workflow engine and only carries its callers' signatures here.
+ * definition (DefStateBranch), leading to the next state. Passing it moves the workflow there
+ * and runs the definition's actions.
  */
 using System;
 using System.Collections.Generic;
@@ -47,6 +47,19 @@ namespace MELNOVO.CDMS.Server
             _workState = default(EntityRef<WorkState>);
             _defStateBrach = default(EntityRef<DefStateBranch>);
             _NextWorkState = default(EntityRef<WorkState>);
+        }
+
+        /// <summary>An unsaved branch of state made from def, leading to next.</summary>
+        internal WorkStateBranch(WorkState state, DefStateBranch def, WorkState next) : this()
+        {
+            dBSource = state.dBSource;
+            _workState.Entity = state;
+            _defStateBrach.Entity = def;
+            _NextWorkState.Entity = next;
+            O_stateno = state.O_stateno;
+            O_DefStateBranchNo = def.O_No;
+            O_NextStateNo = next != null ? next.O_stateno : (int?)null;
+            StatusNew = true;
         }
 
         [Association(Name="FK_WorkStateBranch_WorkState", Storage="_workState", ThisKey="O_stateno", OtherKey="O_stateno", IsForeignKey=true)]
@@ -154,9 +167,98 @@ namespace MELNOVO.CDMS.Server
         /// <summary>Source code, WSB and the branch number, e.g. A1WSB5.</summary>
         public string KeyWord { get { return dBSource.DBSourceCode + "WSB" + O_No; } }
 
-        // The workflow engine: signatures only for now.
-        public void NextStateAddGroup(Group group) { }
-        public void SetCurrent() { }
-        public void SetCurrentUserPass() { }
+        /// <summary>Adds the users of group to the next state.</summary>
+        public void NextStateAddGroup(Group group)
+        {
+            if (group != null && NextWorkState != null)
+                NextWorkState.SaveSelectUser(group);
+        }
+
+        /// <summary>The login user passes this branch's state by this branch (a pass audit records it).</summary>
+        public void SetCurrentUserPass()
+        {
+            WorkUser wu = workState.CuWorkUser;
+            if (wu == null)
+                return;
+            wu.O_pass = true;
+            wu.workStateBranch = this;
+            if (wu.Modify())
+                dBSource.NewAudit(enActionType.WorkFlowModify, workState.O_WorkFlowNo, O_stateno, defStateBrach.ToString);
+        }
+
+        /// <summary>
+        /// Takes this branch: closes its state, makes the next state current with none of its users
+        /// passed, ends the workflow at END (its documents final when the definition says so), then
+        /// runs the branch's actions for the next state.
+        /// </summary>
+        public void SetCurrent()
+        {
+            WorkState next = NextWorkState;
+            WorkFlow wf = workState.WorkFlow;
+            if (next == null || wf == null)
+                return;
+            DateTime now = dBSource.GetServerDateTime();
+            workState.O_FinishDate = now;
+            workState.Modify();
+            foreach (WorkUser wu in next.WorkUserList.Where(u => u.O_pass == true))
+            {
+                wu.O_pass = false;
+                wu.Modify();
+            }
+            next.O_SendDate = now;
+            next.O_FinishDate = null;
+            if (!next.Modify() || !wf.MoveToState(next))
+                return;
+            bool end = next.Code.ToUpper() == "END";
+            if (end)
+            {
+                wf.O_WorkFlowStatus = enWorkFlowStatus.END;
+                wf.Modify();
+                if (wf.DefWorkFlow != null && wf.DefWorkFlow.SetFileFinal)
+                {
+                    foreach (Doc d in wf.DocList.Where(d => d.O_dmsstatus == enDocStatus.Final))
+                    {
+                        d.OperateDocStatus = enDocStatus.WFFinal;
+                        d.Modify();
+                    }
+                }
+            }
+            RunActive(wf, next, end ? -wf.O_WorkFlowno : next.O_stateno);
+        }
+
+        /// <summary>
+        /// Runs the actions of the branch definition: tasks from its task templates, then logic
+        /// projects (tagged in O_iuser1 for withdrawing), exported files, messages (Note: the next
+        /// state's KeyWord, with the tasks) and SQL.
+        /// </summary>
+        private void RunActive(WorkFlow wf, WorkState next, int tag)
+        {
+            List<object> actives = defStateBrach.ActiveList;
+            if (actives == null)
+                return;
+            List<Doc> docs = wf.DocList;
+            List<Project> projects = wf.Project != null ? new List<Project> { wf.Project } : null;
+            List<Task> tasks = new List<Task>();
+            foreach (TaskTemp t in actives.OfType<TaskTemp>())
+                tasks.AddRange(t.CreateTask(docs, projects, next, null) ?? new List<Task>());
+            foreach (object o in actives)
+            {
+                if (o is DefLogicProject lp)
+                {
+                    Project p = lp.CreateLogicProject(wf.Project, docs, next.SelectUserList);
+                    if (p != null)
+                    {
+                        p.O_iuser1 = tag;
+                        p.Modify();
+                    }
+                }
+                else if (o is DefOutFile of)
+                    docs.ForEach(d => of.ExportFile(d));
+                else if (o is DefUserMessage um)
+                    um.SendMessage(wf.doc, projects, docs, next.KeyWord, wf, tasks, null);
+                else if (o is DefExcuteSQL sql)
+                    sql.ExceteSQL(wf);
+            }
+        }
     }
 }

@@ -1,6 +1,6 @@
 /*
  * Maps one row of dbo.CDMS_WorkUser: a user taking part in a workflow state, in order (O_indx),
- * with whether the user has passed it (O_pass) and the branch the user came by.
+ * with whether the user has passed it (O_pass) and the branch the user chose when passing.
  */
 using System;
 using System.Collections.Generic;
@@ -63,7 +63,11 @@ namespace MELNOVO.CDMS.Server
         public User User { get { return Own(_User.Entity); } }
 
         [Association(Name="FK_WorkUser_WorkStateBranch", Storage="_workStateBranch", ThisKey="O_branchno", OtherKey="O_No", IsForeignKey=true)]
-        public WorkStateBranch workStateBranch { get { return Own(_workStateBranch.Entity); } }
+        public WorkStateBranch workStateBranch
+        {
+            get { return Own(_workStateBranch.Entity); }
+            internal set { _workStateBranch.Entity = value; O_branchno = value != null ? value.O_No : (int?)null; }
+        }
 
         private T Own<T>(T entity) where T : Table
         {
@@ -165,12 +169,18 @@ namespace MELNOVO.CDMS.Server
             get
             {
                 if (mWorkAuditList == null)
+                {
                     mWorkAuditList = Doc.QueryList(this, () => dBSource.DContext.WorkAudit.Where(wa => wa.O_WorkStateNo == O_stateno && wa.O_CheckerID == O_userno));
+                    mWorkAuditList.ForEach(wa => wa.workUser = this);
+                }
                 return mWorkAuditList;
             }
         }
 
-        // The workflow engine: signature only for now.
-        public List<WorkStateHistory> GetHistoryList() { return new List<WorkStateHistory>(); }
+        /// <summary>This user's passes of the state.</summary>
+        public List<WorkStateHistory> GetHistoryList()
+        {
+            return workState != null ? workState.HistoryList.Where(h => h.CheckUser == User).ToList() : new List<WorkStateHistory>();
+        }
     }
 }
