@@ -10,6 +10,7 @@ using System.Linq;
 
 namespace MELNOVO.CDMS.Common
 {
+  using CDMS = MELNOVO.CDMS.Server.CDMS;
   public partial class CDMSSearchForm : Form
   {
     private void OnKeyDown(object sender, KeyEventArgs e)

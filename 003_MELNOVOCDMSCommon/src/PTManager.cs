@@ -5,6 +5,7 @@ using System.Windows.Forms;
 
 namespace MELNOVO.CDMS.Common
 {
+    using CDMS = MELNOVO.CDMS.Server.CDMS;
     public class PTManager
     {
         #region 完成一级返回事件

@@ -88,14 +88,16 @@ namespace MELNOVO.CDMS.Server
             state.StatusNew = true;
             if (!state.Write())
                 return null;
-            DefWorkStateList.Add(state);
+            // A list first loaded now already holds the new row.
+            if (!DefWorkStateList.Contains(state))
+                DefWorkStateList.Add(state);
             return state;
         }
 
-        /// <summary>Stores this definition's changes and those of its loaded states and branches.</summary>
+        /// <summary>Stores this definition (inserting it when new) and its loaded states and branches.</summary>
         public bool SaveData()
         {
-            bool ok = Modify();
+            bool ok = Write();
             if (mDefWorkStateList != null)
             {
                 foreach (DefWorkState state in mDefWorkStateList)
@@ -115,6 +117,39 @@ namespace MELNOVO.CDMS.Server
             if (PropertyChanged != null)
                 PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             StatusModify = true;
+        }
+
+        public override bool Write()
+        {
+            dBSource.muxConsole.WaitOne();
+            try
+            {
+                if (!dBSource.IsWriteToDataBase)
+                    return false;
+                if (WriteDataBase)
+                {
+                    dBSource.DContext.DefWorkFlow.InsertOnSubmit(this);
+                    dBSource.DataBaseSubmit();
+                    dBSource.NewAudit(enActionType.DefWorkFlowModify, O_No);
+                    StatusWriteToDB = true;
+                }
+                else if (ModifyDataBase)
+                {
+                    Modify();
+                }
+            }
+            catch (Exception ex)
+            {
+                dBSource.DContext.DefWorkFlow.DeleteOnSubmit(this);
+                dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name,
+                    CDMSServer.Properties.Resources.RsInsertSQLErr, dBSource.IsDebug ? ex.ToString() : ex.Message);
+                return false;
+            }
+            finally
+            {
+                dBSource.muxConsole.ReleaseMutex();
+            }
+            return true;
         }
 
         public override bool Modify()

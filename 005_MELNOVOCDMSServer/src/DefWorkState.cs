@@ -264,7 +264,9 @@ namespace MELNOVO.CDMS.Server
             branch.StatusNew = true;
             if (!branch.Write())
                 return null;
-            DefStateBranchList.Add(branch);
+            // A list first loaded now already holds the new row.
+            if (!DefStateBranchList.Contains(branch))
+                DefStateBranchList.Add(branch);
             return branch;
         }
 

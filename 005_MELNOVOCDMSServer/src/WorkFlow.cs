@@ -386,9 +386,10 @@ namespace MELNOVO.CDMS.Server
             ws.O_DefStateNo = defWorkState.O_No;
             ws.O_Index = defWorkState.O_Index;
             ws.StatusNew = true;
+            List<WorkState> list = WorkStateList; // loaded before the insert, so the row is added once
             if (!ws.Write())
                 return null;
-            WorkStateList.Add(ws);
+            list.Add(ws);
             return ws;
         }
 
@@ -407,11 +408,12 @@ namespace MELNOVO.CDMS.Server
             wa.O_ProblomType = problomType;
             wa.workUser = ws.CuWorkUser;
             wa.StatusNew = true;
+            List<WorkAudit> list = ws.WorkAuditList; // loaded before the insert, so the row is added once
             if (!wa.Write())
                 return null;
+            list.Add(wa);
             if (mAllWorkAuditList != null)
                 mAllWorkAuditList.Add(wa);
-            ws.WorkAuditList.Add(wa);
             return wa;
         }
     }

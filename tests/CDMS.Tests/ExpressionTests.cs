@@ -60,9 +60,9 @@ namespace CDMS.Tests
         [Fact]
         public void CryptoStrRoundTripsAPassword()
         {
-            string cipher = CDMS.cryptoStr.Encrypting("s3cret");
+            string cipher = MELNOVO.CDMS.Server.CDMS.cryptoStr.Encrypting("s3cret");
             Assert.NotEqual("s3cret", cipher);
-            Assert.Equal("s3cret", CDMS.cryptoStr.Decrypting(cipher));
+            Assert.Equal("s3cret", MELNOVO.CDMS.Server.CDMS.cryptoStr.Decrypting(cipher));
         }
     }
 }

@@ -53,7 +53,7 @@ namespace MELNOVO.CDMS.Common.PDFSign
 
                 // Each field is handled on its own; any exception, such as a failed expression or
                 // image, skips that field and the loop goes on.
-                foreach (DictionaryEntry pair in stamper.AcroFields.Fields)
+                foreach (var pair in stamper.AcroFields.Fields)
                 {
                     try
                     {
