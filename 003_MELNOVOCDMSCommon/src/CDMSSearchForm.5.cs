@@ -178,14 +178,14 @@ namespace MELNOVO.CDMS.Common
         Hashtable htDoc = new Hashtable(), htPrj = new Hashtable();
         IQueryable<TempDefn> tds = null;
         tds = (IQueryable<TempDefn>)(from td in curDBSource.DContext.TempDefn
-                                     where td.Attr_type == (short)CDMSDEFN_TYPE.CDMSTYPE_DOCUMENT
+                                     where td.Attr_type == (enAttrType)CDMSDEFN_TYPE.CDMSTYPE_DOCUMENT
                                      orderby td.Code ascending
                                      select td
                                     );
         if (tds != null) lstDoc = tds.ToList<TempDefn>();
 
         tds = (IQueryable<TempDefn>)(from td in curDBSource.DContext.TempDefn
-                                     where td.Attr_type == (short)CDMSDEFN_TYPE.CDMSTYPE_PROJECT
+                                     where td.Attr_type == (enAttrType)CDMSDEFN_TYPE.CDMSTYPE_PROJECT
                                      orderby td.Code ascending
                                      select td
                                     );

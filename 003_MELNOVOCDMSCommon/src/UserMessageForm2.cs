@@ -321,7 +321,7 @@ namespace MELNOVO.CDMS.Common
         }
 
         //响应消息窗体的发送按钮
-        private void OnSendMessage(Object sender, EventArgs e)
+        private void OnSendMessage(Object o, EventArgs e)
         {
             try
             {

@@ -18,6 +18,7 @@ using MELNOVO.CDMS.Server;
 using MELNOVO.CDMS.Common.ClientModule.ClientWorkFlow;
 using System.Collections.Generic;
 using MELNOVO.CDMS.Common.Forms;
+using DefUser = MELNOVO.CDMS.Server.User;
 #endregion Using Directives
     /// <summary>
     /// 该类整合了流程管理、信息传递的功能，是最上层的界面，定义流程类时用而已。2012.01.06
@@ -3522,6 +3523,26 @@ using MELNOVO.CDMS.Common.Forms;
             ShowWorkFlow(workFlow);
 
 
+        }
+        /// <summary>
+        /// 打开Excel填写意见: the chosen comment sheet is copied to the user's working folder and
+        /// opened in Excel; closing it there imports the comments (BeforeWorkBookClose).
+        /// </summary>
+        private void wfExcelAuditBt_Click(object sender, EventArgs e)
+        {
+            OpenFileDialog ofd = new OpenFileDialog();
+            ofd.Title = "请选择填写校审意见的Excel文件";
+            ofd.Filter = "Excel文件|*.xls;*.xlsx";
+            if (ofd.ShowDialog() == DialogResult.Cancel)
+                return;
+            sLocal = Path.Combine(workFlow.dBSource.LoginUser.WorkingPath, Path.GetFileName(ofd.FileName));
+            File.Copy(ofd.FileName, sLocal, true);
+            object missing = System.Reflection.Missing.Value;
+            m_ExcelApp = new Microsoft.Office.Interop.Excel.ApplicationClass();
+            m_ExcelApp.WorkbookBeforeClose += new Microsoft.Office.Interop.Excel.AppEvents_WorkbookBeforeCloseEventHandler(BeforeWorkBookClose);
+            m_ExcelApp.Workbooks.Open(sLocal, missing, missing, missing, missing, missing, missing, missing,
+                                      missing, missing, missing, missing, missing, missing, missing);
+            m_ExcelApp.Visible = true;
         }
         /// <summary>
         /// 根据GEDI规则获取Excel中的校审

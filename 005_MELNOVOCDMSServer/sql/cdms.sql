@@ -198,6 +198,7 @@ create table if not exists dbo.CDMS_DefWorkFlow (  -- DefWorkFlow (DefWorkFlow.c
     o_code varchar(100) not null,
     o_description varchar(100),
     o_setfilefinal boolean not null,
+    o_multaudit boolean,
     primary key (o_no)
 );
 

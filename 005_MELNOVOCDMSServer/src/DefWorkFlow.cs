@@ -26,6 +26,7 @@ namespace MELNOVO.CDMS.Server
         private string _O_Code;
         private string _O_Description;
         private bool _SetFileFinal;
+        private bool? _O_MultAudit;
         private List<DefWorkState> mDefWorkStateList;
 
         public DefWorkFlow() { }
@@ -58,6 +59,10 @@ namespace MELNOVO.CDMS.Server
         /// <summary>The workflow's documents become final when it ends.</summary>
         [Column(Name="o_setfilefinal", Storage="_SetFileFinal", DbType="Bit NOT NULL", UpdateCheck=UpdateCheck.Never)]
         public bool SetFileFinal { get { return _SetFileFinal; } set { if (_SetFileFinal != value) { SendPropertyChanging(); _SetFileFinal = value; SendPropertyChanged("SetFileFinal"); } } }
+
+        /// <summary>Several users of a state audit together; false opens the single-audit workflow form.</summary>
+        [Column(Name="o_multaudit", Storage="_O_MultAudit", DbType="Bit", UpdateCheck=UpdateCheck.Never)]
+        public bool? O_MultAudit { get { return _O_MultAudit; } set { if (_O_MultAudit != value) { SendPropertyChanging(); _O_MultAudit = value; SendPropertyChanged("O_MultAudit"); } } }
 
         public new string ToString { get { return dBSource.ToStrings(O_Code, O_Description); } }
 

@@ -17,6 +17,8 @@ namespace Microsoft.Office.Interop.Excel
         public Workbooks Workbooks { get; } = new Workbooks();
         public bool Visible { get; set; }
         public int Hwnd { get { return 0; } }
+        /// <summary>Raised by Excel when the user closes a workbook; no Excel runs here to raise it.</summary>
+        public event AppEvents_WorkbookBeforeCloseEventHandler WorkbookBeforeClose;
         public Application Application { get { return this as Application; } }
         public void Quit() { }
     }

@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using MELNOVO.CDMS.Server;
+
+namespace MELNOVO.CDMS.Common
+{
+    public partial class CDMSSearchForm : Form
+    {
+        private DBSource curDBSource = null;
+        /// <summary>Search folder or SQL folder whose query is edited (saveSearch).</summary>
+        private Project searchProject = null;
+        /// <summary>Folder the search is limited to, with its sub folders.</summary>
+        private Project findInProject = null;
+        private List<Doc> findDocList = null;
+        private List<Project> findProjectList = null;
+        private AttrConditionForm selAttrDataForm = null;
+        /// <summary>Table of the attribute values of templates without their own table.</summary>
+        private string strDefaultTable = "CDMS_AttrData";
+
+        /// <summary>查找结束(Search 成功)后触发。</summary>
+        public event FinishedSearch OnSearchFinished = delegate { };
+
+        public CDMSSearchForm(DBSource dbs)
+        {
+            InitializeComponent();
+            curDBSource = dbs;
+            InitSearchForm();
+            AllComboxSelect0();
+            activeSearchForm = this;
+        }
+
+        /// <summary>
+        /// 按当前页查找：文件夹页得到文件夹，全文页在各存储空间的全文索引中查文档，
+        /// 文档页和 SQL 页得到文档(SQL 查 CDMS_Project 时得到文件夹)。
+        /// </summary>
+        public bool Search(DBSource dbs)
+        {
+            findDocList = null;
+            findProjectList = null;
+            try
+            {
+                if (tabControl.SelectedIndex == 1)
+                    findProjectList = dbs.SelectProject(GetSearchProjectSQLString());
+                else if (tabControl.SelectedIndex == 2)
+                {
+                    findDocList = new List<Doc>();
+                    foreach (Storage storage in dbs.AllStorageList)
+                    {
+                        List<int> ids = storage.SearchFileByKeyWord(fullText.Text);
+                        if (ids != null)
+                            findDocList.AddRange(ids.Select(id => dbs.GetDocByID(id)).Where(d => d != null && !findDocList.Contains(d)));
+                    }
+                }
+                else
+                {
+                    string sql = GetCurSqlString();
+                    if (string.IsNullOrEmpty(sql)) return false;
+                    if (sql.IndexOf("CDMS_Project", StringComparison.OrdinalIgnoreCase) >= 0)
+                        findProjectList = dbs.SelectProject(sql);
+                    else
+                        findDocList = dbs.SelectDoc(sql);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "提示");
+                return false;
+            }
+            return true;
+        }
+    }
+}
