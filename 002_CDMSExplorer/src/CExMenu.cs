@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using CDMSCommon;
 using CDMSServer;
 using System.Collections.Generic;
+using CDMS_Explorer;
 
 /// <summary>
 /// 上下文菜单类

@@ -7,6 +7,7 @@ using Microsoft.Office.Interop.Excel;
 using MELNOVO.CDMS.Server;
 using MELNOVO.CDMS.Common;
 using MELNOVO.CDMS.Common.ClientModule;
+using CDMS_Explorer;
 
 unsafe class Global
 {

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using MELNOVO.CDMS.Server;
+using CDMS_Explorer;
 
 class AttrColSetData
 {

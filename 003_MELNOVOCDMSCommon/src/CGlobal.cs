@@ -36,7 +36,7 @@ namespace MELNOVO.CDMS.Common
                 dict["port"] = 0;
                 tcpChannel = new System.Runtime.Remoting.Channels.Tcp.TcpChannel(dict, s2, s1);
                 //注册通道
-                System.Runtime.Remoting.Channels.ChannelServices.RegisterChannel(tcpChannel, true);
+                System.Runtime.Remoting.Channels.ChannelServices.RegisterChannel(tcpChannel, false);
                 //initialize data
                 dbManager = (DBManager)System.Activator.GetObject(typeof(DBManager), "tcp://" + serverIP + ":8085/RDBManager", System.Runtime.Remoting.WellKnownObjectMode.SingleCall);
                 dbManager.localDBManager = new DBManager();
@@ -87,7 +87,7 @@ namespace MELNOVO.CDMS.Common
                 dict["port"] = 0;
                 httpChannel = new System.Runtime.Remoting.Channels.Http.HttpChannel(dict, s2, s1);
                 //注册通道
-                System.Runtime.Remoting.Channels.ChannelServices.RegisterChannel(httpChannel, true);
+                System.Runtime.Remoting.Channels.ChannelServices.RegisterChannel(httpChannel, false);
                 //initialize data
                 dbManager = (DBManager)System.Activator.GetObject(typeof(DBManager), "http://" + serverIP + ":8086/RDBManager", System.Runtime.Remoting.WellKnownObjectMode.SingleCall);
                 dbManager.localDBManager = new DBManager();

@@ -54,11 +54,11 @@ namespace MELNOVO.CDMS.Common
                             {
                                 if (VNETConfig.IsRootProject(pro))
                                 {
-                                    mxmlFolder = pro.O_projectname + "\\" + mxmlFolder;
+                                    mxmlFolder = Path.Combine(pro.O_projectname, mxmlFolder);
                                 }
                                 else
                                 {
-                                    mxmlFolder = pro.ToString + "\\" + mxmlFolder;
+                                    mxmlFolder = Path.Combine(pro.ToString, mxmlFolder);
                                 }
                                 pro = pro.ParentProject;
                             }
@@ -66,7 +66,7 @@ namespace MELNOVO.CDMS.Common
 
                         // Nesting under the synchronized root; CreateDirectory builds every
                         // missing level in one call.
-                        mxmlFolder = tem + "\\" + mxmlFolder;
+                        mxmlFolder = Path.Combine(tem, mxmlFolder);
                         if (!Directory.Exists(mxmlFolder)) Directory.CreateDirectory(mxmlFolder);
 
                         // folder.vnet is copied once from the application's VNET folder; an

@@ -18,11 +18,9 @@ namespace CDMSServerHost
     {
         static void Main()
         {
-            BinaryServerFormatterSinkProvider server = new BinaryServerFormatterSinkProvider();
-            server.TypeFilterLevel = TypeFilterLevel.Full;
-            BinaryClientFormatterSinkProvider client = new BinaryClientFormatterSinkProvider();
-            ChannelServices.RegisterChannel(new TcpChannel(new Hashtable { { "port", 8085 } }, client, server), false);
-            ChannelServices.RegisterChannel(new HttpChannel(new Hashtable { { "port", 8086 } }, client, server), false);
+            // A channel chains its sinks onto the providers it gets, so each channel gets its own.
+            ChannelServices.RegisterChannel(new TcpChannel(new Hashtable { { "port", 8085 } }, new BinaryClientFormatterSinkProvider(), ServerFormatter()), false);
+            ChannelServices.RegisterChannel(new HttpChannel(new Hashtable { { "port", 8086 } }, new BinaryClientFormatterSinkProvider(), ServerFormatter()), false);
             RemotingConfiguration.RegisterWellKnownServiceType(typeof(DBManager), "RDBManager", WellKnownObjectMode.SingleCall);
             Console.WriteLine("CDMSServerHost: RDBManager on tcp 8085 and http 8086; Ctrl+C stops.");
 
@@ -32,6 +30,11 @@ namespace CDMSServerHost
             if (CDMSServerHostEvent.OnServiceStop != null)
                 CDMSServerHostEvent.OnServiceStop();
             Console.WriteLine("CDMSServerHost: stopped.");
+        }
+
+        static BinaryServerFormatterSinkProvider ServerFormatter()
+        {
+            return new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Full };
         }
     }
 }

@@ -102,8 +102,9 @@ namespace MELNOVO.CDMS.Server
         }
 
         /// <summary>
-        /// Writes the new and changed rows; with setRight, user attributes first give their users
-        /// the template's rights (AttrData.SetUserRigth).
+        /// Writes the new rows (with their default values) and the changed ones, then runs the
+        /// template's actions on each (AttrData.RunScript); with setRight, user attributes first give
+        /// their users the template's rights (AttrData.SetUserRigth).
         /// </summary>
         public bool SaveData(bool setRight)
         {
@@ -118,10 +119,11 @@ namespace MELNOVO.CDMS.Server
                 {
                     ad.NodeID = nodeID;
                     ad.DocID = docID;
+                    string defaultCode = ad.Code; // reading Code fills in the template's default value
                 }
                 if (setRight)
                     ad.SetUserRigth();
-                ok &= ad.Write();
+                ok &= ad.Write() && ad.RunScript(ad.TempDefn.ActiveList);
             }
             return ok;
         }

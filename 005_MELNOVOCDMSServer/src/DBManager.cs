@@ -43,6 +43,15 @@ namespace MELNOVO.CDMS.Server
             get { return mDBSourceList; }
         }
 
+        /// <summary>
+        /// The middleware hands its sources out with a reference to this manager, which clients
+        /// call for as long as they run: it is kept for the life of the host, not a lease.
+        /// </summary>
+        public override object InitializeLifetimeService()
+        {
+            return null;
+        }
+
         public string GetServerName()
         {
             return Dns.GetHostName();

@@ -13,6 +13,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.Remoting;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Npgsql;
@@ -40,7 +41,6 @@ namespace MELNOVO.CDMS.Server
             DBAppServerIP = ip != null ? ip.ToString() : "127.0.0.1";
         }
 
-        public DBManager dBManager { get; set; }
         public string DBSourceCode { get { return config.Code; } }
         public string DBName { get { return config.DataBase; } }
         public string GUID { get { return config.GUID; } }
@@ -301,15 +301,17 @@ namespace MELNOVO.CDMS.Server
         /// <summary>
         /// The given SQL is SQL Server's dialect; outside quoted literals it reaches PostgreSQL with
         /// "delete T where" as "delete from T where", "[name]" as name, and "col like" as
-        /// "col::text like" (SQL Server matches numbers and dates with LIKE as text).
+        /// "col::text like" (SQL Server matches numbers and dates with LIKE as text), a LIKE pattern
+        /// with a [0-9] class going to SIMILAR TO, which knows the class.
         /// </summary>
-        private static readonly Regex sqlServerSpelling = new Regex(@"('(?:[^']|'')*')|\bdelete\s+(?!from\b)(\w+)\s+where\b|\[(\w+)\]|([\w.]+)(\s+(?:not\s+)?like\b)", RegexOptions.IgnoreCase);
+        private static readonly Regex sqlServerSpelling = new Regex(@"('(?:[^']|'')*')|\bdelete\s+(?!from\b)(\w+)\s+where\b|\[(\w+)\]|([\w.]+)(\s+(?:not\s+)?)like\b(\s*'(?:[^']|'')*')?", RegexOptions.IgnoreCase);
 
         private static string ToPostgreSql(string sql)
         {
             return sqlServerSpelling.Replace(sql, m => m.Groups[2].Success ? "delete from " + m.Groups[2].Value + " where"
                 : m.Groups[3].Success ? m.Groups[3].Value
-                : m.Groups[4].Success ? m.Groups[4].Value + "::text" + m.Groups[5].Value : m.Value);
+                : m.Groups[4].Success ? m.Groups[4].Value + "::text" + m.Groups[5].Value
+                    + (m.Groups[6].Value.Contains("[") ? "similar to" : "like") + m.Groups[6].Value : m.Value);
         }
 
         /// <summary>
@@ -354,19 +356,46 @@ namespace MELNOVO.CDMS.Server
         }
         #endregion
 
-        #region Remote sources (local behaviour until remoting is set up)
-        public bool IsRemotingDBSource { get { return false; } }
-        public DBSource RemoteDBSource { get { return null; } }
+        #region Remote sources
+        private DBManager mDBManager;
+        private DBSource mRemoteDBSource;
+
+        /// <summary>
+        /// The manager holding this source. A local manager set over a copy that came from the
+        /// middleware (DBManager(list)) keeps that copy as RemoteDBSource.
+        /// </summary>
+        public DBManager dBManager
+        {
+            get { return mDBManager; }
+            set
+            {
+                if (IsRemotingDBSource) mRemoteDBSource = (DBSource)MemberwiseClone();
+                mDBManager = value;
+            }
+        }
+
+        /// <summary>The source is used as the middleware hands it: its manager is a remoting proxy.</summary>
+        public bool IsRemotingDBSource { get { return RemotingServices.IsTransparentProxy(mDBManager); } }
+
+        /// <summary>The source whose manager is the middleware's; this one when no middleware is used.</summary>
+        public DBSource RemoteDBSource { get { return mRemoteDBSource ?? this; } }
+
+        /// <summary>
+        /// The middleware serves every call with a fresh DBManager (SingleCall), so it keeps no
+        /// source shared between clients, nor does this program.
+        /// </summary>
         public DBSource RemoteShareDBSource { get { return null; } }
         public DBSource ShareLoaclDBSource { get { return null; } }
         public List<DBSource> DBSourceList { get { return dBManager != null ? dBManager.DBSourceList : new List<DBSource>(); } }
 
-        public void UpdateServerData()
-        {
-        }
-
+        /// <summary>
+        /// Reloads what this source keeps of the folder after it changed: the folder itself, or
+        /// the root folder lists for 0.
+        /// </summary>
         public void UpdateServerData(int projectNo)
         {
+            if (projectNo == 0) ClearRootLists();
+            else RefreshProject(projectNo);
         }
 
         public void AddRootProject(int projectNo)
@@ -388,7 +417,7 @@ namespace MELNOVO.CDMS.Server
         #region Run state
         public bool ProgramRun { get; set; }
         public bool IsAllRefresh { get; set; }
-        public Thread ThisThread { get; set; }
+        [field: NonSerialized] public Thread ThisThread { get; set; }
         public WorkState workstate { get; set; }
         #endregion
     }

@@ -11,6 +11,7 @@ using System.Data.Linq;
 using System.Data.Linq.Mapping;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 
 namespace MELNOVO.CDMS.Server
 {
@@ -276,7 +277,8 @@ namespace MELNOVO.CDMS.Server
 
         /// <summary>
         /// Without DeleteMark the document is only marked deleted (it then shows in the recycle
-        /// bin); with DeleteMark the row is removed.
+        /// bin): its code and stored file take the marker "(DELETE)" and a yyMMddHHmmss stamp,
+        /// which the recycle bin strips on restore. With DeleteMark the row is removed.
         /// </summary>
         public bool Delete(bool DeleteMark)
         {
@@ -284,6 +286,10 @@ namespace MELNOVO.CDMS.Server
                 return true;
             if (!DeleteMark)
             {
+                string mark = "(DELETE)" + dBSource.GetServerDateTime().ToString("yyMMddHHmmss");
+                if (!string.IsNullOrEmpty(O_filename) && !RenameFile(O_filename + mark))
+                    return false;
+                O_itemname = O_itemname + mark;
                 O_dmsstatus = enDocStatus.Delete;
                 O_updatetime = dBSource.GetServerDateTime();
                 if (!Modify())
@@ -354,6 +360,8 @@ namespace MELNOVO.CDMS.Server
             mAttrDataList = null;
             mWorkFlowList = null;
             mShortDocList = null;
+            mDocVersionList = null;
+            macceData = null;
             return true;
         }
 
@@ -422,9 +430,20 @@ namespace MELNOVO.CDMS.Server
             return dBSource.GetGroupByKeyWord(keyword, this);
         }
 
-        /// <summary>Rights on a document are those of its project.</summary>
-        public AcceData ParentAcceData { get { return Project != null ? Project.acceData : null; } }
-        public AcceData acceData { get { return ParentAcceData; } }
+        /// <summary>The rights the document inherits: its folder's own, else those the folder inherits.</summary>
+        public AcceData ParentAcceData { get { return Project == null ? null : Project.acceData.Count > 0 ? Project.acceData : Project.ParentAcceData; } }
+
+        private AcceData macceData = null;
+        /// <summary>The document's own access rows (type Doc, O_objno its folder, O_objno2 the document).</summary>
+        public AcceData acceData
+        {
+            get
+            {
+                if (macceData == null && Project != null)
+                    macceData = new AcceData(dBSource, enObjectType.Doc, O_projectno, O_itemno, Project.ChildDocAcceList == null ? null : Project.ChildDocAcceList.Where(a => a.O_objno2 == O_itemno));
+                return macceData;
+            }
+        }
         public List<AcceData> acceDataList { get { return new List<AcceData> { acceData }; } }
 
         private List<WorkFlow> mWorkFlowList = null;
@@ -472,16 +491,220 @@ namespace MELNOVO.CDMS.Server
             }
         }
 
-        // Status, versions, reference documents and file transfer belong to the documents work;
-        // these members only give callers their signatures for now.
-        public enDocStatus OperateDocStatus { get { return O_dmsstatus; } set { O_dmsstatus = value; } }
-        public List<Doc> DocVersionList { get { return new List<Doc>(); } }
+        private List<Doc> mDocVersionList = null;
+        /// <summary>Every version of the document (the rows sharing O_docguid), oldest first.</summary>
+        public List<Doc> DocVersionList
+        {
+            get
+            {
+                if (mDocVersionList == null)
+                    mDocVersionList = string.IsNullOrEmpty(O_docguid) ? new List<Doc> { this }
+                        : QueryList(this, () => dBSource.DContext.Doc.Where(d => d.O_docguid == O_docguid && d.O_dmsstatus != enDocStatus.Delete).OrderBy(d => d.O_itemno));
+                return mDocVersionList;
+            }
+        }
+
+        /// <summary>The current version of this document.</summary>
+        public Doc MainDoc { get { return O_cuversion ? this : DocVersionList.FirstOrDefault(d => d.O_cuversion) ?? this; } }
+
+        /// <summary>References between documents are not stored by this data model: none.</summary>
         public List<Doc> RefDocList { get { return new List<Doc>(); } }
-        public Doc MainDoc { get { return this; } }
-        public List<Attach> AttachList { get { return new List<Attach>(); } }
-        public string GetNewVersion() { return ""; }
-        public string GetCDMSObjectAddress() { return ""; }
-        public bool UpLoadFile() { return false; }
-        public bool DownLoadFile() { return false; }
+
+        /// <summary>The attached files of the document (AttachDoc rows of its folder with O_itemno1 the document).</summary>
+        public List<Attach> AttachList
+        {
+            get { return QueryList(this, () => dBSource.DContext.Attach.Where(a => a.O_itemno == O_projectno && a.O_itemno1 == O_itemno && a.O_typeno == enAttachFileType.AttachDoc)); }
+        }
+
+        /// <summary>The next version: trailing digits count up ("A09" gives "A10"), a last letter steps ("B" gives "C"); none gives "1".</summary>
+        public string GetNewVersion()
+        {
+            string v = O_version ?? "";
+            Match m = Regex.Match(v, @"^(.*?)(\d+)$");
+            if (m.Success)
+                return m.Groups[1].Value + (long.Parse(m.Groups[2].Value) + 1).ToString("D" + m.Groups[2].Length);
+            char last = v.Length > 0 ? char.ToUpper(v[v.Length - 1]) : ' ';
+            if (last >= 'A' && last < 'Z')
+                return v.Substring(0, v.Length - 1) + (char)(v[v.Length - 1] + 1);
+            return v + (last == 'Z' ? "A" : "1");
+        }
+
+        /// <summary>Where the document is shown: its folder's address, then the document.</summary>
+        public string GetCDMSObjectAddress()
+        {
+            return (Project != null ? Project.GetCDMSObjectAddress() + "\\" : "") + ToString;
+        }
+
+        /// <summary>
+        /// Setting the status runs the operation: OutReturn checks the file out (only from Init or
+        /// OFFICE; it is downloaded to WorkingFileName); OFFICE on a document checked out by the
+        /// login user checks the working file in as a new version; LOCK and the final states are
+        /// refused while the file is out. A refused change leaves the status as it was.
+        /// </summary>
+        public enDocStatus OperateDocStatus
+        {
+            get { return O_dmsstatus; }
+            set
+            {
+                if (value == O_dmsstatus)
+                    return;
+                bool isOut = O_dmsstatus == enDocStatus.OutReturn;
+                if (value == enDocStatus.OutReturn)
+                {
+                    if ((O_dmsstatus != enDocStatus.Init && O_dmsstatus != enDocStatus.OFFICE) || !DownLoadFile())
+                        return;
+                    O_updaterno = dBSource.LoginUser.O_userno;
+                }
+                else if (isOut && value == enDocStatus.OFFICE)
+                {
+                    if (O_updaterno != dBSource.LoginUser.O_userno || !System.IO.File.Exists(WorkingFileName))
+                        return;
+                    CheckInNewVersion();
+                    return;
+                }
+                else if (isOut && value != enDocStatus.Init)
+                {
+                    return;
+                }
+                O_dmsstatus = value;
+                O_updatetime = dBSource.GetServerDateTime();
+                Modify();
+            }
+        }
+
+        /// <summary>
+        /// Check in: this row keeps the old version (its stored file renamed to carry the version),
+        /// a new current row of the next version takes the working file and the attribute values.
+        /// </summary>
+        private bool CheckInNewVersion()
+        {
+            Doc doc = new Doc();
+            doc.dBSource = dBSource;
+            doc.O_itemname = O_itemname;
+            doc.O_itemdesc = O_itemdesc;
+            doc.O_filename = O_filename;
+            doc.O_filetype = O_filetype;
+            doc.O_version = GetNewVersion();
+            doc.O_docguid = O_docguid;
+            doc.O_cuversion = true;
+            doc.O_dmsstatus = enDocStatus.OFFICE;
+            doc.O_credatetime = dBSource.GetServerDateTime();
+            doc.Project = Project;
+            doc.Storage = Storage;
+            doc.TempDefn = TempDefn;
+            doc.Creater = dBSource.LoginUser;
+            doc.StatusNew = true;
+            string ext = System.IO.Path.GetExtension(O_filename);
+            if (!RenameFile(System.IO.Path.GetFileNameWithoutExtension(O_filename) + "(V" + (string.IsNullOrEmpty(O_version) ? "0" : O_version) + ")" + ext))
+                return false;
+            O_cuversion = false;
+            O_dmsstatus = enDocStatus.OFFICE;
+            O_updatetime = doc.O_credatetime;
+            if (!Modify() || !doc.Write())
+                return false;
+            if (AttrDataList != null)
+            {
+                foreach (AttrData ad in AttrDataList)
+                {
+                    AttrData nad = doc.AttrDataList.GetAttrDataByKeyWord(ad.TempDefn.KeyWord);
+                    nad.Code = ad.Code;
+                    nad.Description = ad.Description;
+                }
+                doc.AttrDataList.SaveData(false);
+            }
+            mDocVersionList = null;
+            if (Project != null)
+                Project.DocList = null;
+            return doc.UpLoadFile();
+        }
+
+        /// <summary>
+        /// Gives the document the file name fileName, renaming its stored file (when there is one);
+        /// the row is not saved here.
+        /// </summary>
+        private bool RenameFile(string fileName)
+        {
+            string oldPath = FullPathFile;
+            O_filename = fileName;
+            if (oldPath == null)
+                return true;
+            try
+            {
+                FTPFactory ftp = Storage.LocalFTP;
+                try
+                {
+                    if (ftp.CheckFileIsExit(oldPath))
+                        ftp.renameRemoteFile(oldPath, FullPathFile);
+                }
+                finally
+                {
+                    ftp.close();
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, ex.Message);
+                return false;
+            }
+        }
+
+        /// <summary>Stores the working file (WorkingFileName) as the document's file in its storage.</summary>
+        public bool UpLoadFile()
+        {
+            if (FullPathFile == null || !System.IO.File.Exists(WorkingFileName))
+                return false;
+            try
+            {
+                FTPFactory ftp = Storage.LocalFTP;
+                try
+                {
+                    ftp.upload(WorkingFileName, FullPathFile);
+                }
+                finally
+                {
+                    ftp.close();
+                }
+            }
+            catch (Exception ex)
+            {
+                dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, ex.Message);
+                return false;
+            }
+            O_size = (int)new System.IO.FileInfo(WorkingFileName).Length;
+            O_updatetime = dBSource.GetServerDateTime();
+            O_updaterno = dBSource.LoginUser.O_userno;
+            return Modify();
+        }
+
+        /// <summary>
+        /// Copies the document's stored file to WorkingFileName; refused when the login user's
+        /// rights on the document (its own, else its folder's) lack the file read right.
+        /// </summary>
+        public bool DownLoadFile()
+        {
+            AcceData acce = acceData != null && acceData.Count > 0 ? acceData : ParentAcceData;
+            if (FullPathFile == null || (acce != null && acce.Right != null && !acce.Right.DFRead))
+                return false;
+            try
+            {
+                System.IO.Directory.CreateDirectory(dBSource.LoginUser.WorkingPath);
+                FTPFactory ftp = Storage.LocalFTP;
+                try
+                {
+                    ftp.download(FullPathFile, WorkingFileName, false);
+                }
+                finally
+                {
+                    ftp.close();
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, ex.Message);
+                return false;
+            }
+        }
     }
 }

@@ -364,6 +364,15 @@ namespace MELNOVO.CDMS.Server
 
         public Project MainProject { get { return null; } }
 
+        /// <summary>Where the folder is shown: the source code, then the folders from the root, e.g. A1:\\Plant\\Area.</summary>
+        public string GetCDMSObjectAddress()
+        {
+            string path = "";
+            for (Project p = this; p != null && p.O_projectno > 0; p = p.ParentProject)
+                path = p.ToString + (path.Length > 0 ? "\\" : "") + path;
+            return dBSource.DBSourceCode + ":\\" + path;
+        }
+
         /// <summary>Adds the folder to the loaded child list (ParentProject's setter).</summary>
         public void AddChildProject(Project project)
         {
@@ -488,7 +497,7 @@ namespace MELNOVO.CDMS.Server
             doc.O_credatetime = dBSource.GetServerDateTime();
             doc.O_docguid = Guid.NewGuid().ToString();
             doc.StatusNew = true;
-            if (!doc.Write())
+            if (!doc.Write() || (doc.AttrDataList != null && !doc.AttrDataList.SaveData()))
                 return false;
             if (mDocList != null)
                 mDocList.Add(doc);

@@ -1,0 +1,56 @@
+// The client's start: the client settings, a DBManager, fmLogin, and on a passed login frmCDMSMain.
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using System.Xml;
+using MELNOVO.CDMS.Common;
+using MELNOVO.CDMS.Server;
+
+[assembly: InternalsVisibleTo("CDMS.Tests")]
+
+namespace CDMS_Explorer
+{
+    static class Program
+    {
+        /// <summary>
+        /// The client settings fmLogin and MiniClient read from the working directory:
+        /// /CDMSServerIP/Server (the middleware's address) and /CDMSServerIP/Remoting (TRUE: use it).
+        /// </summary>
+        internal const string SettingsFile = "CDMS Explore.config";
+
+        [STAThread]
+        static void Main()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            fmLogin login = Login(GetDBManager(SettingsFile));
+            login.ShowDialog();
+            Form main = MainWindow(login);
+            if (main != null)
+                Application.Run(main);
+        }
+
+        /// <summary>The middleware's DBManager when the settings ask for remoting, else a local one.</summary>
+        internal static DBManager GetDBManager(string settingsFile)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load(settingsFile);
+            XmlNode server = doc.SelectSingleNode("/CDMSServerIP/Server");
+            XmlNode remoting = doc.SelectSingleNode("/CDMSServerIP/Remoting");
+            if (server != null && remoting != null && remoting.InnerText.Trim().ToUpper() == "TRUE")
+                return CGlobal.GetTCPRemotingDBManager(server.InnerText.Trim());
+            return new DBManager();
+        }
+
+        internal static fmLogin Login(DBManager dbManager)
+        {
+            return new fmLogin(dbManager.DBSourceList, enLoginRole.USER);
+        }
+
+        /// <summary>The main window for the logged-in source; null when the login did not pass.</summary>
+        internal static frmCDMSMain MainWindow(fmLogin login)
+        {
+            return login.PassLoginVerify ? new frmCDMSMain(login.Source) : null;
+        }
+    }
+}

@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Linq;
+using System.Windows.Forms;
+using MELNOVO.CDMS.Common;
+using MELNOVO.CDMS.Server;
+using Xunit;
+
+namespace CDMS.Tests
+{
+    public class CommonTests
+    {
+        [Fact]
+        public void SQLParserSplitsASelectIntoFieldsTableAndWhere()
+        {
+            SQLParser parser = new SQLParser();
+            Assert.True(parser.Parse("CDMS:select a,b from t where x=1"));
+            Assert.Equal("CDMS", parser.ADOCode);
+            Assert.Equal(new object[] { "a", "b" }, parser.SelectField.ToArray());
+            Assert.Equal("t", parser.TableName);
+            Assert.Equal("where x = 1", parser.WhereSentence.MakeWhereSentence());
+        }
+
+        [Fact]
+        public void ValidateKeyWordAcceptsOnlyKeywordsATemplateHolds()
+        {
+            DBSource dbs = TestDb.LoginAdmin();
+            TempDefn defn = new TempDefn { dBSource = dbs, Attr_type = enAttrType.Doc, KeyWord = TestDb.Unique("DOC"), StatusNew = true };
+            Assert.True(defn.Write());
+            string attr = TestDb.Unique("ATTR").ToUpper();
+            Assert.True(defn.NewChildTempDefn(enAttrType.Common, attr).Write());
+
+            DBSource other = TestDb.LoginAdmin();
+            Assert.Equal(CCDMSErrorCode.Auth_Success, Authenticate.ValidateKeyWord(attr.ToLower() + "_code", other));
+            Assert.NotEqual(CCDMSErrorCode.Auth_Success, Authenticate.ValidateKeyWord(TestDb.Unique("NONE"), other));
+        }
+
+        [Fact]
+        public void EveryFormAndUserControlOpens()
+        {
+            DBSource dbs = TestDb.LoginAdmin();
+            DefWorkFlow def = new DefWorkFlow { O_Code = TestDb.Unique("WF"), O_Description = "wf", dBSource = dbs, StatusNew = true };
+            Assert.True(def.SaveData());
+            DefWorkState end = def.NewDefWorkState("END", "", "", "", "", 0, false);
+            def.NewDefWorkState("START", "", "", "", "", 0, false).NewDefStateBranch("B1", "start", "", end, false);
+            Assert.True(def.SaveData());
+            Project folder = dbs.NewProject(enProjectType.GlobCustom).NewProject(TestDb.Unique("f"), "");
+            Doc doc = folder.NewDoc("a.txt", TestDb.Unique("d"), "");
+            WorkFlow wf = dbs.NewWorkFlow(def, null, new List<Doc> { doc });
+            var args = new Dictionary<Type, object> { { typeof(DBSource), dbs }, { typeof(DefWorkFlow), def }, { typeof(DefWorkState), end }, { typeof(WorkFlow), wf }, { typeof(string), "" },
+                { typeof(MELNOVO.CDMS.Server.Message), dbs.NewMessage(new List<User> { dbs.LoginUser }, new List<User>(), "t", "c", new List<Project>(), new List<Doc> { doc }) } };
+            Func<Type, bool> simple = t => args.ContainsKey(t) || t.IsValueType || typeof(Delegate).IsAssignableFrom(t) || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
+            string failures = "", name = "";
+            Application.ThreadException += (s, e) => failures += name + " (event): " + e.Exception + "\n";
+            int n = 0;
+            foreach (Type t in typeof(SQLParser).Assembly.GetTypes().Where(x => !x.IsAbstract && (typeof(Form).IsAssignableFrom(x) || typeof(UserControl).IsAssignableFrom(x))))
+            {
+                name = t.Name; n++;
+                try
+                {
+                    ConstructorInfo c = t.GetConstructors().OrderByDescending(x => x.GetParameters().Length).First(x => x.GetParameters().All(p => simple(p.ParameterType)));
+                    Control ctl = (Control)c.Invoke(c.GetParameters().Select(p => args.ContainsKey(p.ParameterType) ? args[p.ParameterType]
+                        : p.ParameterType.IsValueType || !typeof(Delegate).IsAssignableFrom(p.ParameterType) ? Activator.CreateInstance(p.ParameterType) : null).ToArray());
+                    Form f = ctl as Form ?? new Form { Controls = { ctl } };
+                    if (!f.IsDisposed) f.Show(); // fmSelDefWorkFlow picks a lone template and closes itself
+                    Application.DoEvents();
+                    f.Close();
+                    f.Dispose();
+                }
+                catch (Exception e)
+                {
+                    failures += t.Name + ": " + (e.InnerException ?? e).ToString().Split('\n').Take(6).Aggregate((a, b) => a + "\n" + b) + "\n";
+                }
+            }
+            System.IO.File.WriteAllText("/tmp/T10/walk.txt", n + "\n" + failures);
+            Assert.Equal("", failures);
+        }
+    }
+}

@@ -1,0 +1,172 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using MELNOVO.CDMS.Common;
+using MELNOVO.CDMS.Server;
+using Xunit;
+
+namespace CDMS.Tests
+{
+    /// <summary>
+    /// The forms driven as a user does: controls set, handlers called; dialogs that the code
+    /// shows modally are answered from inside their loop (Answer).
+    /// </summary>
+    public class FormsTests
+    {
+        const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+
+        static T F<T>(object o, string name) { return (T)o.GetType().GetField(name, Any).GetValue(o); }
+        /// <summary>Answers, from inside its modal loop, the next dialog of type T that the code shows.</summary>
+        static void Answer<T>(Action<T> answer) where T : Form
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (dialog == null) return;
+                timer.Stop();
+                answer(dialog);
+            };
+            timer.Start();
+        }
+
+        static object Call(object o, string name, params object[] args) { return o.GetType().GetMethod(name, Any).Invoke(o, args); }
+
+        [Fact]
+        public void SearchFormFindsDocumentByAttributeNameAndDateConditions()
+        {
+            DBSource dbs = TestDb.LoginAdmin();
+            TempDefn defn = new TempDefn { dBSource = dbs, Attr_type = enAttrType.Doc, KeyWord = TestDb.Unique("DOC"), StatusNew = true };
+            Assert.True(defn.Write());
+            string attr = TestDb.Unique("A");
+            TempDefn attrDefn = defn.NewChildTempDefn(enAttrType.Common, attr);
+            attrDefn.Attr_Name = attr;
+            Assert.True(attrDefn.Write());
+            Project folder = dbs.NewProject(enProjectType.GlobCustom).NewProject(TestDb.Unique("f"), "");
+            Doc doc = folder.NewDoc("a.dwg", TestDb.Unique("d"), "", defn);
+            doc.GetAttrDataByKeyWord(attr).Code = "V42";
+            Assert.True(doc.AttrDataList.SaveData(false));
+
+            Timer dbg = new Timer { Interval = 2000 };
+            dbg.Tick += delegate { foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) { System.IO.File.AppendAllText("/tmp/T11/dbg.txt", f.GetType() + " " + f.Text + " " + string.Join("|", f.Controls.Cast<Control>().Select(c => c.Text)) + "\n"); if (f.Modal) f.Close(); } };
+            dbg.Start();
+            CDMSSearchForm form = new CDMSSearchForm(dbs);
+            // Attribute row: typing the value ticks the row; the operator is picked in the grid.
+            DataGridView grid = F<DataGridView>(form, "docAttrDataGrid");
+            DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[2].Value == attr);
+            row.Cells[3].Value = "=";
+            row.Cells[4].Value = "V42";
+            Assert.True((bool)row.Cells[0].Value);
+            // 文档名字: the "..." button opens ConditionForm; the user picks LIKE and a part of the name.
+            Answer<ConditionForm>(cf =>
+            {
+                F<ComboBox>(cf, "cbKey").Text = "LIKE";
+                F<TextBox>(cf, "txtValue").Text = doc.O_itemname.Substring(1);
+                F<Button>(cf, "btnOK").PerformClick();
+            });
+            Call(form, "OnButtonSetDocSearchData", F<Button>(form, "btSetDocName"), null);
+            // 创建时间: picking BETWEEN opens DateTimeForm for the range.
+            ComboBox createTimeKey = F<ComboBox>(form, "docCreateTimeConditionCB");
+            Action<int> pickDates = days =>
+            {
+                Answer<DateTimeForm>(df =>
+                {
+                    F<DateTimePicker>(df, "dtpStart").Value = DateTime.Today.AddDays(-3);
+                    F<DateTimePicker>(df, "dtpEnd").Value = DateTime.Today.AddDays(days);
+                    F<Button>(df, "btnOK").PerformClick();
+                });
+                createTimeKey.SelectedIndex = 0;
+                createTimeKey.Text = "BETWEEN";
+            };
+            pickDates(0);
+            Call(form, "OnSearchButton", null, null);
+            Assert.Equal(new[] { doc.O_itemno }, form.GetFindedDocList().Select(d => d.O_itemno));
+
+            // A range that ends before the document was made finds nothing.
+            pickDates(-1);
+            Call(form, "OnSearchButton", null, null);
+            Assert.Empty(form.GetFindedDocList());
+        }
+
+        [Fact]
+        public void RecycleFormListsOnlyItemsDeletedBetweenPickedDates()
+        {
+            DBSource dbs = TestDb.LoginAdmin();
+            Project folder = dbs.NewProject(enProjectType.GlobCustom).NewProject(TestDb.Unique("f"), "");
+            Doc old = folder.NewDoc("a.dwg", TestDb.Unique("d"), "");
+            Doc recent = folder.NewDoc("b.dwg", TestDb.Unique("d"), "");
+            Assert.True(old.Delete(false) && recent.Delete(false));
+            DateTime day = new DateTime(2001, 1, 1).AddDays(new Random().Next(5000));
+            old.O_updatetime = day.AddHours(12);
+            Assert.True(old.Modify());
+
+            RecycleForm form = new RecycleForm(dbs);
+            // "选择时间..." opens StartEndDatePicker; OK reloads the list for the picked days.
+            Answer<StartEndDatePicker>(picker =>
+            {
+                F<DateTimePicker>(picker, "dtpStart").Value = day;
+                F<DateTimePicker>(picker, "dtpEnd").Value = day;
+                F<Button>(picker, "btnOK").PerformClick();
+            });
+            F<ToolStripComboBox>(form, "tscmbFilterTime").SelectedIndex = 5;
+
+            var docs = F<ListView>(form, "lvDeleteObjects").Items.Cast<ListViewItem>().Select(i => i.Tag).OfType<Doc>().ToList();
+            Assert.Contains(old.O_itemno, docs.Select(d => d.O_itemno));
+            Assert.DoesNotContain(recent.O_itemno, docs.Select(d => d.O_itemno));
+            Assert.All(docs, d => Assert.Equal(day, d.O_updatetime.Value.Date));
+            form.Close();
+        }
+
+        [Fact]
+        public void InsertFormBuildsInsertFromCheckedFields()
+        {
+            DBSource dbs = TestDb.LoginAdmin();
+            ADOCon pg = new ADOCon { Code = "pg", ADOConnectString = "Host=127.0.0.1;Database=cdms;Username=cdms;Password=cdms" };
+            dbs.AllADOConList[-1] = pg;
+            fmDefExcuteSQL_Insert form = new fmDefExcuteSQL_Insert(dbs);
+            form.Show();
+            F<ComboBox>(form, "cmbADODS").SelectedItem = "pg:" + pg.ADOConnectString;
+            F<ComboBox>(form, "cmbTable").SelectedItem = "cdms_adocon";
+            UserControlField fields = F<UserControlField>(form, "m_sentence");
+            DataGridView grid = F<DataGridView>(fields, "dgvField");
+            DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "o_databasetype");
+            row.Cells[0].Value = true;
+            row.Cells[2].Value = "2";
+            Call(fields, "dgvField_CurrentCellDirtyStateChanged", null, EventArgs.Empty);
+            Call(form, "btnOK_Click", null, EventArgs.Empty);
+            Assert.Equal("insert into cdms_adocon (o_databasetype) values (2)", form.GetInsertSql());
+        }
+
+        [Fact]
+        public void StateConditionFromDialogIsKeptAfterSaveAndReload()
+        {
+            DBSource dbs = TestDb.LoginAdmin();
+            string code = TestDb.Unique("WF");
+            DefWorkFlow def = new DefWorkFlow { O_Code = code, O_Description = "wf" };
+            def.dBSource = dbs;
+            def.StatusNew = true;
+            Assert.True(def.SaveData());
+            DefWorkState draft = def.NewDefWorkState("DRAFT", "draft", "", "", "", 0, false);
+            def.NewDefWorkState("END", "end", "", "", "", 0, false);
+            Assert.True(def.SaveData());
+
+            // The add button opens fmStateCondition on the shown state; OK saves the condition.
+            ucDWFInfo uc = new ucDWFInfo(draft);
+            Answer<fmStateCondition>(fm =>
+            {
+                F<TextBox>(fm, "txtKeyWord").Text = "$(PROJECTCODE)";
+                F<TextBox>(fm, "txtValue").Text = "P1";
+                F<ComboBox>(fm, "cmbState").SelectedIndex = 1;
+                F<Button>(fm, "btnOK").PerformClick();
+            });
+            Call(uc, "btnAddCondition_Click", null, EventArgs.Empty);
+            Assert.Single(F<ListView>(uc, "lsvCondition").Items);
+
+            DefWorkState back = TestDb.LoginAdmin().GetDefWorkFlowByCode(code).DefWorkStateList.Single(s => s.O_Code == "DRAFT");
+            uc.ShowDefWorkStateInfo(back);
+            ListViewItem item = F<ListView>(uc, "lsvCondition").Items.Cast<ListViewItem>().Single();
+            Assert.Equal(new[] { "$(PROJECTCODE)", "P1", "END", "end", "1" }, item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
+        }
+    }
+}
