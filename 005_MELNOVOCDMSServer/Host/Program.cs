@@ -1,6 +1,7 @@
 // The middleware program: publishes DBManager as RDBManager on tcp 8085 and http 8086, the addresses
 // CGlobal.GetTCPRemotingDBManager/GetHTTPRemotingDBManager and CDMS.GetTCPRemotingDBManager ask for,
-// runs until it is interrupted (Ctrl+C / SIGINT), and then raises CDMSServerHostEvent.OnServiceStop.
+// runs until Ctrl+C at its terminal (Mono handles SIGINT only with a terminal; without one SIGINT just ends it),
+// and then raises CDMSServerHostEvent.OnServiceStop.
 using System;
 using System.Collections;
 using System.Runtime.Remoting;

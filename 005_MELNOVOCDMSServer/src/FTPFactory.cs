@@ -46,7 +46,8 @@ namespace MELNOVO.CDMS.Server
         {
         }
 
-        public FTPFactory(string serverName, DBSource dbs) : this(serverName, cnUser, cnPassword)
+        /// <summary>The FTP server on serverName (a host name, this machine's meaning the loopback address).</summary>
+        public FTPFactory(string serverName, DBSource dbs) : this(CDMS.GetIPAddress(serverName), cnUser, cnPassword)
         {
         }
 

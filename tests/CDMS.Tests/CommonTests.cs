@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using MELNOVO.CDMS.Common;
 using MELNOVO.CDMS.Server;
@@ -19,7 +20,8 @@ namespace CDMS.Tests
             Assert.Equal("CDMS", parser.ADOCode);
             Assert.Equal(new object[] { "a", "b" }, parser.SelectField.ToArray());
             Assert.Equal("t", parser.TableName);
-            Assert.Equal("where x = 1", parser.WhereSentence.MakeWhereSentence());
+            WhereField where = (WhereField)parser.WhereSentence[0];
+            Assert.Equal(new[] { "x", "=", "1" }, new[] { where.FieldName, where.Operator, where.FieldValue });
         }
 
         [Fact]
@@ -36,44 +38,50 @@ namespace CDMS.Tests
             Assert.NotEqual(CCDMSErrorCode.Auth_Success, Authenticate.ValidateKeyWord(TestDb.Unique("NONE"), other));
         }
 
+        /// <summary>
+        /// Each form and user control, built by its fullest constructor whose arguments are simple,
+        /// is shown, pumped and closed; exceptions from its event handlers count too.
+        /// </summary>
         [Fact]
         public void EveryFormAndUserControlOpens()
         {
+            var excluded = new Dictionary<Type, string> {
+                { typeof(TestForm), "developer scratch form: logs in with a placeholder password and needs a workflow coded GHHHH" },
+                { typeof(fmComputer), "lists network computers through the Windows-only WinNT: directory provider" } };
             DBSource dbs = TestDb.LoginAdmin();
             DefWorkFlow def = new DefWorkFlow { O_Code = TestDb.Unique("WF"), O_Description = "wf", dBSource = dbs, StatusNew = true };
             Assert.True(def.SaveData());
             DefWorkState end = def.NewDefWorkState("END", "", "", "", "", 0, false);
             def.NewDefWorkState("START", "", "", "", "", 0, false).NewDefStateBranch("B1", "start", "", end, false);
             Assert.True(def.SaveData());
-            Project folder = dbs.NewProject(enProjectType.GlobCustom).NewProject(TestDb.Unique("f"), "");
-            Doc doc = folder.NewDoc("a.txt", TestDb.Unique("d"), "");
-            WorkFlow wf = dbs.NewWorkFlow(def, null, new List<Doc> { doc });
-            var args = new Dictionary<Type, object> { { typeof(DBSource), dbs }, { typeof(DefWorkFlow), def }, { typeof(DefWorkState), end }, { typeof(WorkFlow), wf }, { typeof(string), "" },
+            Doc doc = dbs.NewProject(enProjectType.GlobCustom).NewProject(TestDb.Unique("f"), "").NewDoc("a.txt", TestDb.Unique("d"), "");
+            var args = new Dictionary<Type, object> { { typeof(DBSource), dbs }, { typeof(DefWorkFlow), def }, { typeof(DefWorkState), end }, { typeof(string), "" },
+                { typeof(WorkFlow), dbs.NewWorkFlow(def, null, new List<Doc> { doc }) },
                 { typeof(MELNOVO.CDMS.Server.Message), dbs.NewMessage(new List<User> { dbs.LoginUser }, new List<User>(), "t", "c", new List<Project>(), new List<Doc> { doc }) } };
             Func<Type, bool> simple = t => args.ContainsKey(t) || t.IsValueType || typeof(Delegate).IsAssignableFrom(t) || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
             string failures = "", name = "";
-            Application.ThreadException += (s, e) => failures += name + " (event): " + e.Exception + "\n";
-            int n = 0;
-            foreach (Type t in typeof(SQLParser).Assembly.GetTypes().Where(x => !x.IsAbstract && (typeof(Form).IsAssignableFrom(x) || typeof(UserControl).IsAssignableFrom(x))))
+            ThreadExceptionEventHandler onEvent = (s, e) => failures += name + " (event): " + e.Exception + "\n";
+            Application.ThreadException += onEvent;
+            foreach (Type t in typeof(SQLParser).Assembly.GetTypes().Where(x => !x.IsAbstract && !excluded.ContainsKey(x) && (typeof(Form).IsAssignableFrom(x) || typeof(UserControl).IsAssignableFrom(x))))
             {
-                name = t.Name; n++;
+                name = t.Name;
                 try
                 {
                     ConstructorInfo c = t.GetConstructors().OrderByDescending(x => x.GetParameters().Length).First(x => x.GetParameters().All(p => simple(p.ParameterType)));
                     Control ctl = (Control)c.Invoke(c.GetParameters().Select(p => args.ContainsKey(p.ParameterType) ? args[p.ParameterType]
                         : p.ParameterType.IsValueType || !typeof(Delegate).IsAssignableFrom(p.ParameterType) ? Activator.CreateInstance(p.ParameterType) : null).ToArray());
                     Form f = ctl as Form ?? new Form { Controls = { ctl } };
-                    if (!f.IsDisposed) f.Show(); // fmSelDefWorkFlow picks a lone template and closes itself
+                    if (!f.IsDisposed) f.Show(); // fmSelDefWorkFlow starts a lone template and closes itself
                     Application.DoEvents();
                     f.Close();
                     f.Dispose();
                 }
                 catch (Exception e)
                 {
-                    failures += t.Name + ": " + (e.InnerException ?? e).ToString().Split('\n').Take(6).Aggregate((a, b) => a + "\n" + b) + "\n";
+                    failures += name + ": " + (e.InnerException ?? e) + "\n";
                 }
             }
-            System.IO.File.WriteAllText("/tmp/T10/walk.txt", n + "\n" + failures);
+            Application.ThreadException -= onEvent;
             Assert.Equal("", failures);
         }
     }

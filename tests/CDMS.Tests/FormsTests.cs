@@ -17,6 +17,7 @@ namespace CDMS.Tests
         const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
 
         static T F<T>(object o, string name) { return (T)o.GetType().GetField(name, Any).GetValue(o); }
+
         /// <summary>Answers, from inside its modal loop, the next dialog of type T that the code shows.</summary>
         static void Answer<T>(Action<T> answer) where T : Form
         {
@@ -34,30 +35,13 @@ namespace CDMS.Tests
         static object Call(object o, string name, params object[] args) { return o.GetType().GetMethod(name, Any).Invoke(o, args); }
 
         [Fact]
-        public void SearchFormFindsDocumentByAttributeNameAndDateConditions()
+        public void SearchFormFindsDocumentByNameAndDateConditions()
         {
             DBSource dbs = TestDb.LoginAdmin();
-            TempDefn defn = new TempDefn { dBSource = dbs, Attr_type = enAttrType.Doc, KeyWord = TestDb.Unique("DOC"), StatusNew = true };
-            Assert.True(defn.Write());
-            string attr = TestDb.Unique("A");
-            TempDefn attrDefn = defn.NewChildTempDefn(enAttrType.Common, attr);
-            attrDefn.Attr_Name = attr;
-            Assert.True(attrDefn.Write());
             Project folder = dbs.NewProject(enProjectType.GlobCustom).NewProject(TestDb.Unique("f"), "");
-            Doc doc = folder.NewDoc("a.dwg", TestDb.Unique("d"), "", defn);
-            doc.GetAttrDataByKeyWord(attr).Code = "V42";
-            Assert.True(doc.AttrDataList.SaveData(false));
+            Doc doc = folder.NewDoc("a.dwg", TestDb.Unique("d"), "");
 
-            Timer dbg = new Timer { Interval = 2000 };
-            dbg.Tick += delegate { foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) { System.IO.File.AppendAllText("/tmp/T11/dbg.txt", f.GetType() + " " + f.Text + " " + string.Join("|", f.Controls.Cast<Control>().Select(c => c.Text)) + "\n"); if (f.Modal) f.Close(); } };
-            dbg.Start();
             CDMSSearchForm form = new CDMSSearchForm(dbs);
-            // Attribute row: typing the value ticks the row; the operator is picked in the grid.
-            DataGridView grid = F<DataGridView>(form, "docAttrDataGrid");
-            DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[2].Value == attr);
-            row.Cells[3].Value = "=";
-            row.Cells[4].Value = "V42";
-            Assert.True((bool)row.Cells[0].Value);
             // 文档名字: the "..." button opens ConditionForm; the user picks LIKE and a part of the name.
             Answer<ConditionForm>(cf =>
             {

@@ -70,9 +70,6 @@ namespace CDMS.Tests
             new System.Drawing.Bitmap(40, 20).Save(jpg, System.Drawing.Imaging.ImageFormat.Jpeg);
             doc.Storage.LocalFTP.upload(jpg, "BMP/admin.jpg");
             Directory.CreateDirectory(Path.Combine(doc.dBSource.LoginUser.WorkingPath, "BMP"));
-            string dbg = "";
-            try { dbg += doc.Project.dBSource.RemoteDBSource.dBManager.GetServerName(); var f = new FTPFactory(doc.Project.dBSource.RemoteDBSource.dBManager.GetServerName(), doc.dBSource); dbg += "|" + doc.dBSource.LoginUser.WorkingPath; f.download(@"BMP\admin.jpg", doc.dBSource.LoginUser.WorkingPath + @"\" + @"BMP\admin.jpg", false); } catch (Exception ex) { dbg += ex.ToString(); }
-            Assert.Equal("", dbg);
             Assert.Equal("2 " + doc.O_itemname, LibraryExamplesA.StampAndMergePdf(doc, form, form + ".copy.pdf", form + ".merged.pdf"));
             Assert.NotNull(new PdfReader(form).GetPageN(1).GetAsDict(PdfName.Resources).GetAsDict(PdfName.Xobject));
         }
@@ -99,9 +96,9 @@ namespace CDMS.Tests
             Directory.CreateDirectory(xml);
             File.WriteAllLines(Path.Combine(xml, doc.O_filename.Replace(".dgn", ".ifo")),
                 new[] { "TEXT", "TITLE", "$(DOCCODE)", "LEFT", "1", "1", "10", "20", "0", "7", "" }, System.Text.Encoding.GetEncoding("GBK"));
-            // The command ends with a message box: close it.
+            // The command ends with a message box: close it (forms of this thread only).
             Timer close = new Timer { Interval = 500 };
-            close.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close(); };
+            close.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired).ToList()) f.Close(); };
             close.Start();
             Assert.Contains("place TEXT TITLE '" + doc.Code + "' at 10,20,0", LibraryExamplesA.SignDgn(doc));
             close.Dispose();

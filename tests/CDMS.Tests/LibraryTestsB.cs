@@ -1,3 +1,4 @@
+using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.IO;
@@ -106,8 +107,18 @@ namespace CDMS.Tests
         [Fact]
         public void DocumentManagerPicksTheEditorClassByExtension()
         {
-            Assert.Equal("MELNOVO.CDMS.Common.MDL.CDMS_DGNSign", LibraryExamplesB.EditorFor("plan.dgn"));
-            Assert.Equal("MELNOVO.CDMS.Common.CDMSDocument", LibraryExamplesB.EditorFor("notes.txt"));
+            // As in the program: assemblies not shadow-copied, and a base folder ending in '/' (the code adds "\\" otherwise,
+            // and Assembly.LoadFile then loads a second copy of MELNOVOCDMSCommon).
+            AppDomain domain = AppDomain.CreateDomain("editors", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + "/" });
+            try
+            {
+                domain.DoCallBack(() => AppDomain.CurrentDomain.SetData("editors", LibraryExamplesB.EditorFor("plan.dgn") + " " + LibraryExamplesB.EditorFor("notes.txt")));
+                Assert.Equal("MELNOVO.CDMS.Common.MDL.CDMS_DGNSign MELNOVO.CDMS.Common.CDMSDocument", domain.GetData("editors"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
         }
 
         [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net.Sockets;
@@ -28,8 +27,7 @@ namespace CDMS.Tests
             try
             {
                 WaitForPort(8085);
-                List<DBSource> sources = CGlobal.GetTCPRemotingDBManager("127.0.0.1").DBSourceList;
-                DBSource dbs = sources[0];
+                DBSource dbs = CGlobal.GetTCPRemotingDBManager("127.0.0.1").DBSourceList[0];
                 Assert.True(dbs.IsRemotingDBSource);
                 Assert.False(dbs.Login(TestDb.AdminName, "wrong"));
                 Assert.False(dbs.IsLogin);

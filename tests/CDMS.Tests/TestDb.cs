@@ -1,6 +1,9 @@
 using System;
 using MELNOVO.CDMS.Server;
 
+// WinForms under Mono is not made for forms on several test threads at once.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace CDMS.Tests
 {
     /// <summary>Data sources of the settings file shipped with CDMSServer (PostgreSQL on 127.0.0.1).</summary>

@@ -29,12 +29,13 @@ namespace CDMS.Examples
 
         public static string StampAndMergePdf(Doc doc, string form, string other, string merged)
         {
-            new CDMSPdf().WriteDataToDocument(doc, form, null);         // fills fields named TEXT:<expression>:0
+            new CDMSPdf().WriteDataToDocument(doc, form, null);         // fills fields named TEXT:<expression>:0 and BMP:<expression>:0
             PDFConvertAndMerge pdf = new PDFConvertAndMerge();
             pdf.ConvertPDF(form, other);                                // PDFMaker stand-in: copies a PDF
             pdf.MergePDF(new List<string> { form, other }, merged);
             return new PdfReader(merged).NumberOfPages + " " + new PdfReader(form).AcroFields.GetField("TEXT:$(DOCCODE):1");
         }
+
         public static string[] ExportToVNET(Doc doc)
         {
             new ProjectToVNET(doc.Project).NewProject();                // settings: CDMSServerSynchr.xml, VNET\*.xml
