@@ -70,6 +70,7 @@ namespace CDMS.Tests
             }
             finally
             {
+                Sql("cdms", "delete from dbo.CDMS_ADOCon where o_code = @p0", p3);
                 Sql("cdms", "drop database " + p3 + " with (force)");
             }
         }
