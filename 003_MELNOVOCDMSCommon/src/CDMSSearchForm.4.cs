@@ -256,13 +256,13 @@ namespace MELNOVO.CDMS.Common
                                                 (strCompare.ToLower() == "like" ?
                                         ("(o_projectno in (select @strFieldCode from @strTableName where " +
                                         "(DefnID = @DefnID AND (Code @Compare '%@Value%' OR " +
-                                        "Description @Compare '%@Value%')))").Replace("@strFieldCode", strTempDefnFieldCode).
+                                        "Description @Compare '%@Value%'))))").Replace("@strFieldCode", strTempDefnFieldCode).
                                                 Replace("@strTableName", strTempDefnTableName).Replace("@DefnID", tempDefn.ID.ToString()).
                                                Replace("@Compare", strCompare).Replace("@Value", strRuleContent)
                                         :
                                         ("(o_projectno in (select @strFieldCode from @strTableName where " +
                                         "(DefnID = @DefnID AND (Code @Compare '@Value' OR " +
-                                        "Description @Compare '@Value')))").Replace("@strFieldCode", strTempDefnFieldCode).
+                                        "Description @Compare '@Value'))))").Replace("@strFieldCode", strTempDefnFieldCode).
                                                 Replace("@strTableName", strTempDefnTableName).Replace("@DefnID", tempDefn.ID.ToString()).
                                                Replace("@Compare", strCompare).Replace("@Value", strRuleContent)
                                                 );
@@ -274,13 +274,13 @@ namespace MELNOVO.CDMS.Common
                                                 (strCompare.ToLower() == "like" ?
                                         ("(o_projectno in (select @strFieldCode from @strTableName where " +
                                         "(DefnID = @DefnID AND (Code @Compare '%@Value%' OR " +
-                                        "Description @Compare '%@Value%')))").Replace("@strFieldCode", strTempDefnFieldCode).
+                                        "Description @Compare '%@Value%'))))").Replace("@strFieldCode", strTempDefnFieldCode).
                                                 Replace("@strTableName", strTempDefnTableName).Replace("@DefnID", tempDefn.ID.ToString()).
                                                Replace("@Compare", strCompare).Replace("@Value", strRuleContent)
                                         :
                                         ("(o_projectno in (select @strFieldCode from @strTableName where " +
                                         "(DefnID = @DefnID AND (Code @Compare '@Value' OR " +
-                                        "Description @Compare '@Value')))").Replace("@strFieldCode", strTempDefnFieldCode).
+                                        "Description @Compare '@Value'))))").Replace("@strFieldCode", strTempDefnFieldCode).
                                                 Replace("@strTableName", strTempDefnTableName).Replace("@DefnID", tempDefn.ID.ToString()).
                                                Replace("@Compare", strCompare).Replace("@Value", strRuleContent)
                                                 );
@@ -607,13 +607,13 @@ namespace MELNOVO.CDMS.Common
                                                 (strCompare.ToLower() == "like" ?
                                         ("(o_itemno in (select @strFieldCode from @strTableName where " +
                                         "(DefnID = @DefnID AND (Code @Compare '%@Value%' OR " +
-                                        "Description @Compare '%@Value%')))").Replace("@strFieldCode", strTempDefnFieldCode).
+                                        "Description @Compare '%@Value%'))))").Replace("@strFieldCode", strTempDefnFieldCode).
                                                 Replace("@strTableName", strTempDefnTableName).Replace("@DefnID", tempDefn.ID.ToString()).
                                                Replace("@Compare", strCompare).Replace("@Value", strRuleContent)
                                         :
                                         ("(o_itemno in (select @strFieldCode from @strTableName where " +
                                         "(DefnID = @DefnID AND (Code @Compare '@Value' OR " +
-                                        "Description @Compare '@Value')))").Replace("@strFieldCode", strTempDefnFieldCode).
+                                        "Description @Compare '@Value'))))").Replace("@strFieldCode", strTempDefnFieldCode).
                                                 Replace("@strTableName", strTempDefnTableName).Replace("@DefnID", tempDefn.ID.ToString()).
                                                Replace("@Compare", strCompare).Replace("@Value", strRuleContent)
                                                 );
@@ -625,13 +625,13 @@ namespace MELNOVO.CDMS.Common
                                                 (strCompare.ToLower() == "like" ?
                                         ("(o_itemno in (select @strFieldCode from @strTableName where " +
                                         "(DefnID = @DefnID AND (Code @Compare '%@Value%' OR " +
-                                        "Description @Compare '%@Value%')))").Replace("@strFieldCode", strTempDefnFieldCode).
+                                        "Description @Compare '%@Value%'))))").Replace("@strFieldCode", strTempDefnFieldCode).
                                                 Replace("@strTableName", strTempDefnTableName).Replace("@DefnID", tempDefn.ID.ToString()).
                                                Replace("@Compare", strCompare).Replace("@Value", strRuleContent)
                                         :
                                         ("(o_itemno in (select @strFieldCode from @strTableName where " +
                                         "(DefnID = @DefnID AND (Code @Compare '@Value' OR " +
-                                        "Description @Compare '@Value')))").Replace("@strFieldCode", strTempDefnFieldCode).
+                                        "Description @Compare '@Value'))))").Replace("@strFieldCode", strTempDefnFieldCode).
                                                 Replace("@strTableName", strTempDefnTableName).Replace("@DefnID", tempDefn.ID.ToString()).
                                                Replace("@Compare", strCompare).Replace("@Value", strRuleContent)
                                                 );

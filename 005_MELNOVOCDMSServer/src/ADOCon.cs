@@ -154,7 +154,9 @@ namespace MELNOVO.CDMS.Server
                             if (table == null)
                                 list.Add(table = new DataBaseTable(name));
                             table.FieldNameList.Add(Convert.ToString(row["COLUMN_NAME"]));
-                            table.FieldTypeList.Add(Convert.ToString(row[typeColumn]));
+                            string type = Convert.ToString(row[typeColumn]);
+                            // Npgsql names text and date types its own way; callers quote values by the SQL Server names.
+                            table.FieldTypeList.Add(type == "varchar" ? "nvarchar" : type == "bpchar" ? "nchar" : type.StartsWith("timestamp") || type == "date" ? "datetime" : type);
                         }
                     }
                     mTableList = list;

@@ -35,21 +35,34 @@ namespace CDMS.Tests
         static object Call(object o, string name, params object[] args) { return o.GetType().GetMethod(name, Any).Invoke(o, args); }
 
         [Fact]
-        public void SearchFormFindsDocumentByNameAndDateConditions()
+        public void SearchFormFindsDocumentByAttributeNameAndDateConditions()
         {
             DBSource dbs = TestDb.LoginAdmin();
+            TempDefn defn = new TempDefn { dBSource = dbs, Attr_type = enAttrType.Doc, KeyWord = TestDb.Unique("DOC"), StatusNew = true };
+            Assert.True(defn.Write());
+            TempDefn part = defn.NewChildTempDefn(enAttrType.Common, "PART");
+            part.Attr_Name = TestDb.Unique("part");
+            Assert.True(part.Write());
             Project folder = dbs.NewProject(enProjectType.GlobCustom).NewProject(TestDb.Unique("f"), "");
-            Doc doc = folder.NewDoc("a.dwg", TestDb.Unique("d"), "");
+            string name = TestDb.Unique("d");
+            Doc doc = folder.NewDoc("a.dwg", name + "a", "", defn);
+            folder.NewDoc("b.dwg", name + "b", "", defn);
+            doc.GetAttrDataByKeyWord("PART").Code = "P1";
+            Assert.True(doc.AttrDataList.SaveData(false));
 
             CDMSSearchForm form = new CDMSSearchForm(dbs);
-            // 文档名字: the "..." button opens ConditionForm; the user picks LIKE and a part of the name.
+            // 文档名字: the "..." button opens ConditionForm; the user picks LIKE and the name both documents share.
             Answer<ConditionForm>(cf =>
             {
                 F<ComboBox>(cf, "cbKey").Text = "LIKE";
-                F<TextBox>(cf, "txtValue").Text = doc.O_itemname.Substring(1);
+                F<TextBox>(cf, "txtValue").Text = name;
                 F<Button>(cf, "btnOK").PerformClick();
             });
             Call(form, "OnButtonSetDocSearchData", F<Button>(form, "btSetDocName"), null);
+            // The attribute's row: a typed value ticks it; "=" P1 leaves only the first document.
+            DataGridViewRow row = F<DataGridView>(form, "docAttrDataGrid").Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[2].Value == part.Attr_Name);
+            row.Cells[3].Value = "=";
+            row.Cells[4].Value = "P1";
             // 创建时间: picking BETWEEN opens DateTimeForm for the range.
             ComboBox createTimeKey = F<ComboBox>(form, "docCreateTimeConditionCB");
             Action<int> pickDates = days =>
