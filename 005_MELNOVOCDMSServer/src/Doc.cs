@@ -182,13 +182,6 @@ namespace MELNOVO.CDMS.Server
             set { if (SetRef(ref _WorkFlow, value, "WorkFlow")) _O_WorkFlowno = value != null ? (int?)value.O_WorkFlowno : null; }
         }
 
-        private T Own<T>(T entity) where T : Table
-        {
-            if (entity != null && entity.dBSource == null)
-                entity.dBSource = dBSource;
-            return entity;
-        }
-
         private bool SetRef<T>(ref EntityRef<T> reference, T value, string name) where T : class
         {
             if (reference.Entity == value && reference.HasLoadedOrAssignedValue)
@@ -210,31 +203,6 @@ namespace MELNOVO.CDMS.Server
             if (PropertyChanged != null)
                 PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             StatusModify = true;
-        }
-
-        /// <summary>
-        /// Runs a query under the console mutex, gives every row the owner's dBSource and returns an
-        /// empty list when the query fails. Shared by the workflow entities.
-        /// </summary>
-        internal static List<T> QueryList<T>(Table owner, Func<IEnumerable<T>> query) where T : Table
-        {
-            owner.dBSource.muxConsole.WaitOne();
-            try
-            {
-                List<T> list = query().ToList();
-                foreach (T t in list)
-                    t.dBSource = owner.dBSource;
-                return list;
-            }
-            catch (Exception e)
-            {
-                owner.dBSource.CDMSLog(enLogLevel.Error, "  Class:" + owner.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, owner.dBSource.IsDebug ? e.ToString() : e.Message);
-                return new List<T>();
-            }
-            finally
-            {
-                owner.dBSource.muxConsole.ReleaseMutex();
-            }
         }
 
         public override bool Write()
@@ -457,7 +425,7 @@ namespace MELNOVO.CDMS.Server
             {
                 if (mWorkFlowList == null)
                 {
-                    mWorkFlowList = QueryList(this, () => dBSource.DContext.WorkFlow.SelectMany(WF => dBSource.DContext.Attach, (WF, AT) => new { WF, AT })
+                    mWorkFlowList = dBSource.Bind(dBSource.DContext.WorkFlow.SelectMany(WF => dBSource.DContext.Attach, (WF, AT) => new { WF, AT })
                         .Where(h => h.AT.O_typeno == enAttachFileType.WorkFlow && h.AT.O_itemno == h.WF.O_WorkFlowno && h.AT.O_inote == O_itemno && h.WF.O_WorkFlowStatus != enWorkFlowStatus.Delete)
                         .OrderBy(h => h.WF.O_WorkFlowno).Select(h => h.WF));
                     if (WorkFlow != null && !mWorkFlowList.Contains(WorkFlow))
@@ -475,7 +443,7 @@ namespace MELNOVO.CDMS.Server
                 if (O_shortDocID == null || O_shortDocID <= 0)
                     return null;
                 int no = O_shortDocID.Value;
-                return QueryList(this, () => dBSource.DContext.Doc.Where(d => d.O_itemno == no)).FirstOrDefault();
+                return dBSource.Bind(dBSource.DContext.Doc.Where(d => d.O_itemno == no)).FirstOrDefault();
             }
         }
 
@@ -486,7 +454,7 @@ namespace MELNOVO.CDMS.Server
             get
             {
                 if (mShortDocList == null)
-                    mShortDocList = QueryList(this, () => dBSource.DContext.Doc.Where(d => d.O_shortDocID == O_itemno && d.O_dmsstatus != enDocStatus.Delete));
+                    mShortDocList = dBSource.Bind(dBSource.DContext.Doc.Where(d => d.O_shortDocID == O_itemno && d.O_dmsstatus != enDocStatus.Delete));
                 return mShortDocList;
             }
         }
@@ -499,7 +467,7 @@ namespace MELNOVO.CDMS.Server
             {
                 if (mDocVersionList == null)
                     mDocVersionList = string.IsNullOrEmpty(O_docguid) ? new List<Doc> { this }
-                        : QueryList(this, () => dBSource.DContext.Doc.Where(d => d.O_docguid == O_docguid && d.O_dmsstatus != enDocStatus.Delete).OrderBy(d => d.O_itemno));
+                        : dBSource.Bind(dBSource.DContext.Doc.Where(d => d.O_docguid == O_docguid && d.O_dmsstatus != enDocStatus.Delete).OrderBy(d => d.O_itemno));
                 return mDocVersionList;
             }
         }
@@ -513,7 +481,7 @@ namespace MELNOVO.CDMS.Server
         /// <summary>The attached files of the document (AttachDoc rows of its folder with O_itemno1 the document).</summary>
         public List<Attach> AttachList
         {
-            get { return QueryList(this, () => dBSource.DContext.Attach.Where(a => a.O_itemno == O_projectno && a.O_itemno1 == O_itemno && a.O_typeno == enAttachFileType.AttachDoc)); }
+            get { return dBSource.Bind(dBSource.DContext.Attach.Where(a => a.O_itemno == O_projectno && a.O_itemno1 == O_itemno && a.O_typeno == enAttachFileType.AttachDoc)); }
         }
 
         /// <summary>The next version: trailing digits count up ("A09" gives "A10"), a last letter steps ("B" gives "C"); none gives "1".</summary>

@@ -182,13 +182,6 @@ namespace MELNOVO.CDMS.Server
             }
         }
 
-        private T Own<T>(T entity) where T : Table
-        {
-            if (entity != null && entity.dBSource == null)
-                entity.dBSource = dBSource;
-            return entity;
-        }
-
         private bool SetRef<T>(ref EntityRef<T> reference, T value, string name) where T : class
         {
             if (reference.Entity == value && reference.HasLoadedOrAssignedValue)

@@ -11,6 +11,14 @@ namespace MELNOVO.CDMS.Server
     {
         public DBSource dBSource;
 
+        /// <summary>An associated entity the data context loaded, bound to this entity's source.</summary>
+        protected T Own<T>(T entity) where T : Table
+        {
+            if (entity != null && entity.dBSource == null)
+                entity.dBSource = dBSource;
+            return entity;
+        }
+
         // Only code that creates a record sets StatusNew (NewXxx factories); rows the data
         // context loads never do, so they are not new and need no hook.
         private bool mNew;

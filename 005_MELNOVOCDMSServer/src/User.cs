@@ -159,7 +159,7 @@ namespace MELNOVO.CDMS.Server
             get
             {
                 if (mGroupList == null)
-                    mGroupList = Doc.QueryList(this, () => dBSource.DContext.Group.SelectMany(g => dBSource.DContext.Groupm, (g, gm) => new { g, gm })
+                    mGroupList = dBSource.Bind(dBSource.DContext.Group.SelectMany(g => dBSource.DContext.Groupm, (g, gm) => new { g, gm })
                         .Where(h => h.gm.O_groupno == h.g.O_groupno && h.gm.O_memtype == enUserGroupMeberType.User && h.gm.O_memberno == O_userno)
                         .Select(h => h.g));
                 return mGroupList;
@@ -175,7 +175,7 @@ namespace MELNOVO.CDMS.Server
             get
             {
                 if (mNoReadMessageList == null)
-                    mNoReadMessageList = Doc.QueryList(this, () => dBSource.DContext.MsgUser.Where(m => m.UserID == O_userno && m.ReadDate == null));
+                    mNoReadMessageList = dBSource.Bind(dBSource.DContext.MsgUser.Where(m => m.UserID == O_userno && m.ReadDate == null));
                 return mNoReadMessageList;
             }
         }
@@ -186,7 +186,7 @@ namespace MELNOVO.CDMS.Server
             get
             {
                 if (mReadedMessageList == null)
-                    mReadedMessageList = Doc.QueryList(this, () => dBSource.DContext.MsgUser.Where(m => m.UserID == O_userno && m.ReadDate != null));
+                    mReadedMessageList = dBSource.Bind(dBSource.DContext.MsgUser.Where(m => m.UserID == O_userno && m.ReadDate != null));
                 return mReadedMessageList;
             }
         }

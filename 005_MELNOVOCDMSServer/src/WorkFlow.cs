@@ -85,13 +85,6 @@ namespace MELNOVO.CDMS.Server
         [Association(Name="FK_WorkFlow_WorkState", Storage="_CuWorkState", ThisKey="O_StateNo", OtherKey="O_stateno", IsForeignKey=true)]
         public WorkState CuWorkState { get { return Own(_CuWorkState.Entity); } }
 
-        private T Own<T>(T entity) where T : Table
-        {
-            if (entity != null && entity.dBSource == null)
-                entity.dBSource = dBSource;
-            return entity;
-        }
-
         protected virtual void SendPropertyChanging()
         {
             if (PropertyChanging != null)
@@ -232,7 +225,7 @@ namespace MELNOVO.CDMS.Server
             get
             {
                 if (mDocList == null)
-                    mDocList = Doc.QueryList(this, () => dBSource.DContext.Doc.Where(d => d.O_WorkFlowno == O_WorkFlowno && d.O_dmsstatus != enDocStatus.Delete).OrderBy(d => d.O_itemno));
+                    mDocList = dBSource.Bind(dBSource.DContext.Doc.Where(d => d.O_WorkFlowno == O_WorkFlowno && d.O_dmsstatus != enDocStatus.Delete).OrderBy(d => d.O_itemno));
                 return mDocList;
             }
         }
@@ -243,7 +236,7 @@ namespace MELNOVO.CDMS.Server
         /// <summary>Removes the Attach rows that attach the document to this workflow.</summary>
         public bool DeleteDoc(Doc doc)
         {
-            List<Attach> list = Doc.QueryList(this, () => dBSource.DContext.Attach.Where(a => a.O_typeno == enAttachFileType.WorkFlow && a.O_itemno == O_WorkFlowno && a.O_inote == doc.O_itemno));
+            List<Attach> list = dBSource.Bind(dBSource.DContext.Attach.Where(a => a.O_typeno == enAttachFileType.WorkFlow && a.O_itemno == O_WorkFlowno && a.O_inote == doc.O_itemno));
             foreach (Attach a in list)
             {
                 if (!a.Delete())
@@ -258,7 +251,7 @@ namespace MELNOVO.CDMS.Server
             get
             {
                 if (mWorkStateList == null)
-                    mWorkStateList = Doc.QueryList(this, () => dBSource.DContext.WorkState.Where(ws => ws.O_WorkFlowNo == O_WorkFlowno).OrderBy(ws => ws.O_stateno));
+                    mWorkStateList = dBSource.Bind(dBSource.DContext.WorkState.Where(ws => ws.O_WorkFlowNo == O_WorkFlowno).OrderBy(ws => ws.O_stateno));
                 return mWorkStateList;
             }
         }
@@ -272,7 +265,7 @@ namespace MELNOVO.CDMS.Server
                 if (mAllWorkAuditList == null)
                 {
                     List<int> states = WorkStateList.Select(ws => ws.O_stateno).ToList();
-                    mAllWorkAuditList = Doc.QueryList(this, () => dBSource.DContext.WorkAudit.Where(wa => states.Contains(wa.O_WorkStateNo)));
+                    mAllWorkAuditList = dBSource.Bind(dBSource.DContext.WorkAudit.Where(wa => states.Contains(wa.O_WorkStateNo)));
                 }
                 return mAllWorkAuditList;
             }
@@ -325,7 +318,7 @@ namespace MELNOVO.CDMS.Server
             get
             {
                 enActionType[] types = { enActionType.WorkFlowCreate, enActionType.WorkFlowModify, enActionType.WorkFlowReBack, enActionType.WorkFlowDelete };
-                return Doc.QueryList(this, () => dBSource.DContext.Audit.Where(a => a.O_objno == O_WorkFlowno && types.Contains(a.O_actiontype)).OrderBy(a => a.O_acttime));
+                return dBSource.Bind(dBSource.DContext.Audit.Where(a => a.O_objno == O_WorkFlowno && types.Contains(a.O_actiontype)).OrderBy(a => a.O_acttime));
             }
         }
 
@@ -340,7 +333,7 @@ namespace MELNOVO.CDMS.Server
         /// <summary>The workflows other than this one that the document is attached to.</summary>
         public List<WorkFlow> HistoryWorkflowList(int docID)
         {
-            List<Attach> list = Doc.QueryList(this, () => dBSource.DContext.Attach.Where(a => a.O_typeno == enAttachFileType.WorkFlow && a.O_inote == docID && a.O_itemno != O_WorkFlowno));
+            List<Attach> list = dBSource.Bind(dBSource.DContext.Attach.Where(a => a.O_typeno == enAttachFileType.WorkFlow && a.O_inote == docID && a.O_itemno != O_WorkFlowno));
             return list.Select(a => dBSource.GetWorkFlowByID(a.O_itemno)).Where(w => w != null && w.O_WorkFlowStatus != enWorkFlowStatus.Delete).Distinct().ToList();
         }
 

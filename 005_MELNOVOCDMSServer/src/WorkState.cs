@@ -62,13 +62,6 @@ namespace MELNOVO.CDMS.Server
         [Association(Name="FK_WorkState_DefWorkState", Storage="_DefWorkState", ThisKey="O_DefStateNo", OtherKey="O_No", IsForeignKey=true)]
         public DefWorkState DefWorkState { get { return Own(_DefWorkState.Entity); } }
 
-        private T Own<T>(T entity) where T : Table
-        {
-            if (entity != null && entity.dBSource == null)
-                entity.dBSource = dBSource;
-            return entity;
-        }
-
         protected virtual void SendPropertyChanging()
         {
             if (PropertyChanging != null)
@@ -167,7 +160,7 @@ namespace MELNOVO.CDMS.Server
         {
             get
             {
-                WorkStateBranch branch = Doc.QueryList(this, () => dBSource.DContext.WorkStateBranch.Where(b => b.O_NextStateNo == O_stateno)).FirstOrDefault();
+                WorkStateBranch branch = dBSource.Bind(dBSource.DContext.WorkStateBranch.Where(b => b.O_NextStateNo == O_stateno)).FirstOrDefault();
                 return branch != null ? branch.workState : null;
             }
         }
@@ -181,7 +174,7 @@ namespace MELNOVO.CDMS.Server
             get
             {
                 if (mWorkUserList == null)
-                    mWorkUserList = Doc.QueryList(this, () => dBSource.DContext.WorkUser.Where(wu => wu.O_stateno == O_stateno).OrderBy(wu => wu.O_indx));
+                    mWorkUserList = dBSource.Bind(dBSource.DContext.WorkUser.Where(wu => wu.O_stateno == O_stateno).OrderBy(wu => wu.O_indx));
                 return mWorkUserList;
             }
         }
@@ -200,7 +193,7 @@ namespace MELNOVO.CDMS.Server
             get
             {
                 if (mworkStateBranchList == null)
-                    mworkStateBranchList = Doc.QueryList(this, () => dBSource.DContext.WorkStateBranch.Where(b => b.O_stateno == O_stateno).OrderBy(b => b.O_No));
+                    mworkStateBranchList = dBSource.Bind(dBSource.DContext.WorkStateBranch.Where(b => b.O_stateno == O_stateno).OrderBy(b => b.O_No));
                 return mworkStateBranchList;
             }
         }
@@ -212,7 +205,7 @@ namespace MELNOVO.CDMS.Server
             {
                 if (mWorkAuditList == null)
                 {
-                    mWorkAuditList = Doc.QueryList(this, () => dBSource.DContext.WorkAudit.Where(wa => wa.O_WorkStateNo == O_stateno));
+                    mWorkAuditList = dBSource.Bind(dBSource.DContext.WorkAudit.Where(wa => wa.O_WorkStateNo == O_stateno));
                     foreach (WorkAudit wa in mWorkAuditList)
                         wa.workUser = WorkUserList.Find(wu => wu.O_userno == wa.O_CheckerID);
                 }
@@ -253,7 +246,7 @@ namespace MELNOVO.CDMS.Server
         {
             get
             {
-                return Doc.QueryList(this, () => dBSource.DContext.Audit.Where(a => a.O_actiontype == enActionType.WorkFlowModify && a.O_objno == O_WorkFlowNo && a.O_objno1 == O_stateno))
+                return dBSource.Bind(dBSource.DContext.Audit.Where(a => a.O_actiontype == enActionType.WorkFlowModify && a.O_objno == O_WorkFlowNo && a.O_objno1 == O_stateno))
                     .Select(a => new WorkStateHistory { CheckUser = dBSource.GetUserByID(a.O_userno) }).ToList();
             }
         }

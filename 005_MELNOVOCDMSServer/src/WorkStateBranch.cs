@@ -71,13 +71,6 @@ namespace MELNOVO.CDMS.Server
         [Association(Name="FK_WorkStateBranch_NextWorkState", Storage="_NextWorkState", ThisKey="O_NextStateNo", OtherKey="O_stateno", IsForeignKey=true)]
         public WorkState NextWorkState { get { return Own(_NextWorkState.Entity); } }
 
-        private T Own<T>(T entity) where T : Table
-        {
-            if (entity != null && entity.dBSource == null)
-                entity.dBSource = dBSource;
-            return entity;
-        }
-
         protected virtual void SendPropertyChanging()
         {
             if (PropertyChanging != null)

@@ -69,13 +69,6 @@ namespace MELNOVO.CDMS.Server
             internal set { _workStateBranch.Entity = value; O_branchno = value != null ? value.O_No : (int?)null; }
         }
 
-        private T Own<T>(T entity) where T : Table
-        {
-            if (entity != null && entity.dBSource == null)
-                entity.dBSource = dBSource;
-            return entity;
-        }
-
         protected virtual void SendPropertyChanging()
         {
             if (PropertyChanging != null)
@@ -170,7 +163,7 @@ namespace MELNOVO.CDMS.Server
             {
                 if (mWorkAuditList == null)
                 {
-                    mWorkAuditList = Doc.QueryList(this, () => dBSource.DContext.WorkAudit.Where(wa => wa.O_WorkStateNo == O_stateno && wa.O_CheckerID == O_userno));
+                    mWorkAuditList = dBSource.Bind(dBSource.DContext.WorkAudit.Where(wa => wa.O_WorkStateNo == O_stateno && wa.O_CheckerID == O_userno));
                     mWorkAuditList.ForEach(wa => wa.workUser = this);
                 }
                 return mWorkAuditList;
