@@ -28,7 +28,7 @@ namespace MELNOVO.CDMS.Common
                 new MenuButton("btSearch", "查找", null, OnSearch),
                 new MenuButton("btBrowse", "浏览", null, delegate { new MiniClient(new List<DBSource> { curDBSource }, MiniClient.enMiniClientFormType.SelectDocs, MiniClient.enMiniClientSelType.Multi).ShowDialog(); }),
                 new MenuButton("btSave", "保存文件", null, delegate { new MiniClient(new List<DBSource> { curDBSource }, MiniClient.enMiniClientFormType.Save, MiniClient.enMiniClientSelType.Single).ShowDialog(); }),
-                new MenuButton("btRecycle", "回收站", null, delegate { new RecycleForm(curDBSource).ShowDialog(); }) });
+                new MenuButton("btRecycle", "回收站", null, delegate { new RecycleForm(curDBSource); }) });
             AccordionItem msgItem = new AccordionItem("msgItem", "消息", null);
             msgItem.SubItems.AddRange(new DevComponents.DotNetBar.BaseItem[] {
                 new MenuButton("btInbox", "收件箱", null, OnInbox),
@@ -118,7 +118,7 @@ namespace MELNOVO.CDMS.Common
                 return;
             }
             fmSelDefWorkFlow fm = new fmSelDefWorkFlow(curDBSource, docs.Cast<object>().ToList());
-            if (fm.ShowDialog() != DialogResult.OK || fm.selDefWorkFlow == null) return;
+            if (fm.selDefWorkFlow == null && (fm.ShowDialog() != DialogResult.OK || fm.selDefWorkFlow == null)) return;
             WorkFlow wf = curDBSource.NewWorkFlow(fm.selDefWorkFlow, docs[0].Project, docs);
             if (wf != null) WorkFlowEvent.OpenANewWorkFlowForm(wf);
         }
@@ -135,7 +135,7 @@ namespace MELNOVO.CDMS.Common
         private void OnDefWorkFlow(object sender, EventArgs e)
         {
             fmSelDefWorkFlow fm = new fmSelDefWorkFlow(curDBSource);
-            if (fm.ShowDialog() != DialogResult.OK || fm.selDefWorkFlow == null) return;
+            if (fm.selDefWorkFlow == null && (fm.ShowDialog() != DialogResult.OK || fm.selDefWorkFlow == null)) return;
             Form form = new Form { Text = "流程定义 - " + fm.selDefWorkFlow.ToString, Width = 900, Height = 600 };
             form.Controls.Add(new DefWorkFlowCtrl(fm.selDefWorkFlow) { Dock = DockStyle.Fill });
             form.Show(this);
