@@ -63,6 +63,13 @@ namespace CDMS.Examples
             return found.ToArray();
         }
 
+        public static string[] LogInFromClientSettings(string settingsFile)
+        {
+            // <CDMS><MClient><Server hostname=".." remote=".."><dbsource code=".." userid=".." pwd=".."/>: logs in to each listed source
+            MClientConfig config = new MClientConfig(settingsFile);
+            return config.DBSourceList.Select(s => s.DBSourceCode + " " + s.LoginUser.O_username + (s.IsRemotingDBSource ? " remote" : " local")).ToArray();
+        }
+
         public static string EditAttribute(Doc doc, string keyWord, string value)
         {
             AttrDataCtrl editor = new AttrDataCtrl(doc.GetAttrDataByKeyWord(keyWord)) { Dock = DockStyle.Fill };
