@@ -1,11 +1,15 @@
 // Stands in for Acrobat's COM interop (namespace Acrobat) and PDFMaker's (PDFMAKERAPILib); no Acrobat
-// runs. AcroPDDoc opens a PDF file and counts its pages from the page objects in the file; pages are A4
-// sized and no text can be selected (CreateTextSelect gives null), so region text matches in
-// PDFSign.cs find nothing. PDFMakerApp.CreatePDF copies a source that already is a PDF and returns a
+// runs. AcroPDDoc opens a PDF file with the PdfPig package, which reads its pages, their sizes and
+// annotations, and the words on them with their positions: CreateTextSelect selects the words whose
+// middle lies in the rectangle (PDF user space, origin bottom left, Top above bottom), as PDFSign.cs
+// matches a region's text. PDFMakerApp.CreatePDF copies a source that already is a PDF and returns a
 // failure code for anything else. Only the members PDFSign.cs and PDFConvertAndMerge.cs use.
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
-using System.Text.RegularExpressions;
+using UglyToad.PdfPig;
+using UglyToad.PdfPig.Content;
 
 namespace Acrobat
 {
@@ -27,33 +31,45 @@ namespace Acrobat
 
     public class AcroPDTextSelect
     {
-        public int GetNumText() { return 0; }
-        public string GetText(int nTextIndex) { return ""; }
+        private readonly List<string> words;
+        internal AcroPDTextSelect(List<string> words) { this.words = words; }
+        public int GetNumText() { return words.Count; }
+        public string GetText(int nTextIndex) { return words[nTextIndex]; }
     }
 
     public class AcroPDPage
     {
-        public int GetNumAnnots() { return 0; }
-        public object GetSize() { return new AcroPoint { x = 595, y = 842 }; }
+        private readonly Page page;
+        internal AcroPDPage(Page page) { this.page = page; }
+        public int GetNumAnnots() { return page.ExperimentalAccess.GetAnnotations().Count(); }
+        public object GetSize() { return new AcroPoint { x = (short)page.Width, y = (short)page.Height }; }
     }
 
     public class AcroPDDoc
     {
-        private int pages = -1;
+        private PdfDocument pdf;
 
         public bool Open(string szFullPath)
         {
-            if (!File.Exists(szFullPath)) return false;
-            string text = Encoding.GetEncoding("ISO-8859-1").GetString(File.ReadAllBytes(szFullPath));
-            if (!text.StartsWith("%PDF")) return false;
-            pages = Regex.Matches(text, @"/Type\s*/Page(?![s\w])").Count;
+            Close();
+            try { pdf = PdfDocument.Open(File.ReadAllBytes(szFullPath)); }
+            catch (IOException) { return false; }
+            catch (UglyToad.PdfPig.Core.PdfDocumentFormatException) { return false; }
             return true;
         }
 
-        public bool Close() { pages = -1; return true; }
-        public int GetNumPages() { return pages; }
-        public object AcquirePage(int nPage) { return nPage >= 0 && nPage < pages ? new AcroPDPage() : null; }
-        public object CreateTextSelect(int nPage, AcroRect iAcroRect) { return null; }
+        public bool Close() { pdf?.Dispose(); pdf = null; return true; }
+        public int GetNumPages() { return pdf == null ? -1 : pdf.NumberOfPages; }
+        /// <summary>nPage counts from 0.</summary>
+        public object AcquirePage(int nPage) { return nPage >= 0 && nPage < GetNumPages() ? new AcroPDPage(pdf.GetPage(nPage + 1)) : null; }
+
+        public object CreateTextSelect(int nPage, AcroRect iAcroRect)
+        {
+            if (nPage < 0 || nPage >= GetNumPages()) return null;
+            return new AcroPDTextSelect(pdf.GetPage(nPage + 1).GetWords().Where(w =>
+                w.BoundingBox.Centroid.X >= iAcroRect.Left && w.BoundingBox.Centroid.X <= iAcroRect.right
+                && w.BoundingBox.Centroid.Y >= iAcroRect.bottom && w.BoundingBox.Centroid.Y <= iAcroRect.Top).Select(w => w.Text).ToList());
+        }
     }
 
     public class AcroPDDocClass : AcroPDDoc { }

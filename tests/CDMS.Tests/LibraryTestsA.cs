@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using System.Linq;
 using CDMS.Examples;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
+using MELNOVO.CDMS.Common.PDFSign;
 using MELNOVO.CDMS.Server;
 using Xunit;
 using MSProject = Microsoft.Office.Interop.MSProject;
@@ -41,6 +43,31 @@ namespace CDMS.Tests
             }
         }
 
+        /// <summary>A one-page A4 PDF saying text, with what draw adds.</summary>
+        static string WritePdf(string name, string text, Action<PdfWriter> draw)
+        {
+            string pdf = Temp(name);
+            using (FileStream fs = new FileStream(pdf, FileMode.Create))
+            {
+                Document d = new Document(PageSize.A4);
+                PdfWriter w = PdfWriter.GetInstance(d, fs);
+                d.Open();
+                d.Add(new Paragraph(text));
+                draw(w);
+                d.Close();
+            }
+            return pdf;
+        }
+
+        /// <summary>The commands end with a message box: closes it (forms of this thread only) while the timer runs.</summary>
+        static Timer CloseMessages()
+        {
+            Timer close = new Timer { Interval = 500 };
+            close.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired).ToList()) f.Close(); };
+            close.Start();
+            return close;
+        }
+
         [Fact]
         public void AutoCADManagerPicksTheMarkedVersionWhichFillsTheTitleBlock()
         {
@@ -54,17 +81,11 @@ namespace CDMS.Tests
         public void PdfFieldIsStampedOnceAndPdfsMerge()
         {
             Doc doc = NewDoc("a.pdf");
-            string form = Temp("form.pdf");
-            using (FileStream fs = new FileStream(form, FileMode.Create))
+            string form = WritePdf("form.pdf", "form", w =>
             {
-                Document d = new Document(PageSize.A4);
-                PdfWriter w = PdfWriter.GetInstance(d, fs);
-                d.Open();
-                d.Add(new Paragraph("form"));
                 w.AddAnnotation(new TextField(w, new Rectangle(100, 700, 300, 730), "TEXT:$(DOCCODE):0").GetTextField());
                 w.AddAnnotation(new TextField(w, new Rectangle(100, 600, 200, 650), "BMP:$(USER_CODE):0").GetTextField());
-                d.Close();
-            }
+            });
             // The user's signature image, kept in storage under BMP; fetched into the working folder's BMP.
             string jpg = Temp("admin.jpg");
             new System.Drawing.Bitmap(40, 20).Save(jpg, System.Drawing.Imaging.ImageFormat.Jpeg);
@@ -84,24 +105,30 @@ namespace CDMS.Tests
                 LibraryExamplesA.ExportToVNET(doc).OrderBy(f => f));
         }
 
+        static Doc StoreDrawing(params string[] texts)
+        {
+            Doc doc = NewDoc(TestDb.Unique("s") + ".dgn");
+            string local = Temp("a.dgn");
+            File.WriteAllLines(local, texts);                           // the MicroStation stand-in's drawing: its text elements
+            doc.Storage.LocalFTP.upload(local, doc.FullPathFile);
+            return doc;
+        }
+
         [Fact]
         public void DgnSignPlacesTheDocumentsAttributesInMicroStation()
         {
             ShipToStartupPath("Plug_ins/MDL");
-            Doc doc = NewDoc(TestDb.Unique("s") + ".dgn");
-            string local = Temp("a.dgn"), xml = Path.Combine(doc.dBSource.LoginUser.WorkingPath, "XML");
-            File.WriteAllText(local, "drawing");
-            doc.Storage.LocalFTP.upload(local, doc.FullPathFile);
-            // What the MDL application's GETTEXT writes: one text field, 11 lines a field.
-            Directory.CreateDirectory(xml);
-            File.WriteAllLines(Path.Combine(xml, doc.O_filename.Replace(".dgn", ".ifo")),
-                new[] { "TEXT", "TITLE", "$(DOCCODE)", "LEFT", "1", "1", "10", "20", "0", "7", "" }, System.Text.Encoding.GetEncoding("GBK"));
-            // The command ends with a message box: close it (forms of this thread only).
-            Timer close = new Timer { Interval = 500 };
-            close.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired).ToList()) f.Close(); };
-            close.Start();
-            Assert.Contains("place TEXT TITLE '" + doc.Code + "' at 10,20,0", LibraryExamplesA.SignDgn(doc));
-            close.Dispose();
+            Doc doc = StoreDrawing("TEXT\tTITLE\t10,20,0\t$(DOCCODE)", "TEXT\tNOTE\t10,12,0\t$(FILENAME)");
+            // A signature image that storage does not hold: the signing stops before placing anything.
+            Doc unsigned = StoreDrawing("TEXT\tTITLE\t10,20,0\t$(DOCCODE)", "BMP\tSIGN\t50,5,0\tnobody" + TestDb.Unique(""));
+            using (CloseMessages())
+            {
+                List<string> journal = LibraryExamplesA.SignDgn(doc);
+                Assert.Contains("place TEXT TITLE '" + doc.Code + "' at 10,20,0", journal);
+                Assert.Contains("place TEXT NOTE '" + doc.O_filename + "' at 10,12,0", journal);
+                int placed = journal.Count;
+                Assert.DoesNotContain(LibraryExamplesA.SignDgn(unsigned).Skip(placed), j => j.StartsWith("place"));
+            }
         }
 
         [Fact]
@@ -114,6 +141,36 @@ namespace CDMS.Tests
             FTPFactory ftp = doc.Storage.LocalFTP;
             ftp.upload(pdf, doc.FullPathFile.Replace(".dwg", ".pdf"));
             Assert.Equal("Enabled", LibraryExamplesA.PDFSignMenuState(doc));
+        }
+
+        static void StorePdf(Doc doc, string titleBlockText)
+        {
+            string pdf = WritePdf("a.pdf", "drawing", w =>
+            {
+                w.DirectContent.BeginText();
+                w.DirectContent.SetFontAndSize(BaseFont.CreateFont(), 12);
+                w.DirectContent.SetTextMatrix(420, 55);                 // the title block, where PDFSign.Config's condition looks
+                w.DirectContent.ShowText(titleBlockText);
+                w.DirectContent.EndText();
+            });
+            doc.Storage.LocalFTP.upload(pdf, Path.ChangeExtension(doc.FullPathFile, ".pdf"));
+        }
+
+        [Fact]
+        public void PdfMenuSignsThePdfWhoseTitleBlockShowsTheDocumentsCode()
+        {
+            Doc doc = NewDoc(TestDb.Unique("p") + ".dwg"), other = NewDoc(TestDb.Unique("p") + ".dwg");
+            StorePdf(doc, doc.Code);
+            StorePdf(other, "X-1");
+            // PDFSign.Config is read beside the assembly, which the test host runs from a shadow copy.
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PDFSign.Config"), Path.Combine(Path.GetDirectoryName(typeof(PDFSignature).Assembly.Location), "PDFSign.Config"), true);
+            using (CloseMessages())
+                Assert.Equal("Administrator " + DateTime.Now.ToString("yyyy-MM-dd"), LibraryExamplesA.SignPdf(doc, Temp("signed.pdf")));
+            // A title block that shows another code meets no entry: nothing is stamped, and the document keeps its file name.
+            PDFSignature sign = new PDFSignature(other);
+            Assert.False(sign.PDFSign());
+            Assert.Contains("没有找到合适的配置", sign.LastError);
+            Assert.EndsWith(".dwg", other.O_filename);
         }
 
         [Fact]

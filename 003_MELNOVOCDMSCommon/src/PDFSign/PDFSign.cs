@@ -97,7 +97,7 @@ namespace MELNOVO.CDMS.Common.PDFSign
                     try
                     {
                         string currentDiectory = System.Reflection.Assembly.GetExecutingAssembly().Location;
-                        string pdfConfig = currentDiectory.Substring(0, currentDiectory.LastIndexOf("\\")) + "\\PDFSign.Config";
+                        string pdfConfig = Path.Combine(Path.GetDirectoryName(currentDiectory), "PDFSign.Config");
                         if (System.IO.File.Exists(pdfConfig))
                         {
                             XDocument xdoc = XDocument.Load(pdfConfig);
@@ -178,7 +178,7 @@ namespace MELNOVO.CDMS.Common.PDFSign
 
         /// <summary>
         /// The constructor renames doc.O_filename to its .pdf form so that download and upload act
-        /// on the PDF. PDFSign restores the name on its success paths.
+        /// on the PDF. PDFSign restores the name when it ends.
         /// </summary>
         public PDFSignature(Doc doc)
         {
@@ -273,7 +273,6 @@ namespace MELNOVO.CDMS.Common.PDFSign
                 }
                 if (pdfconfig == null)
                 {
-                    // On this path and on the early returns, O_filename keeps its .pdf form.
                     this.LastError += "\n对文件:" + doc.WorkingFileName + "进行签名时，没有找到合适的配置!";
                     return false;
                 }
@@ -299,12 +298,15 @@ namespace MELNOVO.CDMS.Common.PDFSign
                     this.SavePDF();
                     doc.UpLoadFile();
                 }
-                doc.O_filename = DocFileName;
                 return true;
             }
             catch
             {
                 return false;
+            }
+            finally
+            {
+                doc.O_filename = DocFileName;
             }
         }
         /// <summary>
@@ -432,17 +434,17 @@ namespace MELNOVO.CDMS.Common.PDFSign
 
         /// <summary>
         /// Writes the "express" text over every page at x and y, using the SimFang font from the
-        /// Windows fonts folder. Pages are changed only when a "size" attribute is present.
+        /// Windows fonts folder (else WenQuanYi Zen Hei). Pages are changed only when a "size" attribute is present.
         /// </summary>
         public void SignText(Hashtable SignTable)
         {
             try
             {
-                string fontpath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.System);
-                // The fonts folder is taken as the sibling of the System folder; for example,
-                // C:\Windows\system32 becomes C:\Windows\fonts\.
-                fontpath = fontpath.Substring(0, fontpath.LastIndexOf(@"\")) + @"\fonts" + @"\";
-                iTextSharp.text.pdf.BaseFont baseFont = iTextSharp.text.pdf.BaseFont.CreateFont(fontpath + "simfang.ttf", "Identity-H", false);
+                string fontpath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Fonts);
+                fontpath = Path.Combine(fontpath, "simfang.ttf");
+                // simfang.ttf ships with Windows alone; where it is missing, the Chinese font of Debian's fonts-wqy-zenhei.
+                if (!File.Exists(fontpath)) fontpath = "/usr/share/fonts/truetype/wqy/wqy-zenhei.ttc,0";
+                iTextSharp.text.pdf.BaseFont baseFont = iTextSharp.text.pdf.BaseFont.CreateFont(fontpath, "Identity-H", false);
                 Stream fileoutstream = new FileStream(doc.WorkingFileName, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
                 iTextSharp.text.pdf.PdfReader reader = new iTextSharp.text.pdf.PdfReader(fileoutstream);
                 iTextSharp.text.pdf.PdfStamper stamper = new iTextSharp.text.pdf.PdfStamper(reader, fileoutstream);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Acrobat;
 using iTextSharp.text.pdf;
 using MELNOVO.CDMS.Common;
 using MELNOVO.CDMS.Common.AutoCAD;
@@ -46,7 +47,7 @@ namespace CDMS.Examples
 
         public static List<string> SignDgn(Doc doc)
         {
-            new CDMS_DGNSign(doc).ExecuteDGNSign();                    // fills the drawing's fields listed in XML\<name>.ifo
+            new CDMS_DGNSign(doc).ExecuteDGNSign();                    // fills the drawing's texts, which GETTEXT lists in XML\<name>.ifo
             return Bentley.Interop.MicroStationDGN.Application.Journal; // what the MicroStation stand-in was told
         }
 
@@ -55,6 +56,19 @@ namespace CDMS.Examples
             ExMenu menu = (ExMenu)System.Activator.CreateInstance(typeof(ExMenu).Assembly.GetType("MELNOVO.CDMS.Common.PDFSign.PDFSignExMenu"), true);
             menu.SelDocList.Add(doc);                                   // the explorer's selection
             return menu.MeasureMenuState().ToString();                  // Enabled once the document's PDF is stored
+        }
+
+        public static string SignPdf(Doc doc, string signedCopy)
+        {
+            ExMenu menu = (ExMenu)System.Activator.CreateInstance(typeof(ExMenu).Assembly.GetType("MELNOVO.CDMS.Common.PDFSign.PDFSignExMenu"), true);
+            menu.SelDocList.Add(doc);
+            MenuCmdResult result;
+            menu.OnExMenuCmd(out result);                               // stamps the document's PDF as the entry of PDFSign.Config it meets says
+            doc.Storage.LocalFTP.download(Path.ChangeExtension(doc.FullPathFile, ".pdf"), signedCopy, false);
+            AcroPDDoc pdf = new AcroPDDocClass();                       // the Acrobat stand-in reads the words where the entry signs
+            pdf.Open(signedCopy);
+            AcroPDTextSelect stamp = (AcroPDTextSelect)pdf.CreateTextSelect(0, new AcroRect { Left = 400, Top = 40, right = 590, bottom = 20 });
+            return string.Join(" ", Enumerable.Range(0, stamp.GetNumText()).Select(stamp.GetText));
         }
 
         public static string ChineseText()
