@@ -1,10 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
-using System.Net.Sockets;
-using System.Threading;
 using CDMS.Examples;
 using MELNOVO.CDMS.Common;
 using MELNOVO.CDMS.Server;
@@ -147,42 +144,6 @@ namespace CDMS.Tests
             Assert.Empty(built.Errors);
 
             Assert.Equal(new[] { "Hello Enabled", "HelloReceiver True" }, LibraryExamplesB.LoadPlugIns(dir));
-        }
-
-        [Fact]
-        public void ClientSettingsLogInToEachListedSourceThroughTheMiddleware()
-        {
-            string settings = Path.Combine(Path.GetTempPath(), TestDb.Unique("mclient") + ".config"), admin = MELNOVO.CDMS.Server.CDMS.cryptoStr.Encrypting(TestDb.AdminPassword);
-            File.WriteAllText(settings, "<CDMSServerIP><CDMS><MClient>"
-                + "<Server hostname='127.0.0.1' remote='true'><dbsource code='CDMS' userid='admin' pwd='" + admin + "'/></Server>"
-                + "<Server hostname='127.0.0.1' remote='false'><dbsource code='cdms' userid='admin' pwd='" + admin + "'/></Server>"
-                // a wrong password: that source is left out
-                + "<Server hostname='127.0.0.1'><dbsource code='CDMS' userid='admin' pwd='" + MELNOVO.CDMS.Server.CDMS.cryptoStr.Encrypting("wrong") + "'/></Server>"
-                + "</MClient></CDMS></CDMSServerIP>");
-            // The middleware as the README starts it, unless one already listens on its port.
-            Process host = null;
-            if (!Listens(8085))
-            {
-                ProcessStartInfo start = new ProcessStartInfo("mono", "005_MELNOVOCDMSServer/Host/bin/Debug/net48/CDMSServerHost.exe")
-                { WorkingDirectory = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../..")), UseShellExecute = false };
-                start.EnvironmentVariables["MONO_IOMAP"] = "all";
-                host = Process.Start(start);
-                for (int i = 0; !host.HasExited && !Listens(8085); i++) { Assert.True(i < 100); Thread.Sleep(300); }
-            }
-            try
-            {
-                Assert.Equal(new[] { "CDMS admin remote", "CDMS admin local" }, LibraryExamplesB.LogInFromClientSettings(settings));
-            }
-            finally
-            {
-                if (host != null) { Process.Start("kill", "-INT " + host.Id).WaitForExit(); host.WaitForExit(20000); }
-            }
-        }
-
-        static bool Listens(int port)
-        {
-            try { new TcpClient("127.0.0.1", port).Close(); return true; }
-            catch (SocketException) { return false; }
         }
 
         [Fact]

@@ -34,6 +34,14 @@ namespace CDMS.Tests
                 Assert.True(dbs.Login(TestDb.AdminName, TestDb.AdminPassword));
                 // The client's shipped settings name this host and log in to it.
                 Assert.True(new MClientConfig(Path.Combine(root, "002_CDMSExplorer/CDMS Explore.config")).DBSourceList[0].IsLogin);
+                // The README's MClientConfig example: each listed source, through the host or local; a refused password is left out.
+                string settings = Path.Combine(Path.GetTempPath(), TestDb.Unique("mclient") + ".config"), admin = MELNOVO.CDMS.Server.CDMS.cryptoStr.Encrypting(TestDb.AdminPassword);
+                File.WriteAllText(settings, "<CDMSServerIP><CDMS><MClient>"
+                    + "<Server hostname='127.0.0.1' remote='true'><dbsource code='CDMS' userid='admin' pwd='" + admin + "'/></Server>"
+                    + "<Server hostname='127.0.0.1' remote='false'><dbsource code='cdms' userid='admin' pwd='" + admin + "'/></Server>"
+                    + "<Server hostname='127.0.0.1'><dbsource code='CDMS' userid='admin' pwd='" + MELNOVO.CDMS.Server.CDMS.cryptoStr.Encrypting("wrong") + "'/></Server>"
+                    + "</MClient></CDMS></CDMSServerIP>");
+                Assert.Equal(new[] { "CDMS admin remote", "CDMS admin local" }, CDMS.Examples.LibraryExamplesB.LogInFromClientSettings(settings));
 
                 Assert.NotNull(dbs.RootGCustProjectList);
                 Project project = dbs.NewProject(enProjectType.GlobCustom).NewProject(TestDb.Unique("remote"), "");
