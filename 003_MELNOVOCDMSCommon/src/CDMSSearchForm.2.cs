@@ -377,6 +377,12 @@ namespace MELNOVO.CDMS.Common
                     else
                         strSQL += strEx;
                 }
+
+                // The condition of 属性条件 "..." (AttrConditionForm.SQLCondition) also starts
+                // with its own AND.
+                string strCondition = docAttrData.Tag as string;
+                if (!string.IsNullOrEmpty(strCondition))
+                    strSQL += strSQL.Length == lentgh ? strCondition.Trim().Substring(3) : strCondition;
             }
             catch (Exception ex)
             {

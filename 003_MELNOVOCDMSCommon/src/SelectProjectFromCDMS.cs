@@ -41,10 +41,13 @@ namespace MELNOVO.CDMS.Common
             }
         }
 
+        /// <summary>The folder chosen when OK was pressed (the tree loses its selection once the dialog closes).</summary>
+        private Project selProject;
+
         /// <summary>选中的目录，没有时为 null。</summary>
         public Project GetSelProject()
         {
-            return tvProject.SelectedNode != null ? tvProject.SelectedNode.Tag as Project : null;
+            return selProject;
         }
 
         /// <summary>目录的路径：从根目录起各级目录名，以"\"隔开。</summary>
@@ -58,7 +61,8 @@ namespace MELNOVO.CDMS.Common
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            if (GetSelProject() == null)
+            selProject = tvProject.SelectedNode != null ? tvProject.SelectedNode.Tag as Project : null;
+            if (selProject == null)
             {
                 MessageBox.Show("请选择一个目录!", "提示");
                 return;
