@@ -58,21 +58,25 @@ namespace MELNOVO.CDMS.Server
         CC
     }
 
-    /// <summary>Sync direction of a LocalPath; "_Simple" is the file alone, without related files.</summary>
+    /// <summary>
+    /// Sync direction of a LocalPath. Each alias names the value that LocalPathManager's list and
+    /// LocalPathForm's radio buttons label alike: enFSynFileToServer "S2C", enFSynFileToClient
+    /// "C2S", and the RelatedFile values (the form's *Child buttons) "(s)".
+    /// </summary>
     public enum enFileSynchr
     {
         enFSynFileToClient,
-        Server2Client_Simple = enFSynFileToClient,
+        Client2Server = enFSynFileToClient,
         enFSynFileToClientRelatedFile,
-        Server2Client = enFSynFileToClientRelatedFile,
+        Client2Server_Simple = enFSynFileToClientRelatedFile,
         enFSynFileToServer,
-        Client2Server_Simple = enFSynFileToServer,
+        Server2Client = enFSynFileToServer,
         enFSynFileToServerRelatedFile,
-        Client2Server = enFSynFileToServerRelatedFile,
+        Server2Client_Simple = enFSynFileToServerRelatedFile,
         enFSynFileTwoWay,
-        BothWay_Simple = enFSynFileTwoWay,
+        BothWay = enFSynFileTwoWay,
         enFSynFileTwoWayRelatedFile,
-        BothWay = enFSynFileTwoWayRelatedFile
+        BothWay_Simple = enFSynFileTwoWayRelatedFile
     }
 
     /// <summary>Template kind; LIST_PROJECT/LIST_DOCUMENT select the Project/Doc templates.</summary>
