@@ -220,11 +220,12 @@ namespace MELNOVO.CDMS.Server
 
         /// <summary>
         /// Uploads localFile to the document's file in its storage, through ftp or, when ftp is
-        /// null, the storage's own FTP connection.
+        /// null, the storage's own FTP connection, and (re)indexes the stored file for full-text search.
         /// </summary>
         public static void CDMSUpload(Doc doc, FTPFactory ftp, string localFile)
         {
             Upload(doc, ftp, localFile, doc.FullPathFile);
+            doc.Storage.FullSearchUpDateFile(doc, doc.FullPathFile);
         }
 
         /// <summary>
