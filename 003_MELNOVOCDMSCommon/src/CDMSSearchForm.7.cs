@@ -32,7 +32,7 @@ namespace MELNOVO.CDMS.Common
         }
 
         /// <summary>
-        /// 按当前页查找：文件夹页得到文件夹，全文页在各存储空间的全文索引中查文档，
+        /// 按当前页查找：文件夹页得到文件夹，全文页在各存储空间的全文索引中查文档(未删除的、查找范围内的)，
         /// 文档页和 SQL 页得到文档(SQL 查 CDMS_Project 时得到文件夹)。
         /// </summary>
         public bool Search(DBSource dbs)
@@ -50,7 +50,8 @@ namespace MELNOVO.CDMS.Common
                     {
                         List<int> ids = storage.SearchFileByKeyWord(fullText.Text);
                         if (ids != null)
-                            findDocList.AddRange(ids.Select(id => dbs.GetDocByID(id)).Where(d => d != null && !findDocList.Contains(d)));
+                            findDocList.AddRange(ids.Select(id => dbs.GetDocByID(id)).Where(d => d != null && d.O_dmsstatus != enDocStatus.Delete
+                                && IsInFindScope(d.Project) && !findDocList.Contains(d)));
                     }
                 }
                 else
@@ -69,6 +70,15 @@ namespace MELNOVO.CDMS.Common
                 return false;
             }
             return true;
+        }
+
+        /// <summary>Whether the folder is the 查找范围 folder or lies under it; any folder when none is set.</summary>
+        private bool IsInFindScope(Project project)
+        {
+            if (findInProject == null) return true;
+            for (Project p = project; p != null; p = p.ParentProject)
+                if (p.O_projectno == findInProject.O_projectno) return true;
+            return false;
         }
     }
 }

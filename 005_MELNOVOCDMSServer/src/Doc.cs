@@ -246,7 +246,8 @@ namespace MELNOVO.CDMS.Server
         /// <summary>
         /// Without DeleteMark the document is only marked deleted (it then shows in the recycle
         /// bin): its code and stored file take the marker "(DELETE)" and a yyMMddHHmmss stamp,
-        /// which the recycle bin strips on restore. With DeleteMark the row is removed.
+        /// which the recycle bin strips on restore. With DeleteMark the row, the stored file and
+        /// its full-text entry are removed.
         /// </summary>
         public bool Delete(bool DeleteMark)
         {
@@ -265,6 +266,7 @@ namespace MELNOVO.CDMS.Server
                 dBSource.NewAudit(enActionType.DocDelete, O_itemno);
                 return true;
             }
+            string file = string.IsNullOrEmpty(O_filename) ? null : FullPathFile;
             dBSource.muxConsole.WaitOne();
             try
             {
@@ -281,6 +283,29 @@ namespace MELNOVO.CDMS.Server
             finally
             {
                 dBSource.muxConsole.ReleaseMutex();
+            }
+            // As DeleteProject removes its files: the stored file and its full-text entry go too.
+            try
+            {
+                if (file != null)
+                {
+                    FTPFactory ftp = Storage.LocalFTP;
+                    try
+                    {
+                        if (ftp.CheckFileIsExit(file))
+                            ftp.deleteRemoteFile(file);
+                    }
+                    finally
+                    {
+                        ftp.close();
+                    }
+                    Storage.FullSearchDeleteFile(this);
+                }
+            }
+            catch (Exception ex)
+            {
+                dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, ex.Message);
+                return false;
             }
             return true;
         }
@@ -460,14 +485,14 @@ namespace MELNOVO.CDMS.Server
         }
 
         private List<Doc> mDocVersionList = null;
-        /// <summary>Every version of the document (the rows sharing O_docguid), oldest first.</summary>
+        /// <summary>The other versions of the document (the rows sharing O_docguid, this one left out), oldest first.</summary>
         public List<Doc> DocVersionList
         {
             get
             {
                 if (mDocVersionList == null)
-                    mDocVersionList = string.IsNullOrEmpty(O_docguid) ? new List<Doc> { this }
-                        : dBSource.Bind(dBSource.DContext.Doc.Where(d => d.O_docguid == O_docguid && d.O_dmsstatus != enDocStatus.Delete).OrderBy(d => d.O_itemno));
+                    mDocVersionList = string.IsNullOrEmpty(O_docguid) ? new List<Doc>()
+                        : dBSource.Bind(dBSource.DContext.Doc.Where(d => d.O_docguid == O_docguid && d.O_itemno != O_itemno && d.O_dmsstatus != enDocStatus.Delete).OrderBy(d => d.O_itemno));
                 return mDocVersionList;
             }
         }
@@ -541,8 +566,9 @@ namespace MELNOVO.CDMS.Server
         }
 
         /// <summary>
-        /// Check in: this row keeps the old version (its stored file renamed to carry the version),
-        /// a new current row of the next version takes the working file and the attribute values.
+        /// Check in: this row keeps the old version (its stored file renamed to carry the version,
+        /// its full-text entry removed), a new current row of the next version takes the working
+        /// file, its full-text entry and the attribute values.
         /// </summary>
         private bool CheckInNewVersion()
         {
@@ -570,6 +596,7 @@ namespace MELNOVO.CDMS.Server
             O_updatetime = doc.O_credatetime;
             if (!Modify() || !doc.Write())
                 return false;
+            Storage.FullSearchDeleteFile(this);
             if (AttrDataList != null)
             {
                 foreach (AttrData ad in AttrDataList)
@@ -617,7 +644,7 @@ namespace MELNOVO.CDMS.Server
             }
         }
 
-        /// <summary>Stores the working file (WorkingFileName) as the document's file in its storage.</summary>
+        /// <summary>Stores the working file (WorkingFileName) as the document's file in its storage and indexes it.</summary>
         public bool UpLoadFile()
         {
             if (FullPathFile == null || !System.IO.File.Exists(WorkingFileName))
@@ -633,6 +660,7 @@ namespace MELNOVO.CDMS.Server
                 {
                     ftp.close();
                 }
+                Storage.FullSearchUpDateFile(this, FullPathFile);
             }
             catch (Exception ex)
             {

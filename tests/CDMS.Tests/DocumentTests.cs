@@ -71,7 +71,8 @@ namespace CDMS.Tests
             doc.OperateDocStatus = enDocStatus.OFFICE;
 
             DBSource other = TestDb.LoginAdmin();
-            var versions = other.GetDocByID(doc.O_itemno).DocVersionList;
+            Doc first = other.GetDocByID(doc.O_itemno);
+            var versions = new[] { first }.Concat(first.DocVersionList).ToList();
             Assert.Equal(new[] { false, true }, versions.Select(v => v.O_cuversion));
             Assert.Equal("1", versions[1].O_version);
             Assert.Equal(new[] { "one", "two" }, versions.Select(v =>
