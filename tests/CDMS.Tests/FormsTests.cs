@@ -16,10 +16,10 @@ namespace CDMS.Tests
     {
         const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
 
-        static T F<T>(object o, string name) { return (T)o.GetType().GetField(name, Any).GetValue(o); }
+        internal static T F<T>(object o, string name) { return (T)o.GetType().GetField(name, Any).GetValue(o); }
 
         /// <summary>Answers, from inside its modal loop, the next dialog of type T that the code shows.</summary>
-        static void Answer<T>(Action<T> answer) where T : Form
+        internal static void Answer<T>(Action<T> answer) where T : Form
         {
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += delegate
@@ -32,17 +32,25 @@ namespace CDMS.Tests
             timer.Start();
         }
 
-        static object Call(object o, string name, params object[] args) { return o.GetType().GetMethod(name, Any).Invoke(o, args); }
+        internal static object Call(object o, string name, params object[] args) { return o.GetType().GetMethod(name, Any).Invoke(o, args); }
+
+        /// <summary>A new document template with one attribute, PART, under a name of its own.</summary>
+        internal static TempDefn NewDocTemplate(DBSource dbs, out TempDefn part)
+        {
+            TempDefn defn = new TempDefn { dBSource = dbs, Attr_type = enAttrType.Doc, KeyWord = TestDb.Unique("DOC"), StatusNew = true };
+            Assert.True(defn.Write());
+            part = defn.NewChildTempDefn(enAttrType.Common, "PART");
+            part.Attr_Name = TestDb.Unique("part");
+            Assert.True(part.Write());
+            return defn;
+        }
 
         [Fact]
         public void SearchFormFindsDocumentByAttributeNameAndDateConditions()
         {
             DBSource dbs = TestDb.LoginAdmin();
-            TempDefn defn = new TempDefn { dBSource = dbs, Attr_type = enAttrType.Doc, KeyWord = TestDb.Unique("DOC"), StatusNew = true };
-            Assert.True(defn.Write());
-            TempDefn part = defn.NewChildTempDefn(enAttrType.Common, "PART");
-            part.Attr_Name = TestDb.Unique("part");
-            Assert.True(part.Write());
+            TempDefn part;
+            TempDefn defn = NewDocTemplate(dbs, out part);
             Project folder = dbs.NewProject(enProjectType.GlobCustom).NewProject(TestDb.Unique("f"), "");
             string name = TestDb.Unique("d");
             Doc doc = folder.NewDoc("a.dwg", name + "a", "", defn);
