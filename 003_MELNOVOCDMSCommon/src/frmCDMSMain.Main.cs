@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using MELNOVO.CDMS.Server;
@@ -26,8 +27,9 @@ namespace MELNOVO.CDMS.Common
             AccordionItem docItem = new AccordionItem("docItem", "文档", null);
             docItem.SubItems.AddRange(new DevComponents.DotNetBar.BaseItem[] {
                 new MenuButton("btSearch", "查找", null, OnSearch),
-                new MenuButton("btBrowse", "浏览", null, delegate { new MiniClient(new List<DBSource> { curDBSource }, MiniClient.enMiniClientFormType.SelectDocs, MiniClient.enMiniClientSelType.Multi).ShowDialog(); }),
-                new MenuButton("btSave", "保存文件", null, delegate { new MiniClient(new List<DBSource> { curDBSource }, MiniClient.enMiniClientFormType.Save, MiniClient.enMiniClientSelType.Single).ShowDialog(); }),
+                new MenuButton("btBrowse", "浏览", null, OnBrowse),
+                new MenuButton("btSave", "保存文件", null, OnSave),
+                new MenuButton("btDelete", "删除", null, delegate { DeleteSelected(); }),
                 new MenuButton("btRecycle", "回收站", null, delegate { new RecycleForm(curDBSource); }) });
             AccordionItem msgItem = new AccordionItem("msgItem", "消息", null);
             msgItem.SubItems.AddRange(new DevComponents.DotNetBar.BaseItem[] {
@@ -47,6 +49,8 @@ namespace MELNOVO.CDMS.Common
             sideBar.Panels.AddRange(new DevComponents.DotNetBar.BaseItem[] { docItem, msgItem, wfItem, localItem });
             ExplorerManager.SetStatusBarMessage = SetStatusBarMessage;
             ExplorerManager.DBSourceChanged += OnDBSourceChanged;
+            lvContent.DoubleClick += delegate { OpenSelectedMessage(); };
+            lvContent.KeyDown += OnListKeyDown;
         }
 
         private void frmCDMSMain_FormClosed(object sender, FormClosedEventArgs e)
@@ -71,7 +75,8 @@ namespace MELNOVO.CDMS.Common
             {
                 string text = obj is Doc ? ((Doc)obj).ToString : obj is Project ? ((Project)obj).ToString
                     : obj is MsgUser && ((MsgUser)obj).message != null ? ((MsgUser)obj).message.Title : obj.ToString();
-                lvContent.Items.Add(new ListViewItem(text) { Tag = obj });
+                ListViewItem item = lvContent.Items.Add(new ListViewItem(text) { Tag = obj });
+                if (obj is MsgUser && ((MsgUser)obj).ReadDate == null) item.Font = new System.Drawing.Font(lvContent.Font, System.Drawing.FontStyle.Bold);
             }
             SetStatusBarMessage("共 " + lvContent.Items.Count + " 项");
         }
@@ -82,6 +87,29 @@ namespace MELNOVO.CDMS.Common
                 new CDMSSearchForm(curDBSource).OnSearchFinished += OnSearchFinished;
             CDMSSearchForm.activeSearchForm.Show(this);
             CDMSSearchForm.activeSearchForm.BringToFront();
+        }
+
+        /// <summary>The documents and folders chosen in MiniClient are listed.</summary>
+        private void OnBrowse(object sender, EventArgs e)
+        {
+            MiniClient mc = new MiniClient(new List<DBSource> { curDBSource }, MiniClient.enMiniClientFormType.SelectDocs, MiniClient.enMiniClientSelType.Multi);
+            if (mc.ShowDialog() == DialogResult.OK)
+                ShowObjects((mc.SelDocs ?? new List<Doc>()).Cast<object>().Concat((mc.SelProjects ?? new List<Project>()).Cast<object>()));
+        }
+
+        /// <summary>The local file, then the folder picked in MiniClient: a new document of that folder stores the file.</summary>
+        private void OnSave(object sender, EventArgs e)
+        {
+            OpenFileDialog ofd = new OpenFileDialog();
+            if (ofd.ShowDialog() != DialogResult.OK) return;
+            MiniClient mc = new MiniClient(new List<DBSource> { curDBSource }, MiniClient.enMiniClientFormType.Save, MiniClient.enMiniClientSelType.Single);
+            if (mc.ShowDialog() != DialogResult.OK || mc.SelProject == null) return;
+            string name = Path.GetFileName(ofd.FileName);
+            Doc doc = mc.SelProject.NewDoc(name, name, "");
+            if (doc != null && CGlobal.UploadFileToDoc(doc, ofd.FileName, false))
+                ShowObjects(new object[] { doc });
+            else
+                MessageBox.Show("保存文件失败!\r\n" + curDBSource.LastError, "提示");
         }
 
         private void OnSearchFinished(CDMSSearchForm shForm)
@@ -102,6 +130,39 @@ namespace MELNOVO.CDMS.Common
         {
             User user = curDBSource.LoginUser;
             ShowObjects(user.NoReadMessageList.Concat(user.ReadedMessageList).Cast<object>());
+        }
+
+        private void OnListKeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Enter) OpenSelectedMessage();
+            if (e.KeyCode == Keys.Delete) DeleteSelected();
+        }
+
+        /// <summary>A received message opens in UserMessageForm2 and is marked read.</summary>
+        private void OpenSelectedMessage()
+        {
+            MsgUser mu = lvContent.SelectedItems.Count > 0 ? lvContent.SelectedItems[0].Tag as MsgUser : null;
+            if (mu == null || mu.message == null) return;
+            if (mu.ReadDate == null)
+            {
+                mu.ReadDate = DateTime.Now;
+                mu.Modify();
+                curDBSource.LoginUser.NoReadMessageList.Remove(mu);
+                curDBSource.LoginUser.ReadedMessageList.Add(mu);
+                OnInbox(null, null);
+            }
+            new UserMessageForm2(curDBSource, mu.message, UserMessageForm2.enMessageFormType.ViewMessage, null, null).Show();
+        }
+
+        /// <summary>The selected documents and folders go to the recycle bin, after a confirmation.</summary>
+        private void DeleteSelected()
+        {
+            List<ListViewItem> items = lvContent.SelectedItems.Cast<ListViewItem>().Where(i => i.Tag is Doc || i.Tag is Project).ToList();
+            if (items.Count == 0 || MessageBox.Show("是否删除选中的 " + items.Count + " 项?", "确认", MessageBoxButtons.YesNo) != DialogResult.Yes) return;
+            foreach (ListViewItem item in items)
+                if (item.Tag is Doc ? ((Doc)item.Tag).Delete() : ((Project)item.Tag).Delete())
+                    lvContent.Items.Remove(item);
+            SetStatusBarMessage("共 " + lvContent.Items.Count + " 项");
         }
 
         private List<Doc> SelectedDocs()

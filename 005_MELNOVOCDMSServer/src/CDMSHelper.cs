@@ -225,6 +225,7 @@ namespace MELNOVO.CDMS.Server
         public static void CDMSUpload(Doc doc, FTPFactory ftp, string localFile)
         {
             Upload(doc, ftp, localFile, doc.FullPathFile);
+            doc.O_size = (int)new FileInfo(localFile).Length;
         }
 
         /// <summary>

@@ -1,0 +1,230 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevComponents.DotNetBar;
+using MELNOVO.CDMS.Common;
+using MELNOVO.CDMS.Server;
+using Xunit;
+using Message = MELNOVO.CDMS.Server.Message;
+
+namespace CDMS.Tests
+{
+    /// <summary>
+    /// The main window's jobs, its sidebar buttons clicked and its list used as a user does;
+    /// the dialogs they open are answered from inside their modal loop.
+    /// </summary>
+    public class MainWindowTests
+    {
+        const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+
+        static T F<T>(object o, string name)
+        {
+            Type t = o.GetType();
+            while (t.GetField(name, Any) == null) t = t.BaseType;
+            return (T)t.GetField(name, Any).GetValue(o);
+        }
+
+        static object Call(object o, string name, params object[] args) { return o.GetType().GetMethod(name, Any).Invoke(o, args); }
+
+        static void Click(frmCDMSMain main, string button)
+        {
+            F<SideBar>(main, "sideBar").Panels.SelectMany(p => p.SubItems).Single(b => b.Name == button).RaiseClick();
+        }
+
+        static ListView List(frmCDMSMain main) { return F<ListView>(main, "lvContent"); }
+
+        /// <summary>Answers, from inside its modal loop, the next visible form that matches.</summary>
+        static void Answer(Func<Form, bool> match, Action<Form> answer)
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f));
+                if (dialog == null) return;
+                timer.Stop();
+                answer(dialog);
+            };
+            timer.Start();
+        }
+
+        /// <summary>Mono's file dialog: types the file name (null: Cancel) and clicks its button.</summary>
+        static void AnswerFile(string file)
+        {
+            Answer(f => f.GetType().Name == "DialogForm", f =>
+            {
+                FileDialog dialog = F<FileDialog>(f, "owner");
+                F<ComboBox>(dialog, "fileNameComboBox").Text = file;
+                F<Button>(dialog, file == null ? "cancelButton" : "openSaveButton").PerformClick();
+            });
+        }
+
+        static void AnswerYes()
+        {
+            Answer(f => f.GetType().DeclaringType == typeof(MessageBox),
+                f => Call(f, "YesClick", null, EventArgs.Empty));
+        }
+
+        /// <summary>MiniClient closed with OK after the given items (documents, or tree nodes of folders) were picked.</summary>
+        static void AnswerMiniClient(params object[] picked)
+        {
+            Answer(f => f is MiniClient, mc =>
+            {
+                ListView lv = F<ListView>(mc, "lvClient");
+                lv.Items.Clear();
+                foreach (object o in picked)
+                    lv.Items.Add(new ListViewItem { Tag = o }).Selected = true;
+                Call(mc, "OnOpen", null, EventArgs.Empty);
+            });
+        }
+
+        /// <summary>A root folder in the seeded storage.</summary>
+        static Project Folder(DBSource dbs)
+        {
+            Project p = dbs.NewProject(enProjectType.Local);
+            p.O_projectname = TestDb.Unique("mw");
+            p.Storage = dbs.AllStorageList.First(s => s.O_storno == 1);
+            p.Creater = dbs.LoginUser;
+            Assert.True(p.Write());
+            return p;
+        }
+
+        [Fact]
+        public void SaveAsksTheFileThenTheFolderAndStoresANewDocument()
+        {
+            DBSource dbs = TestDb.LoginAdmin();
+            Project folder = Folder(dbs);
+            string file = Path.Combine(Path.GetTempPath(), TestDb.Unique("save") + ".txt");
+            File.WriteAllText(file, "saved from the main window");
+            frmCDMSMain main = new frmCDMSMain(dbs);
+            main.Show();
+
+            // Cancel in MiniClient stores nothing.
+            AnswerFile(file);
+            Answer(f => f is MiniClient, mc => mc.Close());
+            Click(main, "btSave");
+            Assert.Empty(TestDb.LoginAdmin().GetProjectByID(folder.O_projectno).DocList);
+
+            // The folder picked in MiniClient's tree takes the file.
+            AnswerFile(file);
+            Answer(f => f is MiniClient, mc =>
+            {
+                TreeView tv = F<TreeView>(mc, "tvClient");
+                tv.SelectedNode = tv.Nodes[tv.Nodes.Add(new TreeNode { Tag = folder })];
+                Call(mc, "OnOpen", null, EventArgs.Empty);
+            });
+            Click(main, "btSave");
+            Doc doc = TestDb.LoginAdmin().GetProjectByID(folder.O_projectno).DocList.Single();
+            Assert.Equal(Path.GetFileName(file), doc.O_filename);
+            Assert.Equal(new FileInfo(file).Length, (long)doc.O_size);
+            File.Delete(doc.WorkingFileName);
+            Assert.True(doc.DownLoadFile());
+            Assert.Equal("saved from the main window", File.ReadAllText(doc.WorkingFileName));
+            Assert.Equal(doc.O_itemno, ((Doc)List(main).Items.Cast<ListViewItem>().Single().Tag).O_itemno);
+            main.Close();
+        }
+
+        [Fact]
+        public void BrowseListsTheChosenDocumentsAndFolders()
+        {
+            DBSource dbs = TestDb.LoginAdmin();
+            Project folder = Folder(dbs);
+            Doc a = folder.NewDoc("a.txt", TestDb.Unique("d"), "");
+            Doc b = folder.NewDoc("b.txt", TestDb.Unique("d"), "");
+            frmCDMSMain main = new frmCDMSMain(dbs);
+            main.Show();
+            AnswerMiniClient(a, b, new TreeNode { Tag = folder });
+            Click(main, "btBrowse");
+            Assert.Equal(new object[] { a, b, folder }, List(main).Items.Cast<ListViewItem>().Select(i => i.Tag));
+            main.Close();
+        }
+
+        [Fact]
+        public void DeleteMovesTheSelectedDocumentsAndFoldersToTheRecycleBin()
+        {
+            DBSource dbs = TestDb.LoginAdmin();
+            Project folder = Folder(dbs);
+            Project child = folder.NewProject(TestDb.Unique("c"), "");
+            Doc doc = folder.NewDoc("a.txt", TestDb.Unique("d"), "");
+            frmCDMSMain main = new frmCDMSMain(dbs);
+            main.Show();
+            Call(main, "ShowObjects", new List<object> { doc, child });
+            foreach (ListViewItem item in List(main).Items) item.Selected = true;
+            AnswerYes();
+            Click(main, "btDelete");
+
+            Assert.Empty(List(main).Items);
+            DBSource fresh = TestDb.LoginAdmin();
+            Doc deleted = fresh.GetDocByID(doc.O_itemno);
+            Assert.Equal(enDocStatus.Delete, deleted.O_dmsstatus);
+            Assert.Contains("(DELETE)", deleted.O_itemname);
+            Project gone = fresh.GetProjectByID(child.O_projectno);
+            Assert.Equal(enProjectType.Delete, gone.O_type);
+            Assert.Contains("(DELETE)", gone.O_projectname);
+            main.Close();
+        }
+
+        [Fact]
+        public void RecycleBinOpensWithoutAModalSecondShow()
+        {
+            frmCDMSMain main = new frmCDMSMain(TestDb.LoginAdmin());
+            main.Show();
+            Click(main, "btRecycle");
+            RecycleForm form = Application.OpenForms.OfType<RecycleForm>().Single(f => f.Visible);
+            form.Close();
+            main.Close();
+        }
+
+        [Fact]
+        public void ASingleWorkflowDefinitionIsUsedWithoutShowingThePickerAgain()
+        {
+            DBSource dbs = TestDb.LoginAdmin();
+            DefWorkFlow def = new DefWorkFlow { O_Code = TestDb.Unique("WF"), O_Description = TestDb.Unique("wf") };
+            def.dBSource = dbs;
+            def.StatusNew = true;
+            Assert.True(def.SaveData());
+            def.NewDefWorkState("START", "start", "", "", "", 0, false);
+            def.NewDefWorkState("END", "end", "", "", "", 0, false);
+            Assert.True(def.SaveData());
+            dbs.AllDefWorkFlowList.RemoveAll(d => d != def);
+            Doc doc = Folder(dbs).NewDoc("a.txt", TestDb.Unique("d"), "");
+            frmCDMSMain main = new frmCDMSMain(dbs);
+            main.Show();
+
+            Click(main, "btDefWF");
+            Form shown = Application.OpenForms.Cast<Form>().Single(f => f.Controls.OfType<DefWorkFlowCtrl>().Any());
+            Assert.Contains(def.O_Code, shown.Text);
+            shown.Close();
+
+            Call(main, "ShowObjects", new List<object> { doc });
+            List(main).Items[0].Selected = true;
+            Click(main, "btStartWF");
+            Assert.Equal(def.O_No, TestDb.LoginAdmin().GetDocByID(doc.O_itemno).WorkFlow.DefWorkFlow.O_No);
+            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f is WorkFlowCtrlForm).ToList()) f.Close();
+            main.Close();
+        }
+
+        [Fact]
+        public void EnterOnAReceivedMessageOpensItAndMarksItRead()
+        {
+            DBSource sender = TestDb.LoginAdmin();
+            string title = TestDb.Unique("msg");
+            Message msg = sender.NewMessage(new List<User> { sender.LoginUser }, new List<User>(), title, "c", new List<Project>(), new List<Doc>());
+            DBSource dbs = TestDb.LoginAdmin();
+            frmCDMSMain main = new frmCDMSMain(dbs);
+            main.Show();
+            Click(main, "btInbox");
+            List(main).Items.Cast<ListViewItem>().Single(i => i.Text == title).Selected = true;
+            Call(main, "OnListKeyDown", null, new KeyEventArgs(Keys.Enter));
+
+            UserMessageForm2 form = Application.OpenForms.OfType<UserMessageForm2>().Single(f => f.Visible);
+            Assert.Equal(title, F<TextBox>(form, "txtTitle").Text);
+            Assert.Contains(TestDb.LoginAdmin().LoginUser.ReadedMessageList, m => m.MsgID == msg.ID);
+            Assert.DoesNotContain(dbs.LoginUser.NoReadMessageList, m => m.MsgID == msg.ID);
+            form.Close();
+            main.Close();
+        }
+    }
+}
