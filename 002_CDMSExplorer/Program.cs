@@ -1,5 +1,6 @@
 // The client's start: the client settings, a DBManager, fmLogin, and on a passed login frmCDMSMain.
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
@@ -50,7 +51,35 @@ namespace CDMS_Explorer
         /// <summary>The main window for the logged-in source; null when the login did not pass.</summary>
         internal static frmCDMSMain MainWindow(fmLogin login)
         {
+            ExMenu.callTheApp = CallTheApp;
             return login.PassLoginVerify ? new frmCDMSMain(login.Source) : null;
+        }
+
+        /// <summary>
+        /// What the forms ask of the program (ExMenu.callTheApp): a document opens from its file
+        /// downloaded into the user's working folder, DocManageWF opens its workflow form, a
+        /// refresh runs the main window's last search again. Other requests are not handled.
+        /// </summary>
+        internal static void CallTheApp(CallBackParam param, out CallBackResult result)
+        {
+            result = new CallBackResult();
+            switch (param.callType)
+            {
+                case enCallBackType.DocOpen:
+                case enCallBackType.DocSimpleOpen:
+                case enCallBackType.DocOpenWith:
+                    foreach (Doc doc in param.dList)
+                        if (doc.DownLoadFile())
+                            Process.Start(doc.WorkingFileName);
+                    break;
+                case enCallBackType.DocManageWF:
+                    WorkFlowEvent.OpenANewWorkFlowForm(param.dList[0].WorkFlow);
+                    break;
+                case enCallBackType.UpdateDBSource:
+                case enCallBackType.UpdatePartial:
+                    ExplorerManager.RefleshExplorerDBSource(param.dbs);
+                    break;
+            }
         }
     }
 }

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using CDMS_Explorer;
 using DevComponents.DotNetBar;
 using MELNOVO.CDMS.Common;
 using MELNOVO.CDMS.Server;
@@ -225,6 +226,53 @@ namespace CDMS.Tests
             Assert.DoesNotContain(dbs.LoginUser.NoReadMessageList, m => m.MsgID == msg.ID);
             form.Close();
             main.Close();
+        }
+
+        [Fact]
+        public void ProgramOpensAttachmentsFromItsWorkingFolderAndRefreshesTheLastSearch()
+        {
+            fmLogin login = Program.Login(Program.GetDBManager(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Program.SettingsFile)));
+            login.Show();
+            F<ComboBox>(login, "cbDBSource").SelectedIndex = 0;
+            F<Control>(login, "cmbUserName").Text = TestDb.AdminName;
+            F<Control>(login, "tbPwd").Text = TestDb.AdminPassword;
+            Call(login, "btnSure_Click", null, EventArgs.Empty);
+            frmCDMSMain main = Program.MainWindow(login);
+            main.Show();
+            DBSource dbs = login.Source;
+            try
+            {
+                Project folder = Folder(dbs);
+                Doc doc = folder.NewDoc(TestDb.Unique("f") + ".txt", TestDb.Unique("d"), "");
+                string local = Path.Combine(Path.GetTempPath(), doc.O_filename);
+                File.WriteAllText(local, "attachment");
+                Assert.True(CGlobal.UploadFileToDoc(doc, local, false));
+                File.Delete(doc.WorkingFileName);
+
+                // 打开 on an attachment of a received message downloads it into the working folder.
+                Message msg = dbs.NewMessage(new List<User> { dbs.LoginUser }, new List<User>(), "t", "c", new List<Project>(), new List<Doc> { doc });
+                UserMessageForm2 form = new UserMessageForm2(dbs, msg, UserMessageForm2.enMessageFormType.ViewMessage, null, null);
+                form.Show();
+                F<ListView>(form, "lvAddFiles").Items[0].Selected = true;
+                Call(form, "OnDocOpenMenuItem", null, EventArgs.Empty);
+                Assert.Equal("attachment", File.ReadAllText(doc.WorkingFileName));
+                form.Close();
+
+                // A refresh asked by a form runs the last search again.
+                Click(main, "btSearch");
+                CDMSSearchForm search = CDMSSearchForm.activeSearchForm;
+                F<TabControl>(search, "tabControl").SelectedIndex = 3;
+                F<TextBox>(search, "sqlSearchText").Text = "select o_itemno from CDMS_Doc where o_projectno = " + folder.O_projectno;
+                CallBackResult result;
+                ExMenu.callTheApp(new CallBackParam { callType = enCallBackType.UpdateDBSource, dbs = dbs }, out result);
+                Assert.Equal(new object[] { doc }, List(main).Items.Cast<ListViewItem>().Select(i => i.Tag));
+                search.Close();
+            }
+            finally
+            {
+                main.Close();
+                ExMenu.callTheApp = null;
+            }
         }
     }
 }
