@@ -15,6 +15,8 @@ su postgres -c "psql -tAc \"select 1 from pg_database where datname='cdms'\"" | 
 PGPASSWORD=cdms psql -q -h 127.0.0.1 -U cdms cdms -v ON_ERROR_STOP=1 -f 005_MELNOVOCDMSServer/sql/cdms.sql >/dev/null
 # Storage rows reach their files by FTP as the user named in Storage.cs (FTP_USER / FTP_PASSWORD).
 id FTP_USER >/dev/null 2>&1 || { useradd -m -s /bin/bash FTP_USER && echo 'FTP_USER:FTP_PASSWORD' | chpasswd; }
+# The output-file action of a workflow branch (DefOutFile.FTPClient) logs in as the user named there.
+id FTP_USER_PLACEHOLDER >/dev/null 2>&1 || { useradd -m -s /bin/bash FTP_USER_PLACEHOLDER && echo 'FTP_USER_PLACEHOLDER:FTP_PASSWORD_PLACEHOLDER' | chpasswd; }
 if ! (exec 3<>/dev/tcp/127.0.0.1/21) 2>/dev/null; then
   mkdir -p /var/run/vsftpd/empty
   /usr/sbin/vsftpd "$PWD/.ci/vsftpd.conf"

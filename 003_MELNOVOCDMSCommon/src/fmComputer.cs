@@ -29,7 +29,15 @@ namespace MELNOVO.CDMS.Common
         /// <param name="e"></param>
         private void fmComputer_Load(object sender, EventArgs e)
         {
-            LoadComputer();
+            // Listing throws where the directory service has no "WinNT:" provider (Mono's): the
+            // list then stays empty.
+            try
+            {
+                LoadComputer();
+            }
+            catch (Exception)
+            {
+            }
         }
         /// <summary>
         /// 加载所有计算机

@@ -459,14 +459,14 @@ namespace MELNOVO.CDMS.Common
         {
             fmDefExcuteSQL_Update fm = new fmDefExcuteSQL_Update(curDBSource);
             fm.UpdateSQL = txtSQL.Text;
-            if (fm.ShowDialog() == DialogResult.OK) SetSQL(fm.GetUpdateSql(), null);
+            if (fm.ShowDialog() == DialogResult.OK) SetSQL(fm.GetUpdateSql(), fm.GetADOCon());
         }
 
         private void btnSQLDelete_Click(object sender, EventArgs e)
         {
             fmDefExcuteSQL_Delete fm = new fmDefExcuteSQL_Delete(curDBSource);
             fm.DeleteSQL = txtSQL.Text;
-            if (fm.ShowDialog() == DialogResult.OK) SetSQL(fm.GetDeleteSql(), null);
+            if (fm.ShowDialog() == DialogResult.OK) SetSQL(fm.GetDeleteSql(), fm.GetADOCon());
         }
         #endregion
 

@@ -424,6 +424,9 @@ namespace MELNOVO.CDMS.Common
             // branch.
             if (curDefStateBranch != null) this.curDBSource = curDefStateBranch.dBSource;
 
+            // Mono fails to remove a tab page that holds the focused control (a save button just
+            // clicked): the focus goes to the tab control first.
+            tbWFCtrl.Focus();
             this.tbWFCtrl.TabPages.Clear();
             tbWFCtrl.TabPages.Add(tpBranchCommon);
             tbWFCtrl.TabPages.Add(tpBranchAct);
@@ -529,6 +532,7 @@ namespace MELNOVO.CDMS.Common
             ClearCtrl0();
             curDefWorkState = defWorkState;
             if (curDefWorkState != null) this.curDBSource = curDefWorkState.dBSource;
+            tbWFCtrl.Focus(); // as for branches
             this.tbWFCtrl.TabPages.Clear();
             tbWFCtrl.TabPages.Add(tpWFState);
             tbWFCtrl.TabPages.Add(tpWFSCondition);

@@ -672,6 +672,11 @@ insert into dbo.CDMS_Groupm (o_groupno, o_memtype, o_memberno, o_number)
 insert into dbo.CDMS_Storage (o_storno, o_storname, o_stordesc, o_node, o_path, o_protocol)
     select 1, 'LOCAL', 'Local storage', '127.0.0.1', '/home/FTP_USER/CDMS/', ''
     where not exists (select 1 from dbo.CDMS_Storage);
+-- One plain workflow definition, so that 流程定义 and 启动流程 have one on a fresh database:
+-- opening it in DefWorkFlowCtrl gives it its START and END states.
+insert into dbo.CDMS_DefWorkFlow (o_code, o_description, o_setfilefinal)
+    select 'WORKFLOW', '工作流程', false
+    where not exists (select 1 from dbo.CDMS_DefWorkFlow where o_code = 'WORKFLOW');
 -- The seed gave its ids explicitly: start the identities after them.
 do $$ begin
     perform setval(pg_get_serial_sequence('dbo.cdms_user', 'o_userno'), (select max(o_userno) from dbo.CDMS_User));

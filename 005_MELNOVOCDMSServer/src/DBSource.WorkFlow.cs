@@ -6,8 +6,9 @@ namespace MELNOVO.CDMS.Server
     {
         /// <summary>
         /// Starts a workflow of defWorkFlow on the documents (attached as the workflow form adds
-        /// them) or, with none, on project: the workflow row and its START state, holding the login
-        /// user, with its branches. The starter then passes a START branch into the first state.
+        /// them) or, with none, on project, and keeps project (the documents' folder, which the
+        /// branch actions use): the workflow row and its START state, holding the login user, with
+        /// its branches. The starter then passes a START branch into the first state.
         /// Null when the definition has no START state or a write fails.
         /// </summary>
         public WorkFlow NewWorkFlow(DefWorkFlow defWorkFlow, Project project, List<Doc> docList)
@@ -19,7 +20,7 @@ namespace MELNOVO.CDMS.Server
             WorkFlow wf = new WorkFlow();
             wf.dBSource = this;
             wf.O_DefWorkFlowNo = defWorkFlow.O_No;
-            wf.O_ProjectNo = onDocs || project == null ? 0 : project.O_projectno;
+            wf.O_ProjectNo = project == null ? 0 : project.O_projectno;
             wf.O_CreateDate = GetServerDateTime();
             wf.O_iuser4 = LoginUser.O_userno;
             wf.StatusNew = true;

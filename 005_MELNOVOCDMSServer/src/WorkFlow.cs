@@ -12,6 +12,7 @@ using System.Data.Linq;
 using System.Data.Linq.Mapping;
 using System.Linq;
 using System.Reflection;
+using System.Xml.Linq;
 
 namespace MELNOVO.CDMS.Server
 {
@@ -349,9 +350,102 @@ namespace MELNOVO.CDMS.Server
             return end != null ? end.KeyWord : "";
         }
 
-        // The remote (XML) view of a workflow is not served.
-        public string GetWorkFlowXML() { return ""; }
-        public string GetWorkFlowOtherPageXML() { return ""; }
+        /// <summary>
+        /// The audit page of the workflow form in remote mode, as WorkFlowContentCtrl reads it, with
+        /// the values the form shows locally: //Data holds the title, the states' line
+        /// (UserString), the login user's status (Check, Modify or View), the withdraw button and
+        /// the current state's default audits; a WSB node per branch of the current state (K its
+        /// keyword, D its text) and a WA node per audit of AllWorkAuditList (U handler, C time, P
+        /// comment, D reply, W state, K its index there).
+        /// </summary>
+        public string GetWorkFlowXML()
+        {
+            WorkState ws = CuWorkState;
+            User login = dBSource.LoginUser;
+            enWKUserStatus status = UserStatus;
+            string stateName = ws == null ? "" : ws.DefWorkState != null && (ws.DefWorkState.O_Code.ToUpper() == "END" || O_WorkFlowStatus == enWorkFlowStatus.END) ? "流程结束" : ws.ToString;
+            string title = status == enWKUserStatus.CHECK ? "(当前状态 : " + stateName + " 当前用户状态: 填写校审意见)"
+                : status == enWKUserStatus.MODIFY ? "(当前流程状态 : " + stateName + " 当前用户状态: 设计修改)"
+                : status == enWKUserStatus.VIEW ? "(当前流程状态 : " + stateName + " 当前用户状态: 浏览)" : "";
+            int n = 0;
+            string userString = WorkStateList.Count == 0 ? "异常....." : string.Join(" ", WorkStateList.Where(s => s.WorkUserList.Count > 0).Select(s =>
+            {
+                string users = string.Join(",", s.WorkUserList.Select(u => u.User != null ? u.User.ToString : ""));
+                return ++n + " " + s.Description + (users.Length > 0 ? ":" + users : "");
+            }));
+            // Withdraw: an administrator (only the one named admin, with AdminShowReback 1) may
+            // always delete; others get delete while modifying or in the first state after START.
+            bool admin = login.IsAdmin && (dBSource.GetCDMSUserConfig("AdminShowReback") != "1" || login.Code == "admin");
+            bool delete = status == enWKUserStatus.MODIFY || ws != null && ws.PreWorkState != null && ws.PreWorkState.Code.ToLower() == "start" && ws.O_Index == 1;
+            bool enabled = admin || dBSource.GetCDMSUserConfig(delete ? "DONOTShowDeleteWF" : "DONOTShowRebackWF") != "1";
+            return new XElement("Data",
+                new XAttribute("Title", title),
+                new XAttribute("UserString", userString),
+                new XAttribute("UserStatus", status == enWKUserStatus.CHECK ? "Check" : status == enWKUserStatus.MODIFY ? "Modify" : "View"),
+                new XAttribute("RebackVisible", (admin || CanWithDraw(login)).ToString().ToLower()),
+                new XAttribute("RebackEnabled", enabled.ToString().ToLower()),
+                new XAttribute("RebackText", admin || delete ? "删除流程" : "撤销提交"),
+                new XAttribute("DefaultAuditList", CurrentWSDefaultAuditList),
+                new XAttribute("HasOtherWorkflow", (OtherWorkflowsList.Count > 0).ToString().ToLower()),
+                ws == null ? null : ws.workStateBranchList.Select(b => new XElement("WSB", new XAttribute("K", b.KeyWord), new XAttribute("D", b.defStateBrach.O_Description ?? ""))),
+                AllWorkAuditList.Select((wa, i) =>
+                {
+                    User checker = dBSource.GetUserByID(wa.O_CheckerID);
+                    WorkState state = WorkStateList.FirstOrDefault(s => s.ID == wa.O_WorkStateNo);
+                    return new XElement("WA",
+                        new XAttribute("U", wa.workUser != null && wa.workUser.User != null ? wa.workUser.User.ToString : checker != null ? checker.ToString : wa.O_CheckerID.ToString()),
+                        new XAttribute("C", wa.O_CheckDate.ToString()), new XAttribute("P", wa.O_Problom ?? ""), new XAttribute("D", wa.O_DesignerCom ?? ""),
+                        new XAttribute("W", state != null ? state.Description : ""), new XAttribute("K", i));
+                })).ToString();
+        }
+
+        /// <summary>
+        /// Whether the login user may withdraw the last step (WorkFlowEvent.CanWorkFlowWithDraw's
+        /// rule): of an ended workflow, a user of its last state; else, while no one of the current
+        /// state has passed or written an audit, a user who passed the state before, or the
+        /// starter from the first state after START or while the first state is current again.
+        /// </summary>
+        private bool CanWithDraw(User login)
+        {
+            WorkState ws = CuWorkState;
+            if (ws == null)
+                return false;
+            if (O_WorkFlowStatus == enWorkFlowStatus.Finish)
+                return ws.WorkUserList.Any(wu => wu.O_userno == login.O_userno);
+            WorkState pre = ws.PreWorkState;
+            if (pre == null || ws.WorkUserList.Any(wu => wu.O_pass == true) || ws.WorkAuditList.Count > 0)
+                return false;
+            WorkUser starter = WorkStateList[0].WorkUserList.FirstOrDefault();
+            return pre.WorkUserList.Any(wu => wu.O_pass.HasValue && wu.O_userno == login.O_userno)
+                || starter != null && starter.O_userno == login.O_userno && (pre.Code == "START" || ws.Code == WorkStateList[0].Code);
+        }
+
+        /// <summary>
+        /// The other pages of the workflow form in remote mode, as WorkFlowContentCtrl reads them:
+        /// the definition's Code and Desc, an Attach node per document (or, with none, for the
+        /// project), CanAddDoc, an item per step of the history (the start, then AllAuditList), a
+        /// state node per state with users holding a node per user, and HasOtherWorkflow.
+        /// </summary>
+        public string GetWorkFlowOtherPageXML()
+        {
+            Func<string, string, string, string, string, DateTime, DateTime?, string, XElement> attach = (type, code, desc, name, size, create, update, status) =>
+                new XElement("Attach", new XAttribute("type", type), new XAttribute("code", code), new XAttribute("desc", desc), new XAttribute("name", name ?? ""),
+                    new XAttribute("size", size), new XAttribute("create", create.ToString()), new XAttribute("update", update.ToString()), new XAttribute("status", status));
+            WorkUser starter = WorkStateList.Count > 0 ? WorkStateList[0].WorkUserList.FirstOrDefault() : null;
+            return new XElement("Data",
+                new XElement("Code", DefWorkFlow != null ? DefWorkFlow.O_Code : ""),
+                new XElement("Desc", DefWorkFlow != null ? DefWorkFlow.O_Description : ""),
+                DocList.Count > 0 ? DocList.Select(d => attach("doc", d.Code, d.Description, d.O_filename, d.O_size.ToString(), d.O_credatetime, d.O_updatetime, d.O_dmsstatus.ToString()))
+                    : Project == null ? null : new[] { attach("project", Project.Code, Project.Description, "", "", Project.O_credatetime, Project.O_updatetime, Project.O_status.ToString()) },
+                new XElement("CanAddDoc", (UserStatus == enWKUserStatus.CHECK || UserStatus == enWKUserStatus.MODIFY).ToString()),
+                starter == null || starter.User == null ? null : new XElement("item", new XAttribute("user", starter.User.ToString), new XAttribute("oper", "发起流程"), new XAttribute("time", O_CreateDate.ToString())),
+                AllAuditList.Select(a => new XElement("item", new XAttribute("user", a.user != null ? a.user.ToString : ""), new XAttribute("oper", a.O_comments ?? ""), new XAttribute("time", a.O_acttime.ToString()))),
+                WorkStateList.Where(s => s.WorkUserList.Count > 0).Select(s => new XElement("state",
+                    new XAttribute("text", s.ToString + (CuWorkState == s && !s.ToString.EndsWith("(流程结束)") ? " [←当前状态]" : s.IsRuning ? " [运行]" : "")),
+                    s.WorkUserList.Select(u => new XElement("user", new XAttribute("text", u.User == null ? "" : (u.O_indx > 0 ? u.O_indx + "." : "") + u.User.ToString
+                        + (u.workStateBranch != null && u.GetHistoryList().Count > 0 ? "[" + u.workStateBranch.defStateBrach.O_Description + "]" : "") + (u.O_pass == true ? "[通过]" : "")))))),
+                new XElement("HasOtherWorkflow", (OtherWorkflowsList.Count > 0).ToString())).ToString();
+        }
 
         /// <summary>
         /// Makes workState the current state (a finished workflow runs again) and gives it its

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 
 using System.Windows.Forms;
 
@@ -12,6 +13,10 @@ namespace MELNOVO.CDMS.Common.ClientModule.ClientWorkFlow
     {
         public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
         {
+            // Mono's text box cell hands the grid an editor of its own (its private field
+            // editingControl) in place of the one EditType made; it keeps the one it is given.
+            FieldInfo monoEditor = typeof(DataGridViewTextBoxCell).GetField("editingControl", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (monoEditor != null) monoEditor.SetValue(this, DataGridView.EditingControl);
             base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);          
 
             // The editing control is created from EditType, so this cast yields an AuditTextBox; a
@@ -48,6 +53,17 @@ namespace MELNOVO.CDMS.Common.ClientModule.ClientWorkFlow
             {
                 return "";
             }
+        }
+
+        // Mono reads every cell of the grid's new row as DefaultNewRowValue, also the text just
+        // typed into it while it is committed (when CellValueChanged stores it as a new audit):
+        // the value the cell holds (Mono's private field valuex) is read instead.
+        static readonly FieldInfo monoValue = typeof(DataGridViewCell).GetField("valuex", BindingFlags.NonPublic | BindingFlags.Instance);
+        protected override object GetValue(int rowIndex)
+        {
+            if (monoValue != null && DataGridView != null && rowIndex == DataGridView.NewRowIndex)
+                return monoValue.GetValue(this) ?? DefaultNewRowValue;
+            return base.GetValue(rowIndex);
         }
 
         DateTime preKeyTime;
