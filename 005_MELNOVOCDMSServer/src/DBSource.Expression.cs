@@ -286,24 +286,15 @@ namespace MELNOVO.CDMS.Server
         /// <summary>Every cell of every row the query gives, as text (null as "").</summary>
         private string[] SelectCells(string sql)
         {
-            muxConsole.WaitOne();
-            try
+            return RunCommand(sql, command =>
             {
                 List<string> values = new List<string>();
-                using (IDbCommand command = Connection.CreateCommand())
-                {
-                    command.CommandText = sql;
-                    using (IDataReader reader = command.ExecuteReader())
-                        while (reader.Read())
-                            for (int i = 0; i < reader.FieldCount; i++)
-                                values.Add(reader.IsDBNull(i) ? "" : Convert.ToString(reader.GetValue(i)));
-                }
+                using (IDataReader reader = command.ExecuteReader())
+                    while (reader.Read())
+                        for (int i = 0; i < reader.FieldCount; i++)
+                            values.Add(reader.IsDBNull(i) ? "" : Convert.ToString(reader.GetValue(i)));
                 return values.ToArray();
-            }
-            finally
-            {
-                muxConsole.ReleaseMutex();
-            }
+            });
         }
     }
 }

@@ -73,7 +73,6 @@ namespace MELNOVO.CDMS.Server
             get
             {
                 if (mConnection == null) mConnection = new NpgsqlConnection(config.ConnectionString);
-                if (mConnection.State != ConnectionState.Open) mConnection.Open();
                 return mConnection;
             }
         }
@@ -272,17 +271,29 @@ namespace MELNOVO.CDMS.Server
         #region Server values and SQL
         public DateTime GetServerDateTime()
         {
+            return RunCommand("select now()", command => (DateTime)command.ExecuteScalar());
+        }
+
+        /// <summary>
+        /// Runs the SQL on this source's connection, opened for it and closed after it (back to the
+        /// pool) as the data context does, so that a source holds no connection between operations.
+        /// </summary>
+        private T RunCommand<T>(string sql, Func<IDbCommand, T> run)
+        {
             muxConsole.WaitOne();
+            bool opened = Connection.State != ConnectionState.Open;
             try
             {
-                using (IDbCommand command = Connection.CreateCommand())
+                if (opened) mConnection.Open();
+                using (IDbCommand command = mConnection.CreateCommand())
                 {
-                    command.CommandText = "select now()";
-                    return (DateTime)command.ExecuteScalar();
+                    command.CommandText = sql;
+                    return run(command);
                 }
             }
             finally
             {
+                if (opened) mConnection.Close();
                 muxConsole.ReleaseMutex();
             }
         }
@@ -319,40 +330,19 @@ namespace MELNOVO.CDMS.Server
         /// </summary>
         public string[] DBExecuteSQL(string sql)
         {
-            muxConsole.WaitOne();
-            try
+            return RunCommand(ToPostgreSql(sql), command =>
             {
                 List<string> values = new List<string>();
-                using (IDbCommand command = Connection.CreateCommand())
-                {
-                    command.CommandText = ToPostgreSql(sql);
-                    using (IDataReader reader = command.ExecuteReader())
-                        while (reader.Read())
-                            values.Add(reader.IsDBNull(0) ? null : Convert.ToString(reader.GetValue(0)));
-                }
+                using (IDataReader reader = command.ExecuteReader())
+                    while (reader.Read())
+                        values.Add(reader.IsDBNull(0) ? null : Convert.ToString(reader.GetValue(0)));
                 return values.ToArray();
-            }
-            finally
-            {
-                muxConsole.ReleaseMutex();
-            }
+            });
         }
 
         public int DBExecuteCommand(string sql)
         {
-            muxConsole.WaitOne();
-            try
-            {
-                using (IDbCommand command = Connection.CreateCommand())
-                {
-                    command.CommandText = ToPostgreSql(sql);
-                    return command.ExecuteNonQuery();
-                }
-            }
-            finally
-            {
-                muxConsole.ReleaseMutex();
-            }
+            return RunCommand(ToPostgreSql(sql), command => command.ExecuteNonQuery());
         }
         #endregion
 

@@ -122,7 +122,8 @@ namespace System.Data.Linq
                 var inserts = changes.Where(t => t.State == EntityState.New).ToList();
                 var updates = modified.Where(t => t.State == EntityState.Modified).ToList();
                 var deletes = changes.Where(t => t.State == EntityState.Deleted).ToList();
-                if (connection.State != ConnectionState.Open) connection.Open();
+                bool opened = connection.State != ConnectionState.Open;
+                if (opened) connection.Open();
                 transaction = connection.BeginTransaction();
                 try
                 {
@@ -147,6 +148,7 @@ namespace System.Data.Linq
                 {
                     transaction.Dispose();
                     transaction = null;
+                    if (opened) connection.Close();
                 }
                 foreach (var t in inserts)
                 {

@@ -92,9 +92,26 @@ namespace System.Data.Linq
             return Regex.Replace(sql, @"\{(\d+)\}", "@p$1");
         }
 
+        /// <summary>
+        /// As LINQ to SQL does with a connection handed to it closed: it is opened for each operation
+        /// and closed after it (back to the provider's pool), so no context holds a connection.
+        /// </summary>
+        private T Open<T>(Func<T> operation)
+        {
+            bool opened = connection.State != ConnectionState.Open;
+            if (opened) connection.Open();
+            try
+            {
+                return operation();
+            }
+            finally
+            {
+                if (opened) connection.Close();
+            }
+        }
+
         private DbCommand Command(string sql, IList<object> args)
         {
-            if (connection.State != ConnectionState.Open) connection.Open();
             var cmd = connection.CreateCommand();
             cmd.CommandText = sql;
             cmd.Transaction = transaction;
@@ -110,24 +127,27 @@ namespace System.Data.Linq
 
         internal int NonQuery(string sql, IList<object> args)
         {
-            using (var cmd = Command(sql, args)) return cmd.ExecuteNonQuery();
+            return Open(() => { using (var cmd = Command(sql, args)) return cmd.ExecuteNonQuery(); });
         }
 
         /// <summary>All rows of a query, read before anything is materialised.</summary>
         internal List<object[]> Rows(string sql, IList<object> args, out string[] names)
         {
             var rows = new List<object[]>();
-            using (var cmd = Command(sql, args))
-            using (var reader = cmd.ExecuteReader())
+            names = Open(() =>
             {
-                names = Enumerable.Range(0, reader.FieldCount).Select(reader.GetName).ToArray();
-                while (reader.Read())
+                using (var cmd = Command(sql, args))
+                using (var reader = cmd.ExecuteReader())
                 {
-                    var r = new object[reader.FieldCount];
-                    reader.GetValues(r);
-                    rows.Add(r);
+                    while (reader.Read())
+                    {
+                        var r = new object[reader.FieldCount];
+                        reader.GetValues(r);
+                        rows.Add(r);
+                    }
+                    return Enumerable.Range(0, reader.FieldCount).Select(reader.GetName).ToArray();
                 }
-            }
+            });
             return rows;
         }
 

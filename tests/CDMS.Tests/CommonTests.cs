@@ -46,8 +46,7 @@ namespace CDMS.Tests
         public void EveryFormAndUserControlOpens()
         {
             var excluded = new Dictionary<Type, string> {
-                { typeof(TestForm), "developer scratch form: logs in with a placeholder password and needs a workflow coded GHHHH" },
-                { typeof(fmComputer), "lists network computers through the Windows-only WinNT: directory provider" } };
+                { typeof(TestForm), "developer scratch form: logs in with a placeholder password and needs a workflow coded GHHHH" } };
             DBSource dbs = TestDb.LoginAdmin();
             DefWorkFlow def = new DefWorkFlow { O_Code = TestDb.Unique("WF"), O_Description = "wf", dBSource = dbs, StatusNew = true };
             Assert.True(def.SaveData());

@@ -33,5 +33,18 @@ namespace CDMS.Tests
             foreach (Storage s in rows) { s.dBSource = other; Assert.True(s.Delete()); }
             Assert.False(TestDb.LoginAdmin().DContext.Storage.Any(x => x.O_storname.StartsWith(prefix)));
         }
+
+        /// <summary>
+        /// Every form's copy of a source (and every client of the middleware) is a source of its own:
+        /// more of them than the server takes connections (100) all work, as none holds one.
+        /// </summary>
+        [Fact]
+        public void SourcesHoldNoConnectionBetweenOperations()
+        {
+            DBSource dbs = TestDb.LoginAdmin();
+            var copies = Enumerable.Range(0, 120).Select(i => dbs.NewDBSource()).ToList();
+            Assert.All(copies, c => Assert.Equal(dbs.LoginUser.O_userno, c.LoginUser.O_userno));
+            Assert.All(copies, c => Assert.NotEmpty(c.DBExecuteSQL("select 1")));
+        }
     }
 }

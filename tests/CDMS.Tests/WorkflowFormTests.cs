@@ -173,14 +173,5 @@ namespace CDMS.Tests
         {
             Assert.Contains(TestDb.LoginAdmin().AllDefWorkFlowList, d => d.O_Code == "WORKFLOW");
         }
-
-        [Fact]
-        public void ComputerDialogOpens()
-        {
-            fmComputer form = new fmComputer();
-            form.Show();
-            Assert.True(form.Visible);
-            form.Close();
-        }
     }
 }
