@@ -110,10 +110,14 @@ namespace MELNOVO.CDMS.Server
         List
     }
 
+    /// <summary>
+    /// A document's status. A new (or restored) document is checked in: Init is OFFICE, the
+    /// "检入" that the workflow form accepts and that the search form asks for as sysCheckedIn.
+    /// </summary>
     public enum enDocStatus
     {
         Init,
-        OFFICE,
+        OFFICE = Init,
         LOCK,
         FINAL,
         Final = FINAL,

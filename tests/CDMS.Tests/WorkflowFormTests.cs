@@ -20,7 +20,7 @@ namespace CDMS.Tests
         static T F<T>(object o, string name) { return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o); }
 
         /// <summary>
-        /// A workflow on a stored document (status FINAL) of a new folder over the seeded storage,
+        /// A workflow on a new stored document (checked in) of a new folder over the seeded storage,
         /// passed from START through DRAFT into CHECK, which the administrator holds (checking);
         /// CHECK's branch "pass" leads to END. The workflow is read anew, as the form reads it.
         /// </summary>
@@ -45,8 +45,6 @@ namespace CDMS.Tests
             Directory.CreateDirectory(dbs.LoginUser.WorkingPath);
             File.WriteAllText(doc.WorkingFileName, "drawing");
             Assert.True(doc.UpLoadFile());
-            doc.O_dmsstatus = enDocStatus.FINAL;
-            Assert.True(doc.Modify());
             WorkFlow wf = dbs.NewWorkFlow(def, folder, new List<Doc> { doc });
             for (int i = 0; i < 2; i++)
             {
