@@ -16,7 +16,13 @@ namespace CDMS.Tests
     {
         const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
 
-        internal static T F<T>(object o, string name) { return (T)o.GetType().GetField(name, Any).GetValue(o); }
+        /// <summary>A field of o, declared by its class or a base class.</summary>
+        internal static T F<T>(object o, string name)
+        {
+            Type t = o.GetType();
+            while (t.GetField(name, Any) == null) t = t.BaseType;
+            return (T)t.GetField(name, Any).GetValue(o);
+        }
 
         /// <summary>Answers, from inside its modal loop, the next dialog of type T that the code shows.</summary>
         internal static void Answer<T>(Action<T> answer) where T : Form

@@ -9,6 +9,7 @@ using DevComponents.DotNetBar;
 using MELNOVO.CDMS.Common;
 using MELNOVO.CDMS.Server;
 using Xunit;
+using static CDMS.Tests.FormsTests;
 using Message = MELNOVO.CDMS.Server.Message;
 
 namespace CDMS.Tests
@@ -19,17 +20,6 @@ namespace CDMS.Tests
     /// </summary>
     public class MainWindowTests
     {
-        const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
-
-        static T F<T>(object o, string name)
-        {
-            Type t = o.GetType();
-            while (t.GetField(name, Any) == null) t = t.BaseType;
-            return (T)t.GetField(name, Any).GetValue(o);
-        }
-
-        static object Call(object o, string name, params object[] args) { return o.GetType().GetMethod(name, Any).Invoke(o, args); }
-
         static void Click(frmCDMSMain main, string button)
         {
             F<SideBar>(main, "sideBar").Panels.SelectMany(p => p.SubItems).Single(b => b.Name == button).RaiseClick();

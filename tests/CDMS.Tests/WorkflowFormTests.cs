@@ -8,6 +8,7 @@ using MELNOVO.CDMS.Common;
 using MELNOVO.CDMS.Common.ClientModule.ClientWorkFlow;
 using MELNOVO.CDMS.Server;
 using Xunit;
+using static CDMS.Tests.FormsTests;
 
 namespace CDMS.Tests
 {
@@ -17,8 +18,6 @@ namespace CDMS.Tests
     /// </summary>
     public class WorkflowFormTests
     {
-        static T F<T>(object o, string name) { return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o); }
-
         /// <summary>
         /// A workflow on a new stored document (checked in) of a new folder over the seeded storage,
         /// passed from START through DRAFT into CHECK, which the administrator holds (checking);
