@@ -44,6 +44,9 @@ namespace CDMS.Tests
         /// <summary>Mono's file dialog: types the file name (null: Cancel) and clicks its button.</summary>
         static void AnswerFile(string file)
         {
+            // Mono's dialog opens in the last folder it used; when that folder is gone, in the desktop
+            // folder, and where that is missing too it shows a message box first.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
             Answer(f => f.GetType().Name == "DialogForm", f =>
             {
                 FileDialog dialog = F<FileDialog>(f, "owner");
