@@ -654,6 +654,9 @@ namespace MELNOVO.CDMS.Common
                     orgproj.O_projectname = strTemp;
 
                     orgproj.Modify();
+                    // The parent lists the restored folder again on its next read.
+                    if (orgproj.ParentProject != null)
+                        orgproj.ParentProject.UpDate();
                 }
                 if (orgdoc != null)
                 {
@@ -733,6 +736,9 @@ namespace MELNOVO.CDMS.Common
                     // The record is saved after the file is renamed, so it holds the final file
                     // name.
                     orgdoc.Modify();
+                    // The folder lists the restored document again on its next read.
+                    if (orgdoc.Project != null)
+                        orgdoc.Project.UpDate();
                 }
                 if (orgwf != null)
                 {

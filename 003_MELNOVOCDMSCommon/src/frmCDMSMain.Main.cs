@@ -147,8 +147,6 @@ namespace MELNOVO.CDMS.Common
             {
                 mu.ReadDate = DateTime.Now;
                 mu.Modify();
-                curDBSource.LoginUser.NoReadMessageList.Remove(mu);
-                curDBSource.LoginUser.ReadedMessageList.Add(mu);
                 OnInbox(null, null);
             }
             new UserMessageForm2(curDBSource, mu.message, UserMessageForm2.enMessageFormType.ViewMessage, null, null).Show();

@@ -264,6 +264,8 @@ namespace MELNOVO.CDMS.Server
                 if (!Modify())
                     return false;
                 dBSource.NewAudit(enActionType.DocDelete, O_itemno);
+                if (Project != null)
+                    Project.DocList.Remove(this);
                 return true;
             }
             string file = string.IsNullOrEmpty(O_filename) ? null : FullPathFile;
@@ -273,6 +275,8 @@ namespace MELNOVO.CDMS.Server
                 dBSource.DContext.Doc.DeleteOnSubmit(this);
                 dBSource.DataBaseSubmit();
                 dBSource.NewAudit(enActionType.DocDelete, O_itemno, this.ToString + " 操作计算机:" + dBSource.ComputerName);
+                if (Project != null)
+                    Project.DocList.Remove(this);
             }
             catch (Exception ex)
             {

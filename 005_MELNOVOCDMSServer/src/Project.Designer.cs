@@ -443,14 +443,18 @@ namespace MELNOVO.CDMS.Server
         }
 
         /// <summary>
-        /// A new document of this folder, written to the database. A blank code takes the next
-        /// document number of the template.
+        /// The document of this folder with that code: the existing current one (not a shortcut),
+        /// or a new one written to the database. A blank code takes the next document number of the template.
         /// </summary>
         public Doc NewDoc(string fileName, string code, string desc, TempDefn tempDefn)
         {
             if (string.IsNullOrWhiteSpace(code))
                 code = GetProjectDocNumber(tempDefn, true);
-            Doc doc = new Doc();
+            Doc doc = Query(() => dBSource.DContext.Doc.Where(d => d.O_projectno == O_projectno && d.O_itemname == code
+                && d.O_cuversion == true && d.O_shortDocID == null && d.O_dmsstatus != enDocStatus.Delete)).FirstOrDefault();
+            if (doc != null)
+                return doc;
+            doc = new Doc();
             doc.dBSource = dBSource;
             doc.O_itemname = code;
             doc.O_itemdesc = desc;

@@ -168,27 +168,15 @@ namespace MELNOVO.CDMS.Server
 
         public bool IsAdmin { get { return GroupList.Exists(g => g.O_grouptype == enGroupType.admin); } }
 
-        private List<MsgUser> mNoReadMessageList = null;
-        /// <summary>Message receipts of this user not yet read.</summary>
+        /// <summary>Message receipts of this user not yet read, as the database holds them on each read.</summary>
         public List<MsgUser> NoReadMessageList
         {
-            get
-            {
-                if (mNoReadMessageList == null)
-                    mNoReadMessageList = dBSource.Bind(dBSource.DContext.MsgUser.Where(m => m.UserID == O_userno && m.ReadDate == null));
-                return mNoReadMessageList;
-            }
+            get { return dBSource.Bind(dBSource.DContext.MsgUser.Where(m => m.UserID == O_userno && m.ReadDate == null)); }
         }
 
-        private List<MsgUser> mReadedMessageList = null;
         public List<MsgUser> ReadedMessageList
         {
-            get
-            {
-                if (mReadedMessageList == null)
-                    mReadedMessageList = dBSource.Bind(dBSource.DContext.MsgUser.Where(m => m.UserID == O_userno && m.ReadDate != null));
-                return mReadedMessageList;
-            }
+            get { return dBSource.Bind(dBSource.DContext.MsgUser.Where(m => m.UserID == O_userno && m.ReadDate != null)); }
         }
 
         /// <summary>Local folder for this user's working copies, ending in a separator.</summary>

@@ -86,12 +86,13 @@ namespace CDMS.Tests
         }
 
         [Fact]
-        public void SaveAsksTheFileThenTheFolderAndStoresANewDocument()
+        public void SaveStoresIntoTheSeededFolderAndTheSameNameAgainReplacesTheDocumentsFile()
         {
             DBSource dbs = TestDb.LoginAdmin();
-            Project folder = Folder(dbs);
-            string file = Path.Combine(Path.GetTempPath(), TestDb.Unique("save") + ".txt");
-            File.WriteAllText(file, "saved from the main window");
+            Project seeded = dbs.RootLocalProjectList.Single(p => p.Code == "DOCUMENTS");
+            string name = TestDb.Unique("save") + ".txt", oldWord = TestDb.Unique("w"), newWord = TestDb.Unique("w");
+            string file = Path.Combine(Path.GetTempPath(), name);
+            File.WriteAllText(file, oldWord);
             frmCDMSMain main = new frmCDMSMain(dbs);
             main.Show();
 
@@ -99,23 +100,28 @@ namespace CDMS.Tests
             AnswerFile(file);
             Answer(f => f is MiniClient, mc => mc.Close());
             Click(main, "btSave");
-            Assert.Empty(TestDb.LoginAdmin().GetProjectByID(folder.O_projectno).DocList);
+            Assert.DoesNotContain(TestDb.LoginAdmin().GetProjectByID(seeded.O_projectno).DocList, d => d.O_filename == name);
 
-            // The folder picked in MiniClient's tree takes the file.
-            AnswerFile(file);
-            Answer(f => f is MiniClient, mc =>
+            // The seeded folder picked in MiniClient's tree takes the file, then the changed file of the same name.
+            foreach (string text in new[] { oldWord, newWord })
             {
-                TreeView tv = F<TreeView>(mc, "tvClient");
-                tv.SelectedNode = tv.Nodes[tv.Nodes.Add(new TreeNode { Tag = folder })];
-                Call(mc, "OnOpen", null, EventArgs.Empty);
-            });
-            Click(main, "btSave");
-            Doc doc = TestDb.LoginAdmin().GetProjectByID(folder.O_projectno).DocList.Single();
-            Assert.Equal(Path.GetFileName(file), doc.O_filename);
+                File.WriteAllText(file, text);
+                AnswerFile(file);
+                Answer(f => f is MiniClient, mc =>
+                {
+                    TreeView tv = F<TreeView>(mc, "tvClient");
+                    tv.SelectedNode = tv.Nodes[tv.Nodes.Add(new TreeNode { Tag = seeded })];
+                    Call(mc, "OnOpen", null, EventArgs.Empty);
+                });
+                Click(main, "btSave");
+            }
+            Doc doc = TestDb.LoginAdmin().GetProjectByID(seeded.O_projectno).DocList.Single(d => d.O_filename == name);
             Assert.Equal(new FileInfo(file).Length, (long)doc.O_size);
             File.Delete(doc.WorkingFileName);
             Assert.True(doc.DownLoadFile());
-            Assert.Equal("saved from the main window", File.ReadAllText(doc.WorkingFileName));
+            Assert.Equal(newWord, File.ReadAllText(doc.WorkingFileName));
+            Assert.Equal(new[] { doc.O_itemno }, doc.Storage.SearchFileByKeyWord(newWord));
+            Assert.Empty(doc.Storage.SearchFileByKeyWord(oldWord));
             Assert.Equal(doc.O_itemno, ((Doc)List(main).Items.Cast<ListViewItem>().Single().Tag).O_itemno);
             main.Close();
         }
@@ -136,7 +142,7 @@ namespace CDMS.Tests
         }
 
         [Fact]
-        public void DeleteMovesTheSelectedDocumentsAndFoldersToTheRecycleBin()
+        public void DeleteMovesTheSelectedDocumentsAndFoldersToTheRecycleBinAndRestoreListsThemAgain()
         {
             DBSource dbs = TestDb.LoginAdmin();
             Project folder = Folder(dbs);
@@ -144,12 +150,16 @@ namespace CDMS.Tests
             Doc doc = folder.NewDoc("a.txt", TestDb.Unique("d"), "");
             frmCDMSMain main = new frmCDMSMain(dbs);
             main.Show();
+            Assert.Contains(doc, folder.DocList);
+            Assert.Contains(child, folder.ChildProjectList);
             Call(main, "ShowObjects", new List<object> { doc, child });
             foreach (ListViewItem item in List(main).Items) item.Selected = true;
             AnswerYes();
             Click(main, "btDelete");
 
             Assert.Empty(List(main).Items);
+            Assert.DoesNotContain(doc, folder.DocList);
+            Assert.DoesNotContain(child, folder.ChildProjectList);
             DBSource fresh = TestDb.LoginAdmin();
             Doc deleted = fresh.GetDocByID(doc.O_itemno);
             Assert.Equal(enDocStatus.Delete, deleted.O_dmsstatus);
@@ -157,6 +167,16 @@ namespace CDMS.Tests
             Project gone = fresh.GetProjectByID(child.O_projectno);
             Assert.Equal(enProjectType.Delete, gone.O_type);
             Assert.Contains("(DELETE)", gone.O_projectname);
+
+            // 还原 in the recycle bin lists both in the folder again, in the same session.
+            RecycleForm bin = new RecycleForm(dbs);
+            foreach (ListViewItem item in F<ListView>(bin, "lvDeleteObjects").Items)
+                item.Selected = item.Tag == (object)doc || item.Tag == (object)child;
+            Answer(f => f.GetType().DeclaringType == typeof(MessageBox), f => f.Close());
+            Call(bin, "OnRecycle", null, EventArgs.Empty);
+            Assert.Contains(doc, folder.DocList);
+            Assert.Contains(child, folder.ChildProjectList);
+            bin.Close();
             main.Close();
         }
 
@@ -201,14 +221,16 @@ namespace CDMS.Tests
         }
 
         [Fact]
-        public void EnterOnAReceivedMessageOpensItAndMarksItRead()
+        public void InboxListsANewMessageAndEnterOpensItAndMarksItRead()
         {
-            DBSource sender = TestDb.LoginAdmin();
-            string title = TestDb.Unique("msg");
-            Message msg = sender.NewMessage(new List<User> { sender.LoginUser }, new List<User>(), title, "c", new List<Project>(), new List<Doc>());
             DBSource dbs = TestDb.LoginAdmin();
             frmCDMSMain main = new frmCDMSMain(dbs);
             main.Show();
+            Click(main, "btInbox");
+            // A message sent from another login is listed on the next click.
+            DBSource sender = TestDb.LoginAdmin();
+            string title = TestDb.Unique("msg");
+            Message msg = sender.NewMessage(new List<User> { sender.LoginUser }, new List<User>(), title, "c", new List<Project>(), new List<Doc>());
             Click(main, "btInbox");
             List(main).Items.Cast<ListViewItem>().Single(i => i.Text == title).Selected = true;
             Call(main, "OnListKeyDown", null, new KeyEventArgs(Keys.Enter));
