@@ -1,5 +1,6 @@
 // The client's start: the client settings, a DBManager, fmLogin, and on a passed login frmCDMSMain.
 using System;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Runtime.CompilerServices;
@@ -19,6 +20,9 @@ namespace CDMS_Explorer
         /// /CDMSServerIP/Server (the middleware's address) and /CDMSServerIP/Remoting (TRUE: use it).
         /// </summary>
         internal const string SettingsFile = "CDMS Explore.config";
+
+        /// <summary>The main window the program runs, where an opened folder is listed.</summary>
+        static frmCDMSMain mainWindow;
 
         [STAThread]
         static void Main()
@@ -52,13 +56,15 @@ namespace CDMS_Explorer
         internal static frmCDMSMain MainWindow(fmLogin login)
         {
             ExMenu.callTheApp = CallTheApp;
-            return login.PassLoginVerify ? new frmCDMSMain(login.Source) : null;
+            return mainWindow = login.PassLoginVerify ? new frmCDMSMain(login.Source) : null;
         }
 
         /// <summary>
         /// What the forms ask of the program (ExMenu.callTheApp): a document opens from its file
         /// downloaded into the user's working folder, DocManageWF opens its workflow form, a
-        /// refresh runs the main window's last search again. Other requests are not handled.
+        /// folder's documents and subfolders are listed in the main window, a refresh runs the main
+        /// window's last search again, and a document's or folder's menu is shown at docMenuPos,
+        /// its items asking these requests. Other requests are not handled.
         /// </summary>
         internal static void CallTheApp(CallBackParam param, out CallBackResult result)
         {
@@ -70,10 +76,21 @@ namespace CDMS_Explorer
                 case enCallBackType.DocOpenWith:
                     foreach (Doc doc in param.dList)
                         if (doc.DownLoadFile())
-                            Process.Start(doc.WorkingFileName);
+                            try { Process.Start(doc.WorkingFileName); }
+                            catch (Win32Exception) { } // no program opens its type here: the file stays in the working folder
                     break;
                 case enCallBackType.DocManageWF:
                     WorkFlowEvent.OpenANewWorkFlowForm(param.dList[0].WorkFlow);
+                    break;
+                case enCallBackType.ProjectOpen:
+                    mainWindow.ShowProject(param.pList[0]);
+                    break;
+                case enCallBackType.ShowDocMenu:
+                case enCallBackType.ShowProjectMenu:
+                    ContextMenuStrip menu = new ContextMenuStrip();
+                    foreach (enCallBackType type in param.callType == enCallBackType.ShowDocMenu ? new[] { enCallBackType.DocOpen, enCallBackType.DocManageWF } : new[] { enCallBackType.ProjectOpen })
+                        menu.Items.Add(type == enCallBackType.DocManageWF ? "工作流" : "打开", null, delegate { CallBackResult r; CallTheApp(new CallBackParam { callType = type, dbs = param.dbs, dList = param.dList, pList = param.pList }, out r); });
+                    menu.Show(param.docMenuPos);
                     break;
                 case enCallBackType.UpdateDBSource:
                 case enCallBackType.UpdatePartial:

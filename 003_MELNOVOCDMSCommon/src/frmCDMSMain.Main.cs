@@ -49,7 +49,7 @@ namespace MELNOVO.CDMS.Common
             sideBar.Panels.AddRange(new DevComponents.DotNetBar.BaseItem[] { docItem, msgItem, wfItem, localItem });
             ExplorerManager.SetStatusBarMessage = SetStatusBarMessage;
             ExplorerManager.DBSourceChanged += OnDBSourceChanged;
-            lvContent.DoubleClick += delegate { OpenSelectedMessage(); };
+            lvContent.DoubleClick += delegate { OpenSelected(); };
             lvContent.KeyDown += OnListKeyDown;
         }
 
@@ -134,14 +134,28 @@ namespace MELNOVO.CDMS.Common
 
         private void OnListKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.Enter) OpenSelectedMessage();
+            if (e.KeyCode == Keys.Enter) OpenSelected();
             if (e.KeyCode == Keys.Delete) DeleteSelected();
         }
 
-        /// <summary>A received message opens in UserMessageForm2 and is marked read.</summary>
-        private void OpenSelectedMessage()
+        /// <summary>A folder's documents and subfolders are listed (the program's ProjectOpen).</summary>
+        public void ShowProject(Project project)
         {
-            MsgUser mu = lvContent.SelectedItems.Count > 0 ? lvContent.SelectedItems[0].Tag as MsgUser : null;
+            ShowObjects(project.DocList.Cast<object>().Concat(project.ChildProjectList.Cast<object>()));
+        }
+
+        /// <summary>
+        /// A document or folder is asked of the program as the forms' lists ask it (DocSimpleOpen,
+        /// ProjectOpen); a received message opens in UserMessageForm2 and is marked read.
+        /// </summary>
+        private void OpenSelected()
+        {
+            object tag = lvContent.SelectedItems.Count > 0 ? lvContent.SelectedItems[0].Tag : null;
+            CallBackResult cr;
+            if ((tag is Doc || tag is Project) && ExMenu.callTheApp != null)
+                ExMenu.callTheApp(new CallBackParam { callType = tag is Doc ? enCallBackType.DocSimpleOpen : enCallBackType.ProjectOpen, mask = tag is Doc ? 2 : 1, dbs = curDBSource,
+                    dList = tag is Doc ? new List<Doc> { (Doc)tag } : null, pList = tag is Project ? new List<Project> { (Project)tag } : null }, out cr);
+            MsgUser mu = tag as MsgUser;
             if (mu == null || mu.message == null) return;
             if (mu.ReadDate == null)
             {

@@ -221,8 +221,8 @@ namespace CDMS.Tests
             main.Close();
         }
 
-        [Fact]
-        public void ProgramOpensAttachmentsFromItsWorkingFolderAndRefreshesTheLastSearch()
+        /// <summary>The program's main window after the administrator's login (ExMenu.callTheApp is the program's).</summary>
+        static frmCDMSMain ProgramMainWindow(out DBSource dbs)
         {
             fmLogin login = Program.Login(Program.GetDBManager(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Program.SettingsFile)));
             login.Show();
@@ -232,20 +232,49 @@ namespace CDMS.Tests
             Call(login, "btnSure_Click", null, EventArgs.Empty);
             frmCDMSMain main = Program.MainWindow(login);
             main.Show();
-            DBSource dbs = login.Source;
+            dbs = login.Source;
+            return main;
+        }
+
+        /// <summary>A new document of the folder storing the text, its file not in the working folder.</summary>
+        static Doc Stored(Project folder, string text)
+        {
+            Doc doc = folder.NewDoc(TestDb.Unique("f") + ".txt", TestDb.Unique("d"), "");
+            string local = Path.Combine(Path.GetTempPath(), doc.O_filename);
+            File.WriteAllText(local, text);
+            Assert.True(CGlobal.UploadFileToDoc(doc, local, false));
+            File.Delete(doc.WorkingFileName);
+            return doc;
+        }
+
+        /// <summary>A received message with the attachments, shown as its reader sees it.</summary>
+        static UserMessageForm2 Received(DBSource dbs, List<Project> folders, List<Doc> docs)
+        {
+            Message msg = dbs.NewMessage(new List<User> { dbs.LoginUser }, new List<User>(), "t", "c", folders, docs);
+            UserMessageForm2 form = new UserMessageForm2(dbs, msg, UserMessageForm2.enMessageFormType.ViewMessage, null, null);
+            form.Show();
+            return form;
+        }
+
+        /// <summary>A mouse event with the button on the middle of the list's first item.</summary>
+        static MouseEventArgs OnFirstItem(ListView lv, MouseButtons button, int clicks)
+        {
+            System.Drawing.Rectangle r = lv.Items[0].Bounds;
+            return new MouseEventArgs(button, clicks, r.X + r.Width / 2, r.Y + r.Height / 2, 0);
+        }
+
+        [Fact]
+        public void ProgramOpensAttachmentsFromItsWorkingFolderAndRefreshesTheLastSearch()
+        {
+            DBSource dbs;
+            frmCDMSMain main = ProgramMainWindow(out dbs);
             try
             {
                 Project folder = Folder(dbs);
-                Doc doc = folder.NewDoc(TestDb.Unique("f") + ".txt", TestDb.Unique("d"), "");
-                string local = Path.Combine(Path.GetTempPath(), doc.O_filename);
-                File.WriteAllText(local, "attachment");
-                Assert.True(CGlobal.UploadFileToDoc(doc, local, false));
-                File.Delete(doc.WorkingFileName);
+                Doc doc = Stored(folder, "attachment");
 
                 // 打开 on an attachment of a received message downloads it into the working folder.
-                Message msg = dbs.NewMessage(new List<User> { dbs.LoginUser }, new List<User>(), "t", "c", new List<Project>(), new List<Doc> { doc });
-                UserMessageForm2 form = new UserMessageForm2(dbs, msg, UserMessageForm2.enMessageFormType.ViewMessage, null, null);
-                form.Show();
+                UserMessageForm2 form = Received(dbs, new List<Project>(), new List<Doc> { doc });
                 F<ListView>(form, "lvAddFiles").Items[0].Selected = true;
                 Call(form, "OnDocOpenMenuItem", null, EventArgs.Empty);
                 Assert.Equal("attachment", File.ReadAllText(doc.WorkingFileName));
@@ -260,6 +289,81 @@ namespace CDMS.Tests
                 ExMenu.callTheApp(new CallBackParam { callType = enCallBackType.UpdateDBSource, dbs = dbs }, out result);
                 Assert.Equal(new object[] { doc }, List(main).Items.Cast<ListViewItem>().Select(i => i.Tag));
                 search.Close();
+            }
+            finally
+            {
+                main.Close();
+                ExMenu.callTheApp = null;
+            }
+        }
+
+        [Fact]
+        public void RightClickOnAnAttachmentShowsTheProgramsMenuWhoseOpenItemOpensIt()
+        {
+            DBSource dbs;
+            frmCDMSMain main = ProgramMainWindow(out dbs);
+            try
+            {
+                Doc doc = Stored(Folder(dbs), "from the menu");
+                UserMessageForm2 form = Received(dbs, new List<Project>(), new List<Doc> { doc });
+                ListView lv = F<ListView>(form, "lvAddFiles");
+                Call(form, "OnLVAddFilesMouseClick", lv, OnFirstItem(lv, MouseButtons.Right, 1));
+                ContextMenuStrip menu = ((List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
+                    .Select(w => w.Target).OfType<ContextMenuStrip>().Single(m => m.Visible);
+                Assert.Equal(new[] { "打开", "工作流" }, menu.Items.Cast<ToolStripItem>().Select(i => i.Text));
+                menu.Items[0].PerformClick();
+                menu.Close();
+                Assert.Equal("from the menu", File.ReadAllText(doc.WorkingFileName));
+                form.Close();
+            }
+            finally
+            {
+                main.Close();
+                ExMenu.callTheApp = null;
+            }
+        }
+
+        [Fact]
+        public void AFolderAttachmentOpensInTheMainList()
+        {
+            DBSource dbs;
+            frmCDMSMain main = ProgramMainWindow(out dbs);
+            try
+            {
+                Project folder = Folder(dbs);
+                Project child = folder.NewProject(TestDb.Unique("c"), "");
+                Doc doc = folder.NewDoc("a.txt", TestDb.Unique("d"), "");
+                UserMessageForm2 form = Received(dbs, new List<Project> { folder }, new List<Doc>());
+                ListView lv = F<ListView>(form, "lvAddFiles");
+                Call(form, "OnLVAddFilesMouseDBClick", lv, OnFirstItem(lv, MouseButtons.Left, 2));
+                Assert.Equal(new[] { doc.ToString, child.ToString }, List(main).Items.Cast<ListViewItem>().Select(i => i.Text));
+                form.Close();
+            }
+            finally
+            {
+                main.Close();
+                ExMenu.callTheApp = null;
+            }
+        }
+
+        [Fact]
+        public void EnterOnAListedDocumentOpensItAndOnAFolderListsIt()
+        {
+            DBSource dbs;
+            frmCDMSMain main = ProgramMainWindow(out dbs);
+            try
+            {
+                Project folder = Folder(dbs);
+                Doc doc = Stored(folder, "from the list");
+                Call(main, "ShowObjects", new List<object> { doc, folder });
+                List(main).Items[0].Selected = true;
+                Call(main, "OnListKeyDown", null, new KeyEventArgs(Keys.Enter));
+                Assert.Equal("from the list", File.ReadAllText(doc.WorkingFileName));
+
+                List(main).Items[1].Selected = true;
+                List(main).Items[0].Selected = false;
+                Call(main, "OnListKeyDown", null, new KeyEventArgs(Keys.Enter));
+                Assert.Equal(new object[] { doc }, List(main).Items.Cast<ListViewItem>().Select(i => i.Tag));
             }
             finally
             {
