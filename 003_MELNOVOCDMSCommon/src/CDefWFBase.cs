@@ -188,7 +188,7 @@ namespace MELNOVO.CDMS.Common
         }
         private void OnLocationChanged(object sender, EventArgs e)
         {
-
+            if (bSavePos) SavePosition();
         }
 
         private void OnEnter(object sender, EventArgs e)

@@ -1050,8 +1050,9 @@ using DefUser = MELNOVO.CDMS.Server.User;
                         if (workFlow.CuWorkState.DefWorkState != null && (workFlow.CuWorkState.DefWorkState.O_Code.ToUpper() == "END" || workFlow.O_WorkFlowStatus == enWorkFlowStatus.END))
                             stateName = "流程结束";
 
-                        // Only CHECK, MODIFY and VIEW add a suffix to the title. Any other user
-                        // status leaves the title unchanged.
+                        // Only CHECK, MODIFY and VIEW add a suffix to the title, which is built anew
+                        // on each show, as the remote path's is. Any other user status leaves it empty.
+                        this.Text = "";
                         switch ((int)workFlow.UserStatus)
                         {
                             case (int)enWKUserStatus.CHECK:

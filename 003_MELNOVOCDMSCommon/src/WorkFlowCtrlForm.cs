@@ -20,6 +20,9 @@ namespace MELNOVO.CDMS.Common
             workFlow = wf;
             if (wf != null)
                 this.Text += " - " + wf.ToString;
+            // The control's title, where the workflow stands, follows the form's own after each pass.
+            string title = this.Text;
+            wfContentCtrl.TextChanged += delegate { this.Text = title + wfContentCtrl.Text; };
         }
 
         private void WorkFlowCtrlForm_Load(object sender, EventArgs e)

@@ -166,6 +166,30 @@ namespace CDMS.Tests
         }
 
         [Fact]
+        public void WorkflowFormTitleSaysWhereTheWorkflowStandsAfterEachPass()
+        {
+            DefStateBranch pass;
+            WorkFlow wf = InCheck(TestDb.LoginAdmin(), out pass);
+            WorkFlowCtrlForm form = new WorkFlowCtrlForm(wf);
+            form.Show();
+            Assert.Equal("流程管理 - " + wf.ToString + "(当前状态 : " + wf.CuWorkState.ToString + " 当前用户状态: 填写校审意见)", form.Text);
+            WorkFlowContentCtrl ctl = F<WorkFlowContentCtrl>(form, "wfContentCtrl");
+            ctl.OnBranchButtonClick(F<List<Button>>(ctl, "branchButtons").Single(b => b.Text == "pass"), EventArgs.Empty);
+            Assert.Equal("流程管理 - " + wf.ToString + "(当前流程状态 : 流程结束 当前用户状态: 浏览)", form.Text);
+            form.Close();
+        }
+
+        [Fact]
+        public void NewDefinitionReopensWithStartAndEndWhereTheyWereDrawn()
+        {
+            DefWorkFlow def = new DefWorkFlow { O_Code = TestDb.Unique("WF"), O_Description = "wf", dBSource = TestDb.LoginAdmin(), StatusNew = true };
+            Assert.True(def.SaveData());
+            Func<DefWorkFlow, string[]> drawn = d => new DefWorkFlowCtrl(d).cwfObjectList.Cast<CWorkState>().Select(s => s.DefWorkStateCode + s.Location).OrderBy(s => s).ToArray();
+            string[] first = drawn(def);
+            Assert.Equal(first, drawn(TestDb.LoginAdmin().GetDefWorkFlowByCode(def.O_Code)));
+        }
+
+        [Fact]
         public void SchemaSeedsADefinition()
         {
             Assert.Contains(TestDb.LoginAdmin().AllDefWorkFlowList, d => d.O_Code == "WORKFLOW");
