@@ -678,11 +678,13 @@ insert into dbo.CDMS_DefWorkFlow (o_code, o_description, o_setfilefinal)
     select 'WORKFLOW', '工作流程', false
     where not exists (select 1 from dbo.CDMS_DefWorkFlow where o_code = 'WORKFLOW');
 -- One root folder (o_type 0 = enProjectType.Local) on the storage LOCAL, owned by admin, so that
--- 保存文件 has a folder to store into and 查找范围 one to pick on a fresh database.
-insert into dbo.CDMS_Project (o_projectname, o_projectdesc, o_type, o_status, o_parentno, o_credatetime,
-        o_projguid, o_projectmgr, o_version_seq, o_defaultstor, o_creatorno, o_subprojects)
-    select 'DOCUMENTS', '文档', 0, 0, 0, now(), gen_random_uuid()::text, 1, 0, 1, 1, 'N'
-    where not exists (select 1 from dbo.CDMS_Project where o_parentno = 0 and o_projectname = 'DOCUMENTS');
+-- 保存文件 has a folder to store into and 查找范围 one to pick on a fresh database; its storage
+-- folder code is CDMS and its seven-digit number, as Project.Write gives a new folder.
+insert into dbo.CDMS_Project (o_projectno, o_projectcode, o_projectname, o_projectdesc, o_type, o_status, o_parentno,
+        o_credatetime, o_projguid, o_projectmgr, o_version_seq, o_defaultstor, o_creatorno, o_subprojects)
+    select n, 'CDMS' || lpad(n::text, 7, '0'), 'DOCUMENTS', '文档', 0, 0, 0, now(), gen_random_uuid()::text, 1, 0, 1, 1, 'N'
+    from (select nextval(pg_get_serial_sequence('dbo.cdms_project', 'o_projectno')) as n
+          where not exists (select 1 from dbo.CDMS_Project where o_parentno = 0 and o_projectname = 'DOCUMENTS')) s;
 -- The seed gave its ids explicitly: start the identities after them.
 do $$ begin
     perform setval(pg_get_serial_sequence('dbo.cdms_user', 'o_userno'), (select max(o_userno) from dbo.CDMS_User));
