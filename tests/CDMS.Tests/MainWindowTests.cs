@@ -261,10 +261,7 @@ namespace CDMS.Tests
         /// <summary>A new document of the folder storing the text, its file not in the working folder.</summary>
         static Doc Stored(Project folder, string text)
         {
-            Doc doc = folder.NewDoc(TestDb.Unique("f") + ".txt", TestDb.Unique("d"), "");
-            string local = Path.Combine(Path.GetTempPath(), doc.O_filename);
-            File.WriteAllText(local, text);
-            Assert.True(CGlobal.UploadFileToDoc(doc, local, false));
+            Doc doc = SearchIndexTests.Upload(folder, text);
             File.Delete(doc.WorkingFileName);
             return doc;
         }

@@ -27,7 +27,7 @@ namespace CDMS.Tests
         }
 
         /// <summary>A new document of p holding text, stored as the main window's Save stores it.</summary>
-        static Doc Upload(Project p, string text)
+        internal static Doc Upload(Project p, string text)
         {
             Doc doc = p.NewDoc(TestDb.Unique("f") + ".txt", TestDb.Unique("d"), "");
             string file = Path.Combine(Path.GetTempPath(), doc.O_filename);
