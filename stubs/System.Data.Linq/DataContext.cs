@@ -191,7 +191,9 @@ namespace System.Data.Linq
             return map;
         }
 
-        /// <summary>One object per primary key: a row already loaded gives the tracked object unchanged.</summary>
+        /// <summary>One object per primary key: a row already loaded gives the tracked object, whose
+        /// columns take the row's values unless it has pending changes, so that a query's conditions
+        /// see what the database holds (a row written through another context included).</summary>
         private object Materialize(MetaType meta, MetaColumn[] cols, object[] row)
         {
             object key = null;
@@ -200,7 +202,14 @@ namespace System.Data.Linq
                 var kv = meta.Keys.Select(k => MetaType.FromDb(row[Array.IndexOf(cols, k)], k.Type)).ToArray();
                 key = kv.Length == 1 ? kv[0] : string.Join("\u0001", kv);
                 object found;
-                if (key != null && Map(meta).TryGetValue(key, out found)) return found;
+                TrackedEntity t;
+                if (key != null && Map(meta).TryGetValue(key, out found))
+                {
+                    if (tracked.TryGetValue(found, out t) && t.State == EntityState.Unchanged)
+                        for (int i = 0; i < cols.Length; i++)
+                            if (cols[i] != null) cols[i].SetFromDb(found, row[i]);
+                    return found;
+                }
             }
             var entity = Create(meta.Type);
             for (int i = 0; i < cols.Length; i++)

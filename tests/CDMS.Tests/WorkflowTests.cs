@@ -51,6 +51,25 @@ namespace CDMS.Tests
         }
 
         /// <summary>
+        /// The message form works on a copy of the source (NewDBSource): a workflow started in the
+        /// main source on the copy's documents lists them, though the main source loaded them first.
+        /// </summary>
+        [Fact]
+        public void WorkflowOnAnotherSourcesDocumentsListsThem()
+        {
+            DBSource dbs = TestDb.LoginAdmin();
+            DefWorkFlow def = Define(dbs, TestDb.Unique("WF"));
+            Project root = dbs.NewProject(enProjectType.Local);
+            root.O_projectname = TestDb.Unique("p");
+            Assert.True(root.Write());
+            Doc[] docs = { root.NewDoc("a.txt", TestDb.Unique("d"), ""), root.NewDoc("b.txt", TestDb.Unique("d"), "") };
+            DBSource form = dbs.NewDBSource();
+
+            WorkFlow wf = dbs.NewWorkFlow(def, root, docs.Select(d => form.GetDocByID(d.O_itemno)).ToList());
+            Assert.Equal(docs.Select(d => d.O_itemno), wf.DocList.Select(d => d.O_itemno));
+        }
+
+        /// <summary>
         /// The user passes the current state by the branch described so, in the order of
         /// WorkFlowEvent.GotoNextStateAndSelectUser: users for the next state, the user's pass, then
         /// START takes the branch itself and other states decide in SetCuWorkStatePass.
