@@ -243,8 +243,9 @@ namespace CDMS.Tests
             main.Close();
         }
 
-        /// <summary>The program's main window after the administrator's login (ExMenu.callTheApp is the program's).</summary>
-        static frmCDMSMain ProgramMainWindow(out DBSource dbs)
+        /// <summary>Runs the test in the program's main window after the administrator's login
+        /// (ExMenu.callTheApp is the program's), then closes the window and clears callTheApp.</summary>
+        static void InProgram(Action<frmCDMSMain, DBSource> test)
         {
             fmLogin login = Program.Login(Program.GetDBManager(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Program.SettingsFile)));
             login.Show();
@@ -254,8 +255,15 @@ namespace CDMS.Tests
             Call(login, "btnSure_Click", null, EventArgs.Empty);
             frmCDMSMain main = Program.MainWindow(login);
             main.Show();
-            dbs = login.Source;
-            return main;
+            try
+            {
+                test(main, login.Source);
+            }
+            finally
+            {
+                main.Close();
+                ExMenu.callTheApp = null;
+            }
         }
 
         /// <summary>A new document of the folder storing the text, its file not in the working folder.</summary>
@@ -285,9 +293,7 @@ namespace CDMS.Tests
         [Fact]
         public void ProgramOpensAttachmentsFromItsWorkingFolderAndRefreshesTheLastSearch()
         {
-            DBSource dbs;
-            frmCDMSMain main = ProgramMainWindow(out dbs);
-            try
+            InProgram((main, dbs) =>
             {
                 Project folder = Folder(dbs);
                 Doc doc = Stored(folder, "attachment");
@@ -308,20 +314,13 @@ namespace CDMS.Tests
                 ExMenu.callTheApp(new CallBackParam { callType = enCallBackType.UpdateDBSource, dbs = dbs }, out result);
                 Assert.Equal(new object[] { doc }, List(main).Items.Cast<ListViewItem>().Select(i => i.Tag));
                 search.Close();
-            }
-            finally
-            {
-                main.Close();
-                ExMenu.callTheApp = null;
-            }
+            });
         }
 
         [Fact]
         public void RightClickOnAnAttachmentShowsTheProgramsMenuWhoseOpenItemOpensIt()
         {
-            DBSource dbs;
-            frmCDMSMain main = ProgramMainWindow(out dbs);
-            try
+            InProgram((main, dbs) =>
             {
                 Doc doc = Stored(Folder(dbs), "from the menu");
                 UserMessageForm2 form = Received(dbs, new List<Project>(), new List<Doc> { doc });
@@ -334,20 +333,13 @@ namespace CDMS.Tests
                 menu.Close();
                 Assert.Equal("from the menu", File.ReadAllText(doc.WorkingFileName));
                 form.Close();
-            }
-            finally
-            {
-                main.Close();
-                ExMenu.callTheApp = null;
-            }
+            });
         }
 
         [Fact]
         public void AFolderAttachmentOpensInTheMainList()
         {
-            DBSource dbs;
-            frmCDMSMain main = ProgramMainWindow(out dbs);
-            try
+            InProgram((main, dbs) =>
             {
                 Project folder = Folder(dbs);
                 Project child = folder.NewProject(TestDb.Unique("c"), "");
@@ -357,20 +349,13 @@ namespace CDMS.Tests
                 Call(form, "OnLVAddFilesMouseDBClick", lv, OnFirstItem(lv, MouseButtons.Left, 2));
                 Assert.Equal(new[] { doc.ToString, child.ToString }, List(main).Items.Cast<ListViewItem>().Select(i => i.Text));
                 form.Close();
-            }
-            finally
-            {
-                main.Close();
-                ExMenu.callTheApp = null;
-            }
+            });
         }
 
         [Fact]
         public void EnterOnAListedDocumentOpensItAndOnAFolderListsIt()
         {
-            DBSource dbs;
-            frmCDMSMain main = ProgramMainWindow(out dbs);
-            try
+            InProgram((main, dbs) =>
             {
                 Project folder = Folder(dbs);
                 Doc doc = Stored(folder, "from the list");
@@ -383,12 +368,7 @@ namespace CDMS.Tests
                 List(main).Items[0].Selected = false;
                 Call(main, "OnListKeyDown", null, new KeyEventArgs(Keys.Enter));
                 Assert.Equal(new object[] { doc }, List(main).Items.Cast<ListViewItem>().Select(i => i.Tag));
-            }
-            finally
-            {
-                main.Close();
-                ExMenu.callTheApp = null;
-            }
+            });
         }
     }
 }
