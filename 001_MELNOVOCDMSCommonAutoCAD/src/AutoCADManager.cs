@@ -40,44 +40,52 @@ namespace MELNOVO.CDMS.Common.AutoCAD
                 return null;
             }
 
-            // Set before the marker-file checks so the assembly resolver has a folder name even
-            // when a marker decides the version; empty when no supported version is registered.
+            // The registry's highest version, unless a marker file below names another; empty
+            // when no supported version is registered.
             curVersion = GetHighestVersion();
+
+            // Removed before being attached so only one handler stays registered across calls.
+            AppDomain.CurrentDomain.AssemblyResolve -= new ResolveEventHandler(MyResolveEventHandler);
+            AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(MyResolveEventHandler);
+
             // Marker files on the system drive override the registry, checked from 2012 down, so
-            // the newest marker wins when several exist. These paths return before the resolver
-            // below is attached.
+            // the newest marker wins when several exist. These paths set the resolver folder to
+            // the marker's version.
             if (System.IO.File.Exists(@"C:\2012.txt"))
             {
+                curVersion = "AutoCAD2012";
                 return new AutoCAD2012.CDMSAutoCAD2012(d, filePath, ht, textLayer);
             }
             else if (System.IO.File.Exists(@"C:\2011.txt"))
             {
+                curVersion = "AutoCAD2011";
                 return new AutoCAD2011.CDMSAutoCAD2011(d, filePath, ht, textLayer);
             }
             else if (System.IO.File.Exists(@"C:\2010.txt"))
             {
+                curVersion = "AutoCAD2010";
                 return new AutoCAD2010.CDMSAutoCAD2010(d, filePath, ht, textLayer);
             }
             else if (System.IO.File.Exists(@"C:\2009.txt"))
             {
+                curVersion = "AutoCAD2009";
                 return new AutoCAD2009.CDMSAutoCAD2009(d, filePath, ht, textLayer);
             }
             else if (System.IO.File.Exists(@"C:\2008.txt"))
             {
+                curVersion = "AutoCAD2008";
                 return new AutoCAD2008.CDMSAutoCAD2008(d, filePath, ht, textLayer);
             }
             else if (System.IO.File.Exists(@"C:\2007.txt"))
             {
+                curVersion = "AutoCAD2007";
                 return new AutoCAD2007.CDMSAutoCAD2007(d, filePath, ht, textLayer);
             }
             else if (System.IO.File.Exists(@"C:\2006.txt"))
             {
+                curVersion = "AutoCAD2006";
                 return new AutoCAD2006.CDMSAutoCAD2006(d, filePath, ht, textLayer);
             }
-
-            // Attached on every call with no matching removal, so each call adds another handler;
-            // repeated calls run the resolver several times per failed load.
-            AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(MyResolveEventHandler);
 
             // Only the version names produced by GetVersionList match; an empty string (nothing
             // installed) falls through and returns null.
@@ -246,8 +254,10 @@ namespace MELNOVO.CDMS.Common.AutoCAD
             System.Reflection.Assembly result = null;
             // Takes the simple name before the first comma of the full assembly name and looks for
             // it in a subfolder named after curVersion, e.g. "<base>\AutoCAD2010\Foo.dll". A name
-            // with no comma makes IndexOf return -1 and Substring throw.
-            string newName = AppDomain.CurrentDomain.BaseDirectory + @"\" + curVersion + @"\" + args.Name.Substring(0, args.Name.IndexOf(",")) + ".dll";
+            // with no comma is used whole.
+            int commaIndex = args.Name.IndexOf(",");
+            string simpleName = commaIndex < 0 ? args.Name : args.Name.Substring(0, commaIndex);
+            string newName = AppDomain.CurrentDomain.BaseDirectory + @"\" + curVersion + @"\" + simpleName + ".dll";
             try
             {
                 result = System.Reflection.Assembly.LoadFrom(newName);
@@ -256,7 +266,7 @@ namespace MELNOVO.CDMS.Common.AutoCAD
             {
                 // Load failures are shown to the user and null is returned, so the runtime then
                 // reports the original load failure.
-                MessageBox.Show("加载程序集时发生异常，请检查文件路径." + "程序集名字：" + args.Name.Substring(0, args.Name.IndexOf(",")) + ".dll" + "\n 异常信息：" + ex.Message);
+                MessageBox.Show("加载程序集时发生异常，请检查文件路径." + "程序集名字：" + simpleName + ".dll" + "\n 异常信息：" + ex.Message);
             }
 
             return result;
