@@ -526,6 +526,7 @@ internal unsafe partial class Module1
     internal static unsafe int InitWorkFlowPage(CWorkFlowPage* b)
     {
         WorkFlow wf = null;
+        var savedDoc = WorkFlowPageData.doc;
         try
         {
             if (b->IsInitialized != 0)
@@ -580,8 +581,10 @@ internal unsafe partial class Module1
                 return 0;
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            WorkFlowPageData.doc = savedDoc;
+            MessageBox.Show(ex.Message);
         }
 
         return 0;
