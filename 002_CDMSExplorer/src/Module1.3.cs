@@ -25,14 +25,21 @@ internal partial class Module1
             // reading SValue1.
             if (uCfg != null )
             {
-                str = uCfg.SValue1;
+                str = uCfg.SValue1 ?? "";
             }
         }
         try
         {
-            // The lookup runs before the empty check, so an empty keyword is also looked up; any
-            // exception from the lookup leaves str unchanged.
-            object ucobj = dbs.GetObjectByKeyWord(str.ToUpper());
+            // The lookup runs before the empty check, so an empty keyword is also looked up; an
+            // exception from the lookup is treated as an unresolved keyword.
+            object ucobj = null;
+            try
+            {
+                ucobj = dbs.GetObjectByKeyWord(str.ToUpper());
+            }
+            catch (System.Exception)
+            {
+            }
             // A saved keyword that no longer resolves to an object is treated the same as no saved
             // keyword.
             if (string.IsNullOrEmpty(str) || ucobj == null )
@@ -838,8 +845,7 @@ internal partial class Module1
         mmu((CListBox*)b, selectIndex);
         XT_CONTENT_ITEM* pNewItem;
         CWnd* pWnd = mmt((CWnd*)b);
-        // mls passes whatever position mly returns straight into mlx. An index outside the list
-        // gives a null position, so the selection must be valid here.
+        // An index outside the list gives a null position from mly, and mls then returns null.
         pNewItem = mls(b, selectIndex);
         if (pNewItem != null)
         {
@@ -884,8 +890,9 @@ internal partial class Module1
     {
         XT_CONTENT_ITEM* result;
         __POSITION* pos = mly(&b->m_arElements, iItem);
-        XT_CONTENT_ITEM* pNewItem;
-        pNewItem = *mlx(&b->m_arElements, pos);
+        XT_CONTENT_ITEM* pNewItem = null;
+        if (pos != null)
+            pNewItem = *mlx(&b->m_arElements, pos);
         result = pNewItem;
         return result;
     }
