@@ -856,10 +856,10 @@ internal partial class Module1
     internal static unsafe int nxt(CAttrModifyCombox* b, tagMSG* pMsg)
     {
         int c;
-        // On any arrow key, WM_KEYDOWN (256) is re-posted to the window handle stored at offset
+        // On an arrow key-down, WM_KEYDOWN (256) is re-posted to the window handle stored at offset
         // 92, so the owning grid moves the cell. Returning 0 also lets the combo process the key
         // normally.
-        if( *((int*)((byte*)pMsg+8))==38 ||  *((int*)((byte*)pMsg+8))==37 ||  *((int*)((byte*)pMsg+8))==39 ||  *((int*)((byte*)pMsg+8))==40)
+        if( *((int*)((byte*)pMsg+4))==256 && ( *((int*)((byte*)pMsg+8))==38 ||  *((int*)((byte*)pMsg+8))==37 ||  *((int*)((byte*)pMsg+8))==39 ||  *((int*)((byte*)pMsg+8))==40))
         {
             las( *((int*)((byte*)b+92)),256,(uint) *((int*)((byte*)pMsg+8)),0);
             c=0;
@@ -884,8 +884,8 @@ internal partial class Module1
     }
     internal static unsafe int nyb(CComboBox* b, char* lpszText)
     {
-        // CB_SELECTSTRING (5891?) searches from the start, because 0 is passed as the start index.
-        int c=SendMessage( *((int*)((byte*)b+32)),5891,0,lpszText);
+        // CB_SELECTSTRING (333) searches from the start, because 0 is passed as the start index.
+        int c=SendMessage( *((int*)((byte*)b+32)),333,0,lpszText);
         return c;
     }
     internal static unsafe CRuntimeClass* nye()
