@@ -539,14 +539,14 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Scroll-end handler. It turns redraw back on (value 0 passed the other way round from kzo)
+    /// Scroll-end handler. It turns redraw back on (value 1)
     /// for the list at offset 428 and for this view, in the same order that kzo turned it off.
     /// </summary>
     internal static unsafe void lae(CListViewEx* self, tagNMHDR* pNMHDR, int* pResult)
     {
         tagNMLVSCROLL* scroll = (tagNMLVSCROLL*)pNMHDR;
-        laz((CWnd*)*(int*)((nint)self + 428), 0);
-        laz((CWnd*)self, 0);
+        laz((CWnd*)*(int*)((nint)self + 428), 1);
+        laz((CWnd*)self, 1);
         *pResult = 0;
     }
 
