@@ -230,13 +230,13 @@ namespace MELNOVO.CDMS.Common
                         {
                             if(string.IsNullOrEmpty(filter))
                                 continue;
-                            // Only entries with "*" take effect. "*" becomes ".*", and every other
-                            // character keeps its regex meaning. Example: "*.tmp" matches any file
-                            // name that holds "tmp" after any one character, anywhere in the name.
+                            // Only entries with "*" take effect. "*" matches any run of characters,
+                            // every other character matches itself, and the whole name must match.
+                            // Example: "*.tmp" matches names ending in ".tmp".
                             if(!filter.Contains("*"))
                                 continue;
 
-                            Regex r = new Regex(filter.Replace("*", ".*"));
+                            Regex r = new Regex("^" + Regex.Escape(filter).Replace(@"\*", ".*") + "$");
                             // Only documents are filtered. A project always passes once filters
                             // exist.
                             if (doc != null)

@@ -105,6 +105,15 @@ namespace CDMS.Tests
                 LibraryExamplesA.ExportToVNET(doc).OrderBy(f => f));
         }
 
+        [Fact]
+        public void SyncFilterLeavesOutOnlyTheNamesItDescribes()
+        {
+            ShipToStartupPath("CDMSServerSynchr.xml");  // <Filter>*.tmp</Filter>
+            MELNOVO.CDMS.Common.ANETConfig config = new MELNOVO.CDMS.Common.ANETConfig(Application.StartupPath + "\\CDMSServerSynchr.xml");
+            Assert.True(config.IsObjectNeedToSyn(NewDoc("stmp.dwg")));
+            Assert.False(config.IsObjectNeedToSyn(NewDoc("a.tmp")));
+        }
+
         static Doc StoreDrawing(params string[] texts)
         {
             Doc doc = NewDoc(TestDb.Unique("s") + ".dgn");
