@@ -7,6 +7,7 @@ using System.Collections;
 using MELNOVO.CDMS.Server;
 using MELNOVO.CDMS.Common;
 using System.Drawing;
+using System.Runtime.InteropServices;
 
 namespace MELNOVO.CDMS.Common
 {
@@ -40,18 +41,33 @@ namespace MELNOVO.CDMS.Common
         {
             try
             {
-                Bitmap bitmap = new Bitmap(image);
-                // GetHicon creates an icon handle that is never destroyed here, and
-                // Icon.FromHandle does not take ownership of it.
-                IntPtr intPtr = bitmap.GetHicon();
-                Icon icon = Icon.FromHandle(intPtr);
-                return icon;
+                using (Bitmap bitmap = new Bitmap(image))
+                {
+                    // GetHicon creates an icon handle that Icon.FromHandle does not own, so an
+                    // owned copy is returned and the original handle is destroyed here.
+                    IntPtr intPtr = bitmap.GetHicon();
+                    try
+                    {
+                        using (Icon temp = Icon.FromHandle(intPtr))
+                        {
+                            Icon icon = (Icon)temp.Clone();
+                            return icon;
+                        }
+                    }
+                    finally
+                    {
+                        DestroyIcon(intPtr);
+                    }
+                }
             }
             catch
             {
                 return null;
             }
         }
+        [DllImport("user32.dll", SetLastError = true)]
+        private static extern bool DestroyIcon(IntPtr hIcon);
+
         public static object ReadValueFromRegistry(RegistryKey root, string subKey, string key)
         {
             try
@@ -331,14 +347,23 @@ namespace MELNOVO.CDMS.Common
                 {
                     // The file is created first so that AppendAllText always writes to an existing
                     // file.
-                    if (!System.IO.File.Exists("C:\\CDMS_DEBUG.log"))
+                    try
                     {
-                        System.IO.FileStream fs = System.IO.File.Create("C:\\CDMS_DEBUG.log");
-                        if (fs != null)
-                            fs.Close();
+                        if (!System.IO.File.Exists("C:\\CDMS_DEBUG.log"))
+                        {
+                            System.IO.FileStream fs = System.IO.File.Create("C:\\CDMS_DEBUG.log");
+                            if (fs != null)
+                                fs.Close();
+                        }
+                        // Each entry is appended as UTF-16 followed by CR LF.
+                        System.IO.File.AppendAllText("C:\\CDMS_DEBUG.log", info + "\r\n", Encoding.Unicode);
                     }
-                    // Each entry is appended as UTF-16 followed by CR LF.
-                    System.IO.File.AppendAllText("C:\\CDMS_DEBUG.log", info + "\r\n", Encoding.Unicode);
+                    catch (UnauthorizedAccessException)
+                    {
+                    }
+                    catch (System.IO.IOException)
+                    {
+                    }
                 }
             }
         }
