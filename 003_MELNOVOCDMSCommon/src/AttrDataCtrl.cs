@@ -90,11 +90,13 @@ namespace MELNOVO.CDMS.Common
                     {
                         txtAttr.Enabled = true;
                         cmbAttr.Enabled = true;
+                        dtAttr.Enabled = true;
                     }
                     else
                     {
                         txtAttr.Enabled = false;
                         cmbAttr.Enabled = false;
+                        dtAttr.Enabled = false;
                     }
 
                     string sVlaue = "";
@@ -223,7 +225,7 @@ namespace MELNOVO.CDMS.Common
                     {
                         if (AttrData.ShowDataList != null && AttrData.ShowDataList.Count > 0)
                         {
-                            fmSelString fms = new fmSelString(AttrData.ShowDataList, strList, true);
+                            using (fmSelString fms = new fmSelString(AttrData.ShowDataList, strList, true))
                             if (fms.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                             {
                                 if (fms.SelStrings != null && fms.SelStrings.Count > 0)
@@ -287,7 +289,7 @@ namespace MELNOVO.CDMS.Common
                                 list.Add(user1);
                             }
                         }
-                        fmSelUserOrGroup fms = new fmSelUserOrGroup(AttrData.dBSource, enCallerName.User, false, false, list);
+                        using (fmSelUserOrGroup fms = new fmSelUserOrGroup(AttrData.dBSource, enCallerName.User, false, false, list))
                         if (fms.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                         {
                             if (fms.ListObject != null && fms.ListObject.Count > 0)
@@ -314,7 +316,7 @@ namespace MELNOVO.CDMS.Common
                     {
                         if (AttrData.ShowDataList != null && AttrData.ShowDataList.Count > 0)
                         {
-                            fmSelString fms = new  fmSelString(AttrData.ShowDataList, strList, true);
+                            using (fmSelString fms = new  fmSelString(AttrData.ShowDataList, strList, true))
                             if (fms.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                             {
                                 if (fms.SelStrings != null && fms.SelStrings.Count > 0)
