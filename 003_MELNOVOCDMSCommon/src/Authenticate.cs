@@ -153,7 +153,7 @@ namespace MELNOVO.CDMS.Common
         public static string ValidateFilePath(string computer, string path)
         {
             string retstr = CCDMSErrorCode.Auth_Success;
-            FTPFactory ftpServer;
+            FTPFactory ftpServer = null;
             
             try
             {
@@ -172,6 +172,11 @@ namespace MELNOVO.CDMS.Common
             }
             catch (Exception e)
             {
+                if (ftpServer != null)
+                {
+                    try { ftpServer.close(); }
+                    catch { }
+                }
                 // The message shows "本地计算机" when no computer name was given.
                 retstr = ReplaceString(CCDMSErrorCode.Auth_Exception + "\r\n" + e.Message, "计算机路径", "   " + (computer == null ? "本地计算机" : computer) + "\\\\" + path);
             }
@@ -692,7 +697,7 @@ namespace MELNOVO.CDMS.Common
                     {
                         for (int index = 0; index < myKeyWordList.Count; index++)
                         {
-                            if (ValidateExpression((string)myKeyWordList[index], oTempDefn) != CCDMSErrorCode.Auth_Success)
+                            if (ValidateKeyWord((string)myKeyWordList[index], oTempDefn) != CCDMSErrorCode.Auth_Success)
                                 BackSqlvalue = BackSqlvalue + (string)myKeyWordList[index] + ",";
                         }
                     }
@@ -700,7 +705,7 @@ namespace MELNOVO.CDMS.Common
                     {
                         for (int index = 0; index < myKeyWordList.Count; index++)
                         {
-                            if (ValidateExpression((string)myKeyWordList[index], oADOCon.dBSource) != CCDMSErrorCode.Auth_Success)
+                            if (ValidateKeyWord((string)myKeyWordList[index], oADOCon.dBSource) != CCDMSErrorCode.Auth_Success)
                                 BackSqlvalue = BackSqlvalue + (string)myKeyWordList[index] + ",";
                         }
                     }
