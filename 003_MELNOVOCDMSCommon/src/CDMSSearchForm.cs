@@ -9,7 +9,7 @@ namespace MELNOVO.CDMS.Common
         /// <summary>
         /// Fills every pick list, and each combo box's Tag gets a new Hashtable mapping the shown
         /// text to the id used in the search. The tables are rebuilt on every call, so entries
-        /// never carry over between calls. Every exception is swallowed, so a failure part way
+        /// never carry over between calls. Every exception is caught and its message shown, so a failure part way
         /// leaves the lists filled only up to that point and the attribute setup at the end
         /// skipped.
         /// </summary>
@@ -206,8 +206,9 @@ namespace MELNOVO.CDMS.Common
                 SetDocAttrData();
                 SetAllTempDefnListData();
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
