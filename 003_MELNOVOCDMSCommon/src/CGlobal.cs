@@ -31,7 +31,7 @@ namespace MELNOVO.CDMS.Common
                 System.Runtime.Remoting.Channels.Tcp.TcpChannel tcpChannel = null;
                 System.Runtime.Remoting.Channels.BinaryServerFormatterSinkProvider s1 = new System.Runtime.Remoting.Channels.BinaryServerFormatterSinkProvider();
                 System.Runtime.Remoting.Channels.BinaryClientFormatterSinkProvider s2 = new System.Runtime.Remoting.Channels.BinaryClientFormatterSinkProvider();
-                s1.TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Full;
+                s1.TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Low;
                 System.Collections.IDictionary dict = new System.Collections.Hashtable();
                 dict["port"] = 0;
                 tcpChannel = new System.Runtime.Remoting.Channels.Tcp.TcpChannel(dict, s2, s1);
@@ -82,7 +82,7 @@ namespace MELNOVO.CDMS.Common
                 System.Runtime.Remoting.Channels.Http.HttpChannel httpChannel = null;
                 System.Runtime.Remoting.Channels.BinaryServerFormatterSinkProvider s1 = new System.Runtime.Remoting.Channels.BinaryServerFormatterSinkProvider();
                 System.Runtime.Remoting.Channels.BinaryClientFormatterSinkProvider s2 = new System.Runtime.Remoting.Channels.BinaryClientFormatterSinkProvider();
-                s1.TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Full;
+                s1.TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Low;
                 System.Collections.IDictionary dict = new System.Collections.Hashtable();
                 dict["port"] = 0;
                 httpChannel = new System.Runtime.Remoting.Channels.Http.HttpChannel(dict, s2, s1);

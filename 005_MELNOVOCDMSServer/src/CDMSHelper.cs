@@ -288,7 +288,7 @@ namespace MELNOVO.CDMS.Server
                     if (ChannelServices.GetChannel("tcp") == null)
                     {
                         BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider();
-                        serverProvider.TypeFilterLevel = TypeFilterLevel.Full;
+                        serverProvider.TypeFilterLevel = TypeFilterLevel.Low;
                         IDictionary props = new Hashtable();
                         props["port"] = 0;
                         ChannelServices.RegisterChannel(new TcpChannel(props, new BinaryClientFormatterSinkProvider(), serverProvider), false);
