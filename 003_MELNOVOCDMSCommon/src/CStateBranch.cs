@@ -101,13 +101,23 @@ namespace MELNOVO.CDMS.Common
                         // missing target also leaves nextCDefWfObject null.
                         if (preCDefWfObject == null) return;
                         if (wfStateBranch.NextDefWorkState == null) return;
-                        // Only CWorkState boxes are searched, so a branch whose target is shown as
-                        // a CWorkFlow box gets no next object when rebuilt.
+                        // A CWorkFlow box matches when the first state of its flow is the
+                        // branch's stored next state.
                         foreach (CDefWFBase obj in allCDefWFBaseList)
                         {
                             if (obj is CWorkState)
                             {
                                 if (((CWorkState)obj).defWorkState == wfStateBranch.NextDefWorkState)
+                                {
+                                    nextCDefWfObject = obj;
+                                    break;
+                                }
+                            }
+                            else if (obj is CWorkFlow)
+                            {
+                                CWorkFlow flow = (CWorkFlow)obj;
+                                if (flow.defWorkFlow != null && flow.defWorkFlow.DefWorkStateList.Count > 0
+                                    && flow.defWorkFlow.DefWorkStateList[0] == wfStateBranch.NextDefWorkState)
                                 {
                                     nextCDefWfObject = obj;
                                     break;
@@ -262,8 +272,8 @@ namespace MELNOVO.CDMS.Common
                 if (wfStateBranch != null)
                 {
                     // The box is removed from the control only after the stored branch is deleted.
-                    // Returns true even when deletion fails, and false only on an exception.
-                    if (wfStateBranch.Delete() == false) MessageBox.Show(String.Format("删除分支 {0} 失败!", wfStateBranch.O_Code));
+                    // Returns false when deletion fails or on an exception.
+                    if (wfStateBranch.Delete() == false) { MessageBox.Show(String.Format("删除分支 {0} 失败!", wfStateBranch.O_Code)); return false; }
                     else
                     {
                         if (defWorkFlowCtrl != null) defWorkFlowCtrl.RemoveObject(this);
