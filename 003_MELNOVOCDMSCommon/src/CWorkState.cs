@@ -147,6 +147,7 @@ namespace MELNOVO.CDMS.Common
             }
             catch (Exception exp)
             {
+                MessageBox.Show(String.Format("删除定义流程状态失败: {0}", exp.Message));
             }
             return false;
         }
