@@ -79,8 +79,9 @@ namespace MELNOVO.CDMS.Common.ClientModule.ClientWorkFlow
 
 
             }
-            catch (System.Exception /*ex*/)
+            catch (System.Exception ex)
             {
+                Server.CDMS.Write(ex.ToString());
             }
         }
         /// <summary>
