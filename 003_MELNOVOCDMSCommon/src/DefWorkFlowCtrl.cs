@@ -514,6 +514,11 @@ namespace MELNOVO.CDMS.Common
             }
             catch (Exception ex)
             {
+                bMouseDowned = false;
+                if (curWFObject != null && !cwfObjectList.Contains(curWFObject) && wfSplitContainer2.Panel1.Controls.Contains(curWFObject))
+                    wfSplitContainer2.Panel1.Controls.Remove(curWFObject);
+                curWFObject = null;
+                MessageBox.Show(ex.Message + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -611,6 +616,7 @@ namespace MELNOVO.CDMS.Common
                         }
                     }
                 }
+                pen.Dispose();
             }
             catch (Exception ex)
             {
@@ -747,8 +753,10 @@ namespace MELNOVO.CDMS.Common
                         {
                             ((CWorkState)curSelObject).DeleteObject();
                         }
-                        else if (curSelObject is CLine)
+                        else if (curSelObject is List<CLine>)
                         {
+                            cNewLineList.Clear();
+                            wfSplitContainer2.Panel1.Invalidate();
                         }
                         else if (curSelObject is CStateBranch)
                         {
@@ -857,6 +865,7 @@ namespace MELNOVO.CDMS.Common
                 }
             }catch(Exception ex)
             {
+                MessageBox.Show(ex.Message + "\r\n" + ex.StackTrace);
             }
         }
 
