@@ -376,9 +376,9 @@ namespace MELNOVO.CDMS.Common
             try
             {
                 string sFullName = xmlFolder + "\\" + doc.O_filename;
-                // sFullName is never empty here, since it always ends with the file name, so the
-                // guard only checks storage and project.
-                if (string.IsNullOrEmpty(sFullName) || doc.Storage == null || doc.Project == null) return false;
+                // sFullName always ends with the file name, so the guard checks the folder itself,
+                // storage and project.
+                if (string.IsNullOrEmpty(xmlFolder) || doc.Storage == null || doc.Project == null) return false;
 
                 bool bNeedDownLoad = true;
 
@@ -432,16 +432,16 @@ namespace MELNOVO.CDMS.Common
         #region 事件    
 
         /// <summary>
-        /// Results from WriteToXml and DownLoadDocToLocal are ignored, so this returns true unless
-        /// one of them throws.
+        /// Both WriteToXml and DownLoadDocToLocal run; this returns false if either of them fails
+        /// or throws.
         /// </summary>
         public bool NewDoc()
         {
             try
             {
                 //新建文档
-                WriteToXml();
-                DownLoadDocToLocal();
+                bool bXml = WriteToXml();
+                if (!DownLoadDocToLocal() || !bXml) return false;
                 
             }
             catch
@@ -455,9 +455,9 @@ namespace MELNOVO.CDMS.Common
         {
             try
             {
-                WriteToXml();
+                bool bXml = WriteToXml();
                 //修改文档
-               DownLoadDocToLocal();
+               if (!DownLoadDocToLocal() || !bXml) return false;
             }
             catch
             {

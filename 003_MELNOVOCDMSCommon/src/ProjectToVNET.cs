@@ -381,8 +381,8 @@ namespace MELNOVO.CDMS.Common
 
         /// <summary>
         /// A root project is written with the project template and flagged as new; other projects
-        /// use the node template. The write's own result is ignored, so true only means the folder
-        /// and file path resolved.
+        /// use the node template. This returns false when the folder or file path does not resolve
+        /// or the write fails.
         /// </summary>
         public bool NewProject()
         {
@@ -392,12 +392,13 @@ namespace MELNOVO.CDMS.Common
 
                 if (VNETConfig.IsRootProject(project))
                 {
-                    WriteProjectToXml();
+                    bool bXml = WriteProjectToXml();
                     IsNewProject = true;
+                    if (!bXml) return false;
                 }
                 else
                 {
-                    WriteNodeToXml();
+                    if (!WriteNodeToXml()) return false;
                 }
             }
             catch (System.Exception)
@@ -417,11 +418,11 @@ namespace MELNOVO.CDMS.Common
                 if (project == null || string.IsNullOrEmpty(xmlFolder) || string.IsNullOrEmpty(xmlFilePath)) return false;
                 if (VNETConfig.IsRootProject(project))
                 {
-                    WriteProjectToXml();
+                    if (!WriteProjectToXml()) return false;
                 }
                 else
                 {
-                    WriteNodeToXml();
+                    if (!WriteNodeToXml()) return false;
                 }
             }
             catch
