@@ -75,18 +75,20 @@ namespace MELNOVO.CDMS.Common
         public static DnsUser GetCurDnsUser()
         {
             DnsUser user = new DnsUser();
+            DirectorySearcher search = null;
+            SearchResultCollection result = null;
 
             try
             {
                 Domain curDomain = Domain.GetCurrentDomain();
                 DirectoryEntry root = curDomain.GetDirectoryEntry();
-                DirectorySearcher search = new DirectorySearcher(root);
+                search = new DirectorySearcher(root);
                 //得到当前用户
                 if (string.IsNullOrEmpty(Environment.UserDomainName)) return null;
                 string strFilter = string.Format("(&(objectClass=user)(samaccountname={0}))", Environment.UserName);
                 user.domain = curDomain.Name;
                 search.Filter = strFilter;
-                SearchResultCollection result = search.FindAll();
+                result = search.FindAll();
                 if (result == null || result.Count <= 0) return null;
                 foreach (SearchResult entryItem in result)
                 {
@@ -96,8 +98,10 @@ namespace MELNOVO.CDMS.Common
                     if (de.SchemaClassName.ToLower() != "user" && de.SchemaClassName.ToLower() != "inetorgperson")
                     {
                         //下一个
+                        de.Close();
                         continue;
                     }
+                    de.Close();
                     ResultPropertyCollection rs = entryItem.Properties;
                     foreach (string column in rs.PropertyNames)
                     {
@@ -152,6 +156,11 @@ namespace MELNOVO.CDMS.Common
                 Console.Write(e.Message);
                 return null;
             }
+            finally
+            {
+                if (result != null) result.Dispose();
+                if (search != null) search.Dispose();
+            }
             return null;
         }
 
@@ -165,6 +174,7 @@ namespace MELNOVO.CDMS.Common
             if (serverEntry == null) return null;
 
             DirectorySearcher search = null;
+            SearchResultCollection resultc = null;
             List<DnsUser> userList = null;
             try
             {
@@ -173,7 +183,7 @@ namespace MELNOVO.CDMS.Common
                 if (search == null) return null;
                 search.Filter = "(objectClass=user)";
                 search.PageSize = int.MaxValue;
-                SearchResultCollection resultc = search.FindAll();
+                resultc = search.FindAll();
                 foreach (SearchResult entryItem in resultc)
                 {
                     if (entryItem != null)
@@ -183,6 +193,7 @@ namespace MELNOVO.CDMS.Common
                         if (de.SchemaClassName.ToLower() != "user" && de.SchemaClassName.ToLower() != "inetorgperson")
                         {
                             //下一个
+                            de.Close();
                             continue;
                         }
                         DnsUser user = new DnsUser();
@@ -200,6 +211,7 @@ namespace MELNOVO.CDMS.Common
                             // 512 0x200 正常账号         514 0x202 禁止账号
                             if ((val & 0x2) == 0x2)
                             {
+                                de.Close();
                                 continue;
                             }
                         }
@@ -263,6 +275,7 @@ namespace MELNOVO.CDMS.Common
                         }
                         user.pwdlastset = user.samaccountname; //域密码暂且等于用户名
                         user.pwdDomain = cryptoStr.Encrypting(user.samaccountname, "<ENCRYPTION_KEY>");
+                        de.Close();
                         if (userList == null) userList = new List<DnsUser>();
                         userList.Add(user);
                     }
@@ -276,6 +289,11 @@ namespace MELNOVO.CDMS.Common
             {
                 System.Console.Write(e.Message);
                 return null;
+            }
+            finally
+            {
+                if (resultc != null) resultc.Dispose();
+                if (search != null) search.Dispose();
             }
             if (serverEntry != null) serverEntry.Close();
             return userList;
@@ -354,6 +372,7 @@ namespace MELNOVO.CDMS.Common
                         DirectoryEntry de = entryItem.GetDirectoryEntry();
                         if (de.SchemaClassName != "group")
                         {
+                            de.Close();
                             continue;
                             //没继续下个
                         }
@@ -413,7 +432,7 @@ namespace MELNOVO.CDMS.Common
                                         if (ent.SchemaClassName.ToLower() == "user" || ent.SchemaClassName.ToLower() == "inetorgperson")
                                         {
                                             DnsUser user = new DnsUser();
-                                            user.domain = serverEntry.Name;
+                                            user.domain = serverEntry.Name.Remove(0, 3);
                                             if (ent.Properties.Contains("name")) user.name = ent.Properties["name"][0].ToString();
                                             if (ent.Properties.Contains("userprincipalname")) user.userprincipalname = ent.Properties["userprincipalname"][0].ToString();
                                             if (ent.Properties.Contains("samaccountname")) user.samaccountname = ent.Properties["samaccountname"][0].ToString();
@@ -427,6 +446,7 @@ namespace MELNOVO.CDMS.Common
                                             _Group.userList.Add(user);
                                         }
                                     }
+                                    if (ent != null) ent.Close();
                                 }
                             }
                             #endregion
@@ -441,6 +461,8 @@ namespace MELNOVO.CDMS.Common
                         continue;
                     }
                 }
+                resultc.Dispose();
+                search.Dispose();
                 if (serverEntry != null) serverEntry.Close();
                 return groupList;
             }
@@ -476,6 +498,7 @@ namespace MELNOVO.CDMS.Common
             }
             catch (Exception e)
             {
+                throw;
             }
             if (nList != null && nList.Count > 0) return nList;
             return null;
@@ -519,6 +542,7 @@ namespace MELNOVO.CDMS.Common
             }
             catch (Exception e)
             {
+                throw;
             }
             if (nList != null && nList.Count > 0) return nList;
             return null;
@@ -591,7 +615,7 @@ namespace MELNOVO.CDMS.Common
                                 du = null;
                                 foreach (DnsUser u in dnsUserList)
                                 {
-                                    if (inDu.userprincipalname == u.userprincipalname || inDu.samaccountname == u.samaccountname) du = u;
+                                    if ((inDu.userprincipalname != null && inDu.userprincipalname == u.userprincipalname) || (inDu.samaccountname != null && inDu.samaccountname == u.samaccountname)) du = u;
                                 }
                                 if (du != null) dnsUserList.Remove(du);
                             }
