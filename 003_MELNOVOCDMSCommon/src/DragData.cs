@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using MELNOVO.CDMS.Server;
 using System.Xml;
 using System.Net;
+using System.Security;
 
 namespace MELNOVO.CDMS.Common
 {
@@ -75,18 +76,18 @@ namespace MELNOVO.CDMS.Common
                                 if (String.IsNullOrEmpty(objsXML))
                                 {
                                     objsXML = String.Format(strChildFmt,
-                                        DBSourceGuid, 
-                                        KeyWord,
-                                        mUserCode,
-                                        mUserPwd);
+                                        SecurityElement.Escape(DBSourceGuid), 
+                                        SecurityElement.Escape(KeyWord),
+                                        SecurityElement.Escape(mUserCode),
+                                        SecurityElement.Escape(mUserPwd));
                                 }
                                 else
                                 {
                                     objsXML += String.Format(strChildFmt,
-                                        DBSourceGuid, 
-                                        KeyWord,
-                                        mUserCode,
-                                        mUserPwd);
+                                        SecurityElement.Escape(DBSourceGuid), 
+                                        SecurityElement.Escape(KeyWord),
+                                        SecurityElement.Escape(mUserCode),
+                                        SecurityElement.Escape(mUserPwd));
                                 }
                             }
                             if (!String.IsNullOrEmpty(objsXML))
@@ -152,6 +153,7 @@ namespace MELNOVO.CDMS.Common
                                     }
                                     catch (Exception ex)
                                     { 
+                                        MELNOVO.CDMS.Server.CDMS.Write("Class: DragData " + ex.Message);
                                     }
                                 }
                             }
