@@ -16,6 +16,8 @@ namespace MELNOVO.CDMS.Common.ExcelWriteC
             try
             {
                 ExcelObject objXls = new ExcelObject(path);
+                try
+                {
                 Dictionary<string, string> value = new Dictionary<string, string>();
                 foreach (DataColumn dc in dt.Columns)
                 {
@@ -28,7 +30,11 @@ namespace MELNOVO.CDMS.Common.ExcelWriteC
                     objXls.AddNewRow(dr);
                 }
 
-                objXls.Close();
+                }
+                finally
+                {
+                    objXls.Close();
+                }
             }
             catch (Exception e)
             {
@@ -46,8 +52,14 @@ namespace MELNOVO.CDMS.Common.ExcelWriteC
             string strTableName = isRootProj ? proj.dBSource.DBSourceCode : proj.KeyWord;
             DataTable dt = new DataTable(strTableName); 
             ExcelObject objXls = new ExcelObject(path);
-            dt = objXls.ReadTable(strTableName);
-            objXls.Close();
+            try
+            {
+                dt = objXls.ReadTable(strTableName);
+            }
+            finally
+            {
+                objXls.Close();
+            }
             return dt;
         }
     }
