@@ -19,6 +19,8 @@ namespace Microsoft.Office.Interop.Excel
         public int Hwnd { get { return 0; } }
         /// <summary>Raised by Excel when the user closes a workbook; no Excel runs here to raise it.</summary>
         public event AppEvents_WorkbookBeforeCloseEventHandler WorkbookBeforeClose;
+        /// <summary>Raised by Excel when the user selects cells; no Excel runs here to raise it.</summary>
+        public event AppEvents_SheetSelectionChangeEventHandler SheetSelectionChange;
         public Application Application { get { return this as Application; } }
         public void Quit() { }
     }

@@ -44,6 +44,8 @@ namespace MELNOVO.CDMS.Common.ExcelWriteC
         public static bool OpenExcel(string key, string path)
         {
             appExcel = new ApplicationClass();
+            appExcel.SheetSelectionChange += new AppEvents_SheetSelectionChangeEventHandler(appExcel_SheetSelectionChange);
+            appExcel.WorkbookBeforeClose += new AppEvents_WorkbookBeforeCloseEventHandler(appExcel_WorkbookBeforeClose);
             object missing = Missing.Value;
             workBook = appExcel.Workbooks.Open(path, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing,missing,missing);
             try
@@ -68,7 +70,7 @@ namespace MELNOVO.CDMS.Common.ExcelWriteC
                 range = workSheet.Cells.CurrentRegion;
                 int i = workSheet.UsedRange.Rows.Count;
                 int j = workSheet.UsedRange.Columns.Count;
-                for (int k = 1; k < j; k++)
+                for (int k = 1; k <= j; k++)
                 {
                     Range temp = (Range)workSheet.Cells[1, k];
                     temp.EntireColumn.AutoFit();
@@ -120,7 +122,7 @@ namespace MELNOVO.CDMS.Common.ExcelWriteC
         {
             System.Text.RegularExpressions.Regex r_int = new System.Text.RegularExpressions.Regex(@"^(-?((0)|([1-9][0-9]*)))$");
             System.Text.RegularExpressions.Regex r_float = new System.Text.RegularExpressions.Regex(@"^(-?((0)|([1-9][0-9]*))((.[0-9]*)?))$");
-            System.Text.RegularExpressions.Regex r_date = new System.Text.RegularExpressions.Regex(@"^([0-9]{4}-((0?[1-9])|(1[0-2]))-((0?[1-9])|([1-2][0-9])|(3[0-1])) ((0?[1-9])|(1[0-9])|(2[0-3])):((0?[1-9])|([1-5][0-9])):((0?[1-9])|([1-5][0-9])))$");
+            System.Text.RegularExpressions.Regex r_date = new System.Text.RegularExpressions.Regex(@"^([0-9]{4}-((0?[1-9])|(1[0-2]))-((0?[1-9])|([1-2][0-9])|(3[0-1])) ((0?[0-9])|(1[0-9])|(2[0-3])):((0?[0-9])|([1-5][0-9])):((0?[0-9])|([1-5][0-9])))$");
             object value = range.Value2;
             if (value == null) return true;
             string temp = "";
@@ -143,13 +145,15 @@ namespace MELNOVO.CDMS.Common.ExcelWriteC
                 }
                 else if (aT.Data_Type == enDateType.Double)
                 {
-                    double iii = Convert.ToDouble(value);
+                    double iii;
+                    try { iii = Convert.ToDouble(value); } catch { return false; }
                     temp = iii.ToString();
                     return r_float.IsMatch(temp);
                 }
 
                 else if (aT.Data_Type == enDateType.Date)
                 {
+                    temp = (value is double) ? DateTime.FromOADate((double)value).ToString("yyyy-MM-dd HH:mm:ss") : value.ToString();
                     return r_date.IsMatch(temp);
                 }
             }
@@ -227,6 +231,7 @@ namespace MELNOVO.CDMS.Common.ExcelWriteC
                     else
                     {
                         string strCode = dr[dt.Columns[0]] as string;
+                        if (strCode == null) continue;
                         // Codes are compared ignoring case. If several documents share a code,
                         // only the first is updated.
                         var v1 = proj.DocList.Where(doc => doc.Code.ToUpper() == strCode.ToUpper());
