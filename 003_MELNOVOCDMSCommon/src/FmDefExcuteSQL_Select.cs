@@ -50,9 +50,14 @@ namespace MELNOVO.CDMS.Common
                 AddItemsForCheckListBox();
                 txtPreview.Text = "";
             }
-            catch
+            catch (Exception ex)
             {
-
+                m_table = null;
+                m_wheresentence.Table = m_table;
+                m_wheresentence.AddRows();
+                AddItemsForCheckListBox();
+                txtPreview.Text = "";
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -183,10 +188,12 @@ namespace MELNOVO.CDMS.Common
                 }
                 m_wheresentence.Table = m_table;
                 m_wheresentence.AddRows();
+                AddItemsForCheckListBox();
                 txtPreview.Text = "";
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
