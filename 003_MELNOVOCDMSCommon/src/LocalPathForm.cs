@@ -111,6 +111,8 @@ namespace MELNOVO.CDMS.Common
 						break;
 				}
 
+				btSave.Enabled = false;
+
 			}
 			catch(Exception )
 			{
@@ -182,8 +184,9 @@ namespace MELNOVO.CDMS.Common
 
 				this.Close();
 			}
-			catch(Exception )
+			catch(Exception ex)
 			{
+				MessageBox.Show("保存失败! 错误: " + ex.Message, "错误");
 			}
 		}
 
