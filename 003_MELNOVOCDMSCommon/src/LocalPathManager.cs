@@ -126,7 +126,7 @@ namespace MELNOVO.CDMS.Common
             }
             catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message, "Error");
             }
         }
 
@@ -205,17 +205,18 @@ namespace MELNOVO.CDMS.Common
             }
             catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message, "Error");
             }
         }
 
         /// <summary>
-        /// Any key deletes every selected row, not a specific key.
+        /// The Delete key deletes every selected row.
         /// </summary>
         private void KeyDown_ListView(object sender, KeyEventArgs e)
         {
             try
             {
+                if (e.KeyCode != Keys.Delete) return;
                 if (lvLocalPath.SelectedItems.Count <= 0) return;
                 // Always takes the first selected item, because removing a row shrinks
                 // SelectedItems. On the first failed server delete the error is shown and the loop
@@ -245,7 +246,7 @@ namespace MELNOVO.CDMS.Common
             }
             catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message, "Error");
             }
         }
     }

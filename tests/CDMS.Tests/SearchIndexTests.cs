@@ -167,6 +167,13 @@ namespace CDMS.Tests
             RadioButton chosen = form.Controls.OfType<RadioButton>().Single(r => r.Checked);
             Assert.Equal("S2C", item.SubItems[2].Text);
             Assert.Equal(item.SubItems[2].Text, chosen.Text);
+
+            // Only the Delete key deletes the selected paths: an arrow key leaves them stored.
+            manager.Show();
+            F<ListView>(manager, "lvLocalPath").Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text == local).Selected = true;
+            Call(manager, "KeyDown_ListView", null, new KeyEventArgs(Keys.Down));
+            Assert.Contains(dbs.GetLocalPathList(System.Net.Dns.GetHostName()), l => l.PathFileName == local);
+            manager.Close();
         }
     }
 }
