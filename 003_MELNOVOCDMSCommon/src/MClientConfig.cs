@@ -29,8 +29,9 @@ namespace MELNOVO.CDMS.Common
                 {
                     if (System.IO.File.Exists(filePath))
                     {
-                        xmlDoc = new XmlDocument();
-                        xmlDoc.Load(filePath);
+                        XmlDocument doc = new XmlDocument();
+                        doc.Load(filePath);
+                        xmlDoc = doc;
                     }
                 }
 
@@ -117,7 +118,8 @@ namespace MELNOVO.CDMS.Common
                                         sTemp = "Stop";
                                         break;
                                 }
-                                typeNode = XmlDoc.CreateTextNode(sTemp);
+                                typeNode = XmlDoc.CreateElement("Status");
+                                typeNode.InnerText = sTemp;
                                 if (typeNode != null)
                                     mNode.AppendChild(typeNode);
 
@@ -162,7 +164,7 @@ namespace MELNOVO.CDMS.Common
                                     if (nItem.Attributes["hostname"] == null)
                                         continue;
                                     MELNOVO.CDMS.Server.DBManager dbm = MELNOVO.CDMS.Server.CDMS.GetTCPRemotingDBManager(nItem.Attributes["hostname"].Value.ToString());
-                                    if (nItem.Attributes["remote"] != null
+                                    if (dbm != null && nItem.Attributes["remote"] != null
                                         && nItem.Attributes["remote"].Value.ToString().ToLower() == "false")
                                     {
                                         // With remote="false", a local manager is built from the
