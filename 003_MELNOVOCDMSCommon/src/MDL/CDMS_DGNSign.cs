@@ -35,6 +35,7 @@ namespace MELNOVO.CDMS.Common.MDL
         /// </summary>
         public void ExecuteDGNSign()
         {
+            MDLProgram mdlprog = null;
             try
             {
                 //ftp下载整个CDMS实体文件
@@ -74,7 +75,7 @@ namespace MELNOVO.CDMS.Common.MDL
                 string SendCP = "mdl load CDMSintegration.ma " + definefile + datafile;             
                 string gettextart = "GETTEXT";
                 string savefile = "DGNSIGNNAME";
-                MDLProgram mdlprog = new MDLProgram();
+                mdlprog = new MDLProgram();
                 mdlprog.AppInitialize();
                 mdlprog.RunMDLProgram(LocalFilePath);
                 // Fixed two-second wait gives MicroStation time to open the file before key-ins
@@ -172,6 +173,10 @@ namespace MELNOVO.CDMS.Common.MDL
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
+                if (mdlprog != null)
+                {
+                    mdlprog.AppQuit();
+                }
             }
         }
         /// <summary>
@@ -180,6 +185,7 @@ namespace MELNOVO.CDMS.Common.MDL
         /// </summary>
         public void ExecuteDGNSign(Hashtable hashtable)
         {
+            MDLProgram mdlprog = null;
             try
             {
                 //ftp下载整个CDMS实体文件
@@ -219,7 +225,7 @@ namespace MELNOVO.CDMS.Common.MDL
                 string SendCP = "mdl load CDMSintegration.ma " + definefile + datafile;
                 string gettextart = "GETTEXT";
                 string savefile = "DGNSIGNNAME";
-                MDLProgram mdlprog = new MDLProgram();
+                mdlprog = new MDLProgram();
                 mdlprog.AppInitialize();
                 mdlprog.RunMDLProgram(LocalFilePath);
                 System.Threading.Thread.Sleep(2000);
@@ -309,6 +315,10 @@ namespace MELNOVO.CDMS.Common.MDL
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
+                if (mdlprog != null)
+                {
+                    mdlprog.AppQuit();
+                }
             }
         }
 
@@ -341,6 +351,7 @@ namespace MELNOVO.CDMS.Common.MDL
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
+                return false;
             }
             return true;
         }
@@ -399,9 +410,9 @@ namespace MELNOVO.CDMS.Common.MDL
                     case 4:
                         try
                         {
-                            // Line 4 is a scale for images and an alignment for text; with any
-                            // other style neither branch runs, lastNo stays put, and that line is
-                            // discarded.
+                            // Line 4 is a scale for images and an alignment for text; any other
+                            // style has no such line, so the field is skipped and this line is
+                            // read as the length scale.
                             if (exp.style == "BMP")
                             {
                                 exp.scale = Double.Parse(line);
@@ -411,6 +422,11 @@ namespace MELNOVO.CDMS.Common.MDL
                             {
                                 exp.alignment = line;
                                 lastNo += 1;
+                            }
+                            else
+                            {
+                                lastNo += 1;
+                                goto case 5;
                             }
                         }
                         catch { }
