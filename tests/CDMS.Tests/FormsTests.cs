@@ -65,6 +65,8 @@ namespace CDMS.Tests
             Assert.True(doc.AttrDataList.SaveData(false));
 
             CDMSSearchForm form = new CDMSSearchForm(dbs);
+            // The document template's attribute is a condition for documents, not for folders.
+            Assert.DoesNotContain(F<DataGridView>(form, "projectAttrDataGrid").Rows.Cast<DataGridViewRow>(), r => (string)r.Cells[2].Value == part.Attr_Name);
             // 文档名字: the "..." button opens ConditionForm; the user picks LIKE and the name both documents share.
             Answer<ConditionForm>(cf =>
             {

@@ -172,7 +172,7 @@ namespace MELNOVO.CDMS
                 List<TempDefn> subTempList;
                 foreach (TempDefn temp in dbSource.AllTempDefnList)
                 {
-                    subTempList = GetAllAttrTempDefn(temp);
+                    subTempList = GetAllAttrTempDefn(temp, type);
                     if (subTempList == null || subTempList.Count <= 0) continue;
                     foreach (TempDefn subTemp in subTempList)
                     {
@@ -299,6 +299,7 @@ namespace MELNOVO.CDMS
                 catch (Exception ex)
                 {
                     MessageBox.Show(ex.Message + "\r\nDetail"+ex.StackTrace);
+                    DialogResult = DialogResult.Cancel;
                 }
             }
             Close();
