@@ -207,9 +207,9 @@ namespace MELNOVO.CDMS.Common
             }
             catch (Exception ext)
             {
+                return false;
             }
-            // True is returned even when reading fails part way; false only for the guard failures
-            // above.
+            // False is returned when reading fails part way or a guard above fails.
             return true;
         }
 
@@ -266,12 +266,14 @@ namespace MELNOVO.CDMS.Common
                         mt.ID = childTask.ID;
                         // Depth-first recursion copies the whole outline below pTask; properties
                         // are not copied here.
-                        mt.CopyChildTasks(project, childTask);
+                        if (!mt.CopyChildTasks(project, childTask))
+                            return false;
                     }
                 }
             }
             catch (Exception ext)
             {
+                return false;
             }
 
             return true;
