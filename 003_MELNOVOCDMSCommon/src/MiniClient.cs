@@ -283,7 +283,7 @@ namespace MELNOVO.CDMS.Common
                     {
                         if (serverList == null)
                             serverList = new List<string>();
-                        if ((!serverList.Contains(node.InnerText)) && (!string.IsNullOrEmpty(node.InnerText)))
+                        if ((!serverList.Contains(node.InnerText.Trim())) && (!string.IsNullOrEmpty(node.InnerText.Trim())))
                         {
                             serverList.Add(node.InnerText.Trim());
                         }
@@ -317,7 +317,10 @@ namespace MELNOVO.CDMS.Common
                 DBManager manager;
                 foreach (String ip in serverIPList)
                 {
+                    try
+                    {
                     manager = GetDBManager(ip);
+                    if (manager == null) continue;
                     if (bIsRemotting)
                     {
                     }
@@ -334,6 +337,10 @@ namespace MELNOVO.CDMS.Common
                     {
                         if (DBList == null) DBList = new List<DBSource>();
                         if (!DBList.Contains(db)) DBList.Add(db);
+                    }
+                    }
+                    catch (Exception)
+                    {
                     }
                 }
             }
@@ -562,7 +569,7 @@ namespace MELNOVO.CDMS.Common
                         }
                     }
                 }
-                e.Node.Expand();
+                if (!(e.Node.Tag is DBSource) || ((DBSource)e.Node.Tag).IsLogin) e.Node.Expand();
             }
             catch (Exception)
             {
@@ -589,8 +596,8 @@ namespace MELNOVO.CDMS.Common
                     if (dataBase == null) return;
                     if (!dataBase.IsLogin)
                     {
-                        fmLogin login = new fmLogin(dataBase,enLoginRole.USER);
-                        login.ShowDialog();
+                        using (fmLogin login = new fmLogin(dataBase,enLoginRole.USER))
+                            login.ShowDialog();
                     }
                     if (dataBase.IsLogin)
                     {
@@ -601,6 +608,7 @@ namespace MELNOVO.CDMS.Common
                             //如果没有节点，或者节点数和数据源中节点数不吻合，则添加为空
                             if (node.Nodes.Count <= 0 || node.Nodes.Count < dataBase.RootLocalProjectList.Count
                                 || (node.Nodes[0].Tag == null && node.Nodes[0].Text == "正在加载子节点..."))//2012-7-9
+                            {
                                 InitTVDBSourceNode(node);
                             //逻辑类型工程加载
                             if(dataBase.RootGCustProjectList!=null&&dataBase.RootGCustProjectList.Count>0) 
@@ -608,6 +616,7 @@ namespace MELNOVO.CDMS.Common
                             //自定义类型任务加载
                             if(dataBase.RootUCustProjectList!=null&&dataBase.RootUCustProjectList.Count>0) 
                                 InitTVCustomDBSourceNode(node);
+                            }
                         }
                         //如果查询的本地数据集合为Nothing，则数据为空表
                         else
@@ -938,8 +947,8 @@ namespace MELNOVO.CDMS.Common
         {
             try
             {
-                selDoc = null; selDocs = null; selProject = null;
-                InitMiniClientForm(dbsList);
+                selDoc = null; selDocs = null; selProject = null; selProjects = null;
+                if (tvClient.Nodes.Count <= 0) InitMiniClientForm(dbsList);
             }
             catch (Exception)
             {
