@@ -19,6 +19,7 @@ namespace MELNOVO.CDMS.Common
         public TestForm(DBSource dbs)
         {
             InitializeComponent();
+            this.dbs = dbs;
             dbs.Login("admin","<password>");
             DefWorkFlow defWorkFlow = dbs.GetDefWorkFlowByCode("GHHHH");
             DefWorkState defWorkState = defWorkFlow.DefWorkStateList[0];
