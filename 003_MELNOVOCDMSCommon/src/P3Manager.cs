@@ -16,8 +16,8 @@ namespace MELNOVO.CDMS.Common
         /// </summary>
         public int projectID = 0;
         /// <summary>
-        /// Opened lazily by CreateProject_OfP3Children on first use and then reused for every later
-        /// call on this instance.
+        /// Opened by CreateProject_OfP3Children for each call and released when that call's
+        /// query loop ends.
         /// </summary>
         private OdbcConnection connection = null;
 
@@ -411,8 +411,7 @@ namespace MELNOVO.CDMS.Common
                 ADOCon ado = pProject.dBSource.GetADOConByName(p3TypeStr);
 
                 if (ado == null || string.IsNullOrEmpty(ado.ADOConnectString)) return null;
-                // Opened once and never closed here. Later calls reuse it even if they go through
-                // another ADOCon.
+                // Opened here and released after the query loop below.
                 if (connection == null)
                 {
                     connection = new OdbcConnection(ado.ADOConnectString);
@@ -504,6 +503,11 @@ namespace MELNOVO.CDMS.Common
                     }
                     catch (Exception ie)
                     {
+                    }
+                    finally
+                    {
+                        connection.Dispose();
+                        connection = null;
                     }
                 }
                 #endregion
