@@ -128,7 +128,7 @@ namespace MELNOVO.CDMS.Common
             string tempFile = file2 + ".bak";
             try
             {
-                PdfWriter copy = PdfWriter.GetInstance(document, new FileStream(tempFile, FileMode.OpenOrCreate));
+                PdfWriter copy = PdfWriter.GetInstance(document, new FileStream(tempFile, FileMode.Create));
                 document.Open();
                 PdfContentByte cb = copy.DirectContent;
 
@@ -182,7 +182,7 @@ namespace MELNOVO.CDMS.Common
         /// <param name="attaFile">压缩的图纸</param>
         public bool AddAttachmentToPDF(string pdfFile, string attaFile)
         {
-            // Both files must exist; there is no try block, so reader or writer failures propagate
+            // Both files must exist; there is no catch block, so reader or writer failures propagate
             // to the caller.
             if (!File.Exists(pdfFile) || !File.Exists(attaFile)) return false;
 
@@ -190,27 +190,36 @@ namespace MELNOVO.CDMS.Common
 
             PdfReader reader = new PdfReader(pdfFile);
             Document document = new Document(PageSize.A4);
-            PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(tempPdfFile, FileMode.OpenOrCreate));
-            document.Open();
-            PdfContentByte cb = writer.DirectContent;
-
-            //插入变现的PDF文件
-            PdfImportedPage page;
-            int n = reader.NumberOfPages;
-            for (int j = 1; j <= n; j++)
+            try
             {
-                document.NewPage();
-                page = writer.GetImportedPage(reader, j);
-                cb.AddTemplate(page, 0, 0);
+                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(tempPdfFile, FileMode.Create));
+                document.Open();
+                PdfContentByte cb = writer.DirectContent;
+
+                //插入变现的PDF文件
+                PdfImportedPage page;
+                int n = reader.NumberOfPages;
+                for (int j = 1; j <= n; j++)
+                {
+                    document.NewPage();
+                    page = writer.GetImportedPage(reader, j);
+                    cb.AddTemplate(page, 0, 0);
+                }
+
+                // Takes the text after the last backslash as the attachment name; with no backslash,
+                // LastIndexOf gives -1 and the whole path is used.
+                string fileName = attaFile.Substring(attaFile.LastIndexOf(@"\") + 1,
+                    attaFile.Length - attaFile.LastIndexOf(@"\") - 1);
+                writer.AddFileAttachment("", null, attaFile, fileName);
+
+                document.Close();
             }
-
-            // Takes the text after the last backslash as the attachment name; with no backslash,
-            // LastIndexOf gives -1 and the whole path is used.
-            string fileName = attaFile.Substring(attaFile.LastIndexOf(@"\") + 1,
-                attaFile.Length - attaFile.LastIndexOf(@"\") - 1);
-            writer.AddFileAttachment("", null, attaFile, fileName);
-
-            document.Close();
+            finally
+            {
+                if (document.IsOpen())
+                    document.Close();
+                reader.Close();
+            }
 
             // The original PDF is replaced only after the attachment has been written and the temp
             // file closed.
@@ -242,30 +251,39 @@ namespace MELNOVO.CDMS.Common
 
             PdfReader reader = new PdfReader(pdfFile);
             Document document = new Document(PageSize.A4);
-            PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(tempPdfFile, FileMode.OpenOrCreate));
-            document.Open();
-            PdfContentByte cb = writer.DirectContent;
-
-            //插入变现的PDF文件
-            PdfImportedPage page;
-            int n = reader.NumberOfPages;
-            for (int j = 1; j <= n; j++)
+            try
             {
-                document.NewPage();
-                page = writer.GetImportedPage(reader, j);
-                cb.AddTemplate(page, 0, 0);
-            }
+                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(tempPdfFile, FileMode.Create));
+                document.Open();
+                PdfContentByte cb = writer.DirectContent;
 
-            // Every attachment is named from its own file name, so two paths ending in the same
-            // name give duplicate attachment names.
-            foreach (string file in attaFileList)
+                //插入变现的PDF文件
+                PdfImportedPage page;
+                int n = reader.NumberOfPages;
+                for (int j = 1; j <= n; j++)
+                {
+                    document.NewPage();
+                    page = writer.GetImportedPage(reader, j);
+                    cb.AddTemplate(page, 0, 0);
+                }
+
+                // Every attachment is named from its own file name, so two paths ending in the same
+                // name give duplicate attachment names.
+                foreach (string file in attaFileList)
+                {
+                    tempFile = file;
+                    string fileName = tempFile.Substring(tempFile.LastIndexOf(@"\") + 1, tempFile.Length - tempFile.LastIndexOf(@"\") - 1);
+                    writer.AddFileAttachment("", null, tempFile, fileName);
+                }
+
+                document.Close();
+            }
+            finally
             {
-                tempFile = file;
-                string fileName = tempFile.Substring(tempFile.LastIndexOf(@"\") + 1, tempFile.Length - tempFile.LastIndexOf(@"\") - 1);
-                writer.AddFileAttachment("", null, tempFile, fileName);
+                if (document.IsOpen())
+                    document.Close();
+                reader.Close();
             }
-
-            document.Close();
 
             File.Delete(pdfFile);
             File.Move(tempPdfFile, pdfFile);
