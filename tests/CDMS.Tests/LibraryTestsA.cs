@@ -93,6 +93,8 @@ namespace CDMS.Tests
             Directory.CreateDirectory(Path.Combine(doc.dBSource.LoginUser.WorkingPath, "BMP"));
             Assert.Equal("2 " + doc.O_itemname, LibraryExamplesA.StampAndMergePdf(doc, form, form + ".copy.pdf", form + ".merged.pdf"));
             Assert.NotNull(new PdfReader(form).GetPageN(1).GetAsDict(PdfName.Resources).GetAsDict(PdfName.Xobject));
+            // The stamped PDF replaces the form's bytes: its cross-reference table reads without a rebuild.
+            Assert.False(new PdfReader(form).IsRebuilt());
         }
 
         [Fact]

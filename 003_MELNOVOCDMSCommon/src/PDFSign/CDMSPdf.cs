@@ -44,6 +44,8 @@ namespace MELNOVO.CDMS.Common.PDFSign
                 PdfReader reader;
 
                 reader = new PdfReader(outFile);
+                outFile.SetLength(0);
+                outFile.Position = 0;
                 PdfStamper stamper = new PdfStamper(reader, outFile);
                 Hashtable htAllFieldsDefnExpress = new Hashtable();
                 BaseFont.AddToResourceSearch(AppDomain.CurrentDomain.BaseDirectory + "iTextAsian.dll");
@@ -84,10 +86,9 @@ namespace MELNOVO.CDMS.Common.PDFSign
                             }
                             else
                             {
-                                // After this run the field is renamed with flag 1, so it is never
-                                // filled again.
+                                // Once filled without error, the field is renamed with flag 1, so
+                                // it is never filled again.
                                 string newField = fieldtype + ":" + fielddefnex + ":1";
-                                htAllFieldsDefnExpress.Add(sfield, newField);
 
                                 if (doc != null)
                                 {
@@ -135,6 +136,7 @@ namespace MELNOVO.CDMS.Common.PDFSign
                                     stamper.AcroFields.SetFieldProperty(sfield, "textfont", bf_st, null);
                                     stamper.AcroFields.SetField(sfield, fielddefnex);
                                 }
+                                htAllFieldsDefnExpress.Add(sfield, newField);
                             }
                         }
 

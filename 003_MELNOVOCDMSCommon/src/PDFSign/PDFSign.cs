@@ -381,9 +381,11 @@ namespace MELNOVO.CDMS.Common.PDFSign
                     if (File.Exists(PdfImgPath))
                     {
                         // The same stream is used for both reading and stamping; the stamper
-                        // writes back into the file it reads.
+                        // rewrites the file it reads from its start.
                         Stream fileoutstream = new FileStream(doc.WorkingFileName, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
                         iTextSharp.text.pdf.PdfReader reader = new iTextSharp.text.pdf.PdfReader(fileoutstream);
+                        fileoutstream.SetLength(0);
+                        fileoutstream.Position = 0;
                         iTextSharp.text.pdf.PdfStamper stamper = new iTextSharp.text.pdf.PdfStamper(reader, fileoutstream);
                         int x = reader.NumberOfPages;
                         for (int i = 1; i < x + 1; i++)
@@ -447,6 +449,8 @@ namespace MELNOVO.CDMS.Common.PDFSign
                 iTextSharp.text.pdf.BaseFont baseFont = iTextSharp.text.pdf.BaseFont.CreateFont(fontpath, "Identity-H", false);
                 Stream fileoutstream = new FileStream(doc.WorkingFileName, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
                 iTextSharp.text.pdf.PdfReader reader = new iTextSharp.text.pdf.PdfReader(fileoutstream);
+                fileoutstream.SetLength(0);
+                fileoutstream.Position = 0;
                 iTextSharp.text.pdf.PdfStamper stamper = new iTextSharp.text.pdf.PdfStamper(reader, fileoutstream);
                 int x = reader.NumberOfPages;
                 for (int i = 1; i < x + 1; i++)
