@@ -581,7 +581,7 @@ namespace MELNOVO.CDMS.Common
         /// <summary>
         /// Creates one project or document per top-level task, meaning outline level 1, in the
         /// plan. The code and description come from the task properties named in the template's
-        /// reference expressions. Any exception is swallowed and the partial list is returned.
+        /// reference expressions. Any exception is passed on to the caller.
         /// </summary>
         public static List<Object> CreateProject_OfMSProjectRoot(Project pProject, TempDefn subTempDefn, MProject mProject)
         {
@@ -836,13 +836,14 @@ namespace MELNOVO.CDMS.Common
             }
             catch (Exception)
             {
+                throw;
             }
             return resultList;
         }
         /// <summary>
         /// Creates one item per direct subtask of the task referenced by pProject, or by its parent
         /// when pProject has no reference ID. It requires pProject's template to be the direct
-        /// parent of subTempDefn. Any exception makes it return null.
+        /// parent of subTempDefn. Any exception is passed on to the caller.
         /// </summary>
         public static List<Object> CreateProject_OfMTaskChildren(Project pProject, TempDefn subTempDefn, MProject mProject)
         {
@@ -1105,7 +1106,7 @@ namespace MELNOVO.CDMS.Common
             }
             catch (Exception)
             {
-                return null;
+                throw;
             }
             return resultList;
         }
