@@ -487,7 +487,7 @@ namespace MELNOVO.CDMS.Common
                                 // Replace swaps every occurrence of the extension text in the
                                 // name, not only the last one. With fileSuffix "_null.xml",
                                 // "a.doc" becomes "a_null.xml".
-                                string attName = fileInfo.Name.Replace(fileInfo.Extension, fileSuffix);
+                                string attName = String.IsNullOrEmpty(fileInfo.Extension) ? fileInfo.Name + fileSuffix : fileInfo.Name.Replace(fileInfo.Extension, fileSuffix);
 
                                 foreach (string str in srcFileList)
                                 {
@@ -557,7 +557,7 @@ namespace MELNOVO.CDMS.Common
 
                     PacketDocType temp = (PacketDocType)hTemp.Value;
 
-                    if (temp.MainFile.ToLower() == "[filename].*" && temp.AttachFileList != null && temp.AttachFileList.Count == 1 && temp.AttachFileList[0].ToLower() == "[filename].*")
+                    if (!String.IsNullOrEmpty(temp.MainFile) && temp.MainFile.ToLower() == "[filename].*" && temp.AttachFileList != null && temp.AttachFileList.Count == 1 && temp.AttachFileList[0].ToLower() == "[filename].*")
                     {
                         bNoCheck = true;
                         break;
@@ -639,7 +639,7 @@ namespace MELNOVO.CDMS.Common
 
                     //第一种方式，搜索PackTypeTable
                     if (pachConfig == null) return newEntry;
-                    if (pachConfig.PackTypeTable == null || pachConfig.PackTypeTable.Count <= 0) return newEntry;
+                    if (PackTypeTable == null || PackTypeTable.Count <= 0) return newEntry;
 
                     System.IO.FileInfo mInfo = new System.IO.FileInfo(mainFilePath);
                     if (mInfo == null) return newEntry;
@@ -712,7 +712,7 @@ namespace MELNOVO.CDMS.Common
                             // Patterns are used literally after "[filename]" is replaced, so a
                             // ".*" pattern here matches only a file really named with ".*".
                             // Example: "rep.doc" with "[filename].pdf" looks for "rep.pdf".
-                            string fileName = mInfo.Name.Replace(mInfo.Extension, "") + suffix.Replace("[filename]", "");
+                            string fileName = (String.IsNullOrEmpty(mInfo.Extension) ? mInfo.Name : mInfo.Name.Replace(mInfo.Extension, "")) + suffix.Replace("[filename]", "");
 
                             if (fileName.ToLower().Trim() == fInfo.Name.ToLower().Trim())
                             {
@@ -993,7 +993,7 @@ namespace MELNOVO.CDMS.Common
 
                     PacketDocType temp = (PacketDocType)hTemp.Value;
 
-                    if (temp.MainFile.ToLower() == "[filename].*" && temp.AttachFileList != null && temp.AttachFileList.Count == 1&&temp.AttachFileList[0].ToLower()== "[filename].*")
+                    if (!String.IsNullOrEmpty(temp.MainFile) && temp.MainFile.ToLower() == "[filename].*" && temp.AttachFileList != null && temp.AttachFileList.Count == 1&&temp.AttachFileList[0].ToLower()== "[filename].*")
                     {
                         bNoCheck = true;
                         break;
@@ -1094,15 +1094,16 @@ namespace MELNOVO.CDMS.Common
                         string strTemp = "";
 
                         // Both "[filename]" and a leading "*" stand for the name without its
-                        // extension. Example: "*_main.dwg" matches "a_main.dwg" through the prefix
-                        // "a_main", since the prefix is cut at the last dot.
+                        // extension. Example: "*_main.dwg" matches "a_main.dwg", since the name ends
+                        // with the text that follows the "*".
                         if (temp.MainFile.ToLower().StartsWith("[filename]"))
                         {
                             strTemp = temp.MainFile.ToLower().Replace("[filename]", strMainPrefix);
                         }
                         else if (temp.MainFile.ToLower().StartsWith("*"))
                         {
-                            strTemp = temp.MainFile.ToLower().Replace("*", strMainPrefix);
+                            string tail = temp.MainFile.ToLower().Substring(1);
+                            strTemp = tail.LastIndexOf('.') > 0 && strMain.Length > tail.Length && strMain.EndsWith(tail) ? strMain : temp.MainFile.ToLower().Replace("*", strMainPrefix);
                         }
 
                         
@@ -1261,7 +1262,7 @@ namespace MELNOVO.CDMS.Common
                     {
                         if (String.IsNullOrEmpty(str)) continue;
 
-                        if (mainName.ToLower() == str.Replace("[filename]",prefix).ToLower())
+                        if (mainName.ToLower() == str.ToLower().Replace("[filename]",prefix).ToLower())
                         {
                             bFlag = true;
                             break;
@@ -1303,7 +1304,7 @@ namespace MELNOVO.CDMS.Common
                     PacketDocType type = (PacketDocType)hTemp.Value;
 
                     // The first type whose pattern gives this exact name is used.
-                    if (mainName.ToLower() == type.MainFile.ToLower().Replace("[filename]", prefix).ToLower())
+                    if (!String.IsNullOrEmpty(type.MainFile) && mainName.ToLower() == type.MainFile.ToLower().Replace("[filename]", prefix).ToLower())
                     {
                         saveEntry = new PackDocEntry();
                         saveEntry.mainFile = mainFile;

@@ -103,6 +103,11 @@ namespace CDMS.Tests
                 + "<AttachFile>[FileName].pdf</AttachFile></Item></PackType></CDMSDataSourceConfig>");
 
             Assert.Equal(new[] { "a.dwg DWG a.pdf", "b.txt  " }, LibraryExamplesB.PackFiles(config, files));
+
+            // A further type without a main-file pattern leaves the grouping as it was.
+            File.WriteAllText(config, "<CDMSDataSourceConfig><PackType><Item><Type>dwg</Type><MainFile>[FileName].dwg</MainFile>"
+                + "<AttachFile>[FileName].pdf</AttachFile></Item><Item><Type>doc</Type></Item></PackType></CDMSDataSourceConfig>");
+            Assert.Equal(new[] { "a.dwg DWG a.pdf", "b.txt  " }, LibraryExamplesB.PackFiles(config, files));
         }
 
         [Fact]
