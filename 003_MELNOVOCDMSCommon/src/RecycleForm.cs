@@ -161,9 +161,9 @@ namespace MELNOVO.CDMS.Common
                 // Only folders and documents are filtered by O_updatetime. Workflows are not
                 // filtered by time.
                 project_list = project_list
-                    .Where(p => p.O_updatetime.Value >= m_StartDate && p.O_updatetime.Value <= m_EndDate);
+                    .Where(p => p.O_updatetime.HasValue ? (p.O_updatetime.Value >= m_StartDate && p.O_updatetime.Value <= m_EndDate) : tscmbFilterTime.SelectedIndex == 0);
                 doc_list = doc_list
-                    .Where(p => p.O_updatetime.Value >= m_StartDate && p.O_updatetime.Value <= m_EndDate);
+                    .Where(p => p.O_updatetime.HasValue ? (p.O_updatetime.Value >= m_StartDate && p.O_updatetime.Value <= m_EndDate) : tscmbFilterTime.SelectedIndex == 0);
                 if (tscmbFilterDeleter.SelectedIndex == 0)
                 {
                     //不设置删除者
@@ -838,6 +838,7 @@ namespace MELNOVO.CDMS.Common
                 if (curDBSource != null)
                     curDBSource = curDBSource.NewDBSource();
                 ResetFormData();
+                m_bMustStopNow = true;
             }
             catch (Exception)
             {
@@ -942,8 +943,10 @@ namespace MELNOVO.CDMS.Common
             ListViewItem o2 = (ListViewItem)y;
 
             // Cells are compared as text, including dates and sizes. A row that lacks the column
-            // index (for example, no deleter cell) makes SubItems throw.
-            int iItemCompare = string.Compare(o1.SubItems[iSortCol].Text, o2.SubItems[iSortCol].Text);
+            // index (for example, no deleter cell) is compared as empty text.
+            string s1 = iSortCol < o1.SubItems.Count ? o1.SubItems[iSortCol].Text : "";
+            string s2 = iSortCol < o2.SubItems.Count ? o2.SubItems[iSortCol].Text : "";
+            int iItemCompare = string.Compare(s1, s2);
 
             if (bAscendingFlag == true)
                 return iItemCompare;

@@ -113,8 +113,12 @@ namespace CDMS.Tests
             DateTime day = new DateTime(2001, 1, 1).AddDays(new Random().Next(5000));
             old.O_updatetime = day.AddHours(12);
             Assert.True(old.Modify());
+            recent.O_updatetime = null;
+            Assert.True(recent.Modify());
 
             RecycleForm form = new RecycleForm(dbs);
+            // With no time filter, an item whose update time is missing is listed too.
+            Assert.Contains(recent.O_itemno, F<ListView>(form, "lvDeleteObjects").Items.Cast<ListViewItem>().Select(i => i.Tag).OfType<Doc>().Select(d => d.O_itemno));
             // "选择时间..." opens StartEndDatePicker; OK reloads the list for the picked days.
             Answer<StartEndDatePicker>(picker =>
             {
