@@ -15,6 +15,7 @@ namespace MELNOVO.CDMS.Common
 
         #region 控件行为方法、属性
         WorkFlow workFlow = null;
+        string baseText = null;
         List<Button> branchButtons = new List<Button>();
         MELNOVO.CDMS.Server.Message curMsg = null;
         /// <summary>
@@ -73,6 +74,7 @@ namespace MELNOVO.CDMS.Common
             catch (Exception)
             {
             }
+            if (baseText == null) baseText = this.Text;
             string workState = workFlow.CuWorkState.ToString;
             // A state whose code is END, in any case, is shown as the workflow having ended.
             if (workFlow.CuWorkState.DefWorkState != null && workFlow.CuWorkState.DefWorkState.O_Code.ToUpper()=="END")
@@ -82,18 +84,19 @@ namespace MELNOVO.CDMS.Common
             switch (workFlow.UserStatus)
             {
                 case enWKUserStatus.AUDIT:
-                    this.Text = this.Text + "(当前状态 : " + workState + " 当前用户状态: 填写校审意见)";
+                    this.Text = baseText + "(当前状态 : " + workState + " 当前用户状态: 填写校审意见)";
                     break;
 
                 case enWKUserStatus.MODIFYDESIGN:
-                    this.Text = this.Text + "(当前流程状态 : " + workState + " 当前用户状态: 设计修改)";
+                    this.Text = baseText + "(当前流程状态 : " + workState + " 当前用户状态: 设计修改)";
                     break;
                 case enWKUserStatus.WATCH:
-                    this.Text = this.Text + "(当前流程状态 : " + workState + " 当前用户状态: 浏览)";
+                    this.Text = baseText + "(当前流程状态 : " + workState + " 当前用户状态: 浏览)";
                     break;
             }
             //显示问题类型
             cbAuditType.DisplayMember = "O_Code";
+            cbAuditType.Items.Clear();
             if (workFlow.ProblomTypeList != null && workFlow.ProblomTypeList.Count > 0)
             {
                 foreach (DictData d in workFlow.ProblomTypeList)
@@ -158,7 +161,6 @@ namespace MELNOVO.CDMS.Common
         }
         private void SetWorkFlowCheckButton()
         {
-            if (workFlow == null || workFlow.CuWorkState == null || workFlow.CuWorkState.workStateBranchList == null || workFlow.CuWorkState.workStateBranchList.Count <= 0) return;
             #region  创建所有条件分支
             // Buttons from an earlier call are removed first, so that repeated calls do not stack
             // buttons. Those earlier calls come from the detail button and from the refresh after
@@ -171,9 +173,11 @@ namespace MELNOVO.CDMS.Common
                     {
                         this.Controls.Remove(btb);
                     }
+                    btb.Dispose();
                 }
                 branchButtons.Clear();
             }
+            if (workFlow == null || workFlow.CuWorkState == null || workFlow.CuWorkState.workStateBranchList == null || workFlow.CuWorkState.workStateBranchList.Count <= 0) return;
             // Branch buttons start where the hidden quit button sits and step right by 69 pixels
             // (68 wide plus a 1 pixel gap). With btQuit at X=9, three branches land at X=9, 78 and
             // 147.
@@ -214,7 +218,7 @@ namespace MELNOVO.CDMS.Common
                                 #region S_W_O 新建意见分支
                                 WorkAudit curPassAudit = (WorkAudit)txtAudit.Tag;
                                 DictData problemType = (DictData)cbAuditType.SelectedItem;
-                                if (curPassAudit.O_Problom.ToUpper() != txtAudit.Text.ToUpper())
+                                if (curPassAudit.O_Problom != txtAudit.Text)
                                 {
                                     curPassAudit.O_Problom = txtAudit.Text;
                                 }
@@ -350,7 +354,7 @@ namespace MELNOVO.CDMS.Common
                     #region S_W_O 新建意见分支
                     WorkAudit curPassAudit = (WorkAudit)txtAudit.Tag;
                     DictData problemType = (DictData)cbAuditType.SelectedItem;
-                    if (curPassAudit.O_Problom.ToUpper() != txtAudit.Text.ToUpper())
+                    if (curPassAudit.O_Problom != txtAudit.Text)
                     {
                         curPassAudit.O_Problom = txtAudit.Text;
                     }
