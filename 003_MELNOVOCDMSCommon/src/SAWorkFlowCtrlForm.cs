@@ -172,7 +172,7 @@ namespace MELNOVO.CDMS.Common
         {
             InitializeComponent();
 
-            if (wf == null) Close();
+            if (wf == null) { Close(); return; }
             workFlow = wf;
 
             //初始化常用意见菜单
@@ -208,10 +208,10 @@ namespace MELNOVO.CDMS.Common
             catch (Exception)
             { }                        
 
-            string sCuStateName = workFlow.CuWorkState.ToString;
+            string sCuStateName = workFlow.CuWorkState == null ? "" : workFlow.CuWorkState.ToString;
             // A definition code of "END" in any letter case means the flow has finished, so the
             // title shows that text instead of the state name.
-            if (workFlow.CuWorkState.DefWorkState != null && workFlow.CuWorkState.DefWorkState.O_Code.ToUpper() == "END")
+            if (workFlow.CuWorkState != null && workFlow.CuWorkState.DefWorkState != null && workFlow.CuWorkState.DefWorkState.O_Code.ToUpper() == "END")
             {
                 sCuStateName = "流程结束";
             }
@@ -248,7 +248,7 @@ namespace MELNOVO.CDMS.Common
                 openWorkFlowHash.Add(wf, this);
             else
             {
-                Close();
+                this.Load += delegate { Close(); };
                 if (openWorkFlowHash[wf] is SAWorkFlowCtrlForm)
                 {
                     SAWorkFlowCtrlForm form = (SAWorkFlowCtrlForm)openWorkFlowHash[wf];
@@ -275,8 +275,8 @@ namespace MELNOVO.CDMS.Common
                     Close();
                 }
             }
-            catch (Exception)
-            { }                   
+            catch (Exception ex)
+            { MessageBox.Show(ex.Message); }
         }
         private void btPass_Click(object sender, EventArgs e)
         {
@@ -310,7 +310,7 @@ namespace MELNOVO.CDMS.Common
         /// </summary>
         private void OnSAWorkFlowCtrlFormClosed(object sender, FormClosedEventArgs e)
         {
-            if(openWorkFlowHash.Contains(workFlow))
+            if(openWorkFlowHash.Contains(workFlow) && openWorkFlowHash[workFlow] == this)
                 openWorkFlowHash.Remove(workFlow);
         }
 
@@ -389,10 +389,7 @@ namespace MELNOVO.CDMS.Common
                         {
                             WorkAudit wAudit = (WorkAudit) txtAudit.Tag;
                             DictData ddType = (DictData) cbAuditType.SelectedItem;
-                            // The comparison ignores letter case, so a change that only alters
-                            // case is not copied into O_Problom. Modify is still called either
-                            // way.
-                            if(wAudit.O_Problom.ToUpper()!=txtAudit.Text.ToUpper())
+                            if(wAudit.O_Problom!=txtAudit.Text)
                             {
                                 wAudit.O_Problom = txtAudit.Text;
                             }
@@ -492,7 +489,7 @@ namespace MELNOVO.CDMS.Common
                 {
                     WorkAudit wAudit = (WorkAudit) txtAudit.Tag;
                     DictData ddType = (DictData) cbAuditType.SelectedItem;
-                    if(wAudit.O_Problom.ToUpper()!=txtAudit.Text.ToUpper())
+                    if(wAudit.O_Problom!=txtAudit.Text)
                     {
                         wAudit.O_Problom = txtAudit.Text;
                     }
