@@ -331,7 +331,7 @@ namespace MELNOVO.CDMS.Common
 					if ( i == strarray.Length - 1 || str == "and" || str == "or")
 					{
 						if ( i == strarray.Length -1 )			//处理最后一个数据
-							temp = temp.Insert(temp.Length, strarray[i]);
+							temp = temp.Length == 0 ? strarray[i] : temp + " " + strarray[i];
 
 						if ( null == where_field.FieldName )
 						{                            
@@ -341,9 +341,10 @@ namespace MELNOVO.CDMS.Common
                             string[] str_separator = new string[] {">=", "<=", ">", "<", "like", "=" };
 							string[] str_array = temp.Split(str_separator, StringSplitOptions.RemoveEmptyEntries);
 
-							where_field.FieldName = str_array[0];
+							where_field.FieldName = str_array[0].Trim();
 							int pos = str_array[0].Length;
-                            where_field.Operator = temp.Substring(pos, temp.IndexOf(str_array[1]) - pos);
+                            where_field.Operator = temp.Substring(pos, temp.IndexOf(str_array[1], pos) - pos).Trim();
+							str_array[1] = str_array[1].Trim();
 							if ( str_array[1][0] == '\''  && str_array[1][str_array[1].Length-1] == '\'') //去掉值的" ' "
 							{
 								str_array[1] = str_array[1].Substring(1,str_array[1].Length-2);
@@ -378,7 +379,7 @@ namespace MELNOVO.CDMS.Common
 					}						
 					else
 					{
-						temp = temp.Insert(temp.Length, strarray[i]);
+						temp = temp.Length == 0 ? strarray[i] : temp + " " + strarray[i];
 					}
 				}
 			}
@@ -403,7 +404,7 @@ namespace MELNOVO.CDMS.Common
 				for (int i = 0; i < strarray.Length; i ++)
 				{ 
 					int num = strarray[i].IndexOf('=');
-					field.FieldName = strarray[i].Substring(0, num).TrimEnd();
+					field.FieldName = strarray[i].Substring(0, num).Trim();
 					string fieldValue = strarray[i].Substring(num +1).Trim();
 
 					if ( fieldValue[0] == '\'' && fieldValue[fieldValue.Length-1] == '\'' )		//去掉值的" ' "
@@ -418,6 +419,7 @@ namespace MELNOVO.CDMS.Common
 			}
 			catch ( System.Exception eo)
 			{
+				throw;
 			}
 		}
 	}

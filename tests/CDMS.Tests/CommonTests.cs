@@ -22,6 +22,11 @@ namespace CDMS.Tests
             Assert.Equal("t", parser.TableName);
             WhereField where = (WhereField)parser.WhereSentence[0];
             Assert.Equal(new[] { "x", "=", "1" }, new[] { where.FieldName, where.Operator, where.FieldValue });
+
+            // A value of two words keeps its blank, and a name ending in the value's digit splits at the operator.
+            Assert.True(parser.Parse("CDMS:select a from t where name = 'two words' and x1=1"));
+            Assert.Equal(new[] { "name", "=", "two words", "x1", "=", "1" }, Enumerable.Range(0, parser.WhereSentence.Count)
+                .Select(i => (WhereField)parser.WhereSentence[i]).SelectMany(w => new[] { w.FieldName, w.Operator, w.FieldValue }));
         }
 
         [Fact]
