@@ -329,9 +329,9 @@ namespace MELNOVO.CDMS.Common
                          
                 }
             }
-            catch (System.Exception /*ex*/)
+            catch (System.Exception ex)
             {
-            	
+                MessageBox.Show(ex.Message, GlobalVariable.FormTitle);
             }
         }
 
