@@ -13,6 +13,7 @@ namespace MELNOVO.CDMS.Common
     public class SelUserForNextState
     {
         private static string ProjectDesc = "";
+        private static MELNOVO.CDMS.Server.Project RoleProject = null;
         /// <summary>
         /// 用户选择
         /// </summary>
@@ -49,7 +50,7 @@ namespace MELNOVO.CDMS.Common
                 {
                     // Takes the role group from the workflow project, or from the first document's
                     // project when there is no project; an empty DocList throws.
-                    possibleGroup = ws.WorkFlow.Project != null ? ws.WorkFlow.Project.GetGroupByKeyWord(selectRole) : ws.WorkFlow.DocList[0].GetGroupByKeyWord(selectRole);
+                    possibleGroup = RoleProject != null ? RoleProject.GetGroupByKeyWord(selectRole) : (ws.WorkFlow.Project != null ? ws.WorkFlow.Project.GetGroupByKeyWord(selectRole) : ws.WorkFlow.DocList[0].GetGroupByKeyWord(selectRole));
                 }
                 if (possibleGroup != null && possibleGroup.UserList != null)
                 {
@@ -94,6 +95,7 @@ namespace MELNOVO.CDMS.Common
 
                             }
                         }
+                        fm.Dispose();
                         // If nothing was chosen, the code falls through to the general picker with
                         // the state's current users preselected.
                         if ((group != null && group.UserList != null && group.UserList.Count > 0) || (group != null && group.GroupList != null && group.GroupList.Count > 0))
@@ -128,6 +130,7 @@ namespace MELNOVO.CDMS.Common
                         group1.AddUser(objectItem as MELNOVO.CDMS.Server.User);
                 }
             }
+            fm1.Dispose();
             return group1;
         }
         public static MELNOVO.CDMS.Server.Group SimpleSelUser(MELNOVO.CDMS.Server.WorkState ws)
@@ -171,7 +174,15 @@ namespace MELNOVO.CDMS.Common
             }
             else if (possibleGroup != null && possibleGroup.UserList != null && possibleGroup.UserList.Count > 1)
             {
-                group = SimpleSelUser(ws, role, isSelectedRole);
+                RoleProject = proj;
+                try
+                {
+                    group = SimpleSelUser(ws, role, isSelectedRole);
+                }
+                finally
+                {
+                    RoleProject = null;
+                }
             }
             //如果只有一个人、则直接返回。
             else
@@ -201,6 +212,7 @@ namespace MELNOVO.CDMS.Common
             //如果上一步检出人员为null则弹出选择人员
             else if (defnArr.Length == 1)
             {
+                ProjectDesc = "";
                 group = ws.CheckGroup;
                 if (group == null || group.AllUserList == null || group.AllUserList.Count <= 0)
                 {
@@ -225,8 +237,10 @@ namespace MELNOVO.CDMS.Common
                         foreach (MELNOVO.CDMS.Server.Project proj in projs)
                         {
                             MELNOVO.CDMS.Server.Project tempProj = proj;
+                            if (userHash.ContainsKey(tempProj.ToString))
+                                continue;
                             tempSelectedUserStrings.Add(tempProj.ToString);
-                            // Hashtable.Add throws if two projects share the same display text.
+                            // Projects that share the same display text are listed once.
                             userHash.Add(tempProj.ToString, tempProj);
                         }
                         fmSelString fm = new fmSelString(tempSelectedUserStrings, null, true);
@@ -244,6 +258,7 @@ namespace MELNOVO.CDMS.Common
                                 }
                             }
                         }
+                        fm.Dispose();
                         if (selectedProjects.Count > 0)
                         {
                             group = ws.dBSource.NewGroup();
