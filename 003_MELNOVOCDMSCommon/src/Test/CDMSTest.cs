@@ -38,8 +38,9 @@ namespace MELNOVO.CDMS.Common.Test
                 dBManagerTemp = (DBManager)Activator.GetObject(typeof(DBManager), "tcp://" + serverIP + ":8085/RDBManager",
                     WellKnownObjectMode.SingleCall);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.Write(ex.Message + "\r\n");
             }
 
             return dBManagerTemp;
@@ -58,8 +59,10 @@ namespace MELNOVO.CDMS.Common.Test
                     if (project != null && !prjList.Contains(project)) prjList.Add(project);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.Write(ex.Message + "\r\n");
+                return null;
             }
 
             if (prjList.Count > 0) return prjList;
@@ -79,8 +82,10 @@ namespace MELNOVO.CDMS.Common.Test
                     if (doc != null && !docList.Contains(doc)) docList.Add(doc);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.Write(ex.Message + "\r\n");
+                return null;
             }
 
             if (docList.Count > 0) return docList;
@@ -170,10 +175,13 @@ namespace MELNOVO.CDMS.Common.Test
                             foreach (string sTemp in sArray1)
                             {
                                 string stringTemp = sTemp;
-                                int idTemp = int.Parse(stringTemp.Trim());
+                                if (stringTemp.Trim().Length == 0) continue;
+                                int idTemp;
+                                if (!int.TryParse(stringTemp.Trim(), out idTemp)) idTemp = -1;
                                 if (idTemp < 0)
                                 {
                                     Console.Write("存在不合理参数!请重新输入!");
+                                    projectIdArray.Clear();
                                     break;
                                 }
                                 if (!projectIdArray.Contains(idTemp)) projectIdArray.Add(idTemp);
@@ -206,22 +214,32 @@ namespace MELNOVO.CDMS.Common.Test
                             foreach (string sTemp in sArray2)
                             {
                                 string stringTemp = sTemp;
-                                int idTemp = int.Parse(stringTemp.Trim());
+                                if (stringTemp.Trim().Length == 0) continue;
+                                int idTemp;
+                                if (!int.TryParse(stringTemp.Trim(), out idTemp)) idTemp = -1;
                                 if (idTemp < 0)
                                 {
                                     Console.Write("存在不合理参数!请重新输入!");
+                                    docIdArray.Clear();
                                     break;
                                 }
                                 if (!docIdArray.Contains(idTemp)) docIdArray.Add(idTemp);
                             }
 
                             //获取数据
-                            docList = GetDocsByID(docIdArray, dbs, int.Parse(prjID));
+                            int prjIdValue;
+                            if (!int.TryParse(prjID, out prjIdValue))
+                            {
+                                Console.Write("存在不合理参数!请重新输入!");
+                                continue;
+                            }
+                            docList = GetDocsByID(docIdArray, dbs, prjIdValue);
 
                             //测试
                             TestDoc(docList, dbs);
                             break;
                         default :
+                            if (stringRead1 == null) return;
                             continue;
                     }
                 }
