@@ -78,11 +78,13 @@ namespace MELNOVO.CDMS.Common
             // Column 3 is the "创建值" button: the chosen keyword replaces the value.
             if (e.ColumnIndex == 3)
             {
-                fmSelKeyWord fm = new fmSelKeyWord(Source);
-                fm.MultiSelect = false;
-                fm.KeyWordType = enSelectType.AllKeyWord;
-                if (fm.ShowDialog() == DialogResult.OK)
-                    dgvField[2, e.RowIndex].Value = fm.KeyWord;
+                using (fmSelKeyWord fm = new fmSelKeyWord(Source))
+                {
+                    fm.MultiSelect = false;
+                    fm.KeyWordType = enSelectType.AllKeyWord;
+                    if (fm.ShowDialog() == DialogResult.OK)
+                        dgvField[2, e.RowIndex].Value = fm.KeyWord;
+                }
             }
             NotifyChanged();
         }

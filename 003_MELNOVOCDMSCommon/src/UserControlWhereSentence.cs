@@ -225,14 +225,16 @@ namespace MELNOVO.CDMS.Common
         private void dgvSelect_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
             // Column 4 is the "创建值" button column; the keyword chosen in the dialog overwrites the
-            // value in column 3 of the same row, even when the dialog closes without a choice.
+            // value in column 3 of the same row only when the dialog closes with OK.
             if (e.ColumnIndex == 4)
             {
-                fmSelKeyWord fm = new fmSelKeyWord(m_source);
-                fm.MultiSelect = false;
-                fm.KeyWordType = enSelectType.AllKeyWord;
-                fm.ShowDialog();
-                dgvSelect[3, e.RowIndex].Value = fm.KeyWord;
+                using (fmSelKeyWord fm = new fmSelKeyWord(m_source))
+                {
+                    fm.MultiSelect = false;
+                    fm.KeyWordType = enSelectType.AllKeyWord;
+                    if (fm.ShowDialog() == DialogResult.OK)
+                        dgvSelect[3, e.RowIndex].Value = fm.KeyWord;
+                }
             }
             #region 设置默认的Operator（默认=）
             // Ticking the checkbox in column 0 fills in "=" and "And" only where the operator and
