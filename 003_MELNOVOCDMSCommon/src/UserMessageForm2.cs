@@ -112,6 +112,11 @@ namespace MELNOVO.CDMS.Common
                     msgProjectList.Add(cuDBsource.GetProjectByID(p.ID));
                 }
             }
+            // The message is fetched again by ID through the form's source. It must be set before
+            // its attachments are merged below and before SetMessageFormData, which reads cuMessage
+            // in every mode except NewMessage.
+            if (msg != null)
+                cuMessage = cuDBsource.GetMessageByID(msg.ID);
             //从消息中获取文档,附加文件列表
             if (cuMessage != null)
             {
@@ -136,10 +141,6 @@ namespace MELNOVO.CDMS.Common
                     }
                 }
             }
-            // The message is fetched again by ID through the form's source. It must be set before
-            // SetMessageFormData, which reads cuMessage in every mode except NewMessage.
-            if (msg != null)
-                cuMessage = cuDBsource.GetMessageByID(msg.ID);
             this.AfterPassWorkflow = _AfterPassWorkflow;
             SetMessageFormData();
         }
@@ -154,9 +155,9 @@ namespace MELNOVO.CDMS.Common
         //鼠标滚轮控制滚动条
         void txtContent_MouseWheel(object sender, MouseEventArgs e)
         {
-            // The wheel delta is applied to the horizontal offset, and the sign is flipped because
+            // The wheel delta is applied to the vertical offset, and the sign is flipped because
             // AutoScrollPosition is set with positive values.
-            this.AutoScrollPosition = new Point(this.HorizontalScroll.Value - e.Delta, this.VerticalScroll.Value);
+            this.AutoScrollPosition = new Point(this.HorizontalScroll.Value, this.VerticalScroll.Value - e.Delta);
         }
 
         #region 消息窗体内部函数
@@ -254,10 +255,12 @@ namespace MELNOVO.CDMS.Common
                             string strRead = "";
                             if (mu.ReadDate.HasValue)
                                 strRead = "(已读)";
+                            User ru = mu.dBSource.GetUserByID(mu.UserID);
+                            string rName = ru == null ? mu.UserID.ToString() : ru.ToString;
                             if (string.IsNullOrEmpty(users))
-                                users = mu.dBSource.GetUserByID(mu.UserID).ToString + strRead;
+                                users = rName + strRead;
                             else
-                                users = users + ";" + mu.dBSource.GetUserByID(mu.UserID).ToString + strRead;
+                                users = users + ";" + rName + strRead;
                         }
                         this.txtReceiver.Text = users;
                         if (this.txtReceiver.Tag == null)
@@ -408,6 +411,7 @@ namespace MELNOVO.CDMS.Common
             }
             catch (Exception)
             {
+                MessageBox.Show("消息发送失败!", GlobalVariable.FormTitle);
             }
         }
 
@@ -1135,10 +1139,11 @@ namespace MELNOVO.CDMS.Common
                         strFrom = senderUser.ToString;
                     //接收人为原发送者
                     this.txtReceiver.Text = strFrom;
-                    // If the sender cannot be resolved, a null entry goes into the receiver list.
-                    // That passes the count check in OnSendMessage.
+                    // If the sender cannot be resolved, the receiver list stays empty and
+                    // OnSendMessage asks for a receiver.
                     this.txtReceiver.Tag = new List<User>();
-                    (this.txtReceiver.Tag as List<User>).Add(senderUser);
+                    if (senderUser != null)
+                        (this.txtReceiver.Tag as List<User>).Add(senderUser);
                     //调整抄送人
                     List<User> cclist = new List<User>();
                     if (cuMessage.UserList != null && cuMessage.UserList.Count > 0)
@@ -1153,13 +1158,19 @@ namespace MELNOVO.CDMS.Common
                                 if (string.IsNullOrEmpty(strCC)) strCC = u.ToString;
                                 else strCC = strCC + ";" + u.ToString;
                             }
+                            else if (mu.UserType == enMsgUserType.Receiver) //收件人
+                            {
+                                User u = mu.dBSource.GetUserByID(mu.UserID);
+                                if (u == null) continue;
+                                if (string.IsNullOrEmpty(strTo)) strTo = u.ToString;
+                                else strTo = strTo + ";" + u.ToString;
+                            }
                         }
                         this.txtChaoSong.Text = strCC;
                         this.txtChaoSong.Tag = cclist;
                     }
                     txtTitle.Text = "回复: " + cuMessage.Title;
-                    // strTo is never filled in this method, so the quoted "接收者" line is always
-                    // empty.
+                    // strTo holds the original receivers for the quoted "接收者" line.
                     txtContent.Text = string.Format("\r\n\r\n\r\n\r\n-----------原始消息------------\r\n发送者:{0}\r\n发送时间:{1}\r\n接收者:{2}\r\n抄送:{3}\r\n主题:{4}\r\n\r\n{5}", strFrom, cuMessage.SendDate.HasValue ? cuMessage.SendDate.Value.ToString() : "", strTo, strCC, cuMessage.Title, cuMessage.Messages);
                 }
             }
@@ -1307,24 +1318,26 @@ namespace MELNOVO.CDMS.Common
                     cuMessage.Title = txtTitle.Text;
                     List<User> ccUsers = txtChaoSong.Tag as List<User>;
                     List<User> receivers = txtReceiver.Tag as List<User>;
-                    SetMessageUsers(cuMessage, receivers, ccUsers);
-                    SetMessageFiles(cuMessage, projects, docs);
-                    if (cuMessage.Modify())
+                    bool usersSet = SetMessageUsers(cuMessage, receivers, ccUsers);
+                    bool filesSet = SetMessageFiles(cuMessage, projects, docs);
+                    if (cuMessage.Modify() && usersSet && filesSet)
                         MessageBox.Show("保存成功!");
                     else
                         MessageBox.Show("保存失败!\r\n错误: " + cuMessage.dBSource.LastError);
                 }
                 else //新的草稿
                 {
-                    // cuMessage now points at the new draft, but the form stays in its current
-                    // mode. Saving again therefore creates another draft instead of updating this
-                    // one.
+                    // cuMessage now points at the new draft. Once it is saved the form switches to
+                    // draft mode, so saving again updates this draft.
                     cuMessage = cuDBsource.NewMessage(this.txtReceiver.Tag as List<User>, this.txtChaoSong.Tag as List<User>, this.txtTitle.Text, this.txtContent.Text, projects, docs);
                     if (cuMessage != null)
                     {
                         cuMessage.IsDraft = true;
                         if (cuMessage.Modify())
+                        {
+                            cuFormType = enMessageFormType.DraftMessage;
                             MessageBox.Show("成功保存草稿!");
+                        }
                         else
                             MessageBox.Show("保存草稿失败!");
                     }
@@ -1538,6 +1551,7 @@ namespace MELNOVO.CDMS.Common
                         {
                             txt.Text = txt.Text.Remove(txt.SelectionStart, txt.SelectionLength);
                         }
+                        e.Handled = true;
                         User u = null;
                         foreach (User user in lstUses)
                         {

@@ -243,6 +243,16 @@ namespace CDMS.Tests
             main.Close();
         }
 
+        [Fact]
+        public void ReplyQuotesTheOriginalReceivers()
+        {
+            DBSource dbs = TestDb.LoginAdmin();
+            UserMessageForm2 form = Received(dbs, new List<Project>(), new List<Doc>());
+            Call(form, "OnReplyMessage", null, EventArgs.Empty);
+            Assert.Contains("接收者:" + dbs.LoginUser.ToString, F<TextBox>(form, "txtContent").Text);
+            form.Close();
+        }
+
         /// <summary>Runs the test in the program's main window after the administrator's login
         /// (ExMenu.callTheApp is the program's), then closes the window and clears callTheApp.</summary>
         static void InProgram(Action<frmCDMSMain, DBSource> test)
