@@ -22,8 +22,8 @@ namespace MELNOVO.CDMS.Common
         /// </summary>
         public static string GetSynchronizedPath()
         {
-            // Cached after the first call, even when the file is missing or unreadable and the
-            // value is empty, so later edits to the file are not seen until restart. The early
+            // Cached after the first successful read, even when the value is empty, so later
+            // edits to the file are not seen until restart. The early
             // return on a missing file skips the cache, so that case is re-checked on every call.
             if (mSynchronizedPath == null)
             {
@@ -46,6 +46,7 @@ namespace MELNOVO.CDMS.Common
                 }
                 catch (Exception ex)
                 {
+                    return uploadPath;
                 }
                 mSynchronizedPath = uploadPath;
             }
@@ -57,8 +58,7 @@ namespace MELNOVO.CDMS.Common
         /// </summary>
         public static string GetSynchronizedUserName()
         {
-            // Cached the same way as the sync folder: an empty result from a read error sticks for
-            // the life of the process.
+            // Cached the same way as the sync folder: a read error returns empty without caching.
             if (mSynchronizedUserName == null)
             {
                 String Name = "";
@@ -76,6 +76,7 @@ namespace MELNOVO.CDMS.Common
                 }
                 catch (Exception ex)
                 {
+                    return Name;
                 }
                 mSynchronizedUserName = Name;
             }
@@ -105,6 +106,7 @@ namespace MELNOVO.CDMS.Common
                 }
                 catch (Exception ex)
                 {
+                    return Name;
                 }
                 mSynchronizedUserPw = Name;
             }
@@ -116,7 +118,8 @@ namespace MELNOVO.CDMS.Common
         /// </summary>
         public static string GetSynchronizedXmlDocPath()
         {
-            // Cached like the sync folder; a missing file returns empty without caching.
+            // Cached like the sync folder; a missing or unreadable file returns empty without
+            // caching.
             if (mSynchronizedXmlDocPath == null)
             {
                 String uploadXmlPath = "";
@@ -134,6 +137,7 @@ namespace MELNOVO.CDMS.Common
                 }
                 catch (Exception ex)
                 {
+                    return uploadXmlPath;
                 }
                 mSynchronizedXmlDocPath = uploadXmlPath;
             }
