@@ -184,6 +184,8 @@ namespace MELNOVO.CDMS.Common
 							}
 							catch(System.Exception ee)
 							{
+								CDMS.Write(ee.ToString());
+								bRet = false;
 								
 							}
 						}
@@ -394,6 +396,7 @@ namespace MELNOVO.CDMS.Common
 		/// </summary>
 		public static bool GotoNextStateAndSelectUser(WorkStateBranch wfBranch)
 		{			
+			Thread oThread = null;
 			try
 			{
 				CDMS.Write("GotoNextStateAndSelectUser：→→");
@@ -421,7 +424,7 @@ namespace MELNOVO.CDMS.Common
 					//选人
 					Group gp = wstNext.group;
                     CDMS.Write("GotoNextStateAndSelectUser：55");
-					if (gp == null || ((gp.AllGroupList == null || gp.AllGroupList.Count <= 0) && (gp.AllUserList == null || gp.AllUserList.Count < 0)))
+					if (gp == null || ((gp.AllGroupList == null || gp.AllGroupList.Count <= 0) && (gp.AllUserList == null || gp.AllUserList.Count <= 0)))
 					{
                         CDMS.Write("GotoNextStateAndSelectUser：66选人前");
 						// If the dialog returns null, the state's existing CheckGroup is used as
@@ -472,7 +475,7 @@ namespace MELNOVO.CDMS.Common
 				// ShowDialog blocks, so the progress form gets a dedicated thread and the submit
 				// continues on this one. WFPassThreadProgressForm is assigned on that thread, so
 				// it may still be null for the checks that follow.
-				Thread oThread = new Thread(delegate()
+				oThread = new Thread(delegate()
 				{
 					WFPassThreadProgressForm = new FmWFStartProgress();
 					if (bIsRunInHideMode)
@@ -511,6 +514,8 @@ namespace MELNOVO.CDMS.Common
 					ExMenu.callTheApp.Invoke(updateParam, out res);
 				}
                 CDMS.Write("GotoNextStateAndSelectUser：→→小刷结束");
+				while (WFPassThreadProgressForm == null && oThread.IsAlive)
+					Thread.Sleep(50);
 				if (WFPassThreadProgressForm != null)
 				{
 					// Setting NeedClosedNow lets the form thread close its own dialog. The field
@@ -525,8 +530,19 @@ namespace MELNOVO.CDMS.Common
 			catch (System.Exception e)
 			{
 				CDMS.Write(e.ToString());
+				CloseWFPassProgressForm(oThread);
 			}
 			return false;
+		}
+		private static void CloseWFPassProgressForm(Thread formThread)
+		{
+			while (WFPassThreadProgressForm == null && formThread != null && formThread.IsAlive)
+				Thread.Sleep(50);
+			if (WFPassThreadProgressForm != null)
+			{
+				WFPassThreadProgressForm.NeedClosedNow = true;
+				WFPassThreadProgressForm = null;
+			}
 		}
 		/// <summary>
 		/// 提交到下一状态，IsRefresh决定是否刷新
@@ -552,7 +568,7 @@ namespace MELNOVO.CDMS.Common
 				if (wfBranch.NextWorkState.DefWorkState != null && wfBranch.NextWorkState.DefWorkState.O_Code.ToUpper() != "END")
 				{
 					//选人
-                    if (wfBranch.NextWorkState.group == null || ((wfBranch.NextWorkState.group.AllGroupList == null || wfBranch.NextWorkState.group.AllGroupList.Count <= 0) && (wfBranch.NextWorkState.group.AllUserList == null || wfBranch.NextWorkState.group.AllUserList.Count < 0)))
+                    if (wfBranch.NextWorkState.group == null || ((wfBranch.NextWorkState.group.AllGroupList == null || wfBranch.NextWorkState.group.AllGroupList.Count <= 0) && (wfBranch.NextWorkState.group.AllUserList == null || wfBranch.NextWorkState.group.AllUserList.Count <= 0)))
 					{
 						selgp = SelUserForNextState.SelectUser(wf, wfBranch.NextWorkState);
 						if (selgp == null)
