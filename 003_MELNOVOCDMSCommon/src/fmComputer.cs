@@ -21,6 +21,7 @@ namespace MELNOVO.CDMS.Common
         public fmComputer()
         {
             InitializeComponent();
+            Disposed += (s, ev) => entryPC.Dispose();
         }
         /// <summary>
         /// 初始化窗体 
@@ -50,11 +51,14 @@ namespace MELNOVO.CDMS.Common
             // form loads.
             foreach (DirectoryEntry child in entryPC.Children)
             {
-                item = new TreeNode();
-                item.ImageIndex = 0;
-                item.Text = child.Name;
-                tvComputer.Nodes.Add(item);
-                LoadChildNode(item);
+                using (child)
+                {
+                    item = new TreeNode();
+                    item.ImageIndex = 0;
+                    item.Text = child.Name;
+                    tvComputer.Nodes.Add(item);
+                    LoadChildNode(item);
+                }
             }
         }
         /// <summary>
@@ -88,21 +92,26 @@ namespace MELNOVO.CDMS.Common
             {
                 String sNodeText = treenode.Text;
                 treenode.Nodes.Clear();
-                DirectoryEntry entryPC = new DirectoryEntry();
-                entryPC.Path = "WinNT://" + sNodeText;
-                TreeNode tmpnode = treenode;
-                TreeNode childnode;
-                foreach (DirectoryEntry child in entryPC.Children)
+                using (DirectoryEntry entryPC = new DirectoryEntry())
                 {
-                    // Only children whose schema class is "computer" are shown, compared without
-                    // regard to case. Other entries under the same container are skipped.
-                    if (String.Compare(child.SchemaClassName, "computer", true) == 0)
+                    entryPC.Path = "WinNT://" + sNodeText;
+                    TreeNode tmpnode = treenode;
+                    TreeNode childnode;
+                    foreach (DirectoryEntry child in entryPC.Children)
                     {
-                        childnode = new TreeNode();
-                        childnode.ImageIndex = 1;
-                        childnode.SelectedImageIndex = 1;
-                        childnode.Text = child.Name;
-                        tmpnode.Nodes.Add(childnode);
+                        using (child)
+                        {
+                            // Only children whose schema class is "computer" are shown, compared without
+                            // regard to case. Other entries under the same container are skipped.
+                            if (String.Compare(child.SchemaClassName, "computer", true) == 0)
+                            {
+                                childnode = new TreeNode();
+                                childnode.ImageIndex = 1;
+                                childnode.SelectedImageIndex = 1;
+                                childnode.Text = child.Name;
+                                tmpnode.Nodes.Add(childnode);
+                            }
+                        }
                     }
                 }
             }

@@ -362,7 +362,7 @@ namespace MELNOVO.CDMS.Common
             fmComputer.g_sComputer = null;
             try
             {
-                new fmComputer().ShowDialog();
+                using (fmComputer fm = new fmComputer()) fm.ShowDialog();
             }
             catch (Exception ex)
             {
