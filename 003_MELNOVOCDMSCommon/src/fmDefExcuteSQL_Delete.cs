@@ -199,16 +199,23 @@ namespace MELNOVO.CDMS.Common
 
             try
             {
-                // Throws when nothing is selected; the empty catch leaves the previous table and
-                // preview in place.
+                // When nothing is selected the previous table and preview are left in place.
+                if (cmbTable.SelectedItem == null)
+                    return;
                 m_table = MELNOVO.CDMS.Common.AssistFun.GetTable(cmbTable.SelectedItem.ToString(), m_adocon);
                 m_wheresentence.Table = m_table;
                 m_wheresentence.AddRows();
                 // Clearing the preview disables OK until the where control calls RefreshSQL again.
                 txtPreview.Text = "";
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                m_table = null;
+                m_wheresentence.Table = m_table;
+                m_wheresentence.AddRows();
+                txtPreview.Text = "";
+                MessageBox.Show(ex.Message);
+            }
         }
 
         private void fmDefExcuteSQL_Delete_Load(object sender, EventArgs e)
@@ -310,8 +317,14 @@ namespace MELNOVO.CDMS.Common
                 m_wheresentence.AddRows();
                 txtPreview.Text = "";
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                m_table = null;
+                m_wheresentence.Table = m_table;
+                m_wheresentence.AddRows();
+                txtPreview.Text = "";
+                MessageBox.Show(ex.Message);
+            }
         }
 
         private void txtPreview_TextChanged(object sender, EventArgs e)
@@ -374,17 +387,16 @@ namespace MELNOVO.CDMS.Common
                 //选择table
                 string type = sqlparse.TableName;
                 int j = 0;
-                // There is no break here, so when several table names match, the last one is
-                // selected.
+                // The loop stops at the first match, so j equals the item count afterwards only
+                // when no item matched; the table text is then set to the parsed name.
                 for (; j < cmbTable.Items.Count; j++)
                 {
                     if ((cmbTable.Items[j] as string).ToLower().Trim() == type.ToLower().Trim())
                     {
                         cmbTable.SelectedIndex = j;
+                        break;
                     }
                 }
-                // Once the loop has run, j always equals the item count, so the table text is
-                // always overwritten with the parsed name, even after a match.
                 if (j >= cmbTable.Items.Count)
                     cmbTable.Text = type;
                 m_wheresentence.SetDataGridView(sqlparse);
