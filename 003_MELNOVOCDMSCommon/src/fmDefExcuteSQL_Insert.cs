@@ -188,7 +188,7 @@ namespace MELNOVO.CDMS.Common
             try
             {
                 // SelectedItem can be null while the combo only holds typed text; the exception is
-                // swallowed and the grid keeps its old table.
+                // swallowed and the grid is cleared.
                 m_table = AssistFun.GetTable(cmbTable.SelectedItem.ToString(), m_adocon);
 
                 m_sentence.Table = m_table;
@@ -199,6 +199,10 @@ namespace MELNOVO.CDMS.Common
             }
             catch
             {
+                m_table = null;
+                m_sentence.Table = m_table;
+                m_sentence.AddRows();
+                txtPreview.Text = "";
                 return;
             }
         }
@@ -373,14 +377,14 @@ namespace MELNOVO.CDMS.Common
                 //表
 
                 string sTable = parser.TableName;
-                // The loop has no break, so it always runs to the end and j always equals
-                // Items.Count afterwards; the check below therefore always writes sTable into the
-                // combo text, even when a matching item was selected.
+                // The loop stops at the first match, so j equals Items.Count afterwards only when
+                // no item matched; the check below then writes sTable into the combo text.
                 for (j = 0; j < cmbTable.Items.Count; j++)
                 {
                     if ((cmbTable.Items[j] as string).ToLower().Trim() == sTable.ToLower().Trim())
                     {
                         cmbTable.SelectedIndex = j;
+                        break;
                     }
                 }
                 if (j >= cmbTable.Items.Count)
