@@ -32,7 +32,9 @@ namespace MELNOVO.CDMS.Common
             try
             {
                 // Choosing a table rebuilds both grids, which drops all ticks and values, and
-                // clears the preview.
+                // clears the preview. With nothing selected the grids are left in place.
+                if (cmbTable.SelectedItem == null)
+                    return;
                 m_table = AssistFun.GetTable(cmbTable.SelectedItem.ToString(), m_adocon);
                 m_setsentence.Table = m_table;
                 m_setsentence.AddRows();
@@ -40,8 +42,15 @@ namespace MELNOVO.CDMS.Common
                 m_wheresentence.AddRows();
                 txtPreview.Text = "";
             }
-            catch
+            catch (Exception ex)
             {
+                m_table = null;
+                m_setsentence.Table = m_table;
+                m_setsentence.AddRows();
+                m_wheresentence.Table = m_table;
+                m_wheresentence.AddRows();
+                txtPreview.Text = "";
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -170,8 +179,15 @@ namespace MELNOVO.CDMS.Common
                 m_wheresentence.AddRows();
                 txtPreview.Text = "";
             }
-            catch
+            catch (Exception ex)
             {
+                m_table = null;
+                m_setsentence.Table = m_table;
+                m_setsentence.AddRows();
+                m_wheresentence.Table = m_table;
+                m_wheresentence.AddRows();
+                txtPreview.Text = "";
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -254,10 +270,10 @@ namespace MELNOVO.CDMS.Common
                         // Setting SelectedIndex fires cmbTable_SelectedIndexChanged, which
                         // rebuilds the grids before SetDataGridView fills them.
                         cmbTable.SelectedIndex = i;
+                        break;
                     }
                 }
-                // After the loop i always equals the item count, since there is no break, so the
-                // table text is always set to the parsed name.
+                // With no match the table name is typed into the combo as plain text.
                 if (i >= cmbTable.Items.Count) cmbTable.Text = tableName;
                 m_setsentence.SetDataGridView(parser);
                 m_wheresentence.SetDataGridView(parser);
