@@ -167,7 +167,7 @@ namespace MELNOVO.CDMS.Common
                 {
                     foreach (var dbSource in m_DBSourceList)
                     {
-                        if (dbSource.DBSourceCode == m_source.DBSourceCode)
+                        if (m_source != null && dbSource.DBSourceCode == m_source.DBSourceCode)
                         {
                             cbDBSource.Text = m_source.DBAppServerName + ":" + m_source.DBName;
                             return;
@@ -274,7 +274,8 @@ namespace MELNOVO.CDMS.Common
                 string serverNameorIP = parts[0];
                 string dbName = parts[1];
 
-                m_source = GetDBSource(serverNameorIP, dbName);
+                try { m_source = GetDBSource(serverNameorIP, dbName); }
+                catch (Exception ex) { MessageBox.Show(ex.Message, "提示", MessageBoxButtons.OK); return; }
             }
             if (m_source == null)
             {
@@ -396,6 +397,7 @@ namespace MELNOVO.CDMS.Common
                 {
                     rk.SetValue(sUserName, sSourceCode);
                 }
+                rk.Close();
             }
             catch (Exception ex)
             {
@@ -414,7 +416,7 @@ namespace MELNOVO.CDMS.Common
             try
             { 
                 RegistryKey rk = null;
-                rk = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Belneza\" + sDBSourceCode, true); 
+                rk = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Belneza\" + sDBSourceCode, false); 
                 if (rk != null)
                 {
                     String[] sTemp = rk.GetValueNames();
@@ -422,6 +424,7 @@ namespace MELNOVO.CDMS.Common
                     {
                         lstUserName.Add(sUserName);
                     }
+                    rk.Close();
                 }
             }
             catch (Exception ex)
