@@ -465,15 +465,14 @@ namespace MELNOVO.CDMS.Common
                                 if (userText.ToLower().Contains(strKey)
                                     || UsersPinyin[i].Contains(strKey))
                                 {
-                                    // Add throws on duplicate display text. That exception ends
-                                    // the whole filter and is only logged.
-                                    dicUserCode.Add(userText, userCode);
+                                    // Users with the same display text share one entry.
+                                    dicUserCode[userText] = userCode;
                                 }
                             }
                             else
                             {
                                 if (userText.ToLower().Contains(strKey))
-                                    dicUserCode.Add(userText, userCode);
+                                    dicUserCode[userText] = userCode;
                             }
                         }
                     }
@@ -977,8 +976,10 @@ namespace MELNOVO.CDMS.Common
                 tvGroupResult.Nodes.Clear();
                 foreach (Group gou in m_source.AllGroupList)
                 {
+                    if (gou.ParentGroup != null)
+                        continue;
                     if (gou.Code.ToLower().Contains(strKey) ||
-                        gou.Description.Contains(strKey))
+                        gou.Description.ToLower().Contains(strKey))
                     {
                         string Description = gou.ToString;
                         TreeNode theTreeNode = new TreeNode(Description, 2, 2);
@@ -1006,7 +1007,7 @@ namespace MELNOVO.CDMS.Common
             {
                 Group g = gp;
                 if (g.Code.ToLower().Contains(key)
-                        || g.Description.Contains(key))
+                        || g.Description.ToLower().Contains(key))
                 {
                     string Description = g.ToString;
                     TreeNode theTreeNode = new TreeNode(Description, 2, 2);
@@ -1017,7 +1018,7 @@ namespace MELNOVO.CDMS.Common
             foreach (Group gp in parentGroup.ChildGroupList)
             {
                 Group g = gp;
-                if (g.Code.ToLower().Contains(key) || g.Description.Contains(key))
+                if (g.Code.ToLower().Contains(key) || g.Description.ToLower().Contains(key))
                 {
                     string Description = g.ToString;
                     TreeNode theTreeNode = new TreeNode(Description, 2, 2);
@@ -1042,8 +1043,10 @@ namespace MELNOVO.CDMS.Common
                 tvGroupResult.Nodes.Clear();
                 foreach (Group gou in m_source.AllGroupList)
                 {
+                    if (gou.ParentGroup != null)
+                        continue;
                     if (gou.Code.ToLower().IndexOf(strKey) == 0 ||
-                        gou.Description.IndexOf(strKey) == 0)
+                        gou.Description.ToLower().IndexOf(strKey) == 0)
                     {
                         string Description = gou.ToString;
                         TreeNode theTreeNode = new TreeNode(Description, 2, 2);
@@ -1135,6 +1138,8 @@ namespace MELNOVO.CDMS.Common
                             m_lstUserSelected.Sort(UserSelectedCountComparer);
                             foreach (UserSelectedCount u in m_lstUserSelected)
                             {
+                                if (!haveNotMoreTen && u.UserCode == userSelected.O_username)
+                                    continue;
                                 XmlElement element = doc.CreateElement("User");
                                 element.SetAttribute("Code", u.UserCode);
                                 element.SetAttribute("count", u.count.ToString());
@@ -1184,14 +1189,18 @@ namespace MELNOVO.CDMS.Common
             switch (m_Caller)
             {
                 case enCallerName.User:
+                    this.Text = "用户选择";
                     break;
                 case enCallerName.Group:
-                    // A group-only caller loses the user and related-user tabs, and no user lists
-                    // are loaded.
+                    this.Text = "用户组选择";
+                    // A group-only caller loses the user and related-user tabs, and of the user
+                    // data only the stored selection counts are loaded.
                     tabControl1.TabPages.Remove(tbUser);
                     tabControl1.TabPages.Remove(tbAssoGroup);
+                    GetConfigUserList(m_source);
                     break;
                 case enCallerName.UserAndGroup:
+                    this.Text = "用户或用户组选择";
                     break;
             }
             if (m_Caller != enCallerName.Group)
