@@ -46,6 +46,7 @@ namespace MELNOVO.CDMS.Common
             this.Name = _Name;
             this.Text = _Text;
             this.Image = _img;
+            this.Tooltip = this.Text;
             this.Click += new EventHandler(_Event);
         }
     }
