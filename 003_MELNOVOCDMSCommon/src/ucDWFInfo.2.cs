@@ -72,6 +72,7 @@ namespace MELNOVO.CDMS.Common
                     this.txtDLL_PlugIn.Text = defPlugIn.O_DLL;
                     this.txtHTTP_PlugIn.Text = defPlugIn.O_Http;
                     this.ckStartRun_PlugIn.Checked = defPlugIn.O_StartRun;
+                    this.txtNote_PlugIn.Text = defPlugIn.O_Note;
                     txtCode_PlugIn.Enabled = false;
                 }
                 else
@@ -117,6 +118,8 @@ namespace MELNOVO.CDMS.Common
             this.txtDesc_PlugIn.Text = "";
             this.txtDLL_PlugIn.Text = "";
             this.txtHTTP_PlugIn.Text = "";
+            this.txtNote_PlugIn.Text = "";
+            this.ckStartRun_PlugIn.Checked = false;
         }
         private bool PassValidate5(DefPlugin defPlugIn)
         {
@@ -209,13 +212,13 @@ namespace MELNOVO.CDMS.Common
                         item.Selected = true;
 
                         this.btNewWorkPlugIn.Text = "新建";
-                        MessageBox.Show("新建" + newPlugIn.ToString + "成功!", "提示", MessageBoxButtons.OK);
+                        MessageBox.Show("新建" + newPlugIn.ToString() + "成功!", "提示", MessageBoxButtons.OK);
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message, "提示", MessageBoxButtons.OK);
             }
         }
 
@@ -250,6 +253,11 @@ namespace MELNOVO.CDMS.Common
                                     curTempDefn.ActiveList.Remove(curDefPlugIn);
                             }
                         }
+                        foreach (ListViewItem it in this.lsvObjectList.Items)
+                        {
+                            if (it.Tag == (object)curDefPlugIn) { it.Remove(); break; }
+                        }
+                        curDefPlugIn = null;
                     }
                     else
                     {
@@ -257,9 +265,9 @@ namespace MELNOVO.CDMS.Common
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message, "提示", MessageBoxButtons.OK);
             }
         }
         private void OnButtonClickSaveWorkPlugIn(object sender, EventArgs e)
@@ -294,9 +302,9 @@ namespace MELNOVO.CDMS.Common
                     MessageBox.Show("保存成功!", "提示", MessageBoxButtons.OK);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message, "提示", MessageBoxButtons.OK);
             }
         }
         private void OnButtonClickCancelWorkPlugIn(object sender, EventArgs e)
@@ -357,6 +365,7 @@ namespace MELNOVO.CDMS.Common
                     this.txtContent_Task.Text = taskTemp.O_Content;
                     this.txtRelateUser_Task.Text = taskTemp.O_RelateUser;
                     this.txtCCUser_Task.Text = taskTemp.O_CCUser;
+                    this.txtNote_Task.Text = taskTemp.O_Note;
                     // Once a template exists its code is read-only. Only the other fields can be
                     // edited.
                     this.txtCode_Task.Enabled = false;
@@ -402,7 +411,8 @@ namespace MELNOVO.CDMS.Common
             this.txtDesc_Task.Text = "";
             this.txtContent_Task.Text = "";
             this.txtTopics_Task.Text = "";
-            this.cbLevel_Task.SelectedText = "";
+            this.cbLevel_Task.SelectedIndex = -1;
+            this.txtNote_Task.Text = "";
             this.txtTaskType_Task.Text = "";
             this.txtDirector_Task.Text = "";
             this.txtUser_Task.Text = "";
@@ -519,13 +529,13 @@ namespace MELNOVO.CDMS.Common
                         item.Selected = true;
 
                         this.btNewTask.Text = "新建";
-                        MessageBox.Show("新建" + newTaskTemp.ToString + "成功!", "提示", MessageBoxButtons.OK);
+                        MessageBox.Show("新建" + newTaskTemp.ToString() + "成功!", "提示", MessageBoxButtons.OK);
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message, "提示", MessageBoxButtons.OK);
             }
         }
 
@@ -559,6 +569,11 @@ namespace MELNOVO.CDMS.Common
                                     curTempDefn.ActiveList.Remove(curTaskTemp);
                             }
                         }
+                        foreach (ListViewItem it in this.lsvObjectList.Items)
+                        {
+                            if (it.Tag == (object)curTaskTemp) { it.Remove(); break; }
+                        }
+                        curTaskTemp = null;
                     }
                     else
                     {
@@ -566,9 +581,9 @@ namespace MELNOVO.CDMS.Common
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message, "提示", MessageBoxButtons.OK);
             }
         }
         private void OnButtonClickSaveTaskTemp(object sender, EventArgs e)
@@ -627,9 +642,9 @@ namespace MELNOVO.CDMS.Common
                     MessageBox.Show("保存成功!", "提示", MessageBoxButtons.OK);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message, "提示", MessageBoxButtons.OK);
             }
         }
         private void OnButtonClickCancelTaskTemp(object sender, EventArgs e)
