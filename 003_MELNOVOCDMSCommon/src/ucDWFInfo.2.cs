@@ -778,6 +778,7 @@ namespace MELNOVO.CDMS.Common
                         this.txtUser_Task.Text = selKeyWord.KeyWord;
                     }
                 }
+                selKeyWord.Dispose();
             }
             catch (Exception)
             {

@@ -243,6 +243,7 @@ namespace MELNOVO.CDMS.Common
             fm.MultiSelect = multiSelect;
             fm.KeyWord = txt.Text.Trim();
             if (fm.ShowDialog() == DialogResult.OK) txt.Text = fm.KeyWord;
+            fm.Dispose();
         }
         #endregion
 

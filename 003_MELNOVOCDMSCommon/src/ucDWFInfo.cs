@@ -434,8 +434,8 @@ namespace MELNOVO.CDMS.Common
             txtBranchCode.Text = defStateBranch.O_Code;
             txtBranchDesc.Text = defStateBranch.O_Description;
             // An empty box stands for no current or no next work state.
-            txtCurWorkState.Text = defStateBranch.defWorkState != null ? defStateBranch.defWorkState.ToString : "";
-            txtNextWorkState.Text = defStateBranch.NextDefWorkState != null ? defStateBranch.NextDefWorkState.ToString : "";
+            txtCurWorkState.Text = defStateBranch.defWorkState != null ? defStateBranch.defWorkState.ToString() : "";
+            txtNextWorkState.Text = defStateBranch.NextDefWorkState != null ? defStateBranch.NextDefWorkState.ToString() : "";
             cbIsNewNextState.Checked = defStateBranch.O_NextIsNewState;
             this.txtDefaultAudit.Text = defStateBranch.O_Users1;
 
@@ -591,6 +591,7 @@ namespace MELNOVO.CDMS.Common
                 {
                     txtConditionExp.Text = selWord.KeyWord;
                 }
+                selWord.Dispose();
             }
         }
         //插入拥有此工作状态的角色关键字
@@ -608,6 +609,7 @@ namespace MELNOVO.CDMS.Common
                 {
                     txtRole.Text = selWord.KeyWord;
                 }
+                selWord.Dispose();
             }
         }
         //插入替代角色的关键字
@@ -623,6 +625,7 @@ namespace MELNOVO.CDMS.Common
                 {
                     txtReplaceRole.Text = selWord.KeyWord;
                 }
+                selWord.Dispose();
             }
         }
         //增加工作状态的条件表达式
@@ -654,6 +657,7 @@ namespace MELNOVO.CDMS.Common
                     else
                         MessageBox.Show("关键字、代码、描述、值、索引值不能为空!", "提示", MessageBoxButtons.OK);
                 }
+                fmStateCond.Dispose();
             }
             else
                 MessageBox.Show("当前的工作状态为空！", "提示", MessageBoxButtons.OK);
@@ -698,8 +702,11 @@ namespace MELNOVO.CDMS.Common
                 curDefStateBranch.O_Description = txtBranchDesc.Text.Trim();
                 curDefStateBranch.O_NextIsNewState = this.cbIsNewNextState.Checked;
                 curDefStateBranch.O_Users1 = this.txtDefaultAudit.Text;
-                curDefStateBranch.Modify();
-                MessageBox.Show("修改成功", "提示", MessageBoxButtons.OK);
+                if (!curDefStateBranch.Modify())
+                {
+                    MessageBox.Show("修改失败!", "提示");
+                }
+                else MessageBox.Show("修改成功", "提示", MessageBoxButtons.OK);
             }
         }
         //修改工作状态;
@@ -712,9 +719,10 @@ namespace MELNOVO.CDMS.Common
 
                 // An index or working time that is empty or not all digits leaves the stored value
                 // unchanged. For example, "12a" is ignored and "12" stores 12.
-                if (txtIndex.Text.Trim().Length > 0 && IsNumeric(txtIndex.Text.Trim()))
+                int iIndex;
+                if (txtIndex.Text.Trim().Length > 0 && IsNumeric(txtIndex.Text.Trim()) && int.TryParse(txtIndex.Text.Trim(), out iIndex))
                 {
-                    curDefWorkState.O_Index = int.Parse(txtIndex.Text.Trim());
+                    curDefWorkState.O_Index = iIndex;
                 }
                 // Rights come from the shared rights control, which holds the mask loaded for this
                 // work state.
@@ -725,11 +733,12 @@ namespace MELNOVO.CDMS.Common
                 curDefWorkState.StartSelectUser = this.ckSelUsersOnStart.Checked;
                 curDefWorkState.ICON = txtICON.Text;
                 curDefWorkState.DefualtAuditList = txtDefaulAudit.Text;
-                if (txtWorkTime.Text.Trim().Length > 0 && IsNumeric(txtWorkTime.Text.Trim()))
+                int iWorkTime;
+                if (txtWorkTime.Text.Trim().Length > 0 && IsNumeric(txtWorkTime.Text.Trim()) && int.TryParse(txtWorkTime.Text.Trim(), out iWorkTime))
                 {
-                    // IsNumeric does not limit the length, so int.Parse throws on digit strings
-                    // outside the int range, such as "99999999999".
-                    curDefWorkState.O_WorkingTime = int.Parse(txtWorkTime.Text.Trim());
+                    // IsNumeric does not limit the length, so digit strings outside the int range,
+                    // such as "99999999999", fail TryParse and are ignored.
+                    curDefWorkState.O_WorkingTime = iWorkTime;
                 }
                 if (!curDefWorkState.Modify())
                 {
