@@ -63,13 +63,13 @@ namespace MELNOVO.CDMS.Common
             //设置默认搜索目录，用于加载编辑器的dll
             if (string.IsNullOrEmpty(AppDomain.CurrentDomain.SetupInformation.PrivateBinPath))
             {
-                AppDomain.CurrentDomain.SetupInformation.PrivateBinPath = "DocumentManager";
+                AppDomain.CurrentDomain.AppendPrivatePath("DocumentManager");
             }
             else
             {
                 // Appends so existing private probing paths stay searchable alongside the plugin
                 // folder.
-                AppDomain.CurrentDomain.SetupInformation.PrivateBinPath += ";DocumentManager";
+                AppDomain.CurrentDomain.AppendPrivatePath("DocumentManager");
             }
             ReadConfig();
         }
@@ -84,9 +84,9 @@ namespace MELNOVO.CDMS.Common
                     strDllPath += "\\";
                 foreach (CDMSFile cf in fileList)
                 {
-                    // Substring match, not exact: ".do" also matches ".doc;", and an extensionless
-                    // file gives "" which matches every entry, so the first configured entry wins.
-                    if (cf.Extension.Contains(info.Extension))
+                    // Matches a whole extension followed by its semicolon; an extensionless file
+                    // matches no entry and falls back to the base editor.
+                    if (info.Extension.Length > 0 && cf.Extension.Contains(info.Extension + ";"))
                     {
                         cdmsfile = cf;
                         break;
