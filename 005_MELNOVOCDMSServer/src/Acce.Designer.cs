@@ -277,13 +277,14 @@ namespace MELNOVO.CDMS.Server
 				}
 				else if (ModifyDataBase)
 				{
-					Modify();
+					return Modify();
 				}
 				return true;
 			}
 			catch (Exception e)
 			{
-				dBSource.DContext.Acce.DeleteOnSubmit(this);
+				if (dBSource.DContext.GetChangeSet().Inserts.Contains(this))
+					dBSource.DContext.Acce.DeleteOnSubmit(this);
 				dBSource.CDMSLog(enLogLevel.Debug, "  Class:" + this.GetType().Name + "  Method:" + System.Reflection.MethodBase.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsInsertSQLErr, e.Message + " " + this._O_objno + " " + this.O_objno2 + " " + this.O_WorkFlowno + " " + this.O_stateno + " " + this._O_memberno + " " + this._O_memtype);
 				return false;
 			}
@@ -307,7 +308,8 @@ namespace MELNOVO.CDMS.Server
 			}
 			catch (Exception e)
 			{
-				dBSource.DContext.Acce.InsertOnSubmit(this);
+				if (dBSource.DContext.GetChangeSet().Deletes.Contains(this))
+					dBSource.DContext.Acce.InsertOnSubmit(this);
 				dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + System.Reflection.MethodBase.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsDeleteSQLErr, dBSource.IsDebug ? e.ToString() : e.Message);
 				return false;
 			}

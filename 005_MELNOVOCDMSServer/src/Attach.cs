@@ -366,7 +366,7 @@ namespace MELNOVO.CDMS.Server
                 }
                 else if (this.ModifyDataBase)
                 {
-                    this.Modify();
+                    return this.Modify();
                 }
                 return true;
             }

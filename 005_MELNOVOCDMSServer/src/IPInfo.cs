@@ -235,7 +235,7 @@ namespace MELNOVO.CDMS.Server
                     StatusWriteToDB = true;
                 }
                 else if (ModifyDataBase)
-                    Modify();
+                    return Modify();
                 return true;
             }
             catch (Exception vError)

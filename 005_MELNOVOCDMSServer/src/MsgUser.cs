@@ -262,7 +262,7 @@ namespace MELNOVO.CDMS.Server
                 }
                 else if (ModifyDataBase)
                 {
-                    this.Modify();
+                    return this.Modify();
                 }
                 return true;
             }

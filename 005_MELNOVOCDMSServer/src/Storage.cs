@@ -276,8 +276,7 @@ namespace MELNOVO.CDMS.Server
                     return false;
                 // A new record is queued and submitted, and only after the submit is O_storno
                 // known for the audit entry. A record that was only changed goes to Modify, still
-                // under the mutex. Modify's result is not checked, so Write still returns true
-                // when Modify has logged a failure.
+                // under the mutex, and Write returns Modify's result.
                 if (WriteDataBase)
                 {
                     dBSource.DContext.Storage.InsertOnSubmit(this);
@@ -287,7 +286,7 @@ namespace MELNOVO.CDMS.Server
                 }
                 else if (this.ModifyDataBase)
                 {
-                    this.Modify();
+                    return this.Modify();
                 }
             }
             catch (Exception ex)

@@ -115,7 +115,7 @@ namespace MELNOVO.CDMS.Server
                 }
                 else if (ModifyDataBase)
                 {
-                    Modify();
+                    return Modify();
                 }
             }
             catch (Exception ex)

@@ -99,7 +99,7 @@ namespace MELNOVO.CDMS.Server
                 }
                 else if (ModifyDataBase)
                 {
-                    Modify();
+                    return Modify();
                 }
             }
             catch (Exception ex)
