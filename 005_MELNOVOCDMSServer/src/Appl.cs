@@ -229,15 +229,16 @@ namespace MELNOVO.CDMS.Server
                 {
                     // Modify runs while this method still holds the mutex; Modify does not take
                     // muxConsole itself.
-                    Modify();
+                    return Modify();
                 }
                 return true;
             }
             catch (Exception e)
             {
-                // Queues the entity for deletion on the shared context so that the failed insert
+                // Queues the entity for deletion on the shared context so that a failed insert
                 // is not left pending there for a later submit.
-                dBSource.DContext.Appl.DeleteOnSubmit(this);
+                if (dBSource.DContext.GetChangeSet().Inserts.Contains(this))
+                    dBSource.DContext.Appl.DeleteOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodInfo.GetCurrentMethod().Name,
                     CDMSServer.Properties.Resources.RsInsertSQLErr, e.Message);
                 return false;
@@ -265,9 +266,10 @@ namespace MELNOVO.CDMS.Server
             }
             catch (Exception e)
             {
-                // Re-queues the entity on the shared context so that the failed delete is not left
+                // Re-queues the entity on the shared context so that a failed delete is not left
                 // pending there.
-                dBSource.DContext.Appl.InsertOnSubmit(this);
+                if (dBSource.DContext.GetChangeSet().Deletes.Contains(this))
+                    dBSource.DContext.Appl.InsertOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodInfo.GetCurrentMethod().Name,
                     CDMSServer.Properties.Resources.RsDeleteSQLErr, e.Message);
                 return false;
@@ -373,6 +375,9 @@ namespace MELNOVO.CDMS.Server
                     }
                     catch (System.Exception e)
                     {
+                        dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodInfo.GetCurrentMethod().Name,
+                            e.Message, "");
+                        return new List<Applaction>();
                     }
                     finally
                     {
@@ -405,8 +410,11 @@ namespace MELNOVO.CDMS.Server
                             ap.dBSource = dBSource;
                         }
                     }
-                    catch
+                    catch (System.Exception e)
                     {
+                        dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodInfo.GetCurrentMethod().Name,
+                            e.Message, "");
+                        return new List<Applaction>();
                     }
                     finally
                     {
@@ -439,8 +447,11 @@ namespace MELNOVO.CDMS.Server
                             ap.dBSource = dBSource;
                         }
                     }
-                    catch
+                    catch (System.Exception e)
                     {
+                        dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodInfo.GetCurrentMethod().Name,
+                            e.Message, "");
+                        return new List<Applaction>();
                     }
                     finally
                     {

@@ -110,7 +110,8 @@ namespace MELNOVO.CDMS.Server
             }
             catch (Exception ex)
             {
-                dBSource.DContext.DefPlugin.DeleteOnSubmit(this);
+                if (dBSource.DContext.GetChangeSet().Inserts.Contains(this))
+                    dBSource.DContext.DefPlugin.DeleteOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name,
                     CDMSServer.Properties.Resources.RsInsertSQLErr, dBSource.IsDebug ? ex.ToString() : ex.Message);
                 return false;
@@ -134,7 +135,8 @@ namespace MELNOVO.CDMS.Server
             }
             catch (Exception ex)
             {
-                dBSource.DContext.DefPlugin.InsertOnSubmit(this);
+                if (dBSource.DContext.GetChangeSet().Deletes.Contains(this))
+                    dBSource.DContext.DefPlugin.InsertOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name,
                     CDMSServer.Properties.Resources.RsDeleteSQLErr, ex.Message);
                 return false;

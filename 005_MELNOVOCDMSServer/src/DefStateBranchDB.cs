@@ -103,9 +103,10 @@ namespace MELNOVO.CDMS.Server
             }
             catch (Exception e)
             {
-                // Queues an InsertOnSubmit for this object, the counterpart of the DeleteOnSubmit
-                // above, then logs the error and returns false.
-                dBSource.DContext.DefStateBranch.InsertOnSubmit(this);
+                // Queues an InsertOnSubmit for this object while its delete is still pending, the
+                // counterpart of the DeleteOnSubmit above, then logs the error and returns false.
+                if (dBSource.DContext.GetChangeSet().Deletes.Contains(this))
+                    dBSource.DContext.DefStateBranch.InsertOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, "  " + "Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, LanguageResource.RsDeleteSQLErr, e.Message);
                 return false;
             }

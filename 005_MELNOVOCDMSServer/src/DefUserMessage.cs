@@ -374,7 +374,8 @@ namespace MELNOVO.CDMS.Server
                 // Queuing a delete after the failure takes this object back out of the pending
                 // changes. A later submit on the shared DContext then will not try the same insert
                 // again.
-                dBSource.DContext.DefUserMessage.DeleteOnSubmit(this);
+                if (dBSource.DContext.GetChangeSet().Inserts.Contains(this))
+                    dBSource.DContext.DefUserMessage.DeleteOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, Resources.RsInsertSQLErr, ep.Message);
                 return false;
             }
@@ -405,7 +406,8 @@ namespace MELNOVO.CDMS.Server
             {
                 // Queuing an insert again reverses the pending delete, so the failed removal is
                 // not submitted again by the next DataBaseSubmit on the shared context.
-                dBSource.DContext.DefUserMessage.InsertOnSubmit(this);
+                if (dBSource.DContext.GetChangeSet().Deletes.Contains(this))
+                    dBSource.DContext.DefUserMessage.InsertOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, Resources.RsDeleteSQLErr, ep.Message);
                 return false;
             }

@@ -145,7 +145,8 @@ namespace MELNOVO.CDMS.Server
             }
             catch (Exception ex)
             {
-                dBSource.DContext.DefWorkFlow.DeleteOnSubmit(this);
+                if (dBSource.DContext.GetChangeSet().Inserts.Contains(this))
+                    dBSource.DContext.DefWorkFlow.DeleteOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name,
                     CDMSServer.Properties.Resources.RsInsertSQLErr, dBSource.IsDebug ? ex.ToString() : ex.Message);
                 return false;

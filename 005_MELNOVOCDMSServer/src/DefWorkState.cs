@@ -316,7 +316,8 @@ namespace MELNOVO.CDMS.Server
             }
             catch (Exception ex)
             {
-                dBSource.DContext.DefWorkState.DeleteOnSubmit(this);
+                if (dBSource.DContext.GetChangeSet().Inserts.Contains(this))
+                    dBSource.DContext.DefWorkState.DeleteOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name,
                     CDMSServer.Properties.Resources.RsInsertSQLErr, dBSource.IsDebug ? ex.ToString() : ex.Message);
                 return false;
@@ -340,7 +341,8 @@ namespace MELNOVO.CDMS.Server
             }
             catch (Exception ex)
             {
-                dBSource.DContext.DefWorkState.InsertOnSubmit(this);
+                if (dBSource.DContext.GetChangeSet().Deletes.Contains(this))
+                    dBSource.DContext.DefWorkState.InsertOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name,
                     CDMSServer.Properties.Resources.RsDeleteSQLErr, ex.Message);
                 return false;

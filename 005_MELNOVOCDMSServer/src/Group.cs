@@ -917,8 +917,8 @@ namespace MELNOVO.CDMS.Server
             catch (Exception ex)
             {
                 // Refre becomes true only once the deletions were queued, so the undo runs only
-                // when there is a queued delete to reverse.
-                if (Refre)
+                // when there is a queued delete, not yet submitted, to reverse.
+                if (Refre && dBSource.DContext.GetChangeSet().Deletes.Contains(this))
                 {
                     dBSource.DContext.Group.InsertOnSubmit(this);
                 }

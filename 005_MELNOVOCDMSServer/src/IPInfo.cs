@@ -243,7 +243,8 @@ namespace MELNOVO.CDMS.Server
                 // Takes the failed pending insert back out of the DataContext, so a later submit
                 // does not send it again. The log holds the full exception in debug mode and only
                 // the message otherwise.
-                dBSource.DContext.IPInfo.DeleteOnSubmit(this);
+                if (dBSource.DContext.GetChangeSet().Inserts.Contains(this))
+                    dBSource.DContext.IPInfo.DeleteOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + System.Reflection.MethodBase.GetCurrentMethod().Name,
                     Resources.RsInsertSQLErr, dBSource.IsDebug ? vError.ToString() : vError.Message);
                 return false;
@@ -273,7 +274,8 @@ namespace MELNOVO.CDMS.Server
             {
                 // Re-queues the entity as an insert to undo the pending delete that failed, so it
                 // does not linger in the DataContext.
-                dBSource.DContext.IPInfo.InsertOnSubmit(this);
+                if (dBSource.DContext.GetChangeSet().Deletes.Contains(this))
+                    dBSource.DContext.IPInfo.InsertOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + System.Reflection.MethodBase.GetCurrentMethod().Name,
                     Resources.RsDeleteSQLErr, dBSource.IsDebug ? vError.ToString() : vError.Message);
                 return false;

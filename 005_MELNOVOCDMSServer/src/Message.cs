@@ -823,9 +823,9 @@ namespace MELNOVO.CDMS.Server
             }
             catch (Exception e)
             {
-                // Queues the row as an insert again, so the shared context no longer holds a
-                // delete for it.
-                if (isDelete)
+                // Queues the row as an insert again while its delete is still pending, so the
+                // shared context no longer holds a delete for it.
+                if (isDelete && this.dBSource.DContext.GetChangeSet().Deletes.Contains(this))
                     this.dBSource.DContext.Message.InsertOnSubmit(this);
                 this.dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsDeleteSQLErr, e.Message);
                 return false;

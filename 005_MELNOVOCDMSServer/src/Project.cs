@@ -397,7 +397,8 @@ namespace MELNOVO.CDMS.Server
             {
                 // Withdraws the pending insert so a later submit does not retry it; the error is
                 // logged and false is returned.
-                base.dBSource.DContext.Project.DeleteOnSubmit(this);
+                if (base.dBSource.DContext.GetChangeSet().Inserts.Contains(this))
+                    base.dBSource.DContext.Project.DeleteOnSubmit(this);
                 base.dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsInsertSQLErr, ex.Message);
                 return false;
             }
@@ -560,7 +561,8 @@ namespace MELNOVO.CDMS.Server
                 catch (Exception ex)
                 {
                     base.dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsDeleteSQLErr, ex.Message);
-                    base.dBSource.DContext.Project.InsertOnSubmit(this);
+                    if (base.dBSource.DContext.GetChangeSet().Deletes.Contains(this))
+                        base.dBSource.DContext.Project.InsertOnSubmit(this);
                     return false;
                 }
                 // Each attached file is removed from the storage's FTP location at FullPath plus

@@ -598,9 +598,10 @@ namespace MELNOVO.CDMS.Server
             }
             catch (Exception e)
             {
-                // On failure, queues this entity's removal from the context, logs the error with
+                // On failure, withdraws this entity's pending insert, logs the error with
                 // the insert-error resource text, and returns false.
-                dBSource.DContext.Schedule.DeleteOnSubmit(this);
+                if (dBSource.DContext.GetChangeSet().Inserts.Contains(this))
+                    dBSource.DContext.Schedule.DeleteOnSubmit(this);
                 //写日志
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsInsertSQLErr, e.Message);
                 return false;
@@ -628,9 +629,10 @@ namespace MELNOVO.CDMS.Server
             }
             catch (Exception e)
             {
-                // On failure, queues the entity for insert again, logs the error with the
+                // On failure, withdraws the entity's pending delete, logs the error with the
                 // delete-error resource text, and returns false.
-                dBSource.DContext.Schedule.InsertOnSubmit(this);
+                if (dBSource.DContext.GetChangeSet().Deletes.Contains(this))
+                    dBSource.DContext.Schedule.InsertOnSubmit(this);
                 //写日志
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsDeleteSQLErr, e.Message);
                 return false;

@@ -293,7 +293,8 @@ namespace MELNOVO.CDMS.Server
             {
                 // The catch reverses the queued insert on the context with DeleteOnSubmit. The log
                 // carries the full exception text only in debug mode.
-                dBSource.DContext.Storage.DeleteOnSubmit(this);
+                if (dBSource.DContext.GetChangeSet().Inserts.Contains(this))
+                    dBSource.DContext.Storage.DeleteOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodInfo.GetCurrentMethod().Name,
                         CDMSServer.Properties.Resources.RsInsertSQLErr, dBSource.IsDebug ? ex.ToString() : ex.Message);
                 return false;
@@ -319,7 +320,8 @@ namespace MELNOVO.CDMS.Server
             }
             catch (Exception ex)
             {
-                dBSource.DContext.Storage.InsertOnSubmit(this);
+                if (dBSource.DContext.GetChangeSet().Deletes.Contains(this))
+                    dBSource.DContext.Storage.InsertOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodInfo.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsDeleteSQLErr, ex.Message);
                 return false;
             }

@@ -1571,7 +1571,8 @@ namespace MELNOVO.CDMS.Server
             }
             catch (Exception e)
             {
-                dBSource.DContext.TempDefn.DeleteOnSubmit(this);
+                if (dBSource.DContext.GetChangeSet().Inserts.Contains(this))
+                    dBSource.DContext.TempDefn.DeleteOnSubmit(this);
                 // The error is logged with the class and method name, and the caller sees only
                 // false, so exceptions never leave Write.
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsInsertSQLErr,e.Message);
@@ -1634,9 +1635,10 @@ namespace MELNOVO.CDMS.Server
             }
             catch (Exception ex)
             {
-                // The object goes to InsertOnSubmit only when DeleteOnSubmit already ran for it,
-                // so a failure in a nested delete leaves this row's context state alone.
-                if (StatusDelete)
+                // The object goes to InsertOnSubmit only when DeleteOnSubmit already ran for it and
+                // is not yet submitted, so a failure in a nested delete or after the submit leaves
+                // this row's context state alone.
+                if (StatusDelete && dBSource.DContext.GetChangeSet().Deletes.Contains(this))
                 {
                     dBSource.DContext.TempDefn.InsertOnSubmit(this);
                 }

@@ -282,7 +282,8 @@ namespace MELNOVO.CDMS.Server
             {
                 // Withdraws the pending insert so a later DataBaseSubmit does not send this record
                 // again.
-                dBSource.DContext.WorkAudit.DeleteOnSubmit(this);
+                if (dBSource.DContext.GetChangeSet().Inserts.Contains(this))
+                    dBSource.DContext.WorkAudit.DeleteOnSubmit(this);
                 this.dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsInsertSQLErr,
                                       ex.Message);
                 return false;
@@ -331,7 +332,8 @@ namespace MELNOVO.CDMS.Server
             {
                 // Re-queues the entity as an insert to cancel the pending delete in the shared
                 // context after a failed submit.
-                dBSource.DContext.WorkAudit.InsertOnSubmit(this);
+                if (dBSource.DContext.GetChangeSet().Deletes.Contains(this))
+                    dBSource.DContext.WorkAudit.InsertOnSubmit(this);
                 this.dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsDeleteSQLErr,
                                                                                ex.Message);
                 return false;

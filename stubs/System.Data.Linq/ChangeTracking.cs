@@ -31,6 +31,16 @@ namespace System.Data.Linq
             get { return changeConflicts ?? (changeConflicts = new ChangeConflictCollection(this)); }
         }
 
+        /// <summary>The entities that the next SubmitChanges inserts, updates and deletes.</summary>
+        public ChangeSet GetChangeSet()
+        {
+            lock (sync)
+            {
+                Func<EntityState, IList<object>> of = s => changes.Concat(modified).Where(t => t.State == s).Select(t => t.Entity).Distinct(new ReferenceComparer()).ToList();
+                return new ChangeSet { Inserts = of(EntityState.New), Updates = of(EntityState.Modified), Deletes = of(EntityState.Deleted) };
+            }
+        }
+
         /// <summary>A row that is gone drops the entity from tracking; otherwise it is refreshed with the mode.</summary>
         internal void Resolve(TrackedEntity t, RefreshMode mode)
         {
@@ -269,6 +279,13 @@ namespace System.Data.Linq
                 if (!kept) modified.Remove(t);
             }
         }
+    }
+
+    public sealed class ChangeSet
+    {
+        public IList<object> Inserts { get; internal set; }
+        public IList<object> Updates { get; internal set; }
+        public IList<object> Deletes { get; internal set; }
     }
 
     public sealed class ChangeConflictCollection
