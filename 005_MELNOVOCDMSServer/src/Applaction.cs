@@ -326,7 +326,7 @@ namespace MELNOVO.CDMS.Server
                 }
                 else if (ModifyDataBase)
                 {
-                    this.Modify();
+                    return this.Modify();
                 }
                 return true;
             }
