@@ -723,6 +723,10 @@ namespace MELNOVO.CDMS.Server
             {
                 return false;
             }
+            if (pression == null)
+            {
+                return false;
+            }
             pression = pression.ToUpper();
             string keyWord = TempDefn.KeyWord.ToUpper();
             if (pression.Contains("$(" + keyWord + ")") ||
@@ -815,7 +819,7 @@ namespace MELNOVO.CDMS.Server
                     string[] CodeStr = Doc == null ? Project.ExcuteDefnExpression(codeExpression) : Doc.ExcuteDefnExpression(codeExpression);
                     if (CodeStr != null && CodeStr[0].Length > 0)
                     {
-                        if (CodeStr.Count() == 1 && CodeStr[0].ToUpper().IndexOf("SELECT ") > 0)
+                        if (CodeStr.Count() == 1 && CodeStr[0].ToUpper().IndexOf("SELECT ") >= 0)
                         {
                             dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + System.Reflection.MethodBase.GetCurrentMethod().Name, "表达式:" + CodeStr[0] + "有问题!");
                         }
@@ -1274,7 +1278,10 @@ namespace MELNOVO.CDMS.Server
                     return true;
                 }
                 ChildTempDefnList.RemoveAt(0);
-                ChildTempDefnList.AddRange(td.ChildTempDefnList);
+                if (td.ChildTempDefnList != null)
+                {
+                    ChildTempDefnList.AddRange(td.ChildTempDefnList);
+                }
             }
             return false;
         }
@@ -1906,7 +1913,7 @@ namespace MELNOVO.CDMS.Server
                 foreach (string item in ShowDataList)
                 {
                     XmlData = XmlData + string.Format("<ShowDataList>{0}</ShowDataList>",
-                        item);
+                        System.Security.SecurityElement.Escape(item));
                 }
             }
             if (ToStringList != null && ToStringList.Count > 0)
@@ -1914,7 +1921,7 @@ namespace MELNOVO.CDMS.Server
                 foreach (string item in ToStringList)
                 {
                     XmlData = XmlData + string.Format("<ToStringList>{0}</ToStringList>",
-                        item);
+                        System.Security.SecurityElement.Escape(item));
                 }
             }
             XmlData = XmlData + "</AttrData></Data>";
