@@ -208,8 +208,8 @@ namespace MELNOVO.CDMS.Server
 					{
 						this._O_userno = default(int);
 					}
-					// The event reports the storage name "_User", not the property name "user".
-					this.SendPropertyChanged("_User");
+					// The event reports the property name "user".
+					this.SendPropertyChanged("user");
 				}
 			}
 		}
@@ -260,7 +260,7 @@ namespace MELNOVO.CDMS.Server
                 }
                 else if (ModifyDataBase)
                 {
-                    this.Modify();
+                    if (!this.Modify()) return false;
                 }
                 return true;
             }
@@ -279,7 +279,8 @@ namespace MELNOVO.CDMS.Server
 
         public override bool Delete()
         {
-            // Unlike Write, dBSource is not checked for null here.
+            // As in Write, a missing dBSource returns false before WaitOne is called.
+            if (this.dBSource == null) return false;
             this.dBSource.muxConsole.WaitOne();
             try
             {
