@@ -607,6 +607,7 @@ namespace MELNOVO.CDMS.Server
         public override bool Write()
         {
             dBSource.muxConsole.WaitOne();
+            bool insertSubmitted = false;
             try
             {
                 if (WriteDataBase)
@@ -615,6 +616,7 @@ namespace MELNOVO.CDMS.Server
                     // the audit records it. Auditing before the submit would record 0.
                     dBSource.DContext.TaskTemp.InsertOnSubmit(this);
                     dBSource.DataBaseSubmit();
+                    insertSubmitted = true;
                     dBSource.NewAudit(enActionType.TaskTempCreate, O_No);
                     // Set only after both the submit and the audit succeed.
                     StatusWriteToDB = true;
@@ -629,10 +631,10 @@ namespace MELNOVO.CDMS.Server
             }
             catch (Exception ex)
             {
-                // Reverses the queued insert with DeleteOnSubmit, so the failed entity is not left
-                // pending in the shared context. The exception is logged and swallowed, and the
-                // caller only sees false.
-                dBSource.DContext.TaskTemp.DeleteOnSubmit(this);
+                // Reverses a queued insert that was not yet submitted with DeleteOnSubmit, so the
+                // failed entity is not left pending in the shared context. The exception is logged
+                // and swallowed, and the caller only sees false.
+                if (!insertSubmitted) dBSource.DContext.TaskTemp.DeleteOnSubmit(this);
 
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name
                     , CDMSServer.Properties.Resources.RsInsertSQLErr
@@ -661,7 +663,8 @@ namespace MELNOVO.CDMS.Server
             catch (Exception ex)
             {
                 // Reverses the queued delete by re-queuing an insert, then logs and returns false.
-                dBSource.DContext.TaskTemp.InsertOnSubmit(this);
+                if (dBSource.DContext.GetChangeSet().Deletes.Contains(this))
+                    dBSource.DContext.TaskTemp.InsertOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name
                     , CDMSServer.Properties.Resources.RsDeleteSQLErr
                     , ex.Message);
@@ -743,7 +746,7 @@ namespace MELNOVO.CDMS.Server
 
         public List<Task> CreateTask(Doc doc, WorkState workstate)
         {
-            return CreateTask(new List<Doc>() { doc }, null, null, null);
+            return CreateTask(new List<Doc>() { doc }, null, workstate, null);
         }
 
         public List<Task> CreateTask(Project project, WorkState workstate)
@@ -787,7 +790,7 @@ namespace MELNOVO.CDMS.Server
 
         public List<Task> CreateTask(Doc doc, WorkState workstate, List<User> userList)
         {
-            return CreateTask(new List<Doc>() { doc }, null, userList);
+            return CreateTask(new List<Doc>() { doc }, null, workstate, userList);
         }
 
         public List<Task> CreateTask(Project project, WorkState workstate, List<User> userList)
