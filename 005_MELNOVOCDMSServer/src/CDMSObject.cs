@@ -257,7 +257,7 @@ namespace MELNOVO.CDMS.Server
 					{
 						_O_CreaterNo = default(int);
 					}
-					this.SendPropertyChanged("CDMS_User");
+					this.SendPropertyChanged("Creater");
 				}
 			}
 		}
@@ -305,6 +305,7 @@ namespace MELNOVO.CDMS.Server
         public override bool Write()
         {
             // The lock is taken before the try, so the finally releases it only once it is held.
+            if (dBSource == null) return false;
             dBSource.muxConsole.WaitOne();
             try
             {
@@ -326,11 +327,12 @@ namespace MELNOVO.CDMS.Server
                 }
                 return false;
             }
-            catch (System.Exception)
+            catch (System.Exception e)
             {
                 // Calling DeleteOnSubmit on an entity still pending insert withdraws that insert,
                 // so a later submit does not retry the failed row.
                 dBSource.DContext.CDMSObject.DeleteOnSubmit(this);
+                dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, dBSource.IsDebug ? e.ToString() : e.Message);
                 return false;
             }
             finally
