@@ -388,7 +388,7 @@ namespace MELNOVO.CDMS.Server
 						// A null storage leaves the key at 0.
 						this._O_sourceStorage = default(int);
 					}
-					this.SendPropertyChanged("Storage");
+					this.SendPropertyChanged("sourceStorage");
 				}
 			}
 		}
@@ -489,6 +489,7 @@ namespace MELNOVO.CDMS.Server
 			// Held until the finally block, so the insert, submit and audit run as one unit and
 			// the mutex is released even when an exception is thrown.
 			dBSource.muxConsole.WaitOne();
+			bool submitted = false;
 			try
 			{
 				// A record to be inserted takes the insert path; otherwise an already stored
@@ -499,24 +500,28 @@ namespace MELNOVO.CDMS.Server
 				{
 					dBSource.DContext.Cache.InsertOnSubmit(this);
 					dBSource.DataBaseSubmit();
+					submitted = true;
 					// Must come after DataBaseSubmit, because O_No holds the generated key only
 					// once the insert has been submitted.
 					dBSource.NewAudit(enActionType.CacheCreate, this.O_No);
 					StatusWriteToDB = true;
 				}
 				else if (this.ModifyDataBase)
-					this.Modify();
+					return this.Modify();
 				return true;
 			}
 			catch (Exception ex)
 			{
 				// Withdraws the pending insert from the context, so a later submit does not try to
 				// insert this row again.
-				dBSource.DContext.Cache.DeleteOnSubmit(this);
+				if (!submitted)
+					dBSource.DContext.Cache.DeleteOnSubmit(this);
+				else
+					StatusWriteToDB = true;
 				// In debug mode the full exception text, including the stack trace, is logged;
 				// otherwise only the message.
 				dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodInfo.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsInsertSQLErr, this.dBSource.IsDebug ? ex.ToString() : ex.Message);
-				return false;
+				return submitted;
 			}
 			finally
 			{
@@ -532,10 +537,12 @@ namespace MELNOVO.CDMS.Server
 		public override bool Delete()
 		{
 			dBSource.muxConsole.WaitOne();
+			bool deleted = false;
 			try
 			{
 				dBSource.DContext.Cache.DeleteOnSubmit(this);
 				dBSource.DataBaseSubmit();
+				deleted = true;
 				// The audit text is built after the submit and contains this record's display
 				// string and the name of the computer that did the deletion.
 				dBSource.NewAudit(enActionType.CacheDelete, this.O_No, this.ToString + " 操作计算机:" + dBSource.ComputerName);
@@ -544,7 +551,8 @@ namespace MELNOVO.CDMS.Server
 			catch (Exception ex)
 			{
 				// Re-queues the record for insertion to cancel the pending delete that failed.
-				dBSource.DContext.Cache.InsertOnSubmit(this);
+				if (!deleted)
+					dBSource.DContext.Cache.InsertOnSubmit(this);
 				dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodInfo.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsDeleteSQLErr, ex.Message);
 				return false;
 			}
