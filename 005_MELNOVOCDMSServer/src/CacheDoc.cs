@@ -251,13 +251,14 @@ namespace MELNOVO.CDMS.Server
 					StatusWriteToDB = true;
 				}
 				else if (this.ModifyDataBase)
-					this.Modify();
+					return this.Modify();
 				return true;
 			}
 			catch (Exception ex)
 			{
 				// Withdraws the pending insert so it is not submitted again later.
-				dBSource.DContext.CacheDoc.DeleteOnSubmit(this);
+				if (dBSource.DContext.GetChangeSet().Inserts.Contains(this))
+					dBSource.DContext.CacheDoc.DeleteOnSubmit(this);
 				dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodInfo.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsInsertSQLErr, this.dBSource.IsDebug ? ex.ToString() : ex.Message);
 				return false;
 			}
@@ -284,7 +285,8 @@ namespace MELNOVO.CDMS.Server
 			catch (Exception ex)
 			{
 				// Re-queues the record for insertion to cancel the failed pending delete.
-				dBSource.DContext.CacheDoc.InsertOnSubmit(this);
+				if (dBSource.DContext.GetChangeSet().Deletes.Contains(this))
+					dBSource.DContext.CacheDoc.InsertOnSubmit(this);
 				dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodInfo.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsDeleteSQLErr, ex.Message);
 				return false;
 			}
