@@ -281,13 +281,14 @@ namespace MELNOVO.CDMS.Server
                 }
                 else if (this.ModifyDataBase)
                 {
-                    Modify();
+                    return Modify();
                 }
                 return true;
             }
             catch (Exception Err)
             {
-                this.dBSource.DContext.DefExcuteSQL.DeleteOnSubmit(this);
+                if (this.dBSource.DContext.GetChangeSet().Inserts.Contains(this))
+                    this.dBSource.DContext.DefExcuteSQL.DeleteOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, string.Concat("  Class:", this.GetType().Name, "  Method:", MethodBase.GetCurrentMethod().Name), CDMSServer.Properties.Resources.RsInsertSQLErr, Err.Message);
                 return false;
             }
@@ -305,13 +306,14 @@ namespace MELNOVO.CDMS.Server
                 //删除记录
                 dBSource.DContext.DefExcuteSQL.DeleteOnSubmit(this);
                 dBSource.DataBaseSubmit();
-                dBSource.NewAudit(enActionType.DefExcuteSQLDelete, this.O_ADOConNo.Value, "删除SQL:" + this._O_UpDateSQL + " 操作计算机:" + dBSource.ComputerName);
+                dBSource.NewAudit(enActionType.DefExcuteSQLDelete, this.O_ADOConNo.GetValueOrDefault(), "删除SQL:" + this._O_UpDateSQL + " 操作计算机:" + dBSource.ComputerName);
                 this.StatusDeleteToDB = true;
                 return true;
             }
             catch (Exception Err)
             {
-                this.dBSource.DContext.DefExcuteSQL.InsertOnSubmit(this);
+                if (this.dBSource.DContext.GetChangeSet().Deletes.Contains(this))
+                    this.dBSource.DContext.DefExcuteSQL.InsertOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, string.Concat("  Class:", this.GetType().Name, "  Method:", MethodBase.GetCurrentMethod().Name), CDMSServer.Properties.Resources.RsDeleteSQLErr, Err.Message);
                 return false;
             }
@@ -327,7 +329,7 @@ namespace MELNOVO.CDMS.Server
             {
                 if (ModifyDataBase)
                 {
-                    ADOCon adocon = dBSource.GetADOConByID(this._O_ADOConNo.Value);
+                    ADOCon adocon = this._O_ADOConNo.HasValue ? dBSource.GetADOConByID(this._O_ADOConNo.Value) : null;
                     this.ADOCon = adocon;
                     dBSource.DataBaseSubmit(System.Data.Linq.RefreshMode.KeepChanges);
                     dBSource.NewAudit(enActionType.DefExcuteSQLModify, dBSource.LoginUser.O_userno);
@@ -376,6 +378,7 @@ namespace MELNOVO.CDMS.Server
                     {
                         //执行sql
                         this.ADOCon.ExecuteCommand(_updatesql);
+                        return true;
                     }
                 }
                 else
@@ -406,6 +409,7 @@ namespace MELNOVO.CDMS.Server
                     {
                         //执行sql
                         this.ADOCon.ExecuteCommand(_updatesql);
+                        return true;
                     }
                 }
                 else
@@ -436,6 +440,7 @@ namespace MELNOVO.CDMS.Server
                     {
                         //执行sql
                         this.ADOCon.ExecuteCommand(_updatesql);
+                        return true;
                     }
                 }
                 else
@@ -466,6 +471,7 @@ namespace MELNOVO.CDMS.Server
                     {
                         //执行sql
                         this.ADOCon.ExecuteCommand(_updatesql);
+                        return true;
                     }
                 }
                 else

@@ -34,6 +34,19 @@ namespace CDMS.Tests
             Assert.False(TestDb.LoginAdmin().DContext.Storage.Any(x => x.O_storname.StartsWith(prefix)));
         }
 
+        /// <summary>An SQL action with no connection chosen is deleted, and a later submit on its source leaves it deleted.</summary>
+        [Fact]
+        public void SqlActionWithoutConnectionStaysDeleted()
+        {
+            string code = TestDb.Unique("sql");
+            DBSource dbs = TestDb.LoginAdmin();
+            DefExcuteSQL sql = new DefExcuteSQL { dBSource = dbs, StatusNew = true, O_Code = code, O_Description = "", O_UpDateSQL = "", O_Condition = "" };
+            Assert.True(sql.Write());
+            Assert.True(sql.Delete());
+            dbs.DataBaseSubmit();
+            Assert.False(TestDb.LoginAdmin().DContext.DefExcuteSQL.Any(x => x.O_Code == code));
+        }
+
         /// <summary>
         /// Every form's copy of a source (and every client of the middleware) is a source of its own:
         /// more of them than the server takes connections (100) all work, as none holds one.
