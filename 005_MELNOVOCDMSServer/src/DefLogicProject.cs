@@ -392,7 +392,7 @@ namespace MELNOVO.CDMS.Server
                 }
                 else if (this.ModifyDataBase)
                 {
-                    this.Modify();
+                    return this.Modify();
                 }
                 return true;
             }
@@ -400,7 +400,8 @@ namespace MELNOVO.CDMS.Server
             {
                 // The failed entity is taken off the insert queue, so a later submit on the same
                 // context does not try it again.
-                this.dBSource.DContext.DefLogicProject.DeleteOnSubmit(this);
+                if (this.dBSource.DContext.GetChangeSet().Inserts.Contains(this))
+                    this.dBSource.DContext.DefLogicProject.DeleteOnSubmit(this);
                 this.dBSource.CDMSLog(enLogLevel.Error, "  Class:" + base.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsInsertSQLErr, new object[] { exception.Message });
                 return false;
             }
@@ -431,7 +432,8 @@ namespace MELNOVO.CDMS.Server
             {
                 // On failure, InsertOnSubmit is called on the same entity to reverse the delete
                 // queued above, and then the error is logged.
-                this.dBSource.DContext.DefLogicProject.InsertOnSubmit(this);
+                if (this.dBSource.DContext.GetChangeSet().Deletes.Contains(this))
+                    this.dBSource.DContext.DefLogicProject.InsertOnSubmit(this);
                 this.dBSource.CDMSLog(enLogLevel.Error, "  Class:" + base.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsDeleteSQLErr, new object[] { exception.Message });
                 return false;
             }
@@ -658,7 +660,7 @@ namespace MELNOVO.CDMS.Server
                                 // matches O_ParentKeyWord. If none matches, O_ParentKeyWord is
                                 // evaluated as an expression and dBSource.GetMinProject looks up
                                 // the result from the folder.
-                                if(this._O_ParentKeyWord.Length > 0)
+                                if(!string.IsNullOrEmpty(this._O_ParentKeyWord))
                                 {
                                     newProject = project;
                                     while (newProject != null)
@@ -972,7 +974,7 @@ namespace MELNOVO.CDMS.Server
                                     // The first ten characters of the evaluated text are dropped,
                                     // and if nothing remains no attachment is added. Example: a
                                     // result exactly ten characters long attaches nothing.
-                                    sql = sql.Substring(10);
+                                    sql = sql.Length > 10 ? sql.Substring(10) : "";
                                     if (!string.IsNullOrEmpty(sql))
                                     {
                                         // The remaining text is stored on the search leaf as an
