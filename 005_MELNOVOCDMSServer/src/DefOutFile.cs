@@ -222,7 +222,8 @@ namespace MELNOVO.CDMS.Server
             {
                 // Withdraws the queued insert, so a failed row is not submitted again by a later
                 // submit on the shared context.
-                dBSource.DContext.DefOutFile.DeleteOnSubmit(this);
+                if (dBSource.DContext.GetChangeSet().Inserts.Contains(this))
+                    dBSource.DContext.DefOutFile.DeleteOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodInfo.GetCurrentMethod().Name, Resources.RsInsertSQLErr, er.Message);
                 return false;
             }
@@ -250,7 +251,8 @@ namespace MELNOVO.CDMS.Server
             {
                 // Re-queues the entity after a failure, undoing the pending delete in the shared
                 // context.
-                dBSource.DContext.DefOutFile.InsertOnSubmit(this);
+                if (dBSource.DContext.GetChangeSet().Deletes.Contains(this))
+                    dBSource.DContext.DefOutFile.InsertOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodInfo.GetCurrentMethod().Name, Resources.RsDeleteSQLErr, er.Message);
                 return false;
             }
@@ -379,8 +381,8 @@ namespace MELNOVO.CDMS.Server
                             EX = "";
                             currentFileName = doc.O_filename;
                         }
-                        // The first probe is "(V2)". If that is free, the plain name is kept;
-                        // otherwise the first free "(Vn)" is used. With x(V2).dwg and x(V3).dwg
+                        // The first probe is "(V2)". If that and the plain name are both free, the
+                        // plain name is kept; otherwise the first free "(Vn)" is used. With x(V2).dwg and x(V3).dwg
                         // present, i ends at 4 and the result is x(V4).dwg.
                         int i = 2;
                         while (true)
@@ -390,7 +392,7 @@ namespace MELNOVO.CDMS.Server
                                 break;
                             i++;
                         }
-                        if (i == 2)
+                        if (i == 2 && !new System.IO.FileInfo(currentSavePath + currentFileName + (EX.Length == 0 ? "" : ".") + EX).Exists)
                             currentFileName = currentFileName + (EX.Length == 0 ? "" : ".") + EX;
                         else
                             currentFileName = currentFileName + "(V" + i.ToString() + ")" + (EX.Length == 0 ? "" : ".") + EX;
