@@ -553,7 +553,7 @@ namespace MELNOVO.CDMS.Server
 						this._O_NextDefWorkStateNo = default(int);
 					}
 					
-					this.SendPropertyChanged("O_NextDefWorkState");
+					this.SendPropertyChanged("NextDefWorkState");
 				}
 			}
 		}
