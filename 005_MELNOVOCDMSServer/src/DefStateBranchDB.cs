@@ -30,6 +30,7 @@ namespace MELNOVO.CDMS.Server
             // Write and Delete both take muxConsole before touching the shared data context and
             // release it in finally, so an exception or an early return still lets the next caller
             // in.
+            bool submitted = false;
             dBSource.muxConsole.WaitOne();
             try
             {
@@ -43,12 +44,13 @@ namespace MELNOVO.CDMS.Server
                 {
                     dBSource.DContext.DefStateBranch.InsertOnSubmit(this);
                     dBSource.DataBaseSubmit();
+                    submitted = true;
                     dBSource.NewAudit(enActionType.DefStateBranchCreate, dBSource.LoginUser.O_userno);
 
                 }
                 else if (this.ModifyDataBase)
                 {
-                    this.Modify();
+                    if (!this.Modify()) { return false; }
                 }
                 // Reached on both paths and also when neither flag is set, so StatusWriteToDB
                 // becomes true even when nothing was written.
@@ -57,9 +59,10 @@ namespace MELNOVO.CDMS.Server
             }
             catch (Exception e)
             {
-                // Queues a DeleteOnSubmit for this object on the shared context before logging the
+                // Queues a DeleteOnSubmit for this object on the shared context, when the insert was
+                // not yet submitted, before logging the
                 // error. The caller sees false rather than an exception.
-                dBSource.DContext.DefStateBranch.DeleteOnSubmit(this);
+                if (!submitted) { dBSource.DContext.DefStateBranch.DeleteOnSubmit(this); }
                 dBSource.CDMSLog(enLogLevel.Error, "  " + "Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, LanguageResource.RsInsertSQLErr, e.Message);
                 return false;
             }
@@ -126,8 +129,8 @@ namespace MELNOVO.CDMS.Server
         /// <returns></returns>
         public override bool Modify()
         {
-            // Modify takes no lock of its own: Write calls it while holding muxConsole, but
-            // SaveData calls it directly.
+            // Modify takes no lock of its own: Write and SaveData call it while holding
+            // muxConsole.
             try
             {
                 if (this.ModifyDataBase)
@@ -172,7 +175,18 @@ namespace MELNOVO.CDMS.Server
                         return false;
                     }
                 }
-                else if (!this.Modify()) { return false; }
+                else
+                {
+                    dBSource.muxConsole.WaitOne();
+                    try
+                    {
+                        if (!this.Modify()) { return false; }
+                    }
+                    finally
+                    {
+                        dBSource.muxConsole.ReleaseMutex();
+                    }
+                }
 
                 return true;
 
