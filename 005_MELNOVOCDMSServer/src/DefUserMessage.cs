@@ -336,7 +336,7 @@ namespace MELNOVO.CDMS.Server
             this.O_ccUser =  info.GetString("O_ccUser");
             this.O_Project =  info.GetString("O_Project");
             this.O_Message =  info.GetString("O_Message");
-            this.O_attachFile = info.GetBoolean("O_attachFile");
+            this.O_attachFile = (bool?)info.GetValue("O_attachFile", typeof(bool?));
             this.O_ObjectType = (enObjectType)CDMS.InfoGetInt(info, "O_ObjectType");
             this.O_Condition =  info.GetString("O_Condition");
         }
@@ -365,7 +365,7 @@ namespace MELNOVO.CDMS.Server
                 }
                 else if (this.ModifyDataBase)
                 {
-                    this.Modify();
+                    return this.Modify();
                 }
                 return true;
             }
@@ -569,10 +569,10 @@ namespace MELNOVO.CDMS.Server
                 }
                 else
                 {
-                    // Only the receiver keyword is set on this path. SenderKeyword keeps whatever
-                    // this instance already holds, which is empty until a value with the separator
-                    // has been split.
+                    // Only the receiver keyword is taken from O_sentUser on this path, and
+                    // SenderKeyword is cleared.
                     ReceiveKeyword = O_sentUser;
+                    SenderKeyword = "";
                 }
                 List<User> cc = null;
 
@@ -590,7 +590,7 @@ namespace MELNOVO.CDMS.Server
                         groupInfo = workflow.GetAllGroupByKeyWord(ReceiveKeyword);
                         if (groupInfo == null) 
                         { 
-                            dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, "在文档:" + doc.ToString + "没有找到角色:" + _O_sentUser + "的用户。");
+                            dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, "在文档:" + (doc != null ? doc.ToString : "") + "没有找到角色:" + _O_sentUser + "的用户。");
                             return false;
                         }
                         send = groupInfo.UserList;
@@ -602,7 +602,7 @@ namespace MELNOVO.CDMS.Server
                         groupInfo = workflow.GetAllGroupByKeyWord(O_ccUser);
                         if (groupInfo == null) 
                         {
-                            dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, "在文档:" + doc.ToString + "没有找到角色:" + _O_ccUser + "的用户。");
+                            dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, "在文档:" + (doc != null ? doc.ToString : "") + "没有找到角色:" + _O_ccUser + "的用户。");
                             return false;
                         }
                         cc = groupInfo.UserList;
@@ -615,7 +615,7 @@ namespace MELNOVO.CDMS.Server
                         groupInfo = workflow.GetAllGroupByKeyWord(SenderKeyword);
                         if (groupInfo == null)
                         {
-                            dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, "在文档:" + doc.ToString + "没有找到角色:" + SenderKeyword + "的用户。");
+                            dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, "在文档:" + (doc != null ? doc.ToString : "") + "没有找到角色:" + SenderKeyword + "的用户。");
                             return false;
                         }
                         if (groupInfo.AllUserList.Count() > 0) senderUser = groupInfo.AllUserList[0];
