@@ -186,9 +186,8 @@ namespace MELNOVO.CDMS.Server
                 if ((this._O_Code != value))
                 {
                     this.SendPropertyChanging();
-                    // The limit passed here is 199, so O_Code is handled with a different length
-                    // from the other string columns.
-                    this._O_Code = CDMS.SubString(value, 199);
+                    // The limit passed here is 200, matching the column length.
+                    this._O_Code = CDMS.SubString(value, 200);
                     this.SendPropertyChanged("O_Code");
                 }
             }
@@ -353,7 +352,7 @@ namespace MELNOVO.CDMS.Server
                 {
                     // Modify takes no lock of its own, so here it runs under the mutex that Write
                     // already holds.
-                    Modify();
+                    if (Modify() == false) return false;
                 }
                 return true;
                 #endregion
