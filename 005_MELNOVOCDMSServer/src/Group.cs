@@ -725,20 +725,29 @@ namespace MELNOVO.CDMS.Server
         }
 
         /// <summary>
-        /// Persists the queued membership changes: deletes queued rows whose count reached 0, then
-        /// writes every new row. Any exception is logged and turns the result into false.
+        /// Persists the queued membership changes: deletes queued rows whose count reached 0 and
+        /// drops them from the queue, then writes every new row. A row that fails, or any
+        /// exception, which is logged, turns the result into false.
         /// </summary>
         private Boolean PressGroupMember()
         {
             try
             {
+                Boolean result = true;
                 if (DelGroupm != null)
                 {
-                    foreach (Groupm gm in DelGroupm)
+                    foreach (Groupm gm in DelGroupm.ToList())
                     {
                         if (gm.O_number == 0)
                         {
-                            gm.Delete();
+                            if (gm.Delete())
+                            {
+                                DelGroupm.Remove(gm);
+                            }
+                            else
+                            {
+                                result = false;
+                            }
                         }
                     }
                 }
@@ -746,10 +755,14 @@ namespace MELNOVO.CDMS.Server
                 {
                     foreach (Groupm gm in NewGroupm)
                     {
-                        gm.Write();
+                        gm.O_groupno = O_groupno;
+                        if (!gm.Write())
+                        {
+                            result = false;
+                        }
                     }
                 }
-                return true;
+                return result;
             }
             catch (Exception ex)
             {
@@ -773,6 +786,7 @@ namespace MELNOVO.CDMS.Server
             // Mutex can be taken again by the thread that already owns it, so nested WaitOne calls
             // on this thread, such as those in lazy property loads, do not block.
             dBSource.muxConsole.WaitOne();
+            Boolean insertPending = false;
             try
             {
                 // A group with no code, or a temporary group, is never stored: StatusWriteToDB is
@@ -786,8 +800,8 @@ namespace MELNOVO.CDMS.Server
                 if (WriteDataBase)
                 {
                     // New entity: the insert is queued, and an exception from InsertOnSubmit is
-                    // ignored so the save continues. The GroupCreate audit takes O_groupno as it
-                    // stands before DataBaseSubmit runs.
+                    // ignored so the save continues. The GroupCreate audit is recorded after
+                    // DataBaseSubmit, once O_groupno holds the new id.
                     try
                     {
                         dBSource.DContext.Group.InsertOnSubmit(this);
@@ -795,7 +809,7 @@ namespace MELNOVO.CDMS.Server
                     catch
                     {
                     }
-                    dBSource.NewAudit(enActionType.GroupCreate, O_groupno);
+                    insertPending = true;
                     StatusWriteToDB = true;
                 }
                 else if (ModifyDataBase)
@@ -805,10 +819,15 @@ namespace MELNOVO.CDMS.Server
                     // this method's lock is held.
                     Modify();
                 }
-                PressGroupMember();
                 // After the submit the identity key is present in O_groupno through AutoSync,
-                // which the link attribute below needs.
+                // which the audit, the queued membership rows and the link attribute below need.
                 dBSource.DataBaseSubmit();
+                if (insertPending)
+                {
+                    insertPending = false;
+                    dBSource.NewAudit(enActionType.GroupCreate, O_groupno);
+                }
+                Boolean memberResult = PressGroupMember();
                 if (linkattr != null)
                 {
                     // A link created by the TempDefn setter before the group was saved carries
@@ -835,15 +854,18 @@ namespace MELNOVO.CDMS.Server
                 {
                     AttrDataList.SaveData();
                 }
-                return true;
+                return memberResult;
             }
             //捕获更改数据库失败异常。
             catch (Exception ex)
             {
-                // On failure the group is handed to DeleteOnSubmit, reversing the InsertOnSubmit
-                // above for the context's next submit; the full exception text is logged only in
-                // debug mode, otherwise only its message.
-                dBSource.DContext.Group.DeleteOnSubmit(this);
+                // On failure a group whose insert is still pending is handed to DeleteOnSubmit,
+                // reversing the InsertOnSubmit above for the context's next submit; the full
+                // exception text is logged only in debug mode, otherwise only its message.
+                if (insertPending)
+                {
+                    dBSource.DContext.Group.DeleteOnSubmit(this);
+                }
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + System.Reflection.MethodInfo.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsInsertSQLErr, dBSource.IsDebug ? ex.ToString() : ex.Message);
                 return false;
             }
@@ -890,6 +912,7 @@ namespace MELNOVO.CDMS.Server
                 }
                 catch
                 {
+                    throw;
                 }
                 finally
                 {
@@ -954,7 +977,7 @@ namespace MELNOVO.CDMS.Server
                 }
                 // Queued membership changes are processed even when the group's own columns have
                 // not changed.
-                PressGroupMember();
+                Boolean memberResult = PressGroupMember();
                 //进行修改操作处理
                 if (ModifyDataBase)
                 {
@@ -971,7 +994,7 @@ namespace MELNOVO.CDMS.Server
                     AttrDataList.SaveData();
                 }
 
-                return true;
+                return memberResult;
             }
             //捕获更改数据库失败异常。
             catch (Exception ex)
@@ -1368,8 +1391,8 @@ namespace MELNOVO.CDMS.Server
                 mUserList.Add(user);
                 mAllUserList = null;
                 // The new row starts with count 1 and is only queued; it reaches the database when
-                // Write or Modify calls PressGroupMember. A group not yet saved puts 0 into
-                // O_groupno here.
+                // Write or Modify calls PressGroupMember, which sets O_groupno to the saved group's
+                // id.
                 Groupm sgm = new Groupm();
                 sgm.dBSource = this.dBSource;
                 sgm.O_groupno = O_groupno;
@@ -1666,13 +1689,14 @@ namespace MELNOVO.CDMS.Server
                             && mg.O_memtype == enUserGroupMeberType.UserGroup
                             && mg.O_memberno == @group.O_groupno
                             select mg;
-                // No count handling here: a matching row is queued for deletion as loaded, and the
-                // group leaves the cached GroupList. A missing row makes Single throw and the call
-                // return false.
+                // No count handling here: a matching row gets count 0 and is queued for deletion,
+                // and the group leaves the cached GroupList. A missing row makes Single throw and
+                // the call return false.
                 Groupm gm = query.Single();
                 if (gm != null)
                 {
                     gm.dBSource = this.dBSource;
+                    gm.O_number = 0;
                     DelGroupm.Add(gm);
                     if (this.GroupList != null && this.GroupList.Contains(group))
                     {

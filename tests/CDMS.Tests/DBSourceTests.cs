@@ -73,5 +73,20 @@ namespace CDMS.Tests
             back.GroupList = new System.Collections.Generic.List<Group>();
             Assert.Equal(new[] { user.O_userno }, back.AllUserList.Select(u => u.O_userno).ToArray());
         }
+
+        [Fact]
+        public void MembersOfANewGroupAreStoredAndARemovedMemberGroupIsGone()
+        {
+            DBSource dbs = TestDb.LoginAdmin();
+            User user = dbs.NewUser(0, enUserType.个人, "", TestDb.Unique("u"), "", "pw", "", null);
+            Group inner = dbs.NewGroup(TestDb.Unique("g"), "", enGroupType.ordinary, "");
+            Group group = new Group(enGroupType.ordinary) { dBSource = dbs, O_groupname = TestDb.Unique("g"), StatusNew = true };
+            Assert.True(group.AddUser(user) && group.AddGroup(inner) && group.Write());
+
+            Group back = TestDb.LoginAdmin().GetGroupByID(group.O_groupno);
+            Assert.Equal(new[] { user.O_userno }, back.UserList.Select(u => u.O_userno).ToArray());
+            Assert.True(back.DeleteGroup(back.GroupList.Single(g => g.O_groupno == inner.O_groupno)) && back.Write());
+            Assert.Empty(TestDb.LoginAdmin().GetGroupByID(group.O_groupno).GroupList);
+        }
     }
 }
