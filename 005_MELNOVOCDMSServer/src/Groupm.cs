@@ -189,7 +189,7 @@ namespace MELNOVO.CDMS.Server
                 {
                     // Modify takes no lock of its own, so here it runs under the mutex that Write
                     // already holds.
-                    Modify();
+                    return Modify();
                 }
                 return true;
                 #endregion
