@@ -174,7 +174,7 @@ namespace MELNOVO.CDMS.Server
                 else if (ModifyDataBase)
                 {
                     // Runs under the mutex this method already holds.
-                    Modify();
+                    return Modify();
                 }
                 return true;
             }
