@@ -234,7 +234,7 @@ namespace MELNOVO.CDMS.Server
 				}
 				else if (ModifyDataBase)
 				{
-                    Modify();
+                    return Modify();
 				}
 				return true;
 			}		
