@@ -263,6 +263,7 @@ namespace MELNOVO.CDMS.Server
             // Held from before the IsWriteToDataBase check until finally, so the early return
             // false also releases it.
             dBSource.muxConsole.WaitOne();
+            bool submitted = false;
             try
             {
                 if (!dBSource.IsWriteToDataBase)
@@ -276,6 +277,7 @@ namespace MELNOVO.CDMS.Server
                 {
                     dBSource.DContext.LocalPath.InsertOnSubmit(this);
                     dBSource.DataBaseSubmit();
+                    submitted = true;
                     // The audit is written only after DataBaseSubmit returns, and CuProject is
                     // tried first. A record whose project cannot be resolved falls back to CuDoc,
                     // and if neither resolves, no audit is written.
@@ -294,7 +296,7 @@ namespace MELNOVO.CDMS.Server
                 else if (ModifyDataBase)
                 {
                     // Runs under the mutex this method already holds.
-                    Modify();
+                    return Modify();
                 }
                 return true;
             }
@@ -303,7 +305,8 @@ namespace MELNOVO.CDMS.Server
                 // Queues the reverse of the failed insert so the shared context does not keep it
                 // pending; IsDebug chooses the full exception text or only its message for the
                 // log.
-                dBSource.DContext.LocalPath.DeleteOnSubmit(this);
+                if (!submitted)
+                    dBSource.DContext.LocalPath.DeleteOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodInfo.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsInsertSQLErr, dBSource.IsDebug ? e.ToString() : e.Message);
                 return false;
             }
@@ -318,10 +321,12 @@ namespace MELNOVO.CDMS.Server
         public override bool Delete()
         {
             dBSource.muxConsole.WaitOne();
+            bool submitted = false;
             try
             {
                 dBSource.DContext.LocalPath.DeleteOnSubmit(this);
                 dBSource.DataBaseSubmit();
+                submitted = true;
                 // Uses the same project-then-document order as Write, with the SynchrFileDelete
                 // action and the same message text.
                 if (CuProject != null)
@@ -338,7 +343,8 @@ namespace MELNOVO.CDMS.Server
             {
                 // Re-queues the entity as an insert to reverse the failed delete; unlike IDLast,
                 // this log always carries only e.Message.
-                dBSource.DContext.LocalPath.InsertOnSubmit(this);
+                if (!submitted)
+                    dBSource.DContext.LocalPath.InsertOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodInfo.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsDeleteSQLErr, e.Message);
                 return false;
             }
