@@ -211,8 +211,8 @@ namespace MELNOVO.CDMS.Server
         }
         /// <summary>
         /// Loads the continuation rows named by the ID list in O_suser2 to O_suser5 with a single
-        /// query. The result is cached, and an empty list stands in when there is nothing to load
-        /// or loading fails.
+        /// query. The result is cached, and an empty list stands in when there is nothing to load.
+        /// A load error is logged and passed on, and nothing is cached.
         /// </summary>
         private List<Message> MoreMessage
         {
@@ -245,12 +245,14 @@ namespace MELNOVO.CDMS.Server
                             if (idList.Count > 0)
                                 mMoreMessage = dBSource.SelectMessage("SELECT * FROM CDMS_Message where id in (" + string.Join(",", idList) + ")");
                         }
-                        catch
+                        catch (Exception e)
                         {
+                            dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, dBSource.IsDebug ? e.ToString() : e.Message);
+                            throw;
                         }
                     }
-                    // A failed query or an empty ID list leaves an empty list cached, so this
-                    // instance never queries again.
+                    // An empty ID list leaves an empty list cached, so this instance never
+                    // queries again.
                     if (mMoreMessage == null)
                         mMoreMessage = new List<Message>();
                 }
@@ -715,6 +717,7 @@ namespace MELNOVO.CDMS.Server
             // early return inside try still passes through finally, so the mutex is released on
             // every path.
             dBSource.muxConsole.WaitOne();
+            bool pendingInsert = false;
             try
             {
                 // When the source is not writing to the database, nothing is inserted or saved and
@@ -727,7 +730,9 @@ namespace MELNOVO.CDMS.Server
                 if (this.WriteDataBase)
                 {
                     this.dBSource.DContext.Message.InsertOnSubmit(this);
+                    pendingInsert = true;
                     this.dBSource.DataBaseSubmit();
+                    pendingInsert = false;
                     this.StatusWriteToDB = true;
                     // An audit record is added only when the source has a current workstate. It
                     // ties that state's number to the new message ID.
@@ -737,7 +742,8 @@ namespace MELNOVO.CDMS.Server
                 else if(this.ModifyDataBase)
                 {
                     // Modify takes no mutex of its own, so here it runs under this method's hold.
-                    this.Modify();
+                    if (!this.Modify())
+                        return false;
                 }
 
                 if (this.linkattr != null)
@@ -765,7 +771,8 @@ namespace MELNOVO.CDMS.Server
             {
                 // Withdraws this object's pending insert from the shared context, so a later
                 // submit by another object does not attempt it again.
-                this.dBSource.DContext.Message.DeleteOnSubmit(this);
+                if (pendingInsert)
+                    this.dBSource.DContext.Message.DeleteOnSubmit(this);
                 this.dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsInsertSQLErr, e.Message);
                 return false;
             }
@@ -841,8 +848,7 @@ namespace MELNOVO.CDMS.Server
         /// <returns></returns>
         public override bool Modify()
         {
-            // Takes no mutex itself. Write calls it under the mutex, while the IsDraft setter
-            // calls it directly.
+            // Takes no mutex itself. Write and the IsDraft setter call it under the mutex.
             try
             {
                 if (this.ModifyDataBase)
@@ -887,7 +893,15 @@ namespace MELNOVO.CDMS.Server
                     this.O_iuser1 = null;
                 // Setting the flag persists at once through Modify, which also saves the attribute
                 // values.
-                this.Modify();
+                dBSource.muxConsole.WaitOne();
+                try
+                {
+                    this.Modify();
+                }
+                finally
+                {
+                    dBSource.muxConsole.ReleaseMutex();
+                }
             }
         }
         /// <summary>
@@ -1077,11 +1091,12 @@ namespace MELNOVO.CDMS.Server
                 if (value == null && linkattr == null)
                     return;
 
-                // Removing the template deletes the link row but keeps the object in mLinkAttr, so
-                // later reads still take the template from it.
+                // Removing the template deletes the link row and, once that succeeds, clears
+                // mLinkAttr, so later reads no longer take the template from it.
                 if (value == null && linkattr != null)
                 {
-                    linkattr.Delete();
+                    if (linkattr.Delete())
+                        linkattr = null;
                     return;
                 }
                 else
@@ -1183,7 +1198,8 @@ namespace MELNOVO.CDMS.Server
             // it.
             if (msguser.Write())
             {
-                UserList.Add(msguser);
+                if (mUserList != null)
+                    mUserList.Add(msguser);
                 return true;
             }
 
