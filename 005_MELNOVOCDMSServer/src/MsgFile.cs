@@ -181,7 +181,7 @@ namespace MELNOVO.CDMS.Server
                 else if (ModifyDataBase)
                 {
                     // Modify runs here while this thread still holds muxConsole.
-                    this.Modify();
+                    return this.Modify();
                 }
                 return true;
             }
@@ -321,8 +321,9 @@ namespace MELNOVO.CDMS.Server
                         mmessage = this.dBSource.DContext.Message.Single<Message>(m => m.ID == MsgID);
                         if (mmessage != null) mmessage.dBSource = this.dBSource;
                     }
-                    catch
+                    catch (Exception e)
                     {
+                        this.dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, e.Message);
                     }
                     finally
                     {

@@ -379,15 +379,16 @@ namespace MELNOVO.CDMS.Server
                     dBSource.muxConsole.WaitOne();
                     try
                     {
-                        // Single throws unless exactly one message matches. The empty catch leaves
-                        // mmessage null, so a later read tries again.
+                        // Single throws unless exactly one message matches. The catch logs it and
+                        // leaves mmessage null, so a later read tries again.
                         mmessage = this.dBSource.DContext.Message.Single<Message>(m => m.ID == MsgID);
                         // The loaded message shares this record's dBSource, so its own database
                         // calls use the same context and mutex.
                         if (mmessage != null) mmessage.dBSource = this.dBSource;
                     }
-                    catch
+                    catch (Exception e)
                     {
+                        this.dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, e.Message);
                     }
                     finally
                     {
