@@ -391,12 +391,12 @@ namespace MELNOVO.CDMS.Server
                     {
                         string grname = ExcuteDefnExpression(gp.Code)[0];
                         string grdesc = ExcuteDefnExpression(gp.Description)[0];
-                        // An empty evaluated name logs an error and stops the loop, returning the
-                        // groups made so far; acceData.Save is then not called.
+                        // An empty evaluated name logs an error and stops the loop; the grants made
+                        // so far are still saved and the groups made so far are returned.
                         if (grname == null || grname.Length == 0)
                         {
                             dBSource.CDMSLog(enLogLevel.Error, "创建用户组的时候, 解析表达式:" + gp.Code + "返回值为空!");
-                            return mgroupList;
+                            break;
                         }
                         // An existing group with the same name is reused; otherwise a Project-type
                         // group is created.
@@ -926,7 +926,7 @@ namespace MELNOVO.CDMS.Server
             {
                 // Deletes the first cached attachment whose content matches the name, again
                 // breaking right after the list changes.
-                if (att.O_content.ToUpper() == FileName.ToUpper())
+                if (att.O_content != null && att.O_content.ToUpper() == FileName.ToUpper())
                 {
                     AttachList.Remove(att);
                     att.Delete();
