@@ -550,6 +550,7 @@ namespace MELNOVO.CDMS.Server
                         }
                         catch
                         {
+                            throw;
                         }
                         finally
                         {
@@ -934,9 +935,9 @@ namespace MELNOVO.CDMS.Server
                     }
 
                     // Builds a LIKE pattern with one [0-9] class per digit. For the example this
-                    // gives ABC-[0-9][0-9][0-9][0-9]-X, with Desc_Expression added at the end.
+                    // gives ABC-[0-9][0-9][0-9][0-9]-X.
                     // Single quotes are doubled before it goes into the SQL.
-                    string hexNum = preCode.Substring(0, numIndex) + regex + (preCode.Length > (numIndex + 7) ? preCode.Substring(numIndex + 7) : "") + Desc_Expression;
+                    string hexNum = preCode.Substring(0, numIndex) + regex + (preCode.Length > (numIndex + 7) ? preCode.Substring(numIndex + 7) : "");
 
 
 

@@ -61,6 +61,27 @@ namespace CDMS.Tests
         }
 
         [Fact]
+        public void TemplateNumberWithADescriptionCountsOnFromTheStoredDocuments()
+        {
+            DBSource dbs = TestDb.LoginAdmin();
+            string prefix = TestDb.Unique("T");
+            TempDefn t = new TempDefn { dBSource = dbs, Attr_type = enAttrType.Doc, HLevel = 1, KeyWord = prefix, Code = prefix, StatusNew = true };
+            Assert.True(t.Write());
+            TempDefn no = t.NewChildTempDefn(enAttrType.Common, prefix + "NO");
+            no.Code = "NO";
+            no.Box_order = 998;
+            no.Code_Expression = prefix + "-NUMBER3";
+            no.Desc_Expression = "Drawing";
+            Assert.True(no.Write());
+            Project p = NewProject(dbs);
+            p.NewDoc("a.txt", "", "", t);
+
+            DBSource other = TestDb.LoginAdmin();
+            Doc next = other.GetProjectByID(p.O_projectno).NewDoc("b.txt", "", "", other.GetTempDefnByKeyWord(prefix)[0]);
+            Assert.Equal(prefix + "-002", next.Code);
+        }
+
+        [Fact]
         public void CheckOutAndCheckInKeepsTheFileOfEachVersion()
         {
             DBSource dbs = TestDb.LoginAdmin();
