@@ -470,6 +470,7 @@ namespace MELNOVO.CDMS.Server
 				// The server clock stamps the new name, so a folder named Plans becomes
 				// Plans(DELETE) followed by a twelve-digit yyMMddHHmmss timestamp.
 				this.O_projectname = this.O_projectname + "(DELETE)" + base.dBSource.GetServerDateTime().ToString("yyMMddHHmmss");
+				enProjectType projectType = this.O_type;
 				this.O_type = enProjectType.Delete;
 				// Both creator and updater are set to the logged-in user before Modify saves the
 				// change and an audit records the deletion.
@@ -479,7 +480,7 @@ namespace MELNOVO.CDMS.Server
 				this.Modify();
 				base.dBSource.NewAudit(enActionType.ProjectDelete, this.O_projectno);
 				base.dBSource.DeletedProjectList.Add(this);
-				if (this.O_type == enProjectType.Local || this.O_type == enProjectType.GlobCustom || this.O_type == enProjectType.GlobSearch)
+				if (projectType == enProjectType.Local || projectType == enProjectType.GlobCustom || projectType == enProjectType.GlobSearch)
 				{
 					if (this.O_parentno == 0 && base.dBSource.RemoteShareDBSource != null)
 					{
@@ -511,15 +512,15 @@ namespace MELNOVO.CDMS.Server
 				}
 				if (this.O_parentno == 0 && base.dBSource.ShareLoaclDBSource != null)
 				{
-                    if (this.O_type == enProjectType.Local)
+                    if (projectType == enProjectType.Local)
 					{
 						base.dBSource.ShareLoaclDBSource.RootLocalProjectList = null;
 					}
-					else if (this.O_type == enProjectType.GlobCustom)
+					else if (projectType == enProjectType.GlobCustom)
 					{
 						base.dBSource.ShareLoaclDBSource.RootGCustProjectList = null;
 					}
-					else if (this.O_type == enProjectType.GlobSearch)
+					else if (projectType == enProjectType.GlobSearch)
 					{
 						base.dBSource.ShareLoaclDBSource.RootGSchProjectList = null;
 					}
