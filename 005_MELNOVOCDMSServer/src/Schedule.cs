@@ -591,8 +591,7 @@ namespace MELNOVO.CDMS.Server
                 else if (this.ModifyDataBase)
                 {
                     // Modify takes no lock of its own; here it runs while Write holds the mutex.
-                    this.Modify();
-                    return true;
+                    return this.Modify();
                 }
                 return true;
             }
