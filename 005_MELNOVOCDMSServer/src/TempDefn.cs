@@ -4,9 +4,9 @@
  * column setter goes through SendPropertyChanging and SendPropertyChanged, which flag the record
  * as modified for Write and Modify. Write, Delete and every lazy loader take dBSource.muxConsole
  * around the shared DContext. Loaded children are split by HLevel into child templates (below 100)
- * and attribute templates (100 and up) and cached in fields that lookups, deletion and the root
- * walk reuse. Project user groups live in four parallel '|'-joined columns that ProjectGroupList
- * parses and GroupListToStr writes back.
+ * and attribute templates (100 and up) and cached in fields that lookups and the root walk
+ * reuse; deletion reads the stored children again. Project user groups live in four parallel
+ * '|'-joined columns that ProjectGroupList parses and GroupListToStr writes back.
  */
 using System;
 using System.Collections.Generic;
@@ -1527,9 +1527,9 @@ namespace MELNOVO.CDMS.Server
         {
             // Holds muxConsole for the whole insert or update so no other thread uses DContext in
             // the meantime, and the finally block releases it on every path, including the early
-            // return. It returns false when writing is disabled or the insert fails. It returns
-            // true otherwise, including when neither WriteDataBase nor ModifyDataBase is set and
-            // nothing is done.
+            // return. It returns false when writing is disabled or the insert or Modify fails.
+            // It returns true otherwise, including when neither WriteDataBase nor ModifyDataBase is
+            // set and nothing is done.
             dBSource.muxConsole.WaitOne();
             try
             {
@@ -1565,7 +1565,7 @@ namespace MELNOVO.CDMS.Server
                 {
                     // For an existing record the pending changes are submitted by Modify, still
                     // inside this lock.
-                    this.Modify();
+                    return this.Modify();
                 }
                 return true;
             }
@@ -1603,20 +1603,28 @@ namespace MELNOVO.CDMS.Server
             bool StatusDelete = false;
             try
             {
-                // Reading AttrTempDefnList and ChildTempDefnList loads them from the database if
-                // they were never read, so dependants are found even on a template that was just
-                // loaded.
-                foreach (TempDefn TDAT in this.AttrTempDefnList)
+                List<DefLogicProject> defLogicProjectList = this.DefLogicProjectList;
+                if (defLogicProjectList == null)
                 {
+                    return false;
+                }
+                // The dependants are the rows stored under this DefnID, read from the database:
+                // AttrTempDefnList and ChildTempDefnList can hold the lists or the template of
+                // another template found by code (the ###, @@# and @## prefixes).
+                List<TempDefn> storedList = dBSource.DContext.TempDefn.Where(td => this.DefnID > 0 && td.DefnID > 0 && td.ParentDefnID == this.DefnID && td.KeyWord != null).ToList();
+                foreach (TempDefn TDAT in storedList.Where(t => t.HLevel >= 100))
+                {
+                    TDAT.dBSource = dBSource;
                     TDAT.Delete();
                 }
 
-                foreach (var td in this.ChildTempDefnList)
+                foreach (var td in storedList.Where(t => t.HLevel < 100))
                 {
+                    td.dBSource = dBSource;
                     td.Delete();
                 }
 
-                foreach (DefLogicProject lp in this.DefLogicProjectList)
+                foreach (DefLogicProject lp in defLogicProjectList)
                 {
                     lp.Delete();
                 }
@@ -1719,8 +1727,8 @@ namespace MELNOVO.CDMS.Server
                 //不存在，查找并更新
                 if (this.mChildTempDefnList == null)
                 {
-                    // Failures are logged, and a null list is replaced by an empty one before the
-                    // getter returns.
+                    // Failures are logged, and when the list could not be built an empty one,
+                    // not cached, is returned instead of null.
                     try
                     {
                         //查找所有儿子模版
@@ -1730,19 +1738,19 @@ namespace MELNOVO.CDMS.Server
                             try
                             {
                                 // A row qualifies when it has a positive DefnID, points at this
-                                // DefnID and has a KeyWord, and rows are sorted by Box_order. On
-                                // an unsaved template (DefnID 0) this matches every saved row
-                                // whose ParentDefnID is 0. Each loaded row gets this dBSource so
-                                // its own lazy members can query.
-                                this.mAllChildTempDefnList = dBSource.DContext.TempDefn.Where(td => td.DefnID > 0 && td.ParentDefnID == this.DefnID && td.KeyWord != null).OrderBy(tdor => tdor.Box_order).ToList();
+                                // DefnID and has a KeyWord, and rows are sorted by Box_order. An
+                                // unsaved template (DefnID 0) matches no rows. Each loaded row
+                                // gets this dBSource so its own lazy members can query.
+                                this.mAllChildTempDefnList = dBSource.DContext.TempDefn.Where(td => this.DefnID > 0 && td.DefnID > 0 && td.ParentDefnID == this.DefnID && td.KeyWord != null).OrderBy(tdor => tdor.Box_order).ToList();
                                 foreach (TempDefn td in this.mAllChildTempDefnList)
                                     td.dBSource = dBSource;
                             }
                             catch
                             {
-                                // A failed query caches an empty list, so later reads of either
-                                // child view do not query the database again.
-                                this.mAllChildTempDefnList = new List<TempDefn>();
+                                // A failed query leaves the shared cache unset, so a later read
+                                // of either child view queries the database again.
+                                this.mAllChildTempDefnList = null;
+                                throw;
                             }
                             finally
                             {
@@ -1819,7 +1827,7 @@ namespace MELNOVO.CDMS.Server
                         // trace, is logged. Otherwise only the message is logged.
                         dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, dBSource.IsDebug ? e.ToString() : e.Message);
                         if (this.mChildTempDefnList == null)
-                            this.mChildTempDefnList = new List<TempDefn>();
+                            return new List<TempDefn>();
                     }
                 }
                 // Every read returns the same list object, so callers that add to it, such as
@@ -1840,7 +1848,7 @@ namespace MELNOVO.CDMS.Server
         {
             // Uses the same cached query as ChildTempDefnList, so whichever view is read first
             // fills mAllChildTempDefnList for both. No prefix substitution happens here, and a
-            // failed query leaves an empty attribute list in the cache.
+            // failed query is passed to the caller and leaves both caches unset.
             get
             {
                 //不存在，查找并更新
@@ -1851,13 +1859,14 @@ namespace MELNOVO.CDMS.Server
                         dBSource.muxConsole.WaitOne();
                         try
                         {
-                            this.mAllChildTempDefnList = dBSource.DContext.TempDefn.Where(td => td.DefnID > 0 && td.ParentDefnID == this.DefnID && td.KeyWord != null).OrderBy(tdor => tdor.Box_order).ToList();
+                            this.mAllChildTempDefnList = dBSource.DContext.TempDefn.Where(td => this.DefnID > 0 && td.DefnID > 0 && td.ParentDefnID == this.DefnID && td.KeyWord != null).OrderBy(tdor => tdor.Box_order).ToList();
                             foreach (TempDefn td in this.mAllChildTempDefnList)
                                 td.dBSource = dBSource;
                         }
                         catch
                         {
-                            this.mAllChildTempDefnList = new List<TempDefn>();
+                            this.mAllChildTempDefnList = null;
+                            throw;
                         }
                         finally
                         {
@@ -2044,17 +2053,19 @@ namespace MELNOVO.CDMS.Server
             this.UserListDesc = "";
             this.UserListAccess = "";
             this.RoleList = "";
+            bool firstGroup = true;
             foreach (TempProjectGroup tpg in groupList)
             {
                 // Each step reads the backing field and writes through the setter, so the
                 // SubString limits apply to the growing string and change events fire once per
                 // group. Two groups A and B give 'A' and then 'A|B'.
-                this.UserListCode = this._UserListCode + (this._UserListCode.Length == 0 ? "" : "|") + tpg.Code;
-                this.UserListDesc = this._UserListDesc + (this._UserListDesc.Length == 0 ? "" : "|") + tpg.Description;
-                this.UserListAccess = this._UserListAccess + (this._UserListAccess.Length == 0 ? "" : "|") + tpg.Mask;
+                this.UserListCode = this._UserListCode + (firstGroup ? "" : "|") + tpg.Code;
+                this.UserListDesc = this._UserListDesc + (firstGroup ? "" : "|") + tpg.Description;
+                this.UserListAccess = this._UserListAccess + (firstGroup ? "" : "|") + tpg.Mask;
                 // Roles inside a group are joined with ',' and groups with '|', which is the
                 // format ProjectGroupList parses.
-                this.RoleList = this._RoleList + (this._RoleList.Length == 0 ? "" : "|") + CDMS.ListToString(tpg.RoleList, ",");
+                this.RoleList = this._RoleList + (firstGroup ? "" : "|") + CDMS.ListToString(tpg.RoleList, ",");
+                firstGroup = false;
             }
             // The rebuilt columns are submitted at once through Modify, without taking muxConsole
             // here.
@@ -2132,11 +2143,12 @@ namespace MELNOVO.CDMS.Server
             // as parent and StatusNew, and nothing is written until Write is called on it. Project
             // and Doc types go to the child list one level deeper, so a parent at level 1 gives 2.
             // All other types go to the attribute list at 100. Reading either list loads existing
-            // rows first, so the new entry ends up after them. mParentTempDefn is not set here.
+            // rows first, so the new entry ends up after them. The parent cache is set to this
+            // template.
             TempDefn lTempDefn = new TempDefn();
             lTempDefn.dBSource = this.dBSource;
             lTempDefn.Attr_type = TempDefnType;
-            lTempDefn.ParentDefnID = this.DefnID;
+            lTempDefn.ParentTempDefn = this;
 
             if (TempDefnType == enAttrType.Project || TempDefnType == enAttrType.Doc)
             {

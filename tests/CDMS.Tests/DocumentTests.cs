@@ -82,6 +82,41 @@ namespace CDMS.Tests
         }
 
         [Fact]
+        public void AttributeAddedToAnUnsavedTemplateIsStoredUnderIt()
+        {
+            DBSource dbs = TestDb.LoginAdmin();
+            string prefix = TestDb.Unique("T");
+            TempDefn t = new TempDefn { dBSource = dbs, Attr_type = enAttrType.Doc, HLevel = 1, KeyWord = prefix, Code = prefix, StatusNew = true };
+            TempDefn part = t.NewChildTempDefn(enAttrType.Common, prefix + "PART");
+            Assert.Empty(t.ChildTempDefnList);
+            Assert.True(t.Write() && part.Write());
+
+            TempDefn back = TestDb.LoginAdmin().GetTempDefnByKeyWord(prefix)[0];
+            Assert.Equal(new[] { (prefix + "PART").ToUpper() }, back.AttrTempDefnList.Select(a => a.KeyWord).ToArray());
+        }
+
+        [Fact]
+        public void DeletedTemplateLeavesTheTemplateItsChildrenReferToByCode()
+        {
+            DBSource dbs = TestDb.LoginAdmin();
+            string prefix = TestDb.Unique("T");
+            TempDefn other = new TempDefn { dBSource = dbs, Attr_type = enAttrType.Doc, HLevel = 1, KeyWord = prefix + "O", Code = prefix + "O", StatusNew = true };
+            Assert.True(other.Write() && other.NewChildTempDefn(enAttrType.Common, prefix + "OA").Write());
+            TempDefn t = new TempDefn { dBSource = dbs, Attr_type = enAttrType.Doc, HLevel = 1, KeyWord = prefix, Code = prefix, StatusNew = true };
+            Assert.True(t.Write());
+            TempDefn copy = t.NewChildTempDefn(enAttrType.Doc, prefix + "R");
+            copy.Code = "###" + other.Code;
+            TempDefn shared = t.NewChildTempDefn(enAttrType.Doc, prefix + "S");
+            shared.Code = "@##" + other.Code;
+            Assert.True(copy.Write() && shared.Write());
+
+            Assert.True(TestDb.LoginAdmin().GetTempDefnByKeyWord(prefix)[0].Delete());
+            DBSource after = TestDb.LoginAdmin();
+            Assert.Empty(after.GetTempDefnByKeyWord(prefix + "R"));
+            Assert.Single(after.GetTempDefnByKeyWord(prefix + "O").Single().AttrTempDefnList);
+        }
+
+        [Fact]
         public void CheckOutAndCheckInKeepsTheFileOfEachVersion()
         {
             DBSource dbs = TestDb.LoginAdmin();
