@@ -243,6 +243,7 @@ namespace MELNOVO.CDMS.Common
             fm.MultiSelect = multiSelect;
             fm.KeyWord = txt.Text.Trim();
             if (fm.ShowDialog() == DialogResult.OK) txt.Text = fm.KeyWord;
+            fm.Dispose();
         }
         #endregion
 
@@ -362,7 +363,7 @@ namespace MELNOVO.CDMS.Common
             fmComputer.g_sComputer = null;
             try
             {
-                new fmComputer().ShowDialog();
+                using (fmComputer fm = new fmComputer()) fm.ShowDialog();
             }
             catch (Exception ex)
             {

@@ -276,8 +276,7 @@ namespace MELNOVO.CDMS.Server
                     return false;
                 // A new record is queued and submitted, and only after the submit is O_storno
                 // known for the audit entry. A record that was only changed goes to Modify, still
-                // under the mutex. Modify's result is not checked, so Write still returns true
-                // when Modify has logged a failure.
+                // under the mutex, and Write returns Modify's result.
                 if (WriteDataBase)
                 {
                     dBSource.DContext.Storage.InsertOnSubmit(this);
@@ -287,14 +286,15 @@ namespace MELNOVO.CDMS.Server
                 }
                 else if (this.ModifyDataBase)
                 {
-                    this.Modify();
+                    return this.Modify();
                 }
             }
             catch (Exception ex)
             {
                 // The catch reverses the queued insert on the context with DeleteOnSubmit. The log
                 // carries the full exception text only in debug mode.
-                dBSource.DContext.Storage.DeleteOnSubmit(this);
+                if (dBSource.DContext.GetChangeSet().Inserts.Contains(this))
+                    dBSource.DContext.Storage.DeleteOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodInfo.GetCurrentMethod().Name,
                         CDMSServer.Properties.Resources.RsInsertSQLErr, dBSource.IsDebug ? ex.ToString() : ex.Message);
                 return false;
@@ -320,7 +320,8 @@ namespace MELNOVO.CDMS.Server
             }
             catch (Exception ex)
             {
-                dBSource.DContext.Storage.InsertOnSubmit(this);
+                if (dBSource.DContext.GetChangeSet().Deletes.Contains(this))
+                    dBSource.DContext.Storage.InsertOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + GetType().Name + "  Method:" + MethodInfo.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsDeleteSQLErr, ex.Message);
                 return false;
             }

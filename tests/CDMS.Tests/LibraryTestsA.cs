@@ -93,6 +93,8 @@ namespace CDMS.Tests
             Directory.CreateDirectory(Path.Combine(doc.dBSource.LoginUser.WorkingPath, "BMP"));
             Assert.Equal("2 " + doc.O_itemname, LibraryExamplesA.StampAndMergePdf(doc, form, form + ".copy.pdf", form + ".merged.pdf"));
             Assert.NotNull(new PdfReader(form).GetPageN(1).GetAsDict(PdfName.Resources).GetAsDict(PdfName.Xobject));
+            // The stamped PDF replaces the form's bytes: its cross-reference table reads without a rebuild.
+            Assert.False(new PdfReader(form).IsRebuilt());
         }
 
         [Fact]
@@ -103,6 +105,15 @@ namespace CDMS.Tests
             ShipToStartupPath("CDMSServerSynchr.xml", "VNET");
             Assert.Equal(new[] { p.O_projguid + "_" + p.Code + "__null.xml", doc.O_docguid + "_a.dwg_null.xml", "sync=True" }.OrderBy(f => f),
                 LibraryExamplesA.ExportToVNET(doc).OrderBy(f => f));
+        }
+
+        [Fact]
+        public void SyncFilterLeavesOutOnlyTheNamesItDescribes()
+        {
+            ShipToStartupPath("CDMSServerSynchr.xml");  // <Filter>*.tmp</Filter>
+            MELNOVO.CDMS.Common.ANETConfig config = new MELNOVO.CDMS.Common.ANETConfig(Application.StartupPath + "\\CDMSServerSynchr.xml");
+            Assert.True(config.IsObjectNeedToSyn(NewDoc("stmp.dwg")));
+            Assert.False(config.IsObjectNeedToSyn(NewDoc("a.tmp")));
         }
 
         static Doc StoreDrawing(params string[] texts)
