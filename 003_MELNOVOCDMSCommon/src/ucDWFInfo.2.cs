@@ -212,7 +212,7 @@ namespace MELNOVO.CDMS.Common
                         item.Selected = true;
 
                         this.btNewWorkPlugIn.Text = "新建";
-                        MessageBox.Show("新建" + newPlugIn.ToString() + "成功!", "提示", MessageBoxButtons.OK);
+                        MessageBox.Show("新建" + newPlugIn.ToString + "成功!", "提示", MessageBoxButtons.OK);
                     }
                 }
             }
@@ -529,7 +529,7 @@ namespace MELNOVO.CDMS.Common
                         item.Selected = true;
 
                         this.btNewTask.Text = "新建";
-                        MessageBox.Show("新建" + newTaskTemp.ToString() + "成功!", "提示", MessageBoxButtons.OK);
+                        MessageBox.Show("新建" + newTaskTemp.ToString + "成功!", "提示", MessageBoxButtons.OK);
                     }
                 }
             }

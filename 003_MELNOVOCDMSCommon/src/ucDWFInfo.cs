@@ -434,8 +434,8 @@ namespace MELNOVO.CDMS.Common
             txtBranchCode.Text = defStateBranch.O_Code;
             txtBranchDesc.Text = defStateBranch.O_Description;
             // An empty box stands for no current or no next work state.
-            txtCurWorkState.Text = defStateBranch.defWorkState != null ? defStateBranch.defWorkState.ToString() : "";
-            txtNextWorkState.Text = defStateBranch.NextDefWorkState != null ? defStateBranch.NextDefWorkState.ToString() : "";
+            txtCurWorkState.Text = defStateBranch.defWorkState != null ? defStateBranch.defWorkState.ToString : "";
+            txtNextWorkState.Text = defStateBranch.NextDefWorkState != null ? defStateBranch.NextDefWorkState.ToString : "";
             cbIsNewNextState.Checked = defStateBranch.O_NextIsNewState;
             this.txtDefaultAudit.Text = defStateBranch.O_Users1;
 
