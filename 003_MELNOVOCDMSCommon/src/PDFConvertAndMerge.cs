@@ -183,50 +183,8 @@ namespace MELNOVO.CDMS.Common
         public bool AddAttachmentToPDF(string pdfFile, string attaFile)
         {
             // Both files must exist; there is no catch block, so reader or writer failures propagate
-            // to the caller.
-            if (!File.Exists(pdfFile) || !File.Exists(attaFile)) return false;
-
-            string tempPdfFile = pdfFile + ".tmp";
-
-            PdfReader reader = new PdfReader(pdfFile);
-            Document document = new Document(PageSize.A4);
-            try
-            {
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(tempPdfFile, FileMode.Create));
-                document.Open();
-                PdfContentByte cb = writer.DirectContent;
-
-                //插入变现的PDF文件
-                PdfImportedPage page;
-                int n = reader.NumberOfPages;
-                for (int j = 1; j <= n; j++)
-                {
-                    document.NewPage();
-                    page = writer.GetImportedPage(reader, j);
-                    cb.AddTemplate(page, 0, 0);
-                }
-
-                // Takes the text after the last backslash as the attachment name; with no backslash,
-                // LastIndexOf gives -1 and the whole path is used.
-                string fileName = attaFile.Substring(attaFile.LastIndexOf(@"\") + 1,
-                    attaFile.Length - attaFile.LastIndexOf(@"\") - 1);
-                writer.AddFileAttachment("", null, attaFile, fileName);
-
-                document.Close();
-            }
-            finally
-            {
-                if (document.IsOpen())
-                    document.Close();
-                reader.Close();
-            }
-
-            // The original PDF is replaced only after the attachment has been written and the temp
-            // file closed.
-            File.Delete(pdfFile);
-            File.Move(tempPdfFile, pdfFile);
-
-            return true;
+            // to the caller. The one file is attached as a list of one.
+            return AddAttachmentToPDF(pdfFile, new List<string> { attaFile });
         }
 
         /// <summary>
@@ -285,6 +243,8 @@ namespace MELNOVO.CDMS.Common
                 reader.Close();
             }
 
+            // The original PDF is replaced only after the attachments have been written and the
+            // temp file closed.
             File.Delete(pdfFile);
             File.Move(tempPdfFile, pdfFile);
             return true;

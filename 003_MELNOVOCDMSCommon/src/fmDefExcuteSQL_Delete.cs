@@ -210,11 +210,7 @@ namespace MELNOVO.CDMS.Common
             }
             catch (Exception ex)
             {
-                m_table = null;
-                m_wheresentence.Table = m_table;
-                m_wheresentence.AddRows();
-                txtPreview.Text = "";
-                MessageBox.Show(ex.Message);
+                ShowTableError(ex);
             }
         }
 
@@ -297,6 +293,19 @@ namespace MELNOVO.CDMS.Common
             return m_adocon;
         }
 
+        /// <summary>
+        /// A table that could not be read leaves the grids empty and the preview cleared, and the
+        /// error is shown.
+        /// </summary>
+        private void ShowTableError(Exception ex)
+        {
+            m_table = null;
+            m_wheresentence.Table = m_table;
+            m_wheresentence.AddRows();
+            txtPreview.Text = "";
+            MessageBox.Show(ex.Message);
+        }
+
         private void cmbADODS_SelectedIndexChanged(object sender, EventArgs e)
         {
             try
@@ -319,11 +328,7 @@ namespace MELNOVO.CDMS.Common
             }
             catch (Exception ex)
             {
-                m_table = null;
-                m_wheresentence.Table = m_table;
-                m_wheresentence.AddRows();
-                txtPreview.Text = "";
-                MessageBox.Show(ex.Message);
+                ShowTableError(ex);
             }
         }
 

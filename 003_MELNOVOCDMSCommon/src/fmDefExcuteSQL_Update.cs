@@ -44,13 +44,7 @@ namespace MELNOVO.CDMS.Common
             }
             catch (Exception ex)
             {
-                m_table = null;
-                m_setsentence.Table = m_table;
-                m_setsentence.AddRows();
-                m_wheresentence.Table = m_table;
-                m_wheresentence.AddRows();
-                txtPreview.Text = "";
-                MessageBox.Show(ex.Message);
+                ShowTableError(ex);
             }
         }
 
@@ -157,6 +151,21 @@ namespace MELNOVO.CDMS.Common
         {
             return m_adocon;
         }
+        /// <summary>
+        /// A table that could not be read leaves the grids empty and the preview cleared, and the
+        /// error is shown.
+        /// </summary>
+        private void ShowTableError(Exception ex)
+        {
+            m_table = null;
+            m_setsentence.Table = m_table;
+            m_setsentence.AddRows();
+            m_wheresentence.Table = m_table;
+            m_wheresentence.AddRows();
+            txtPreview.Text = "";
+            MessageBox.Show(ex.Message);
+        }
+
         private void cmbADODS_SelectedIndexChanged(object sender, EventArgs e)
         {
             try
@@ -181,13 +190,7 @@ namespace MELNOVO.CDMS.Common
             }
             catch (Exception ex)
             {
-                m_table = null;
-                m_setsentence.Table = m_table;
-                m_setsentence.AddRows();
-                m_wheresentence.Table = m_table;
-                m_wheresentence.AddRows();
-                txtPreview.Text = "";
-                MessageBox.Show(ex.Message);
+                ShowTableError(ex);
             }
         }
 

@@ -33,18 +33,26 @@ namespace CDMS.Tests
             return doc;
         }
 
-        [Fact]
-        public void NewDocTakesTemplateNumberAndAttributeValues()
+        /// <summary>A saved document template whose NO attribute numbers its documents prefix-001, prefix-002...</summary>
+        static TempDefn NewNumberedTemplate(DBSource dbs, string prefix, string descExpression)
         {
-            DBSource dbs = TestDb.LoginAdmin();
-            string prefix = TestDb.Unique("T");
             TempDefn t = new TempDefn { dBSource = dbs, Attr_type = enAttrType.Doc, HLevel = 1, KeyWord = prefix, Code = prefix, StatusNew = true };
             Assert.True(t.Write());
             TempDefn no = t.NewChildTempDefn(enAttrType.Common, prefix + "NO");
             no.Code = "NO";
             no.Box_order = 998;
             no.Code_Expression = prefix + "-NUMBER3";
+            no.Desc_Expression = descExpression;
             Assert.True(no.Write());
+            return t;
+        }
+
+        [Fact]
+        public void NewDocTakesTemplateNumberAndAttributeValues()
+        {
+            DBSource dbs = TestDb.LoginAdmin();
+            string prefix = TestDb.Unique("T");
+            TempDefn t = NewNumberedTemplate(dbs, prefix, null);
             TempDefn owner = t.NewChildTempDefn(enAttrType.Common, prefix + "OWNER");
             owner.Code = "OWNER";
             owner.DefaultCode = "$(USER_CODE)";
@@ -65,14 +73,7 @@ namespace CDMS.Tests
         {
             DBSource dbs = TestDb.LoginAdmin();
             string prefix = TestDb.Unique("T");
-            TempDefn t = new TempDefn { dBSource = dbs, Attr_type = enAttrType.Doc, HLevel = 1, KeyWord = prefix, Code = prefix, StatusNew = true };
-            Assert.True(t.Write());
-            TempDefn no = t.NewChildTempDefn(enAttrType.Common, prefix + "NO");
-            no.Code = "NO";
-            no.Box_order = 998;
-            no.Code_Expression = prefix + "-NUMBER3";
-            no.Desc_Expression = "Drawing";
-            Assert.True(no.Write());
+            TempDefn t = NewNumberedTemplate(dbs, prefix, "Drawing");
             Project p = NewProject(dbs);
             p.NewDoc("a.txt", "", "", t);
 
