@@ -1982,13 +1982,16 @@ internal partial class Module1
 				List<MELNOVO.CDMS.Server.Acce> acceList = new List<MELNOVO.CDMS.Server.Acce>();
 				foreach (MELNOVO.CDMS.Server.Acce acce in (List<MELNOVO.CDMS.Server.Acce>)oldAcceData)
 				{
-					// Every user entry is marked for removal, whatever newAcceData contains. After
-					// the merge, the users left are exactly those re-added from newAcceData.
+					// A user entry is marked for removal only when newAcceData holds no entry for the
+					// same user object, so kept entries are merged below.
 					if ((object)acce.user != null)
 					{
 						// The discard has no effect; only the Add below matters.
 						_ = acce.user;
-						acceList.Add(acce);
+						if ((object)newAcceData == null || !((List<MELNOVO.CDMS.Server.Acce>)newAcceData).Exists(a => (object)a.user == (object)acce.user))
+						{
+							acceList.Add(acce);
+						}
 					}
 					else if ((object)acce.group != null && !IsGroupInAcceData(newAcceData, acce.group))
 					{
@@ -2419,7 +2422,7 @@ internal partial class Module1
 		PageSetModified((CPropertyPage*)i, 1);
 		CWnd* num2 = WndGetDlgItem((CWnd*)i, 8014);
 		SendMessageW((HWND__*)(*(int*)((byte*)num2 + 32)), 241u, 0u, 0);
-		*(int*)((byte*)i + 400) = 0;
+		*(int*)((byte*)i + 396) = 0;
 	}
 
 	internal unsafe static void SecPageSOnListKeyDown(CSECPageS* i, tagNMHDR* pNMHDR, int* pResult)
