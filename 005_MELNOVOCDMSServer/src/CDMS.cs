@@ -607,7 +607,6 @@ namespace MELNOVO.CDMS.Server
         public override bool Write()
         {
             dBSource.muxConsole.WaitOne();
-            bool insertSubmitted = false;
             try
             {
                 if (WriteDataBase)
@@ -616,7 +615,6 @@ namespace MELNOVO.CDMS.Server
                     // the audit records it. Auditing before the submit would record 0.
                     dBSource.DContext.TaskTemp.InsertOnSubmit(this);
                     dBSource.DataBaseSubmit();
-                    insertSubmitted = true;
                     dBSource.NewAudit(enActionType.TaskTempCreate, O_No);
                     // Set only after both the submit and the audit succeed.
                     StatusWriteToDB = true;
@@ -634,7 +632,8 @@ namespace MELNOVO.CDMS.Server
                 // Reverses a queued insert that was not yet submitted with DeleteOnSubmit, so the
                 // failed entity is not left pending in the shared context. The exception is logged
                 // and swallowed, and the caller only sees false.
-                if (!insertSubmitted) dBSource.DContext.TaskTemp.DeleteOnSubmit(this);
+                if (dBSource.DContext.GetChangeSet().Inserts.Contains(this))
+                    dBSource.DContext.TaskTemp.DeleteOnSubmit(this);
 
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name
                     , CDMSServer.Properties.Resources.RsInsertSQLErr

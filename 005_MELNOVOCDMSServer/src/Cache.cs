@@ -537,12 +537,10 @@ namespace MELNOVO.CDMS.Server
 		public override bool Delete()
 		{
 			dBSource.muxConsole.WaitOne();
-			bool deleted = false;
 			try
 			{
 				dBSource.DContext.Cache.DeleteOnSubmit(this);
 				dBSource.DataBaseSubmit();
-				deleted = true;
 				// The audit text is built after the submit and contains this record's display
 				// string and the name of the computer that did the deletion.
 				dBSource.NewAudit(enActionType.CacheDelete, this.O_No, this.ToString + " 操作计算机:" + dBSource.ComputerName);
@@ -551,7 +549,7 @@ namespace MELNOVO.CDMS.Server
 			catch (Exception ex)
 			{
 				// Re-queues the record for insertion to cancel the pending delete that failed.
-				if (!deleted)
+				if (dBSource.DContext.GetChangeSet().Deletes.Contains(this))
 					dBSource.DContext.Cache.InsertOnSubmit(this);
 				dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodInfo.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsDeleteSQLErr, ex.Message);
 				return false;

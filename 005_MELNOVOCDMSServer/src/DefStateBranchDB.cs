@@ -30,7 +30,6 @@ namespace MELNOVO.CDMS.Server
             // Write and Delete both take muxConsole before touching the shared data context and
             // release it in finally, so an exception or an early return still lets the next caller
             // in.
-            bool submitted = false;
             dBSource.muxConsole.WaitOne();
             try
             {
@@ -44,7 +43,6 @@ namespace MELNOVO.CDMS.Server
                 {
                     dBSource.DContext.DefStateBranch.InsertOnSubmit(this);
                     dBSource.DataBaseSubmit();
-                    submitted = true;
                     dBSource.NewAudit(enActionType.DefStateBranchCreate, dBSource.LoginUser.O_userno);
 
                 }
@@ -62,7 +60,8 @@ namespace MELNOVO.CDMS.Server
                 // Queues a DeleteOnSubmit for this object on the shared context, when the insert was
                 // not yet submitted, before logging the
                 // error. The caller sees false rather than an exception.
-                if (!submitted) { dBSource.DContext.DefStateBranch.DeleteOnSubmit(this); }
+                if (dBSource.DContext.GetChangeSet().Inserts.Contains(this))
+                    dBSource.DContext.DefStateBranch.DeleteOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, "  " + "Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, LanguageResource.RsInsertSQLErr, e.Message);
                 return false;
             }

@@ -263,7 +263,6 @@ namespace MELNOVO.CDMS.Server
             // Held from before the IsWriteToDataBase check until finally, so the early return
             // false also releases it.
             dBSource.muxConsole.WaitOne();
-            bool submitted = false;
             try
             {
                 if (!dBSource.IsWriteToDataBase)
@@ -277,7 +276,6 @@ namespace MELNOVO.CDMS.Server
                 {
                     dBSource.DContext.LocalPath.InsertOnSubmit(this);
                     dBSource.DataBaseSubmit();
-                    submitted = true;
                     // The audit is written only after DataBaseSubmit returns, and CuProject is
                     // tried first. A record whose project cannot be resolved falls back to CuDoc,
                     // and if neither resolves, no audit is written.
@@ -305,7 +303,7 @@ namespace MELNOVO.CDMS.Server
                 // Queues the reverse of the failed insert so the shared context does not keep it
                 // pending; IsDebug chooses the full exception text or only its message for the
                 // log.
-                if (!submitted)
+                if (dBSource.DContext.GetChangeSet().Inserts.Contains(this))
                     dBSource.DContext.LocalPath.DeleteOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodInfo.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsInsertSQLErr, dBSource.IsDebug ? e.ToString() : e.Message);
                 return false;
@@ -321,12 +319,10 @@ namespace MELNOVO.CDMS.Server
         public override bool Delete()
         {
             dBSource.muxConsole.WaitOne();
-            bool submitted = false;
             try
             {
                 dBSource.DContext.LocalPath.DeleteOnSubmit(this);
                 dBSource.DataBaseSubmit();
-                submitted = true;
                 // Uses the same project-then-document order as Write, with the SynchrFileDelete
                 // action and the same message text.
                 if (CuProject != null)
@@ -343,7 +339,7 @@ namespace MELNOVO.CDMS.Server
             {
                 // Re-queues the entity as an insert to reverse the failed delete; unlike IDLast,
                 // this log always carries only e.Message.
-                if (!submitted)
+                if (dBSource.DContext.GetChangeSet().Deletes.Contains(this))
                     dBSource.DContext.LocalPath.InsertOnSubmit(this);
                 dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodInfo.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsDeleteSQLErr, e.Message);
                 return false;

@@ -717,7 +717,6 @@ namespace MELNOVO.CDMS.Server
             // early return inside try still passes through finally, so the mutex is released on
             // every path.
             dBSource.muxConsole.WaitOne();
-            bool pendingInsert = false;
             try
             {
                 // When the source is not writing to the database, nothing is inserted or saved and
@@ -730,9 +729,7 @@ namespace MELNOVO.CDMS.Server
                 if (this.WriteDataBase)
                 {
                     this.dBSource.DContext.Message.InsertOnSubmit(this);
-                    pendingInsert = true;
                     this.dBSource.DataBaseSubmit();
-                    pendingInsert = false;
                     this.StatusWriteToDB = true;
                     // An audit record is added only when the source has a current workstate. It
                     // ties that state's number to the new message ID.
@@ -771,7 +768,7 @@ namespace MELNOVO.CDMS.Server
             {
                 // Withdraws this object's pending insert from the shared context, so a later
                 // submit by another object does not attempt it again.
-                if (pendingInsert)
+                if (this.dBSource.DContext.GetChangeSet().Inserts.Contains(this))
                     this.dBSource.DContext.Message.DeleteOnSubmit(this);
                 this.dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsInsertSQLErr, e.Message);
                 return false;
