@@ -61,16 +61,9 @@ namespace MELNOVO.CDMS.Common
         public CDMSDocumentManager()
         {
             //设置默认搜索目录，用于加载编辑器的dll
-            if (string.IsNullOrEmpty(AppDomain.CurrentDomain.SetupInformation.PrivateBinPath))
-            {
-                AppDomain.CurrentDomain.AppendPrivatePath("DocumentManager");
-            }
-            else
-            {
-                // Appends so existing private probing paths stay searchable alongside the plugin
-                // folder.
-                AppDomain.CurrentDomain.AppendPrivatePath("DocumentManager");
-            }
+            // Appends so existing private probing paths stay searchable alongside the plugin
+            // folder.
+            AppDomain.CurrentDomain.AppendPrivatePath("DocumentManager");
             ReadConfig();
         }
         public CDMSDocument CreateInstance(string fileName)
