@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Starts what the programs and tests need on this machine, when it is not running yet:
-# PostgreSQL on 127.0.0.1:5432 with role/database cdms (schema 005_MELNOVOCDMSServer/sql/cdms.sql),
+# PostgreSQL on 127.0.0.1:5432 with role/database cdms (schema CDMSServer/sql/cdms.sql),
 # and vsftpd on 127.0.0.1:21 with the storage user.
 set -euo pipefail
 cd "$(dirname "$0")/.."
@@ -12,7 +12,7 @@ su postgres -c "psql -tAc \"select 1 from pg_roles where rolname='cdms'\"" | gre
   su postgres -c "psql -qc \"create user cdms with password 'cdms' superuser\""
 su postgres -c "psql -tAc \"select 1 from pg_database where datname='cdms'\"" | grep -q 1 ||
   su postgres -c "createdb -O cdms cdms"
-PGPASSWORD=cdms psql -q -h 127.0.0.1 -U cdms cdms -v ON_ERROR_STOP=1 -f 005_MELNOVOCDMSServer/sql/cdms.sql >/dev/null
+PGPASSWORD=cdms psql -q -h 127.0.0.1 -U cdms cdms -v ON_ERROR_STOP=1 -f CDMSServer/sql/cdms.sql >/dev/null
 # Storage rows reach their files by FTP as the user named in Storage.cs (FTP_USER / FTP_PASSWORD).
 id FTP_USER >/dev/null 2>&1 || { useradd -m -s /bin/bash FTP_USER && echo 'FTP_USER:FTP_PASSWORD' | chpasswd; }
 # The output-file action of a workflow branch (DefOutFile.FTPClient) logs in as the user named there.

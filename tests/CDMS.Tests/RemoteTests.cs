@@ -20,7 +20,7 @@ namespace CDMS.Tests
         public void ClientLogsInThroughHostAndCreatesProject()
         {
             string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
-            ProcessStartInfo start = new ProcessStartInfo("mono", "005_MELNOVOCDMSServer/Host/bin/Debug/net48/CDMSServerHost.exe")
+            ProcessStartInfo start = new ProcessStartInfo("mono", "CDMSServerHost/bin/Debug/net48/CDMSServerHost.exe")
             { WorkingDirectory = root, UseShellExecute = false };
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
             Process host = Process.Start(start);
@@ -33,7 +33,7 @@ namespace CDMS.Tests
                 Assert.False(dbs.IsLogin);
                 Assert.True(dbs.Login(TestDb.AdminName, TestDb.AdminPassword));
                 // The client's shipped settings name this host and log in to it.
-                Assert.True(new MClientConfig(Path.Combine(root, "002_CDMSExplorer/CDMS Explore.config")).DBSourceList[0].IsLogin);
+                Assert.True(new MClientConfig(Path.Combine(root, "CDMSExplorer/CDMS Explore.config")).DBSourceList[0].IsLogin);
                 // The README's MClientConfig example: each listed source, through the host or local; a refused password is left out.
                 string settings = Path.Combine(Path.GetTempPath(), TestDb.Unique("mclient") + ".config"), admin = MELNOVO.CDMS.Server.CDMS.cryptoStr.Encrypting(TestDb.AdminPassword);
                 File.WriteAllText(settings, "<CDMSServerIP><CDMS><MClient>"

@@ -1,5 +1,5 @@
 -- Schema of the CDMS data model for PostgreSQL.
--- Generated from the [Table]/[Column] attributes of 005_MELNOVOCDMSServer/src/*.cs; names unquoted,
+-- Generated from the [Table]/[Column] attributes of CDMSServer/src/*.cs; names unquoted,
 -- so PostgreSQL folds them to lower case (a reserved word is written quoted in lower case).
 -- Loaded on a fresh database; every statement may run again.
 
