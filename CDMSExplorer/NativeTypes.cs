@@ -1,4 +1,4 @@
-// Opaque stand-ins for the native (MFC / program) types that the managed files of 002 name only
+// Opaque stand-ins for the native (MFC / program) types that the managed files of CDMSExplorer name only
 // through pointers; their layouts and code are in the native part, which is not built (README).
 #pragma warning disable CS0626
 public struct CWnd { }

@@ -81,6 +81,6 @@ namespace System.Data.Linq.Mapping
 
 namespace System.Data.Linq.Provider
 {
-    // The first-commit files name this namespace in a using line only.
+    // Only a `using` line names this namespace.
     internal static class NamespaceAnchor { }
 }
