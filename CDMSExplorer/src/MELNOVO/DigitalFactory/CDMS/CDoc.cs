@@ -22,7 +22,7 @@ namespace MELNOVO.DigitalFactory.CDMS
             bIsUseRemoting = false;
         }
 
-        private void impl()
+        private void CloseFtp()
         {
             // ftp stays null until a caller assigns it, so disposing an instance that never
             // connected does nothing.
@@ -60,7 +60,7 @@ namespace MELNOVO.DigitalFactory.CDMS
             {
                 // The file-transfer connection is a managed object, so it is closed only when
                 // Dispose is called from user code, never on the finalizer path.
-                impl();
+                CloseFtp();
             }
         }
         /// <summary>
