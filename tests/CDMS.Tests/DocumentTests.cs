@@ -167,7 +167,7 @@ namespace CDMS.Tests
             Assert.True(p.acceData.Save());
             Doc doc = NewUploadedDoc(p, "secret");
             string name = TestDb.Unique("u");
-            User user = admin.NewUser((enUserFlage)0, enUserType.Default, "", name, "", "pw", "", null);
+            User user = admin.NewUser(0, enUserType.Default, "", name, "", "pw", "", null);
 
             DBSource us = TestDb.Fresh();
             Assert.True(us.Login(name, "pw"));

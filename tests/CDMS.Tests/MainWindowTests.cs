@@ -171,7 +171,7 @@ namespace CDMS.Tests
             // 还原 in the recycle bin lists both in the folder again, in the same session.
             RecycleForm bin = new RecycleForm(dbs);
             foreach (ListViewItem item in F<ListView>(bin, "lvDeleteObjects").Items)
-                item.Selected = item.Tag == (object)doc || item.Tag == (object)child;
+                item.Selected = item.Tag == doc || item.Tag == child;
             Answer(f => f.GetType().DeclaringType == typeof(MessageBox), f => f.Close());
             Call(bin, "OnRecycle", null, EventArgs.Empty);
             Assert.Contains(doc, folder.DocList);
