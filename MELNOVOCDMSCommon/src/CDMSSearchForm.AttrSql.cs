@@ -191,7 +191,7 @@ namespace MELNOVO.CDMS.Common
         {
             string reValue = "";
             string strSQLTemplet = "AND ({0})";
-            string StrSDBQLTemp = "";
+            string strConditionSQL = "";
             try
             {
                 if (this.projectAttrDataGrid.Rows.Count > 0)
@@ -334,21 +334,21 @@ namespace MELNOVO.CDMS.Common
 
                             if (string.IsNullOrEmpty(strSourceSQL)) continue;
 
-                            if (string.IsNullOrEmpty(StrSDBQLTemp))
+                            if (string.IsNullOrEmpty(strConditionSQL))
                             {
-                                StrSDBQLTemp = strSourceSQL;
+                                strConditionSQL = strSourceSQL;
                             }
                             else
                             {
-                                StrSDBQLTemp += (" " + strFirstBoolean + " (" + strSourceSQL + ")");
+                                strConditionSQL += (" " + strFirstBoolean + " (" + strSourceSQL + ")");
                             }
                         }
                     }
                 }
                 
-                if (!string.IsNullOrEmpty(StrSDBQLTemp))
+                if (!string.IsNullOrEmpty(strConditionSQL))
                 {
-                    reValue = string.Format(strSQLTemplet, StrSDBQLTemp);
+                    reValue = string.Format(strSQLTemplet, strConditionSQL);
                 }
             }
             catch (Exception exp)
@@ -365,9 +365,8 @@ namespace MELNOVO.CDMS.Common
             {
                 Hashtable listTableTemp = new Hashtable();
                 string strTableName;
-                foreach (object rowItem in projectAttrDataGrid.Rows)
+                foreach (DataGridViewRow row in projectAttrDataGrid.Rows)
                 {
-                    DataGridViewRow row = (DataGridViewRow)rowItem;
                     if (row.Cells[0] == null ||
                         row.Cells[0].Value == null ||
                         (bool)row.Cells[0].Value == false ||
@@ -379,9 +378,8 @@ namespace MELNOVO.CDMS.Common
                     List<TempDefn> listTempDefn = row.Tag as List<TempDefn>;
                     if (listTempDefn == null || listTempDefn.Count <= 0)
                         continue;
-                    foreach (TempDefn tempDefnItem in listTempDefn)
+                    foreach (TempDefn tempDefn in listTempDefn)
                     {
-                        TempDefn tempDefn = tempDefnItem as TempDefn;
                         strTableName = string.IsNullOrEmpty(tempDefn.TableName) ?
                                 tempDefn.ParentTempDefn.TableName : tempDefn.TableName;
 
@@ -412,17 +410,17 @@ namespace MELNOVO.CDMS.Common
                     listRow = childItem.Value as List<DataGridViewRow>;
                     if (listRow.Count > 0)
                     {
-                        string strSDBQLTemplet;
+                        string strSubQueryTemplet;
                         if (strTableName.ToLower() == strDefaultTable.ToLower())
                         {
-                            strSDBQLTemplet = "select NodeID from CDMS_AttrData where {0}";
+                            strSubQueryTemplet = "select NodeID from CDMS_AttrData where {0}";
                         }
                         else
                         {
-                            strSDBQLTemplet = "select ProjectNo from " + strTableName + "  where {0}";
+                            strSubQueryTemplet = "select ProjectNo from " + strTableName + "  where {0}";
                         }
 
-                        string StrSDBQLTemp = "";
+                        string strConditionSQL = "";
                         string strSQLExpress = " ( DefnID = {0} AND (Code {1} '%{2}%' OR Description {1} '%{2}%') ) ";
                         string strSQLExpress1 = " ( DefnID = {0} AND (Code {1} '{2}' OR Description {1} '{2}') ) ";
 
@@ -507,28 +505,28 @@ namespace MELNOVO.CDMS.Common
                             if (string.IsNullOrEmpty(strRuleItemTemp))
                                 continue;
 
-                            if (string.IsNullOrEmpty(StrSDBQLTemp))
+                            if (string.IsNullOrEmpty(strConditionSQL))
                             {
-                                StrSDBQLTemp = "(" + strRuleItemTemp + ")";
+                                strConditionSQL = "(" + strRuleItemTemp + ")";
                             }
                             else
                             {
-                                StrSDBQLTemp += strFirstBoolean + "(" + strRuleItemTemp + ")";
+                                strConditionSQL += strFirstBoolean + "(" + strRuleItemTemp + ")";
                             }
 
                         }
 
-                        if (!string.IsNullOrEmpty(StrSDBQLTemp))
+                        if (!string.IsNullOrEmpty(strConditionSQL))
                         {
                             if (string.IsNullOrEmpty(reValue))
                             {
                                 reValue = string.Format(
-                                    strSQLTemp, string.Format(strSDBQLTemplet, StrSDBQLTemp));
+                                    strSQLTemp, string.Format(strSubQueryTemplet, strConditionSQL));
                             }
                             else
                             {
                                 reValue += string.Format(
-                                    strSQLTemp, string.Format(strSDBQLTemplet, StrSDBQLTemp));
+                                    strSQLTemp, string.Format(strSubQueryTemplet, strConditionSQL));
                             }
                         }
                     }
@@ -542,7 +540,7 @@ namespace MELNOVO.CDMS.Common
         {
             string reValue = "";
             string strSQLTemplet = "AND ({0})";
-            string StrSDBQLTemp = "";
+            string strConditionSQL = "";
             try
             {
                 if (this.docAttrDataGrid.Rows.Count > 0)
@@ -685,21 +683,21 @@ namespace MELNOVO.CDMS.Common
 
                             if (string.IsNullOrEmpty(strSourceSQL)) continue;
 
-                            if (string.IsNullOrEmpty(StrSDBQLTemp))
+                            if (string.IsNullOrEmpty(strConditionSQL))
                             {
-                                StrSDBQLTemp = strSourceSQL;
+                                strConditionSQL = strSourceSQL;
                             }
                             else
                             {
-                                StrSDBQLTemp += (" " + strFirstBoolean + " (" + strSourceSQL + ")");
+                                strConditionSQL += (" " + strFirstBoolean + " (" + strSourceSQL + ")");
                             }
                         }
                     }
                 }
 
-                if (!string.IsNullOrEmpty(StrSDBQLTemp))
+                if (!string.IsNullOrEmpty(strConditionSQL))
                 {
-                    reValue = string.Format(strSQLTemplet, StrSDBQLTemp);
+                    reValue = string.Format(strSQLTemplet, strConditionSQL);
                 }
             }
             catch (Exception exp)
@@ -716,9 +714,8 @@ namespace MELNOVO.CDMS.Common
             {
                 Hashtable listTableTemp = new Hashtable();
                 string strTableName;
-                foreach (object rowItem in docAttrDataGrid.Rows)
+                foreach (DataGridViewRow row in docAttrDataGrid.Rows)
                 {
-                    DataGridViewRow row = (DataGridViewRow)rowItem;
                     if (row.Cells[0] == null ||
                         row.Cells[0].Value == null ||
                         (bool)row.Cells[0].Value == false ||
@@ -730,9 +727,8 @@ namespace MELNOVO.CDMS.Common
                     List<TempDefn> listTempDefn = row.Tag as List<TempDefn>;
                     if (listTempDefn == null || listTempDefn.Count <= 0)
                         continue;
-                    foreach (TempDefn tempDefnItem in listTempDefn)
+                    foreach (TempDefn tempDefn in listTempDefn)
                     {
-                        TempDefn tempDefn = tempDefnItem as TempDefn;
                         strTableName = string.IsNullOrEmpty(tempDefn.TableName) ?
                                 tempDefn.ParentTempDefn.TableName : tempDefn.TableName;
 
@@ -763,19 +759,19 @@ namespace MELNOVO.CDMS.Common
                     listRow = childItem.Value as List<DataGridViewRow>;
                     if (listRow.Count > 0)
                     {
-                        string strSDBQLTemplet;
-                        string strSDBQLTemplet1;
+                        string strSubQueryTemplet;
+                        string strSubQueryTemplet1;
                         if (strTableName.ToLower() == strDefaultTable.ToLower())
                         {
-                            strSDBQLTemplet = "select NodeID from CDMS_AttrData where {0}";
-                            strSDBQLTemplet1 = "select DocID from CDMS_AttrData where {0}";
+                            strSubQueryTemplet = "select NodeID from CDMS_AttrData where {0}";
+                            strSubQueryTemplet1 = "select DocID from CDMS_AttrData where {0}";
                         }
                         else
                         {
-                            strSDBQLTemplet = "select ProjectNo from " + strTableName + "  where {0}";
-                            strSDBQLTemplet1 = "select ItemNo from " + strTableName + " where {0}";
+                            strSubQueryTemplet = "select ProjectNo from " + strTableName + "  where {0}";
+                            strSubQueryTemplet1 = "select ItemNo from " + strTableName + " where {0}";
                         }
-                        string StrSDBQLTemp = "";
+                        string strConditionSQL = "";
                         string strSQLExpress = " ( DefnID = {0} AND (Code {1} '%{2}%' OR Description {1} '%{2}%') ) ";
                         string strSQLExpress1 = " ( DefnID = {0} AND (Code {1} '{2}' OR Description {1} '{2}') ) ";
 
@@ -858,28 +854,28 @@ namespace MELNOVO.CDMS.Common
                             if (string.IsNullOrEmpty(strRuleItemTemp))
                                 continue;
 
-                            if (string.IsNullOrEmpty(StrSDBQLTemp))
+                            if (string.IsNullOrEmpty(strConditionSQL))
                             {
-                                StrSDBQLTemp = "(" + strRuleItemTemp + ")";
+                                strConditionSQL = "(" + strRuleItemTemp + ")";
                             }
                             else
                             {
-                                StrSDBQLTemp += strFirstBoolean + "(" + strRuleItemTemp + ")";
+                                strConditionSQL += strFirstBoolean + "(" + strRuleItemTemp + ")";
                             }
 
                         }
 
-                        if (!string.IsNullOrEmpty(StrSDBQLTemp))
+                        if (!string.IsNullOrEmpty(strConditionSQL))
                         {
                             if (string.IsNullOrEmpty(reValue))
                             {
                                 reValue = string.Format(
-                                    strSQLTemp, string.Format(strSDBQLTemplet, StrSDBQLTemp), string.Format(strSDBQLTemplet1, StrSDBQLTemp));
+                                    strSQLTemp, string.Format(strSubQueryTemplet, strConditionSQL), string.Format(strSubQueryTemplet1, strConditionSQL));
                             }
                             else
                             {
                                 reValue += string.Format(
-                                    strSQLTemp, string.Format(strSDBQLTemplet, StrSDBQLTemp), string.Format(strSDBQLTemplet1, StrSDBQLTemp));
+                                    strSQLTemp, string.Format(strSubQueryTemplet, strConditionSQL), string.Format(strSubQueryTemplet1, strConditionSQL));
                             }
                         }
                     }

@@ -94,7 +94,6 @@ namespace MELNOVO.CDMS.Common
       try
       {
         string key = "";
-        string k1 = "";
         if (sender == btSetDocCreateTime)
         {
           key = docCreateTimeConditionCB.Text;
@@ -121,7 +120,7 @@ namespace MELNOVO.CDMS.Common
         }
         // Unlike the combo-box handler, this opens the dialog for any operator, including an empty
         // one when the sender matches no button.
-        DateTimeForm f1 = new DateTimeForm(key, k1);
+        DateTimeForm f1 = new DateTimeForm(key, "");
         if (f1.ShowDialog() == System.Windows.Forms.DialogResult.OK && !string.IsNullOrEmpty(f1.Key))
         {
           if (sender == btSetDocCreateTime)
@@ -177,15 +176,15 @@ namespace MELNOVO.CDMS.Common
         List<TempDefn> lstDoc = null, lstPrj = null;
         Hashtable htDoc = new Hashtable(), htPrj = new Hashtable();
         IQueryable<TempDefn> tds = null;
-        tds = (IQueryable<TempDefn>)(from td in curDBSource.DContext.TempDefn
-                                     where td.Attr_type == (enAttrType)CDMSDEFN_TYPE.CDMSTYPE_DOCUMENT
+        tds = (from td in curDBSource.DContext.TempDefn
+                                     where td.Attr_type == enAttrType.LIST_DOCUMENT
                                      orderby td.Code ascending
                                      select td
                                     );
         if (tds != null) lstDoc = tds.ToList<TempDefn>();
 
-        tds = (IQueryable<TempDefn>)(from td in curDBSource.DContext.TempDefn
-                                     where td.Attr_type == (enAttrType)CDMSDEFN_TYPE.CDMSTYPE_PROJECT
+        tds = (from td in curDBSource.DContext.TempDefn
+                                     where td.Attr_type == enAttrType.LIST_PROJECT
                                      orderby td.Code ascending
                                      select td
                                     );
@@ -194,17 +193,15 @@ namespace MELNOVO.CDMS.Common
         {
           // Each loaded template is given the current source before its display text is read
           // below.
-          foreach (TempDefn t in lstDoc)
+          foreach (TempDefn td in lstDoc)
           {
-            TempDefn td = t;
             td.dBSource = curDBSource;
           }
         }
         if (lstPrj != null)
         {
-          foreach (TempDefn t in lstPrj)
+          foreach (TempDefn td in lstPrj)
           {
-            TempDefn td = t;
             td.dBSource = curDBSource;
           }
         }
@@ -214,9 +211,8 @@ namespace MELNOVO.CDMS.Common
         cbProjectTempDefns.Tag = htPrj;
         if (lstDoc != null && lstDoc.Count > 0)
         {
-          foreach (TempDefn it0 in lstDoc)
+          foreach (TempDefn td in lstDoc)
           {
-            TempDefn td = it0;
             cbDocTempDefns.Items.Add(td.ToString);
             // Two templates with the same display text both appear in the list, but only the first
             // one's DefnID is kept, so picking either resolves to the first.
@@ -228,9 +224,8 @@ namespace MELNOVO.CDMS.Common
         }
         if (lstPrj != null && lstPrj.Count > 0)
         {
-          foreach (TempDefn it1 in lstPrj)
+          foreach (TempDefn td in lstPrj)
           {
-            TempDefn td = it1;
             cbProjectTempDefns.Items.Add(td.ToString);
             if (!htPrj.Contains(td.ToString))
             {

@@ -288,7 +288,6 @@ namespace MELNOVO.CDMS.Common
             string sqlString = "";
             string formatString = "[FullSearchText]:{0}:{1}";
             string projNoString = "";
-            int oldLen = sqlString.Length;
             try
             {
                 projNoString = this.findInProject != null ? this.findInProject.KeyWord : "";
