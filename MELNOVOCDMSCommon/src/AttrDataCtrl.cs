@@ -99,19 +99,18 @@ namespace MELNOVO.CDMS.Common
                         dtAttr.Enabled = false;
                     }
 
-                    string sVlaue = "";
+                    string sValue = "";
                     if (attrData.TempDefn.MultiValue)//多值
                     {
                         if (attrData.ToStringList != null && attrData.ToStringList.Count > 0)
                         {
                             foreach (string sTemp in attrData.ToStringList)
                             {
-                                string stringTemp = sTemp;
-                                if (string.IsNullOrEmpty(sVlaue)) sVlaue = stringTemp;
-                                else sVlaue = sVlaue + "," + stringTemp;
+                                if (string.IsNullOrEmpty(sValue)) sValue = sTemp;
+                                else sValue = sValue + "," + sTemp;
                             }
                         }
-                        txtAttr.Text = sVlaue;
+                        txtAttr.Text = sValue;
                         txtAttr.Visible = true;
                         if (attrData.TempDefn.Attr_type == enAttrType.UserOrGroup)//用户或者组不可编辑
                         {
@@ -125,15 +124,14 @@ namespace MELNOVO.CDMS.Common
                     }
                     else
                     {
-                        sVlaue = attrData.ToString;
+                        sValue = attrData.ToString;
                         if (attrData.ShowDataList != null && attrData.ShowDataList.Count > 0)//有可选项
                         {
                             foreach (string sTemp in attrData.ShowDataList)
                             {
-                                string stringTemp = sTemp;
-                                cmbAttr.Items.Add(stringTemp);
+                                cmbAttr.Items.Add(sTemp);
                             }
-                            cmbAttr.Text = sVlaue;
+                            cmbAttr.Text = sValue;
                             cmbAttr.Visible = true;
                         }
                         else 
@@ -141,26 +139,26 @@ namespace MELNOVO.CDMS.Common
                             switch (attrData.TempDefn.Data_Type)
                             {
                                 case enDateType.Double:
-                                    txtAttr.Text = sVlaue;
+                                    txtAttr.Text = sValue;
                                     if (attrData.TempDefn.Attr_type == enAttrType.UserOrGroup)//用户或者组不可编辑
                                         txtAttr.ReadOnly = true;
                                     txtAttr.Visible = true;
                                     break;
                                 case enDateType.Date:
                                     DateTime result;
-                                    dtAttr.Value = DateTime.TryParse(sVlaue, out result) ? result : DateTime.Now;
+                                    dtAttr.Value = DateTime.TryParse(sValue, out result) ? result : DateTime.Now;
                                     dtAttr.Visible = true;
                                     break;
                                 case enDateType.List:
-                                    txtAttr.Text = sVlaue;
+                                    txtAttr.Text = sValue;
                                     txtAttr.Visible = true;                           
                                      break;
                                 case enDateType.String:
-                                    txtAttr.Text = sVlaue;
+                                    txtAttr.Text = sValue;
                                     txtAttr.Visible = true;
                                     break;
                                 default://Memo
-                                    txtAttr.Text = sVlaue;
+                                    txtAttr.Text = sValue;
                                     txtAttr.Visible = true;
                                     break;
                             }
@@ -232,9 +230,8 @@ namespace MELNOVO.CDMS.Common
                                 {
                                     foreach (string sTemp in fms.SelStrings)
                                     {
-                                        string stringTemp = sTemp;
-                                        if (string.IsNullOrEmpty(sel)) sel = stringTemp;
-                                        else sel = sel + "," + stringTemp;
+                                        if (string.IsNullOrEmpty(sel)) sel = sTemp;
+                                        else sel = sel + "," + sTemp;
                                     }
                                 }
                                 if (txtAttr.Visible) txtAttr.Text = sel;
@@ -252,8 +249,7 @@ namespace MELNOVO.CDMS.Common
                             {
                                 foreach (User user in AttrData.group.UserList)
                                 {
-                                    User user1 = user;
-                                    list.Add(user1);
+                                    list.Add(user);
                                 }
                             }
                             fmSelUserOrGroup fms = new fmSelUserOrGroup(AttrData.dBSource, enCallerName.User, false, false, list);
@@ -285,8 +281,7 @@ namespace MELNOVO.CDMS.Common
                         {
                             foreach (User user in AttrData.group.UserList)
                             {
-                                User user1 = user;
-                                list.Add(user1);
+                                list.Add(user);
                             }
                         }
                         using (fmSelUserOrGroup fms = new fmSelUserOrGroup(AttrData.dBSource, enCallerName.User, false, false, list))
@@ -323,9 +318,8 @@ namespace MELNOVO.CDMS.Common
                                 {
                                     foreach (string sTemp in fms.SelStrings)
                                     {
-                                        string stringTemp = sTemp;
-                                        if (string.IsNullOrEmpty(sel)) sel = stringTemp;
-                                        else sel = sel + "," + stringTemp;
+                                        if (string.IsNullOrEmpty(sel)) sel = sTemp;
+                                        else sel = sel + "," + sTemp;
                                     }
                                 }
                                 if (txtAttr.Visible) txtAttr.Text = sel;
@@ -393,8 +387,7 @@ namespace MELNOVO.CDMS.Common
                 {
                     try
                     {
-                        DateTime temp = DateTime.Parse(value);
-                        dtAttr.Value = temp;
+                        dtAttr.Value = DateTime.Parse(value);
                     }
                     catch (Exception)
                     {
