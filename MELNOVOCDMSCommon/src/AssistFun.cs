@@ -50,8 +50,7 @@ namespace MELNOVO.CDMS.Common
                     {
                         using (Icon temp = Icon.FromHandle(intPtr))
                         {
-                            Icon icon = (Icon)temp.Clone();
-                            return icon;
+                            return (Icon)temp.Clone();
                         }
                     }
                     finally

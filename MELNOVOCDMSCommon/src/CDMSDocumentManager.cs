@@ -91,8 +91,8 @@ namespace MELNOVO.CDMS.Common
                     strDllPath += cdmsfile.DllPath;
                     if (!File.Exists(strDllPath) || string.IsNullOrEmpty(cdmsfile.ClassName))
                         return new CDMSDocument();
-                    Assembly myAssmebly = Assembly.LoadFile(strDllPath);
-                    object obj = myAssmebly.CreateInstance(cdmsfile.ClassName);
+                    Assembly assembly = Assembly.LoadFile(strDllPath);
+                    object obj = assembly.CreateInstance(cdmsfile.ClassName);
                     // Returns null, not the base editor, when the class is missing or does not
                     // derive from CDMSDocument.
                     return obj as CDMSDocument;

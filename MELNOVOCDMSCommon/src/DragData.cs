@@ -63,12 +63,12 @@ namespace MELNOVO.CDMS.Common
                                 String KeyWord = "";
                                 if (obj is Project)
                                 {
-                                    DBSourceGuid = ((Table)(obj as Project)).dBSource.DBSourceCode;
+                                    DBSourceGuid = (obj as Project).dBSource.DBSourceCode;
                                     KeyWord = (obj as Project).KeyWord;
                                 }
                                 else if (obj is Doc)
                                 {
-                                    DBSourceGuid = ((Table)(obj as Doc)).dBSource.DBSourceCode;
+                                    DBSourceGuid = (obj as Doc).dBSource.DBSourceCode;
                                     KeyWord = (obj as Doc).KeyWord;
                                 }
                                 if (String.IsNullOrEmpty(DBSourceGuid) || String.IsNullOrEmpty(KeyWord))
