@@ -47,15 +47,15 @@ namespace MELNOVO.CDMS.Common
                 Point pt3 = new Point(Location.X + Width / 2 + xHscroll, Location.Y + Height + yVscroll);
                 Point pt4 = new Point(Location.X + Width + xHscroll, Location.Y + Height / 2 + yVscroll);
 
-                // nRadio is half the hit box size. For a box at (100,50) sized 150x60 with no
+                // nRadius is half the hit box size. For a box at (100,50) sized 150x60 with no
                 // scroll, the bottom point is (175,110) and it matches pointers from (155,90) to
                 // (194,129).
-                int nRadio = 20;
-                Size VRegionSize = new Size(2 * nRadio, 2 * nRadio);
-                Rectangle region1 = new Rectangle(new Point(pt1.X - nRadio, pt1.Y - nRadio), VRegionSize);
-                Rectangle region2 = new Rectangle(new Point(pt2.X - nRadio, pt2.Y - nRadio), VRegionSize);
-                Rectangle region3 = new Rectangle(new Point(pt3.X - nRadio, pt3.Y - nRadio), VRegionSize);
-                Rectangle region4 = new Rectangle(new Point(pt4.X - nRadio, pt4.Y - nRadio), VRegionSize);
+                int nRadius = 20;
+                Size VRegionSize = new Size(2 * nRadius, 2 * nRadius);
+                Rectangle region1 = new Rectangle(new Point(pt1.X - nRadius, pt1.Y - nRadius), VRegionSize);
+                Rectangle region2 = new Rectangle(new Point(pt2.X - nRadius, pt2.Y - nRadius), VRegionSize);
+                Rectangle region3 = new Rectangle(new Point(pt3.X - nRadius, pt3.Y - nRadius), VRegionSize);
+                Rectangle region4 = new Rectangle(new Point(pt4.X - nRadius, pt4.Y - nRadius), VRegionSize);
 
                 // The order bottom, left, right, top decides the winner when boxes overlap, as
                 // they do on a small control.

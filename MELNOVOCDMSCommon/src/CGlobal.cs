@@ -29,12 +29,12 @@ namespace MELNOVO.CDMS.Common
             {
                 //构建TCP通讯通道
                 System.Runtime.Remoting.Channels.Tcp.TcpChannel tcpChannel = null;
-                System.Runtime.Remoting.Channels.BinaryServerFormatterSinkProvider s1 = new System.Runtime.Remoting.Channels.BinaryServerFormatterSinkProvider();
-                System.Runtime.Remoting.Channels.BinaryClientFormatterSinkProvider s2 = new System.Runtime.Remoting.Channels.BinaryClientFormatterSinkProvider();
-                s1.TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Low;
+                System.Runtime.Remoting.Channels.BinaryServerFormatterSinkProvider serverProvider = new System.Runtime.Remoting.Channels.BinaryServerFormatterSinkProvider();
+                System.Runtime.Remoting.Channels.BinaryClientFormatterSinkProvider clientProvider = new System.Runtime.Remoting.Channels.BinaryClientFormatterSinkProvider();
+                serverProvider.TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Low;
                 System.Collections.IDictionary dict = new System.Collections.Hashtable();
                 dict["port"] = 0;
-                tcpChannel = new System.Runtime.Remoting.Channels.Tcp.TcpChannel(dict, s2, s1);
+                tcpChannel = new System.Runtime.Remoting.Channels.Tcp.TcpChannel(dict, clientProvider, serverProvider);
                 //注册通道
                 System.Runtime.Remoting.Channels.ChannelServices.RegisterChannel(tcpChannel, false);
                 //initialize data
@@ -80,12 +80,12 @@ namespace MELNOVO.CDMS.Common
             {
                 //构建HTTP通讯通道
                 System.Runtime.Remoting.Channels.Http.HttpChannel httpChannel = null;
-                System.Runtime.Remoting.Channels.BinaryServerFormatterSinkProvider s1 = new System.Runtime.Remoting.Channels.BinaryServerFormatterSinkProvider();
-                System.Runtime.Remoting.Channels.BinaryClientFormatterSinkProvider s2 = new System.Runtime.Remoting.Channels.BinaryClientFormatterSinkProvider();
-                s1.TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Low;
+                System.Runtime.Remoting.Channels.BinaryServerFormatterSinkProvider serverProvider = new System.Runtime.Remoting.Channels.BinaryServerFormatterSinkProvider();
+                System.Runtime.Remoting.Channels.BinaryClientFormatterSinkProvider clientProvider = new System.Runtime.Remoting.Channels.BinaryClientFormatterSinkProvider();
+                serverProvider.TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Low;
                 System.Collections.IDictionary dict = new System.Collections.Hashtable();
                 dict["port"] = 0;
-                httpChannel = new System.Runtime.Remoting.Channels.Http.HttpChannel(dict, s2, s1);
+                httpChannel = new System.Runtime.Remoting.Channels.Http.HttpChannel(dict, clientProvider, serverProvider);
                 //注册通道
                 System.Runtime.Remoting.Channels.ChannelServices.RegisterChannel(httpChannel, false);
                 //initialize data

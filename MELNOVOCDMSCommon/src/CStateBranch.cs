@@ -239,11 +239,11 @@ namespace MELNOVO.CDMS.Common
                 while(true)
                 {
                     bool bRepeat = false;
-                    foreach (DefStateBranch back in defState.DefStateBranchList)
+                    foreach (DefStateBranch branch in defState.DefStateBranchList)
                     {
                         // The name check ignores case, and a null O_Code in the list throws, which
                         // makes this method return "".
-                        if(back.O_Code.ToUpper() == sCode.ToUpper())
+                        if(branch.O_Code.ToUpper() == sCode.ToUpper())
                         {
                             bRepeat = true;
                             break;
@@ -252,8 +252,7 @@ namespace MELNOVO.CDMS.Common
                     if (bRepeat) sCode = sDefCode + string.Format(" ({0})", i++);
                     else break;
                 }
-                sDefCode = sCode;
-                return sDefCode;
+                return sCode;
             }
             catch (Exception ec)
             {

@@ -31,10 +31,8 @@ namespace MELNOVO.CDMS.Common
                     if (defWorkFlowCtrl.cBranchList != null && defWorkFlowCtrl.cBranchList.Count > 0)
                     {
                         List<CStateBranch> branchList = new List<CStateBranch>();
-                        CStateBranch branch;
-                        foreach (CStateBranch branch1 in defWorkFlowCtrl.cBranchList)
+                        foreach (CStateBranch branch in defWorkFlowCtrl.cBranchList)
                         {
-                            branch = branch1;
                             if (branch.preCDefWfObject == this || branch.nextCDefWfObject == this)
                             {
                                 branchList.Add(branch);
@@ -42,9 +40,8 @@ namespace MELNOVO.CDMS.Common
                         }
                         if (branchList.Count > 0)
                         {
-                            foreach (CStateBranch entry in branchList)
+                            foreach (CStateBranch branch in branchList)
                             {
-                                branch = entry;
                                 branch.DeleteObject();
                             }
                         }
