@@ -51,9 +51,8 @@ namespace MELNOVO.CDMS.Common
                 
                 if (defWorkFlow.DefWorkStateList != null && defWorkFlow.DefWorkStateList.Count > 0)
                 {
-                    foreach (MELNOVO.CDMS.Server.DefWorkState defWorkState in defWorkFlow.DefWorkStateList)
+                    foreach (MELNOVO.CDMS.Server.DefWorkState curDefWorkState in defWorkFlow.DefWorkStateList)
                     {
-                        MELNOVO.CDMS.Server.DefWorkState curDefWorkState = defWorkState;
                         int nLeftShift = 0; int nTopShift = 0;
                         
 
@@ -125,9 +124,8 @@ namespace MELNOVO.CDMS.Common
                 // canvas but is not deleted from the definition.
                 if (defWorkFlow.DefWorkStateList != null && defWorkFlow.DefWorkStateList.Count > 0)
                 {
-                    foreach (MELNOVO.CDMS.Server.DefWorkState state in defWorkFlow.DefWorkStateList)
+                    foreach (MELNOVO.CDMS.Server.DefWorkState defWorkState in defWorkFlow.DefWorkStateList)
                     {
-                        MELNOVO.CDMS.Server.DefWorkState defWorkState = state;
                         if (defWorkState.DefStateBranchList != null && defWorkState.DefStateBranchList.Count > 0)
                         {
                             foreach (MELNOVO.CDMS.Server.DefStateBranch branch in defWorkState.DefStateBranchList)
@@ -660,8 +658,7 @@ namespace MELNOVO.CDMS.Common
                     else
                         break;
                 }
-                newStateValue = curStateCode;
-                return newStateValue;
+                return curStateCode;
             }
             catch (Exception ex)
             {

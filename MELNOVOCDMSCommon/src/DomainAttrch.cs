@@ -698,7 +698,6 @@ namespace MELNOVO.CDMS.Common
                 List<Group> newGroup = null; List<User> newUser = null;
                 DnsUser dUser = GetCurDnsUser();
                 string pw = cryptoStr.Encrypting("Administrator", "<ENCRYPTION_KEY>");
-                string s4 = pw;
                 AddDomainMembersToDBSource(null, "corp.example", "administrator", "<DOMAIN_ADMIN_PASSWORD>", out newUser, out newGroup);
             }
             catch (Exception e)
@@ -724,7 +723,7 @@ namespace MELNOVO.CDMS.Common
                 {
                     foreach (DirectoryEntry de in serverEntry.Children)
                     {
-                        if (de.SchemaClassName.ToLower() != "organizationalUnit".ToLower())
+                        if (de.SchemaClassName.ToLower() != DnsOrg.SchemaClassName.ToLower())
                         {
                             //下一个
                             continue;
@@ -792,13 +791,13 @@ namespace MELNOVO.CDMS.Common
         /// <returns></returns>
         public static bool GetDnsOrgMembers(DirectoryEntry orgEntry, DnsOrg dnsOrg, DirectoryEntry serverEntry)
         {
-            if (orgEntry == null || dnsOrg == null || orgEntry.SchemaClassName.ToLower() != "organizationalUnit".ToLower() || serverEntry == null)
+            if (orgEntry == null || dnsOrg == null || orgEntry.SchemaClassName.ToLower() != DnsOrg.SchemaClassName.ToLower() || serverEntry == null)
                 return false;
             try
             {
                 foreach (DirectoryEntry de in orgEntry.Children)
                 {
-                    if (de.SchemaClassName.ToLower() == "organizationalUnit".ToLower())
+                    if (de.SchemaClassName.ToLower() == DnsOrg.SchemaClassName.ToLower())
                     {
                         DnsOrg org = new DnsOrg();
                         org.Domain = serverEntry.Name.Remove(0, 3);

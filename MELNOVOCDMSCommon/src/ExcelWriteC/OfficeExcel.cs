@@ -25,12 +25,12 @@ namespace MELNOVO.CDMS.Common.ExcelWriteC
         private static Worksheets workSheets;
         private static Range range;
         /// <summary>
-        /// proj, p, TempDefnList and isRootProj must be set before the workbook closes. If p is
-        /// true, rows go to projects looked up through proj; if false, they go to documents of
-        /// proj.
+        /// proj, bProjectRows, TempDefnList and isRootProj must be set before the workbook closes.
+        /// If bProjectRows is true, rows go to projects looked up through proj; if false, they go
+        /// to documents of proj.
         /// </summary>
         public static MELNOVO.CDMS.Server.Project proj;
-        public static bool p = true;
+        public static bool bProjectRows = true;
         /// <summary>
         /// Indexed by sheet column minus 3, so column C is entry 0.
         /// </summary>
@@ -134,20 +134,20 @@ namespace MELNOVO.CDMS.Common.ExcelWriteC
                 TempDefn aT = TempDefnList[i];
                 if (aT.Data_Type == enDateType.Integer)
                 {
-                    double iii;
+                    double number;
                     try
                     {
-                        iii = Convert.ToDouble(value);
-                        temp = ((int)iii).ToString();
+                        number = Convert.ToDouble(value);
+                        temp = ((int)number).ToString();
                     }
                     catch { return false; }
                     return r_int.IsMatch(temp);
                 }
                 else if (aT.Data_Type == enDateType.Double)
                 {
-                    double iii;
-                    try { iii = Convert.ToDouble(value); } catch { return false; }
-                    temp = iii.ToString();
+                    double number;
+                    try { number = Convert.ToDouble(value); } catch { return false; }
+                    temp = number.ToString();
                     return r_float.IsMatch(temp);
                 }
 
@@ -175,7 +175,7 @@ namespace MELNOVO.CDMS.Common.ExcelWriteC
                 for (int ie = 1; ie < dt.Rows.Count; ie++)
                 {
                     DataRow dr = dt.Rows[ie];
-                    if (p)
+                    if (bProjectRows)
                     {
                         // Column 0 is the code, column 1 the description. Columns from 2 on are
                         // attributes found by column name, and names with no matching attribute
@@ -199,14 +199,14 @@ namespace MELNOVO.CDMS.Common.ExcelWriteC
                                     {
                                         try
                                         {
-                                            double iii = Convert.ToDouble(dr[dt.Columns[je]]);
+                                            double number = Convert.ToDouble(dr[dt.Columns[je]]);
                                             if (aAD.TempDefn.Data_Type == MELNOVO.CDMS.Server.enDateType.Integer)
                                             {
-                                                temp = ((int)iii).ToString();
+                                                temp = ((int)number).ToString();
                                             }
                                             else
                                             {
-                                                temp = iii.ToString();
+                                                temp = number.ToString();
                                             }
                                         }
                                         catch
@@ -252,14 +252,14 @@ namespace MELNOVO.CDMS.Common.ExcelWriteC
                                         {
                                             try
                                             {
-                                                double iii = Convert.ToDouble(dr[dt.Columns[je]]);
+                                                double number = Convert.ToDouble(dr[dt.Columns[je]]);
                                                 if (aAD.TempDefn.Data_Type == MELNOVO.CDMS.Server.enDateType.Integer)
                                                 {
-                                                    temp = ((int)iii).ToString();
+                                                    temp = ((int)number).ToString();
                                                 }
                                                 else
                                                 {
-                                                    temp = iii.ToString();
+                                                    temp = number.ToString();
                                                 }
                                             }
                                             catch
