@@ -262,8 +262,8 @@ namespace MELNOVO.CDMS.Common
         /// </summary>
         public void RefreshSQL()
         {
-            string m_strWhere = m_wheresentence.MakeWhereSQL();
-            string sql = "delete from " + cmbTable.Text.Trim() + " " + m_strWhere;
+            string strWhere = m_wheresentence.MakeWhereSQL();
+            string sql = "delete from " + cmbTable.Text.Trim() + " " + strWhere;
             txtPreview.Text = sql;
         }
 
@@ -390,20 +390,20 @@ namespace MELNOVO.CDMS.Common
                 if (i >= cmbADODS.Items.Count)
                     cmbADODS.Text = adocode;
                 //选择table
-                string type = sqlparse.TableName;
+                string tableName = sqlparse.TableName;
                 int j = 0;
                 // The loop stops at the first match, so j equals the item count afterwards only
                 // when no item matched; the table text is then set to the parsed name.
                 for (; j < cmbTable.Items.Count; j++)
                 {
-                    if ((cmbTable.Items[j] as string).ToLower().Trim() == type.ToLower().Trim())
+                    if ((cmbTable.Items[j] as string).ToLower().Trim() == tableName.ToLower().Trim())
                     {
                         cmbTable.SelectedIndex = j;
                         break;
                     }
                 }
                 if (j >= cmbTable.Items.Count)
-                    cmbTable.Text = type;
+                    cmbTable.Text = tableName;
                 m_wheresentence.SetDataGridView(sqlparse);
                 // The preview keeps the statement from the first occurrence of the parsed SQL type
                 // onward, ignoring case, so any text before it is dropped.

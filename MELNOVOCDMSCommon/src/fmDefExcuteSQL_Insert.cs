@@ -581,9 +581,6 @@ namespace MELNOVO.CDMS.Common
                 else return selStrings;
             }
         }
-        /// <summary>
-        /// Unlike the other branches, the selected list here is not checked for duplicates.
-        /// </summary>
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
@@ -598,9 +595,8 @@ namespace MELNOVO.CDMS.Common
             {
                 if (allStringList != null && allStringList.Count > 0)
                 {
-                    foreach (string singStr in allStringList)
+                    foreach (string str in allStringList)
                     {
-                        string str = singStr;
                         // Items already in the selected list are left out of the available list,
                         // so one text appears on one side only. The check uses the trimmed text
                         // against the selected entries as given.
@@ -613,9 +609,9 @@ namespace MELNOVO.CDMS.Common
 
                 if (selStringList != null && selStringList.Count > 0)
                 {
-                    foreach (string singStr in selStringList)
+                    // Unlike the other branches, the selected list here is not checked for duplicates.
+                    foreach (string str in selStringList)
                     {
-                        string str = singStr;
                         ListViewItem item = new ListViewItem(str.Trim());
                         this.lvSelStrings.Items.Add(item);
                     }
