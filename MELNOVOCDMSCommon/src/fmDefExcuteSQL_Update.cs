@@ -108,9 +108,9 @@ namespace MELNOVO.CDMS.Common
         {
             string FinalSQL;            //最终生成的SQL语句
             string tempSet = m_setsentence.MakeSetSQL();
-            string temp = m_wheresentence.MakeWhereSQL();
+            string tempWhere = m_wheresentence.MakeWhereSQL();
             FinalSQL = "update " + cmbTable.Text.Trim();
-            FinalSQL += " " + tempSet + " " + temp;
+            FinalSQL += " " + tempSet + " " + tempWhere;
             txtPreview.Text = FinalSQL;
         }
 

@@ -213,14 +213,13 @@ namespace MELNOVO.CDMS.Common
         private DBSource GetDBSource(string serverNameOrIP, string dbName)
         {
             DBSource source = null;
-            foreach (DBSource sce in m_DBSourceList)
+            foreach (DBSource dbs in m_DBSourceList)
             {
-                DBSource tem = sce;
-                if ((tem.DBAppServerName == serverNameOrIP
-                    || tem.DBAppServerIP == serverNameOrIP)
-                    && tem.DBName == dbName)
+                if ((dbs.DBAppServerName == serverNameOrIP
+                    || dbs.DBAppServerIP == serverNameOrIP)
+                    && dbs.DBName == dbName)
                 {
-                    source = tem;
+                    source = dbs;
                     break;
                 }
             }
@@ -249,9 +248,8 @@ namespace MELNOVO.CDMS.Common
 
                 foreach (var vSource in m_DBManager.DBSourceList)
                 {
-                    DBSource temSource = vSource;
-                    if (temSource.DBName == dbName)
-                        source = temSource;
+                    if (vSource.DBName == dbName)
+                        source = vSource;
                 }
             }
             return source;
