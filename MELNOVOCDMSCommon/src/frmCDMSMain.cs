@@ -20,7 +20,6 @@ namespace MELNOVO.CDMS.Common
             this.ImagePaddingHorizontal = 8;
             this.ImagePosition = DevComponents.DotNetBar.eImagePosition.Top;
             this.Tooltip = this.Text;
-            this.Tooltip = this.Text;
             this.Click += new EventHandler(delegate(object sender, EventArgs e)
             {
                 // The button must sit directly in a SideBarPanelItem whose sub-items are all

@@ -98,24 +98,24 @@ namespace MELNOVO.CDMS.Common.ClientModule.ClientWorkFlow
                 // Parent path of the file: "A__B__T" becomes "A__B". Without "__" it is the whole
                 // string, and since no node has that text yet, the file goes to the top level.
                 string newFilePath = filePath.Substring(0, filePath.LastIndexOf("__") > 0 ? filePath.LastIndexOf("__") : filePath.Length);
-                string[] m_FiLevel = null;
+                string[] pathLevels = null;
                 string str = "__";
                 string[] strArray = new string[] { str };
                 // RemoveEmptyEntries makes "A____T" behave like "A__T", while newFilePath keeps
                 // the doubled separator.
-                m_FiLevel = filePath.Split(strArray, StringSplitOptions.RemoveEmptyEntries);
-                if (m_FiLevel != null && m_FiLevel.Length > 0)
+                pathLevels = filePath.Split(strArray, StringSplitOptions.RemoveEmptyEntries);
+                if (pathLevels != null && pathLevels.Length > 0)
                 {
                     int i = 0;
-                    while (i < m_FiLevel.Length - 1)
+                    while (i < pathLevels.Length - 1)
                     {
-                        string dirName = m_FiLevel[i];
+                        string dirName = pathLevels[i];
 
                         string tempParentPath = "";
                         // Rebuilds the ancestor path with a leading "__", e.g. "__A" for i = 1;
                         // GetNodeByPath drops the empty first segment.
                         for (int x = 0; x < i; x++)
-                            tempParentPath += "__" + m_FiLevel[x];
+                            tempParentPath += "__" + pathLevels[x];
                         if (null != GetNodeByPath(tempParentPath + "__" + dirName, tvdefWorkFlowList))
                         {
                             i++;
@@ -137,7 +137,7 @@ namespace MELNOVO.CDMS.Common.ClientModule.ClientWorkFlow
                         i++;
                     }
                     TreeNode tempNode = GetNodeByPath(newFilePath, tvdefWorkFlowList);
-                    string fileName = m_FiLevel[m_FiLevel.Length - 1];
+                    string fileName = pathLevels[pathLevels.Length - 1];
                     TreeNode child1 = new TreeNode();
                     child1.Text = fileName;
                     child1.ImageIndex = iFileImageIndex;
@@ -169,27 +169,27 @@ namespace MELNOVO.CDMS.Common.ClientModule.ClientWorkFlow
             TreeNode node = null;
             try
             {
-                string[] m_path = null;
+                string[] pathLevels = null;
                 if (path.Contains("__"))
                 {
                     string del = "__";
                     string[] str = new string[] { del };
 
-                    m_path = path.Split(str, StringSplitOptions.RemoveEmptyEntries);
+                    pathLevels = path.Split(str, StringSplitOptions.RemoveEmptyEntries);
                 }
                 else
                 {
                     List<string> pStrList = new List<string>() { path };
-                    m_path = pStrList.ToArray();
+                    pathLevels = pStrList.ToArray();
                 }
 
-                if (m_path == null || m_path.Length <= 0)
+                if (pathLevels == null || pathLevels.Length <= 0)
                     return null;
 
                 int i = 0;
                 foreach (TreeNode item in treeView.Nodes)
                 {
-                    if (item.Text == m_path[i].ToString())
+                    if (item.Text == pathLevels[i])
                     {
                         node = item;
                         i++;
@@ -197,9 +197,9 @@ namespace MELNOVO.CDMS.Common.ClientModule.ClientWorkFlow
                     }
                 }
 
-                if (i < m_path.Length)
+                if (i < pathLevels.Length)
                 {
-                    node = GetSubNode(node, m_path, i);
+                    node = GetSubNode(node, pathLevels, i);
                 }
             }
             catch (System.Exception ex)
@@ -223,7 +223,7 @@ namespace MELNOVO.CDMS.Common.ClientModule.ClientWorkFlow
 
                 foreach (TreeNode item in node.Nodes)
                 {
-                    if (item.Text == pathLevel[i].ToString())
+                    if (item.Text == pathLevel[i])
                     {
                         sNode = item;
                         i++;
@@ -258,9 +258,7 @@ namespace MELNOVO.CDMS.Common.ClientModule.ClientWorkFlow
                     if (dicDefWF.ContainsKey(curSel.Tag as string) && null != dicDefWF[curSel.Tag as string])
                     {
                         DefWorkFlow curWF = dicDefWF[curSel.Tag as string];
-                        string curWFDesc1 = "";
-                        
-                        curWFDesc1 = curWF.ToString;
+                        string curWFDesc1 = curWF.ToString;
 
                         // The prompt is skipped when only one top-level node exists, so the
                         // auto-start from SetFormData confirms silently.
@@ -310,9 +308,7 @@ namespace MELNOVO.CDMS.Common.ClientModule.ClientWorkFlow
                     if (hit.Node.Tag != null && hit.Node.Tag as string != "" && dicDefWF.ContainsKey(hit.Node.Tag as string) && null != dicDefWF[hit.Node.Tag as string])
                     {
                         DefWorkFlow curWF = dicDefWF[hit.Node.Tag as string];
-                        string curWFDesc1 = "";
-                        curWFDesc1 = curWF.ToString;
-                        if (MessageBox.Show("是否启动流程 : " + curWFDesc1 + "?", "提示", MessageBoxButtons.OKCancel) != DialogResult.OK)
+                        if (MessageBox.Show("是否启动流程 : " + curWF.ToString + "?", "提示", MessageBoxButtons.OKCancel) != DialogResult.OK)
                             return;
                         selDefWorkFlow = dicDefWF[hit.Node.Tag as string];
                         this.DialogResult = DialogResult.OK;
