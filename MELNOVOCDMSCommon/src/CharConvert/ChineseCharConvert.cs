@@ -105,7 +105,7 @@ namespace MELNOVO.CDMS.Common.CharConvert
         }
 
         
-        public static bool IsHomophoneChar(char ch1, char ch2)
+        public static bool IsHomePhoneChar(char ch1, char ch2)
         {
             // Equal characters count as homophones even when they are not Chinese.
             if (ch1 == ch2)

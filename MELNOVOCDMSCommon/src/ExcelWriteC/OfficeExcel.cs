@@ -25,12 +25,12 @@ namespace MELNOVO.CDMS.Common.ExcelWriteC
         private static Worksheets workSheets;
         private static Range range;
         /// <summary>
-        /// proj, bProjectRows, TempDefnList and isRootProj must be set before the workbook closes.
-        /// If bProjectRows is true, rows go to projects looked up through proj; if false, they go
-        /// to documents of proj.
+        /// proj, p, TempDefnList and isRootProj must be set before the workbook closes. If p is
+        /// true, rows go to projects looked up through proj; if false, they go to documents of
+        /// proj.
         /// </summary>
         public static MELNOVO.CDMS.Server.Project proj;
-        public static bool bProjectRows = true;
+        public static bool p = true;
         /// <summary>
         /// Indexed by sheet column minus 3, so column C is entry 0.
         /// </summary>
@@ -175,7 +175,7 @@ namespace MELNOVO.CDMS.Common.ExcelWriteC
                 for (int ie = 1; ie < dt.Rows.Count; ie++)
                 {
                     DataRow dr = dt.Rows[ie];
-                    if (bProjectRows)
+                    if (p)
                     {
                         // Column 0 is the code, column 1 the description. Columns from 2 on are
                         // attributes found by column name, and names with no matching attribute
