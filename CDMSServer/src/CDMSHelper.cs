@@ -33,7 +33,7 @@ namespace MELNOVO.CDMS.Server
         /// </summary>
         public const int cnAttrDataMaxNumber = 100;
         /// <summary>
-        /// A positive value forces the next document number once (Project.3.cs resets it to 0).
+        /// A positive value forces the next document number once (Project.GetProjectDocNumber resets it to 0).
         /// </summary>
         public static int SetDocNumber;
         /// <summary>
