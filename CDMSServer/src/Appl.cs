@@ -72,8 +72,8 @@ namespace MELNOVO.CDMS.Server
             if (info == null)
                 throw new System.ArgumentNullException("info");
             O_applno = CDMS.InfoGetInt(info, "O_applno");
-            O_applname = (string)info.GetString("O_applname");
-            O_ext = (string)info.GetString("O_ext");
+            O_applname = info.GetString("O_applname");
+            O_ext = info.GetString("O_ext");
         }
         #endregion
 

@@ -190,7 +190,7 @@ namespace MELNOVO.CDMS.Server
 				{
                     // The incoming User is exchanged for the data source's own object before
                     // SaveObjectField and the change events run.
-                    if(!(this.dBSource == null)) value = (User)this.dBSource.TranObjectToThisDBSource((object)value);
+                    if(!(this.dBSource == null)) value = (User)this.dBSource.TranObjectToThisDBSource(value);
                     if (this.dBSource != null) this.dBSource.SaveObjectField(value, "O_userno", this, "O_userno");
                     this.SendPropertyChanging();
 					if ((previousValue != null))

@@ -466,7 +466,7 @@ namespace MELNOVO.CDMS.Server
                     {
                         return false;
                     }
-                    string _updatesql = cdmsobject.dBSource.ExcuteDefnExpression((Project)null, (Doc)null, (WorkFlow)null, cdmsobject, this.O_UpDateSQL, (System.Collections.Hashtable)null)[0];
+                    string _updatesql = cdmsobject.dBSource.ExcuteDefnExpression(null, null, null, cdmsobject, this.O_UpDateSQL, null)[0];
                     if (_updatesql != null && _updatesql.Length > 2)
                     {
                         //执行sql

@@ -1003,7 +1003,7 @@ namespace MELNOVO.CDMS.Server
         /// </summary>
         public Project CreateLogicProject(Project project)
         {
-            return (this.CreateLogicProject(project, (List<Doc>)null, (List<User>)null));
+            return (this.CreateLogicProject(project, null, null));
         }
 
         /// <summary>
@@ -1011,7 +1011,7 @@ namespace MELNOVO.CDMS.Server
         /// </summary>
         public Project CreateLogicProject(Doc doc)
         {
-            return (this.CreateLogicProject(doc.Project, new List<Doc> { doc }, (List<User>)null));
+            return (this.CreateLogicProject(doc.Project, new List<Doc> { doc }, null));
         }
 
         /// <summary>
@@ -1020,7 +1020,7 @@ namespace MELNOVO.CDMS.Server
         /// </summary>
         public Project CreateLogicProject(List<Doc> docList)
         {
-            return (this.CreateLogicProject(docList[0].Project, docList, (List<User>)null));
+            return (this.CreateLogicProject(docList[0].Project, docList, null));
         }
 
         /// <summary>
@@ -1028,7 +1028,7 @@ namespace MELNOVO.CDMS.Server
         /// </summary>
         public Project CreateLogicProject(Project project, List<User> userList)
         {
-            return (this.CreateLogicProject(project, (List<Doc>)null, userList));
+            return (this.CreateLogicProject(project, null, userList));
         }
 
         /// <summary>
