@@ -150,11 +150,11 @@ namespace MELNOVO.CDMS.Server
         //用于属性改动提示事件声明        
         private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(string.Empty);
         //定义属性改动事件
-        private System.ComponentModel.PropertyChangingEventHandler md;
+        private System.ComponentModel.PropertyChangingEventHandler propertyChangingHandler;
         //属性改动事件注册
-        public event System.ComponentModel.PropertyChangingEventHandler PropertyChanging { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]add { this.md = ((System.ComponentModel.PropertyChangingEventHandler)(global::System.Delegate.Combine(this.md, value))); }[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]remove { this.md = ((System.ComponentModel.PropertyChangingEventHandler)(global::System.Delegate.Remove(this.md, value))); } }
+        public event System.ComponentModel.PropertyChangingEventHandler PropertyChanging { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]add { this.propertyChangingHandler = ((System.ComponentModel.PropertyChangingEventHandler)(global::System.Delegate.Combine(this.propertyChangingHandler, value))); }[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]remove { this.propertyChangingHandler = ((System.ComponentModel.PropertyChangingEventHandler)(global::System.Delegate.Remove(this.propertyChangingHandler, value))); } }
         //定义属性变动事件 
-        private PropertyChangedEventHandler me;
+        private PropertyChangedEventHandler propertyChangedHandler;
         /// <summary>
         /// 记录表数据属性变动
         /// </summary>
@@ -162,9 +162,9 @@ namespace MELNOVO.CDMS.Server
         {
             // Synchronized accessors make adding and removing handlers atomic for each instance.
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { this.me = (PropertyChangedEventHandler)Delegate.Combine(this.me, value); }
+            add { this.propertyChangedHandler = (PropertyChangedEventHandler)Delegate.Combine(this.propertyChangedHandler, value); }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { this.me = (PropertyChangedEventHandler)Delegate.Remove(this.me, value); }
+            remove { this.propertyChangedHandler = (PropertyChangedEventHandler)Delegate.Remove(this.propertyChangedHandler, value); }
         }
 
         //属性发生改变提示处理 
@@ -172,17 +172,17 @@ namespace MELNOVO.CDMS.Server
         {
             // Sends an empty property name, so handlers learn only that some property is about to
             // change.
-            if ((this.md != null))
+            if ((this.propertyChangingHandler != null))
             {
-                this.md(this, emptyChangingEventArgs);
+                this.propertyChangingHandler(this, emptyChangingEventArgs);
             }
         }
         //属性发生变化事件提示处理
         protected virtual void SendPropertyChanged(String propertyName)
         {
-            if ((this.me != null))
+            if ((this.propertyChangedHandler != null))
             {
-                this.me(this, new PropertyChangedEventArgs(propertyName));
+                this.propertyChangedHandler(this, new PropertyChangedEventArgs(propertyName));
             }
             // Set even when there are no subscribers. Setters call this only after their
             // inequality test passes, so re-assigning an equal value leaves the flag alone.

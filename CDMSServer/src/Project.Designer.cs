@@ -19,8 +19,8 @@ namespace MELNOVO.CDMS.Server
     public partial class Project
     {
         private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(string.Empty);
-        private PropertyChangingEventHandler kl;
-        private PropertyChangedEventHandler km;
+        private PropertyChangingEventHandler propertyChangingHandler;
+        private PropertyChangedEventHandler propertyChangedHandler;
 
         private int _O_projectno;
         private string _O_projectname;

@@ -238,12 +238,12 @@ namespace MELNOVO.CDMS.Server
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				this.kl = (PropertyChangingEventHandler)Delegate.Combine(this.kl, value);
+				this.propertyChangingHandler = (PropertyChangingEventHandler)Delegate.Combine(this.propertyChangingHandler, value);
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				this.kl = (PropertyChangingEventHandler)Delegate.Remove(this.kl, value);
+				this.propertyChangingHandler = (PropertyChangingEventHandler)Delegate.Remove(this.propertyChangingHandler, value);
 			}
 		}
 
@@ -252,12 +252,12 @@ namespace MELNOVO.CDMS.Server
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				this.km = (PropertyChangedEventHandler)Delegate.Combine(this.km, value);
+				this.propertyChangedHandler = (PropertyChangedEventHandler)Delegate.Combine(this.propertyChangedHandler, value);
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				this.km = (PropertyChangedEventHandler)Delegate.Remove(this.km, value);
+				this.propertyChangedHandler = (PropertyChangedEventHandler)Delegate.Remove(this.propertyChangedHandler, value);
 			}
 		}
 
@@ -267,9 +267,9 @@ namespace MELNOVO.CDMS.Server
 		/// </summary>
 		protected virtual void SendPropertyChanging()
 		{
-			if (this.kl != null)
+			if (this.propertyChangingHandler != null)
 			{
-				this.kl(this, emptyChangingEventArgs);
+				this.propertyChangingHandler(this, emptyChangingEventArgs);
 			}
 		}
 
@@ -279,9 +279,9 @@ namespace MELNOVO.CDMS.Server
 		/// </summary>
 		protected virtual void SendPropertyChanged(string propertyName)
 		{
-			if (this.km != null)
+			if (this.propertyChangedHandler != null)
 			{
-				this.km(this, new PropertyChangedEventArgs(propertyName));
+				this.propertyChangedHandler(this, new PropertyChangedEventArgs(propertyName));
 			}
 			StatusModify = true;
 		}
