@@ -364,7 +364,7 @@ namespace MELNOVO.CDMS.Server
                         mOpenApplicationList = new List<Applaction>(from a in dBSource.DContext.Applaction
                                                                     where (a.O_userno == dBSource.LoginUser.O_userno || a.O_userno == 0)
                                                                 && a.O_applno == O_applno
-                                                                && a.O_actiontype == 1
+                                                                && a.O_actiontype == (int)enAppActiveType.Open
                                                                     select a);
                         foreach (Applaction ap in mOpenApplicationList)
                         {
@@ -403,7 +403,7 @@ namespace MELNOVO.CDMS.Server
                         mViewApplicationList = new List<Applaction>(from a in dBSource.DContext.Applaction
                                                                     where (a.O_userno == dBSource.LoginUser.O_userno || a.O_userno == 0)
                                                                 && a.O_applno == O_applno
-                                                                && a.O_actiontype == 2
+                                                                && a.O_actiontype == (int)enAppActiveType.View
                                                                     select a);
                         foreach (Applaction ap in mViewApplicationList)
                         {
@@ -440,7 +440,7 @@ namespace MELNOVO.CDMS.Server
                         mRedLineApplicationList = new List<Applaction>(from a in dBSource.DContext.Applaction
                                                                        where (a.O_userno == dBSource.LoginUser.O_userno || a.O_userno == 0)
                                                                    && a.O_applno == O_applno
-                                                                   && a.O_actiontype == 3
+                                                                   && a.O_actiontype == (int)enAppActiveType.RedLine
                                                                        select a);
                         foreach (Applaction ap in mRedLineApplicationList)
                         {
