@@ -937,7 +937,7 @@ namespace MELNOVO.CDMS.Server
                     // Builds a LIKE pattern with one [0-9] class per digit. For the example this
                     // gives ABC-[0-9][0-9][0-9][0-9]-X.
                     // Single quotes are doubled before it goes into the SQL.
-                    string hexNum = preCode.Substring(0, numIndex) + regex + (preCode.Length > (numIndex + 7) ? preCode.Substring(numIndex + 7) : "");
+                    string likePattern = preCode.Substring(0, numIndex) + regex + (preCode.Length > (numIndex + 7) ? preCode.Substring(numIndex + 7) : "");
 
 
 
@@ -945,12 +945,12 @@ namespace MELNOVO.CDMS.Server
                     if (IsDoc == true)
                     {
                         MaxCode = dBSource.ExcuteDefnExpression("select max(o_itemname) from CDMS_Doc where O_dmsstatus <> 10"
-                            + " and  o_itemname like '" + hexNum.Replace("'", "''") + "' and o_shortDocID is null", null);
+                            + " and  o_itemname like '" + likePattern.Replace("'", "''") + "' and o_shortDocID is null", null);
                     }
                     else
                     {
                         MaxCode = dBSource.ExcuteDefnExpression("select max(o_projectname) from CDMS_project where O_type <> 12"
-                            + " and o_projectname like '" + hexNum.Replace("'", "''") + "' and o_shortno is null", null);
+                            + " and o_projectname like '" + likePattern.Replace("'", "''") + "' and o_shortno is null", null);
                     }
 
                     // The highest name's digits are read at numIndex. A match on "ABC-0012-X"
