@@ -1627,22 +1627,22 @@ namespace MELNOVO.CDMS.Server
                                     dlla.Add(DLLPATH);
                                     foreach (var dllAssembl in dlla)
                                     {
-                                        string xx = dllAssembl;
-                                        if (xx.IndexOf(':') <= 0)
+                                        string dllFile = dllAssembl;
+                                        if (dllFile.IndexOf(':') <= 0)
                                         {
-                                            xx = Application.StartupPath + xx;
+                                            dllFile = Application.StartupPath + dllFile;
                                         }
-                                        if (!File.Exists(xx))
-                                        {
-                                            continue;
-                                        }
-
-                                        if (!xx.ToLower().EndsWith(".dll"))
+                                        if (!File.Exists(dllFile))
                                         {
                                             continue;
                                         }
 
-                                        Assembly ab = Assembly.LoadFile(xx);
+                                        if (!dllFile.ToLower().EndsWith(".dll"))
+                                        {
+                                            continue;
+                                        }
+
+                                        Assembly ab = Assembly.LoadFile(dllFile);
                                         if (ab == null)
                                         {
                                             continue;

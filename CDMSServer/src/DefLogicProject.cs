@@ -804,21 +804,21 @@ namespace MELNOVO.CDMS.Server
                                             // and recorded: '@' gives 2, '*' gives 1, '!' gives 3
                                             // and no marker gives 0. Example: "*Inbox" creates
                                             // folder Inbox with O_iuser1 set to 1.
-                                            int cs = 0;
+                                            int marker = 0;
                                             if (code.StartsWith("@"))
                                             {
                                                 code = code.Substring(1);
-                                                cs = 2;
+                                                marker = 2;
                                             }
                                             else if (code.StartsWith("*"))
                                             {
                                                 code = code.Substring(1);
-                                                cs = 1;
+                                                marker = 1;
                                             }
                                             else if (code.StartsWith("!"))
                                             {
                                                 code = code.Substring(1);
-                                                cs = 3;
+                                                marker = 3;
                                             }
                                             if (this.DescList.Count() > i)
                                             {
@@ -840,7 +840,7 @@ namespace MELNOVO.CDMS.Server
                                             // Each level is created for the user, and its marker
                                             // value is saved at once through Modify.
                                             newProject = newProject.NewProject(code, desc, user);
-                                            newProject.O_iuser1 = cs;
+                                            newProject.O_iuser1 = marker;
                                             newProject.Modify();
 
 
