@@ -665,34 +665,34 @@ namespace MELNOVO.CDMS.Server
                 }
             }
 
-            int num = 0;
+            int chunkNo = 0;
             Attach attC = null;
             // Splits the text into 2000-character chunks, one attachment row each. A
             // 4500-character text gives chunks of 2000, 2000 and 500, numbered 1, 2 and 3. An
             // empty text makes no rows and returns null.
             while (context.Length > 0)
             {
-                String ct = "";
+                String chunk = "";
                 if (context.Length > 2000)
                 {
-                    ct = context.Substring(0, 2000);
+                    chunk = context.Substring(0, 2000);
                     context = context.Substring(2000);
                 }
                 else
                 {
-                    ct = context;
+                    chunk = context;
                     context = "";
                 }
-                num++;
+                chunkNo++;
                 // With inote1 at 0, the chunk number is stored as inote1, which SearchSQL later
                 // sorts by; a nonzero inote1 is stored unchanged on every chunk.
                 if (inote1 == 0)
                 {
-                    attC = dBSource.NewAttach(O_projectno, 0, atype, ct, note, inote, num);
+                    attC = dBSource.NewAttach(O_projectno, 0, atype, chunk, note, inote, chunkNo);
                 }
                 else
                 {
-                    attC = dBSource.NewAttach(O_projectno, 0, atype, ct, note, inote, inote1);
+                    attC = dBSource.NewAttach(O_projectno, 0, atype, chunk, note, inote, inote1);
                 }
                 if (attC != null)
                 {     
