@@ -637,8 +637,7 @@ namespace MELNOVO.CDMS.Server
                 MemoryStream MemoryStreamRequest = new MemoryStream(ImageBufferBytes);
                 // Bytes that do not form a readable image make Image.FromStream throw
                 // ArgumentException, which passes out through the ICON getter.
-                Image r = Image.FromStream(MemoryStreamRequest);
-                return r;
+                return Image.FromStream(MemoryStreamRequest);
             }
             return null;
         }

@@ -329,8 +329,7 @@ namespace MELNOVO.CDMS.Server
             {
                 if (ModifyDataBase)
                 {
-                    ADOCon adocon = this._O_ADOConNo.HasValue ? dBSource.GetADOConByID(this._O_ADOConNo.Value) : null;
-                    this.ADOCon = adocon;
+                    this.ADOCon = this._O_ADOConNo.HasValue ? dBSource.GetADOConByID(this._O_ADOConNo.Value) : null;
                     dBSource.DataBaseSubmit(System.Data.Linq.RefreshMode.KeepChanges);
                     dBSource.NewAudit(enActionType.DefExcuteSQLModify, dBSource.LoginUser.O_userno);
                     StatusModifyToDB = true;

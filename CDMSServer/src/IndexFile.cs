@@ -200,8 +200,7 @@ namespace MELNOVO.CDMS.Server
                 try
                 {
                     //试了好多方法,才发现需要加入该句;
-                    bool indexExists = global::Lucene.Net.Index.DirectoryReader.IndexExists(tmpdir);
-                    if (indexExists)
+                    if (global::Lucene.Net.Index.DirectoryReader.IndexExists(tmpdir))
                     {
                         if (global::Lucene.Net.Index.IndexWriter.IsLocked(tmpdir))
                         {

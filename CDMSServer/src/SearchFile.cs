@@ -109,8 +109,7 @@ namespace MELNOVO.CDMS.Server
                         {
                             // Each word is parsed on its own and every clause is MUST, so "pump
                             // valve" matches only documents containing both words.
-                            Query tmpquery = qp.Parse(iWord);
-                            (query as BooleanQuery).Add(tmpquery, Lucene.Net.Search.Occur.MUST);
+                            (query as BooleanQuery).Add(qp.Parse(iWord), Lucene.Net.Search.Occur.MUST);
                         }
                     }
                 }
