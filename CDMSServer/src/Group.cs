@@ -888,7 +888,7 @@ namespace MELNOVO.CDMS.Server
             // Outer lock for the whole delete; the inner WaitOne below takes the same mutex on the
             // same thread, so it nests without blocking and is released by its own finally.
             dBSource.muxConsole.WaitOne();
-            Boolean Refre = false;
+            Boolean deleteQueued = false;
             try
             {
                 // A description containing the marker text tested here is logged as an error entry
@@ -920,7 +920,7 @@ namespace MELNOVO.CDMS.Server
                 }
                 // From here the group is pending deletion in the context, so the catch block can
                 // put it back with InsertOnSubmit if the submit or a later step fails.
-                Refre = true;
+                deleteQueued = true;
                 dBSource.DataBaseSubmit();
                 // Template link and attribute values are removed only after the group row is
                 // submitted; the audit text carries the group's code and description as ToString
@@ -939,9 +939,9 @@ namespace MELNOVO.CDMS.Server
             //捕获删除数据库失败异常
             catch (Exception ex)
             {
-                // Refre becomes true only once the deletions were queued, so the undo runs only
+                // deleteQueued becomes true only once the deletions were queued, so the undo runs only
                 // when there is a queued delete, not yet submitted, to reverse.
-                if (Refre && dBSource.DContext.GetChangeSet().Deletes.Contains(this))
+                if (deleteQueued && dBSource.DContext.GetChangeSet().Deletes.Contains(this))
                 {
                     dBSource.DContext.Group.InsertOnSubmit(this);
                 }
