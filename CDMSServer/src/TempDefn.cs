@@ -1612,10 +1612,10 @@ namespace MELNOVO.CDMS.Server
                 // AttrTempDefnList and ChildTempDefnList can hold the lists or the template of
                 // another template found by code (the ###, @@# and @## prefixes).
                 List<TempDefn> storedList = dBSource.DContext.TempDefn.Where(td => this.DefnID > 0 && td.DefnID > 0 && td.ParentDefnID == this.DefnID && td.KeyWord != null).ToList();
-                foreach (TempDefn TDAT in storedList.Where(t => t.HLevel >= 100))
+                foreach (TempDefn attrDefn in storedList.Where(t => t.HLevel >= 100))
                 {
-                    TDAT.dBSource = dBSource;
-                    TDAT.Delete();
+                    attrDefn.dBSource = dBSource;
+                    attrDefn.Delete();
                 }
 
                 foreach (var td in storedList.Where(t => t.HLevel < 100))
@@ -2220,14 +2220,14 @@ namespace MELNOVO.CDMS.Server
                 // list without running the query.
                 if (this.mDefLogicProjectList == null)
                 {
-                    int tempBr = 0;
+                    int depth = 0;
                     TempDefn parentTempDefn = this;
 
                     while (parentTempDefn.ParentTempDefn != null)
                     {
                         parentTempDefn = parentTempDefn.ParentTempDefn;
-                        tempBr += 1;
-                        if (tempBr > 100)
+                        depth += 1;
+                        if (depth > 100)
                         {
                             this.mDefLogicProjectList = new List<DefLogicProject>();
                             return this.mDefLogicProjectList;
@@ -2341,14 +2341,14 @@ namespace MELNOVO.CDMS.Server
                 // re-parenting later does not change it.
                 if (this.mProjectTempdefn == null)
                 {
-                    int tempBr = 0;
+                    int depth = 0;
                     this.mProjectTempdefn = this;
 
                     while (this.mProjectTempdefn.ParentTempDefn != null)
                     {
                         this.mProjectTempdefn = this.mProjectTempdefn.ParentTempDefn;
-                        tempBr += 1;
-                        if (tempBr > 100)
+                        depth += 1;
+                        if (depth > 100)
                         {
                             break;
                         }
