@@ -717,24 +717,24 @@ namespace MELNOVO.CDMS.Server
             }
         }
 
-        private bool IsIncludeOWN(string pression)
+        private bool IsIncludeOWN(string expression)
         {
             if (TempDefn == null)
             {
                 return false;
             }
-            if (pression == null)
+            if (expression == null)
             {
                 return false;
             }
-            pression = pression.ToUpper();
+            expression = expression.ToUpper();
             string keyWord = TempDefn.KeyWord.ToUpper();
-            if (pression.Contains("$(" + keyWord + ")") ||
-                pression.Contains("$(" + keyWord + "_CODE)") ||
-                pression.Contains("$(" + keyWord + "_DESC)")
+            if (expression.Contains("$(" + keyWord + ")") ||
+                expression.Contains("$(" + keyWord + "_CODE)") ||
+                expression.Contains("$(" + keyWord + "_DESC)")
                 )
             {
-                dBSource.CDMSLog(enLogLevel.Error, "AttrData:" + TempDefn.ToString + " Expression:" + pression + " Include Own!");
+                dBSource.CDMSLog(enLogLevel.Error, "AttrData:" + TempDefn.ToString + " Expression:" + expression + " Include Own!");
                 return true;
             }
             return false;
