@@ -1287,13 +1287,13 @@ namespace MELNOVO.CDMS.Server
         {
             // The list is changed inside foreach only because the method returns straight after,
             // before the enumerator moves on. Only the first match is removed.
-            foreach (MsgUser msgfile in this.UserList)
+            foreach (MsgUser msguser in this.UserList)
             {
-                if (msgfile.UserID == user.O_userno)
+                if (msguser.UserID == user.O_userno)
                 {
-                    msgfile.Delete();
+                    msguser.Delete();
                     
-                    UserList.Remove(msgfile);
+                    UserList.Remove(msguser);
                     return true;
                 }
             }
