@@ -719,19 +719,19 @@ namespace MELNOVO.CDMS.Server
                                     if (i == this.CodeList.Count() - 1)
                                     {
                                         int k = 0;
-                                        bool e = false;
+                                        bool nameFree = false;
                                         while (true)
                                         {
-                                            e = true;
+                                            nameFree = true;
                                             foreach (Project pl in newProject.ChildProjectList)
                                             {
                                                 if (pl.Code == code + (k == 0 ? "" : k.ToString()))
                                                 {
-                                                    e = false;
+                                                    nameFree = false;
                                                     break;
                                                 }
                                             }
-                                            if (e)
+                                            if (nameFree)
                                             {
                                                 code += (k == 0 ? "" : k.ToString());
                                                 break;
