@@ -116,7 +116,7 @@ namespace MELNOVO.CDMS.Server
 					mAttrDataList = null;
 					if (value != null)
 					{
-						this._O_DefnID = new int?(value.DefnID);
+						this._O_DefnID = value.DefnID;
 					}
 					else
 					{
@@ -167,12 +167,12 @@ namespace MELNOVO.CDMS.Server
 					this._O_updaternoUser.Entity = value;
 					if (value != null)
 					{
-						this._O_updaterno = new int?(value.O_userno);
+						this._O_updaterno = value.O_userno;
 					}
 					else
 					{
 						// Clearing the updater stores 0 in the nullable key, not null.
-						this._O_updaterno = new int?(0);
+						this._O_updaterno = 0;
 					}
 					this.SendPropertyChanged("O_updaternoUser");
 				}
@@ -218,7 +218,7 @@ namespace MELNOVO.CDMS.Server
 					this._WorkFlow.Entity = value;
 					if (value != null)
 					{
-						this._O_WorkFlowno = new int?(value.O_WorkFlowno);
+						this._O_WorkFlowno = value.O_WorkFlowno;
 					}
 					else
 					{
@@ -476,7 +476,7 @@ namespace MELNOVO.CDMS.Server
 				// change and an audit records the deletion.
 				this.Creater = base.dBSource.LoginUser;
 				this.Updater = base.dBSource.LoginUser;
-				this.O_updatetime = new DateTime?(base.dBSource.GetServerDateTime());
+				this.O_updatetime = base.dBSource.GetServerDateTime();
 				this.Modify();
 				base.dBSource.NewAudit(enActionType.ProjectDelete, this.O_projectno);
 				base.dBSource.DeletedProjectList.Add(this);
@@ -556,7 +556,7 @@ namespace MELNOVO.CDMS.Server
                     base.dBSource.DataBaseSubmit();
                     // The audit text is built from ToString and ComputerName, so the entry still
                     // describes the folder after its row is gone.
-                    base.dBSource.NewAudit(enActionType.ProjectDeleted, O_projectno, (((("删除目录:" + this.ToString) + " 操作计算机:") + base.dBSource.ComputerName)));
+                    base.dBSource.NewAudit(enActionType.ProjectDeleted, O_projectno, "删除目录:" + this.ToString + " 操作计算机:" + base.dBSource.ComputerName);
                     base.dBSource.DeletedProjectList.Add(this);
                 }
                 catch (Exception ex)
@@ -568,9 +568,9 @@ namespace MELNOVO.CDMS.Server
                 }
                 // Each attached file is removed from the storage's FTP location at FullPath plus
                 // the file name.
-                foreach (string text in this.AttachFileList)
+                foreach (string fileName in this.AttachFileList)
                 {
-                    this.Storage.LocalFTP.deleteRemoteFile(this.FullPath + text);
+                    this.Storage.LocalFTP.deleteRemoteFile(this.FullPath + fileName);
                 }
                 if (this.ParentProject != null && this.ParentProject.ChildProjectList != null && this.ParentProject.ChildProjectList.Contains(this))
                 {
@@ -602,7 +602,7 @@ namespace MELNOVO.CDMS.Server
                 base.dBSource.DBExecuteCommand(string.Concat(new object[]
 				{
 					"delete CDMS_acce where o_objtype = ",
-					1,
+					(int)enObjectType.Project,
 					" and o_objno = ",
 					this.O_projectno,
 					" and o_objno2 =0"
@@ -623,9 +623,9 @@ namespace MELNOVO.CDMS.Server
                 base.StatusDeleteToDB = true;
                 return true;
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                base.dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsDeleteSQLErr, ex2.Message);
+                base.dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsDeleteSQLErr, ex.Message);
                 return false;
             }
             finally
@@ -671,7 +671,7 @@ namespace MELNOVO.CDMS.Server
 				{
 					if (!this.SetUpdatetime)
 					{
-						this.O_updatetime = new DateTime?(DateTime.Now);
+						this.O_updatetime = DateTime.Now;
 						this.Updater = base.dBSource.LoginUser;
 					}
 					base.dBSource.DataBaseSubmit(RefreshMode.KeepChanges);
