@@ -643,16 +643,16 @@ namespace MELNOVO.CDMS.Server
 		{
 			get
 			{
-				List<Project> list = new List<Project>();
-				List<Project> list2 = new List<Project>();
-				list2.Add(this);
-				while (list2.Count > 0)
+				List<Project> descendants = new List<Project>();
+				List<Project> queue = new List<Project>();
+				queue.Add(this);
+				while (queue.Count > 0)
 				{
-					list.AddRange(list2[0].ChildProjectList);
-					list2.AddRange(list2[0].ChildProjectList);
-					list2.RemoveAt(0);
+					descendants.AddRange(queue[0].ChildProjectList);
+					queue.AddRange(queue[0].ChildProjectList);
+					queue.RemoveAt(0);
 				}
-				return list;
+				return descendants;
 			}
 		}
 
