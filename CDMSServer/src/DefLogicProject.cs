@@ -988,11 +988,11 @@ namespace MELNOVO.CDMS.Server
                     }
                 }
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
                 // Every exception inside the builder ends here. The message is logged and the
                 // method falls through to return null.
-                this.dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, "创建逻辑目录", e1.Message);
+                this.dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, "创建逻辑目录", ex.Message);
             }
             return null;
         }

@@ -1360,14 +1360,14 @@ namespace MELNOVO.CDMS.Server
                         {
                             if (dBSource != null)
                             {
-                                var query2 = from gpm in dBSource.DContext.Groupm
+                                var query = from gpm in dBSource.DContext.Groupm
                                              where gpm.O_groupno == O_groupno
                                              && gpm.O_memtype == enUserGroupMeberType.User
                                              && gpm.O_memberno == u.O_userno
                                              select gpm;
                                 // Single throws unless exactly one row matches; the empty catch
                                 // then skips the count update, and the method still returns false.
-                                Groupm gm = query2.Single();
+                                Groupm gm = query.Single();
                                 if (gm != null)
                                 {
                                     gm.dBSource = dBSource;

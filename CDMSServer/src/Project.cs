@@ -813,11 +813,11 @@ namespace MELNOVO.CDMS.Server
                         // is also registered in dBSource.saveProjectList once, and numbers that
                         // are already present keep their existing entry.
                         O_subprojects = "Y";
-                        foreach (Project project2 in mChildProjectList)
+                        foreach (Project child in mChildProjectList)
                         {
-                            if (!dBSource.saveProjectList.ContainsKey(project2.O_projectno))
+                            if (!dBSource.saveProjectList.ContainsKey(child.O_projectno))
                             {
-                                dBSource.saveProjectList.Add(project2.O_projectno, project2);
+                                dBSource.saveProjectList.Add(child.O_projectno, child);
                             }
                         }
                     }
