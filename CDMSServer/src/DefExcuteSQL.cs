@@ -329,8 +329,7 @@ namespace MELNOVO.CDMS.Server
             {
                 if (ModifyDataBase)
                 {
-                    ADOCon adocon = this._O_ADOConNo.HasValue ? dBSource.GetADOConByID(this._O_ADOConNo.Value) : null;
-                    this.ADOCon = adocon;
+                    this.ADOCon = this._O_ADOConNo.HasValue ? dBSource.GetADOConByID(this._O_ADOConNo.Value) : null;
                     dBSource.DataBaseSubmit(System.Data.Linq.RefreshMode.KeepChanges);
                     dBSource.NewAudit(enActionType.DefExcuteSQLModify, dBSource.LoginUser.O_userno);
                     StatusModifyToDB = true;
@@ -466,7 +465,7 @@ namespace MELNOVO.CDMS.Server
                     {
                         return false;
                     }
-                    string _updatesql = cdmsobject.dBSource.ExcuteDefnExpression((Project)null, (Doc)null, (WorkFlow)null, cdmsobject, this.O_UpDateSQL, (System.Collections.Hashtable)null)[0];
+                    string _updatesql = cdmsobject.dBSource.ExcuteDefnExpression(null, null, null, cdmsobject, this.O_UpDateSQL, null)[0];
                     if (_updatesql != null && _updatesql.Length > 2)
                     {
                         //执行sql

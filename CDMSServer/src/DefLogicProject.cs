@@ -719,19 +719,19 @@ namespace MELNOVO.CDMS.Server
                                     if (i == this.CodeList.Count() - 1)
                                     {
                                         int k = 0;
-                                        bool e = false;
+                                        bool nameFree = false;
                                         while (true)
                                         {
-                                            e = true;
+                                            nameFree = true;
                                             foreach (Project pl in newProject.ChildProjectList)
                                             {
                                                 if (pl.Code == code + (k == 0 ? "" : k.ToString()))
                                                 {
-                                                    e = false;
+                                                    nameFree = false;
                                                     break;
                                                 }
                                             }
-                                            if (e)
+                                            if (nameFree)
                                             {
                                                 code += (k == 0 ? "" : k.ToString());
                                                 break;
@@ -804,21 +804,21 @@ namespace MELNOVO.CDMS.Server
                                             // and recorded: '@' gives 2, '*' gives 1, '!' gives 3
                                             // and no marker gives 0. Example: "*Inbox" creates
                                             // folder Inbox with O_iuser1 set to 1.
-                                            int cs = 0;
+                                            int marker = 0;
                                             if (code.StartsWith("@"))
                                             {
                                                 code = code.Substring(1);
-                                                cs = 2;
+                                                marker = 2;
                                             }
                                             else if (code.StartsWith("*"))
                                             {
                                                 code = code.Substring(1);
-                                                cs = 1;
+                                                marker = 1;
                                             }
                                             else if (code.StartsWith("!"))
                                             {
                                                 code = code.Substring(1);
-                                                cs = 3;
+                                                marker = 3;
                                             }
                                             if (this.DescList.Count() > i)
                                             {
@@ -840,7 +840,7 @@ namespace MELNOVO.CDMS.Server
                                             // Each level is created for the user, and its marker
                                             // value is saved at once through Modify.
                                             newProject = newProject.NewProject(code, desc, user);
-                                            newProject.O_iuser1 = cs;
+                                            newProject.O_iuser1 = marker;
                                             newProject.Modify();
 
 
@@ -988,11 +988,11 @@ namespace MELNOVO.CDMS.Server
                     }
                 }
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
                 // Every exception inside the builder ends here. The message is logged and the
                 // method falls through to return null.
-                this.dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, "创建逻辑目录", e1.Message);
+                this.dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, "创建逻辑目录", ex.Message);
             }
             return null;
         }
@@ -1003,7 +1003,7 @@ namespace MELNOVO.CDMS.Server
         /// </summary>
         public Project CreateLogicProject(Project project)
         {
-            return (this.CreateLogicProject(project, (List<Doc>)null, (List<User>)null));
+            return (this.CreateLogicProject(project, null, null));
         }
 
         /// <summary>
@@ -1011,7 +1011,7 @@ namespace MELNOVO.CDMS.Server
         /// </summary>
         public Project CreateLogicProject(Doc doc)
         {
-            return (this.CreateLogicProject(doc.Project, new List<Doc> { doc }, (List<User>)null));
+            return (this.CreateLogicProject(doc.Project, new List<Doc> { doc }, null));
         }
 
         /// <summary>
@@ -1020,7 +1020,7 @@ namespace MELNOVO.CDMS.Server
         /// </summary>
         public Project CreateLogicProject(List<Doc> docList)
         {
-            return (this.CreateLogicProject(docList[0].Project, docList, (List<User>)null));
+            return (this.CreateLogicProject(docList[0].Project, docList, null));
         }
 
         /// <summary>
@@ -1028,7 +1028,7 @@ namespace MELNOVO.CDMS.Server
         /// </summary>
         public Project CreateLogicProject(Project project, List<User> userList)
         {
-            return (this.CreateLogicProject(project, (List<Doc>)null, userList));
+            return (this.CreateLogicProject(project, null, userList));
         }
 
         /// <summary>

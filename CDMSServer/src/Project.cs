@@ -116,7 +116,7 @@ namespace MELNOVO.CDMS.Server
 					mAttrDataList = null;
 					if (value != null)
 					{
-						this._O_DefnID = new int?(value.DefnID);
+						this._O_DefnID = value.DefnID;
 					}
 					else
 					{
@@ -167,12 +167,12 @@ namespace MELNOVO.CDMS.Server
 					this._O_updaternoUser.Entity = value;
 					if (value != null)
 					{
-						this._O_updaterno = new int?(value.O_userno);
+						this._O_updaterno = value.O_userno;
 					}
 					else
 					{
 						// Clearing the updater stores 0 in the nullable key, not null.
-						this._O_updaterno = new int?(0);
+						this._O_updaterno = 0;
 					}
 					this.SendPropertyChanged("O_updaternoUser");
 				}
@@ -218,7 +218,7 @@ namespace MELNOVO.CDMS.Server
 					this._WorkFlow.Entity = value;
 					if (value != null)
 					{
-						this._O_WorkFlowno = new int?(value.O_WorkFlowno);
+						this._O_WorkFlowno = value.O_WorkFlowno;
 					}
 					else
 					{
@@ -238,12 +238,12 @@ namespace MELNOVO.CDMS.Server
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				this.kl = (PropertyChangingEventHandler)Delegate.Combine(this.kl, value);
+				this.propertyChangingHandler = (PropertyChangingEventHandler)Delegate.Combine(this.propertyChangingHandler, value);
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				this.kl = (PropertyChangingEventHandler)Delegate.Remove(this.kl, value);
+				this.propertyChangingHandler = (PropertyChangingEventHandler)Delegate.Remove(this.propertyChangingHandler, value);
 			}
 		}
 
@@ -252,12 +252,12 @@ namespace MELNOVO.CDMS.Server
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				this.km = (PropertyChangedEventHandler)Delegate.Combine(this.km, value);
+				this.propertyChangedHandler = (PropertyChangedEventHandler)Delegate.Combine(this.propertyChangedHandler, value);
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				this.km = (PropertyChangedEventHandler)Delegate.Remove(this.km, value);
+				this.propertyChangedHandler = (PropertyChangedEventHandler)Delegate.Remove(this.propertyChangedHandler, value);
 			}
 		}
 
@@ -267,9 +267,9 @@ namespace MELNOVO.CDMS.Server
 		/// </summary>
 		protected virtual void SendPropertyChanging()
 		{
-			if (this.kl != null)
+			if (this.propertyChangingHandler != null)
 			{
-				this.kl(this, emptyChangingEventArgs);
+				this.propertyChangingHandler(this, emptyChangingEventArgs);
 			}
 		}
 
@@ -279,9 +279,9 @@ namespace MELNOVO.CDMS.Server
 		/// </summary>
 		protected virtual void SendPropertyChanged(string propertyName)
 		{
-			if (this.km != null)
+			if (this.propertyChangedHandler != null)
 			{
-				this.km(this, new PropertyChangedEventArgs(propertyName));
+				this.propertyChangedHandler(this, new PropertyChangedEventArgs(propertyName));
 			}
 			StatusModify = true;
 		}
@@ -476,7 +476,7 @@ namespace MELNOVO.CDMS.Server
 				// change and an audit records the deletion.
 				this.Creater = base.dBSource.LoginUser;
 				this.Updater = base.dBSource.LoginUser;
-				this.O_updatetime = new DateTime?(base.dBSource.GetServerDateTime());
+				this.O_updatetime = base.dBSource.GetServerDateTime();
 				this.Modify();
 				base.dBSource.NewAudit(enActionType.ProjectDelete, this.O_projectno);
 				base.dBSource.DeletedProjectList.Add(this);
@@ -556,7 +556,7 @@ namespace MELNOVO.CDMS.Server
                     base.dBSource.DataBaseSubmit();
                     // The audit text is built from ToString and ComputerName, so the entry still
                     // describes the folder after its row is gone.
-                    base.dBSource.NewAudit(enActionType.ProjectDeleted, O_projectno, (((("删除目录:" + this.ToString) + " 操作计算机:") + base.dBSource.ComputerName)));
+                    base.dBSource.NewAudit(enActionType.ProjectDeleted, O_projectno, "删除目录:" + this.ToString + " 操作计算机:" + base.dBSource.ComputerName);
                     base.dBSource.DeletedProjectList.Add(this);
                 }
                 catch (Exception ex)
@@ -568,9 +568,9 @@ namespace MELNOVO.CDMS.Server
                 }
                 // Each attached file is removed from the storage's FTP location at FullPath plus
                 // the file name.
-                foreach (string text in this.AttachFileList)
+                foreach (string fileName in this.AttachFileList)
                 {
-                    this.Storage.LocalFTP.deleteRemoteFile(this.FullPath + text);
+                    this.Storage.LocalFTP.deleteRemoteFile(this.FullPath + fileName);
                 }
                 if (this.ParentProject != null && this.ParentProject.ChildProjectList != null && this.ParentProject.ChildProjectList.Contains(this))
                 {
@@ -602,7 +602,7 @@ namespace MELNOVO.CDMS.Server
                 base.dBSource.DBExecuteCommand(string.Concat(new object[]
 				{
 					"delete CDMS_acce where o_objtype = ",
-					1,
+					(int)enObjectType.Project,
 					" and o_objno = ",
 					this.O_projectno,
 					" and o_objno2 =0"
@@ -623,9 +623,9 @@ namespace MELNOVO.CDMS.Server
                 base.StatusDeleteToDB = true;
                 return true;
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                base.dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsDeleteSQLErr, ex2.Message);
+                base.dBSource.CDMSLog(enLogLevel.Error, "  Class:" + this.GetType().Name + "  Method:" + MethodBase.GetCurrentMethod().Name, CDMSServer.Properties.Resources.RsDeleteSQLErr, ex.Message);
                 return false;
             }
             finally
@@ -643,16 +643,16 @@ namespace MELNOVO.CDMS.Server
 		{
 			get
 			{
-				List<Project> list = new List<Project>();
-				List<Project> list2 = new List<Project>();
-				list2.Add(this);
-				while (list2.Count > 0)
+				List<Project> descendants = new List<Project>();
+				List<Project> queue = new List<Project>();
+				queue.Add(this);
+				while (queue.Count > 0)
 				{
-					list.AddRange(list2[0].ChildProjectList);
-					list2.AddRange(list2[0].ChildProjectList);
-					list2.RemoveAt(0);
+					descendants.AddRange(queue[0].ChildProjectList);
+					queue.AddRange(queue[0].ChildProjectList);
+					queue.RemoveAt(0);
 				}
-				return list;
+				return descendants;
 			}
 		}
 
@@ -671,7 +671,7 @@ namespace MELNOVO.CDMS.Server
 				{
 					if (!this.SetUpdatetime)
 					{
-						this.O_updatetime = new DateTime?(DateTime.Now);
+						this.O_updatetime = DateTime.Now;
 						this.Updater = base.dBSource.LoginUser;
 					}
 					base.dBSource.DataBaseSubmit(RefreshMode.KeepChanges);
@@ -813,11 +813,11 @@ namespace MELNOVO.CDMS.Server
                         // is also registered in dBSource.saveProjectList once, and numbers that
                         // are already present keep their existing entry.
                         O_subprojects = "Y";
-                        foreach (Project project2 in mChildProjectList)
+                        foreach (Project child in mChildProjectList)
                         {
-                            if (!dBSource.saveProjectList.ContainsKey(project2.O_projectno))
+                            if (!dBSource.saveProjectList.ContainsKey(child.O_projectno))
                             {
-                                dBSource.saveProjectList.Add(project2.O_projectno, project2);
+                                dBSource.saveProjectList.Add(child.O_projectno, child);
                             }
                         }
                     }
