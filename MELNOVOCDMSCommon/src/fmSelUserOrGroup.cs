@@ -15,11 +15,11 @@ namespace MELNOVO.CDMS.Common
     public partial class fmSelUserOrGroup : Form
     {
         /// <summary>
-        /// Image index of the user icon in imageList1; tree nodes pass the literal 1 for users.
+        /// Image index of the user icon in imageList1.
         /// </summary>
         private const int m_UserIconIndex = 1;
         /// <summary>
-        /// Image index of the group icon in imageList1; tree nodes pass the literal 2 for groups.
+        /// Image index of the group icon in imageList1.
         /// </summary>
         private const int m_GroupIconIndex = 2;
         #region ActiveForm
@@ -394,7 +394,7 @@ namespace MELNOVO.CDMS.Common
                 foreach (User user1 in lstUser)
                 {
                     string U_usertext = user1.ToString;
-                    TreeNode theTreeNode = new TreeNode(U_usertext, 1, 1);
+                    TreeNode theTreeNode = new TreeNode(U_usertext, m_UserIconIndex, m_UserIconIndex);
                     theTreeNode.Tag = user1;
                     parentNode.Nodes.Add(theTreeNode);
                 }
@@ -422,7 +422,7 @@ namespace MELNOVO.CDMS.Common
                 GetConfigUserListRemoting(m_source, m_dicUser);
                 foreach (KeyValuePair<string, int> kvp in m_dicUser)
                 {
-                    TreeNode theTreeNode = new TreeNode(kvp.Key, 1, 1);
+                    TreeNode theTreeNode = new TreeNode(kvp.Key, m_UserIconIndex, m_UserIconIndex);
                     theTreeNode.Tag = kvp.Value;
                     parentNode.Nodes.Add(theTreeNode);
                 }
@@ -482,7 +482,7 @@ namespace MELNOVO.CDMS.Common
                     foreach (KeyValuePair<string, int> kvp in dicUserCode)
                     {
                         string strDisplay = kvp.Key;
-                        TreeNode theTreeNode = new TreeNode(strDisplay, 1, 1);
+                        TreeNode theTreeNode = new TreeNode(strDisplay, m_UserIconIndex, m_UserIconIndex);
                         theTreeNode.Tag = kvp.Value;
                         parentNode.Nodes.Add(theTreeNode);
                     }
@@ -521,7 +521,7 @@ namespace MELNOVO.CDMS.Common
                     foreach (User user1 in lstCond)
                     {
                         string U_usertext = user1.ToString;
-                        TreeNode theTreeNode = new TreeNode(U_usertext, 1, 1);
+                        TreeNode theTreeNode = new TreeNode(U_usertext, m_UserIconIndex, m_UserIconIndex);
                         theTreeNode.Tag = user1;
                         parentNode.Nodes.Add(theTreeNode);
                     }
@@ -551,7 +551,7 @@ namespace MELNOVO.CDMS.Common
                     try
                     {
                         string U_usertext = user1.ToString;
-                        TreeNode theTreeNode = new TreeNode(U_usertext, 1, 1);
+                        TreeNode theTreeNode = new TreeNode(U_usertext, m_UserIconIndex, m_UserIconIndex);
                         theTreeNode.Tag = user1;
                         parentNode.Nodes.Add(theTreeNode);
                     }
@@ -590,7 +590,7 @@ namespace MELNOVO.CDMS.Common
                     if (gou.ParentGroup == null)
                     {
                         string Description = gou.ToString;
-                        TreeNode theTreeNode = new TreeNode(Description, 2, 2);
+                        TreeNode theTreeNode = new TreeNode(Description, m_GroupIconIndex, m_GroupIconIndex);
                         theTreeNode.Tag = gou;
                         LoadUserAndGroup(gou, theTreeNode, true);
                         switch (gou.O_grouptype)
@@ -639,7 +639,7 @@ namespace MELNOVO.CDMS.Common
                     foreach (User user in parentGroup.UserList)
                     {
                         string User = user.ToString;
-                        TreeNode theTreeNode = new TreeNode(User, 1, 1);
+                        TreeNode theTreeNode = new TreeNode(User, m_UserIconIndex, m_UserIconIndex);
                         theTreeNode.Tag = user;
                         parentNode.Nodes.Add(theTreeNode);
                     }
@@ -649,7 +649,7 @@ namespace MELNOVO.CDMS.Common
                 {
                     Group g = gp;
                     string Description = g.ToString;
-                    TreeNode theTreeNode = new TreeNode(Description, 2, 2);
+                    TreeNode theTreeNode = new TreeNode(Description, m_GroupIconIndex, m_GroupIconIndex);
                     theTreeNode.Tag = g;
                     LoadUserAndGroup(g, theTreeNode, bShowUser);
                     parentNode.Nodes.Add(theTreeNode);
@@ -658,7 +658,7 @@ namespace MELNOVO.CDMS.Common
                 {
                     Group g = gp;
                     string Description = g.ToString;
-                    TreeNode theTreeNode = new TreeNode(Description, 2, 2);
+                    TreeNode theTreeNode = new TreeNode(Description, m_GroupIconIndex, m_GroupIconIndex);
                     theTreeNode.Tag = g;
                     LoadUserAndGroup(g, theTreeNode, bShowUser);
                     parentNode.Nodes.Add(theTreeNode);
@@ -678,7 +678,7 @@ namespace MELNOVO.CDMS.Common
             {
                 if (o is User)
                 {
-                    TreeNode theTreeNode = new TreeNode((o as User).ToString, 1, 1);
+                    TreeNode theTreeNode = new TreeNode((o as User).ToString, m_UserIconIndex, m_UserIconIndex);
                     theTreeNode.Tag = (o as User);
                     tvReturnList.Nodes.Add(theTreeNode);
                 }
@@ -898,7 +898,7 @@ namespace MELNOVO.CDMS.Common
                         if (!ExistsThisObject(u))
                         {
                             string User = u.ToString;
-                            TreeNode theTreeNode = new TreeNode(User, 1, 1);
+                            TreeNode theTreeNode = new TreeNode(User, m_UserIconIndex, m_UserIconIndex);
                             theTreeNode.Tag = u;
                             tvReturnList.Nodes.Add(theTreeNode);
                         }
@@ -914,7 +914,7 @@ namespace MELNOVO.CDMS.Common
                         if (!ExistsThisObject(u))
                         {
                             string User = u.ToString;
-                            TreeNode theTreeNode = new TreeNode(User, 1, 1);
+                            TreeNode theTreeNode = new TreeNode(User, m_UserIconIndex, m_UserIconIndex);
                             theTreeNode.Tag = u;
                             tvReturnList.Nodes.Add(theTreeNode);
                         }
@@ -982,7 +982,7 @@ namespace MELNOVO.CDMS.Common
                         gou.Description.ToLower().Contains(strKey))
                     {
                         string Description = gou.ToString;
-                        TreeNode theTreeNode = new TreeNode(Description, 2, 2);
+                        TreeNode theTreeNode = new TreeNode(Description, m_GroupIconIndex, m_GroupIconIndex);
                         theTreeNode.Tag = gou;
                         LoadUserAndGroup(gou, theTreeNode, false);
                         tvGroupResult.Nodes.Add(theTreeNode);
@@ -1010,7 +1010,7 @@ namespace MELNOVO.CDMS.Common
                         || g.Description.ToLower().Contains(key))
                 {
                     string Description = g.ToString;
-                    TreeNode theTreeNode = new TreeNode(Description, 2, 2);
+                    TreeNode theTreeNode = new TreeNode(Description, m_GroupIconIndex, m_GroupIconIndex);
                     theTreeNode.Tag = g;
                     tvGroupResult.Nodes.Add(theTreeNode);
                 }
@@ -1021,7 +1021,7 @@ namespace MELNOVO.CDMS.Common
                 if (g.Code.ToLower().Contains(key) || g.Description.ToLower().Contains(key))
                 {
                     string Description = g.ToString;
-                    TreeNode theTreeNode = new TreeNode(Description, 2, 2);
+                    TreeNode theTreeNode = new TreeNode(Description, m_GroupIconIndex, m_GroupIconIndex);
                     theTreeNode.Tag = g;
                     LoadUserAndGroup(g, theTreeNode, false);
                     tvGroupResult.Nodes.Add(theTreeNode);
@@ -1049,7 +1049,7 @@ namespace MELNOVO.CDMS.Common
                         gou.Description.ToLower().IndexOf(strKey) == 0)
                     {
                         string Description = gou.ToString;
-                        TreeNode theTreeNode = new TreeNode(Description, 2, 2);
+                        TreeNode theTreeNode = new TreeNode(Description, m_GroupIconIndex, m_GroupIconIndex);
                         theTreeNode.Tag = gou;
                         LoadUserAndGroup(gou, theTreeNode, false);
                         tvGroupResult.Nodes.Add(theTreeNode);
@@ -1238,7 +1238,7 @@ namespace MELNOVO.CDMS.Common
                             && g.O_grouptype == enGroupType.admin)
                         {
                             string Description = g.ToString;
-                            TreeNode theTreeNode = new TreeNode(Description, 2, 2);
+                            TreeNode theTreeNode = new TreeNode(Description, m_GroupIconIndex, m_GroupIconIndex);
                             theTreeNode.Tag = g;
                             LoadUserAndGroup(g, theTreeNode, true);
                             parentNode.Nodes.Add(theTreeNode);
@@ -1261,7 +1261,7 @@ namespace MELNOVO.CDMS.Common
                             && g.O_grouptype == enGroupType.ordinary)
                         {
                             string Description = g.ToString;
-                            TreeNode theTreeNode = new TreeNode(Description, 2, 2);
+                            TreeNode theTreeNode = new TreeNode(Description, m_GroupIconIndex, m_GroupIconIndex);
                             theTreeNode.Tag = g;
                             LoadUserAndGroup(g, theTreeNode, true);
                             parentNode.Nodes.Add(theTreeNode);
@@ -1284,7 +1284,7 @@ namespace MELNOVO.CDMS.Common
                             && g.O_grouptype == enGroupType.constitution)
                         {
                             string Description = g.ToString;
-                            TreeNode theTreeNode = new TreeNode(Description, 2, 2);
+                            TreeNode theTreeNode = new TreeNode(Description, m_GroupIconIndex, m_GroupIconIndex);
                             theTreeNode.Tag = g;
                             LoadUserAndGroup(g, theTreeNode, true);
                             parentNode.Nodes.Add(theTreeNode);
@@ -1307,7 +1307,7 @@ namespace MELNOVO.CDMS.Common
                             && g.O_grouptype == enGroupType.project)
                         {
                             string Description = g.ToString;
-                            TreeNode theTreeNode = new TreeNode(Description, 2, 2);
+                            TreeNode theTreeNode = new TreeNode(Description, m_GroupIconIndex, m_GroupIconIndex);
                             theTreeNode.Tag = g;
                             LoadUserAndGroup(g, theTreeNode, true);
                             parentNode.Nodes.Add(theTreeNode);
