@@ -86,7 +86,7 @@ namespace MELNOVO.CDMS.Common
 				int type = AssistFun.IsSQL(sql);
 				if ( -1 == type )	return false;  //判断是否是SQL语句.
 
-				m_sqlType = (string)AssistFun.SQLType[type];
+				m_sqlType = AssistFun.SQLType[type];
                 // The text before the first ':' is kept as ADOCode. With no ':', Substring(0, -1)
                 // throws and Parse returns false.
                 int num1 = sql.IndexOf(':');
@@ -94,22 +94,22 @@ namespace MELNOVO.CDMS.Common
 
                 // The keyword is searched from the ':' onward, so a keyword inside the ADOCode
                 // prefix is not picked up.
-                num1 = sql.ToLower().IndexOf((string)AssistFun.SQLType[type], num1);
+                num1 = sql.ToLower().IndexOf(AssistFun.SQLType[type], num1);
                 // SQLType entries 0 to 3 are compared in lowercase and must stay in select,
                 // insert, update, delete order.
-                if (m_sqlType.ToLower() == ((string)AssistFun.SQLType[0]))
+                if (m_sqlType.ToLower() == AssistFun.SQLType[0])
 				{
 					return this.ParseSelect(sql.Substring(num1));
 				}
-                else if (m_sqlType.ToLower() == ((string)AssistFun.SQLType[1]))
+                else if (m_sqlType.ToLower() == AssistFun.SQLType[1])
 				{
 					return this.ParseInsert(sql.Substring(num1));
 				}
-				else if (m_sqlType.ToLower() == ((string)AssistFun.SQLType[2]))
+				else if (m_sqlType.ToLower() == AssistFun.SQLType[2])
 				{
 					return this.ParseUpdate(sql.Substring(num1));
 				}
-				else if (m_sqlType.ToLower() == ((string)AssistFun.SQLType[3]))
+				else if (m_sqlType.ToLower() == AssistFun.SQLType[3])
 				{
 					return this.ParserDelete(sql.Substring(num1));
 				}
@@ -139,7 +139,7 @@ namespace MELNOVO.CDMS.Common
 					// The offsets assume single blanks: +5 skips "from " and -1 drops the blank
 					// before "where". Example: "select a,b from t where x=1" gives from at 11 and
 					// where at 18, so Substring(16, 1) = "t".
-					m_tablename = ((string)(sql.Substring(num1 +5,num2-1 -num1 - 5))).Trim();
+					m_tablename = sql.Substring(num1 +5,num2-1 -num1 - 5).Trim();
 				}
 				else
 					m_tablename = sql.Substring(num1+5).Trim();
@@ -174,7 +174,7 @@ namespace MELNOVO.CDMS.Common
 				int num1 = sql.IndexOf("into",StringComparison.OrdinalIgnoreCase);
 				int num2 = sql.IndexOf('(');
 				int num3 = sql.IndexOf(')');
-				m_tablename = ((string)(sql.Substring(num1 +5,num2-num1 - 5))).Trim();
+				m_tablename = sql.Substring(num1 +5,num2-num1 - 5).Trim();
 
 				int num5 = sql.IndexOf("values",StringComparison.OrdinalIgnoreCase);
 				if ( num2 >= num5 )
@@ -251,7 +251,7 @@ namespace MELNOVO.CDMS.Common
 				int num2 = sql.IndexOf("set",StringComparison.OrdinalIgnoreCase);
 				// The table name lies between the first blank after "update" and the blank before
 				// "set".
-				m_tablename = ((string)(sql.Substring(num1 + 1, num2-1-num1-1))).Trim();
+				m_tablename = sql.Substring(num1 + 1, num2-1-num1-1).Trim();
 				int num3 = sql.IndexOf("where",StringComparison.OrdinalIgnoreCase);
 				if ( -1 != num3 )
 				{
@@ -293,7 +293,7 @@ namespace MELNOVO.CDMS.Common
 				int num2 = sql.IndexOf(' ', num1 + 5);
 				if ( -1 != num2 )
 				{				
-					m_tablename = ((string)(sql.Substring(num1 + 5, num2-num1-5))).Trim();
+					m_tablename = sql.Substring(num1 + 5, num2-num1-5).Trim();
 				}
 				else
 					m_tablename = sql.Substring(num1 + 5).Trim();
