@@ -111,7 +111,7 @@ namespace MELNOVO.CDMS.Common
 				}
 				else if (m_sqlType.ToLower() == AssistFun.SQLType[3])
 				{
-					return this.ParserDelete(sql.Substring(num1));
+					return this.ParseDelete(sql.Substring(num1));
 				}
 				else
 					return false;					
@@ -132,26 +132,26 @@ namespace MELNOVO.CDMS.Common
 		{
 			try
 			{
-				int num1 = sql.IndexOf("from",StringComparison.OrdinalIgnoreCase);
-				int num2 = sql.IndexOf("where",num1,StringComparison.OrdinalIgnoreCase);
-				if (-1 != num2)
+				int fromPos = sql.IndexOf("from",StringComparison.OrdinalIgnoreCase);
+				int wherePos = sql.IndexOf("where",fromPos,StringComparison.OrdinalIgnoreCase);
+				if (-1 != wherePos)
 				{
 					// The offsets assume single blanks: +5 skips "from " and -1 drops the blank
 					// before "where". Example: "select a,b from t where x=1" gives from at 11 and
 					// where at 18, so Substring(16, 1) = "t".
-					m_tablename = sql.Substring(num1 +5,num2-1 -num1 - 5).Trim();
+					m_tablename = sql.Substring(fromPos +5,wherePos-1 -fromPos - 5).Trim();
 				}
 				else
-					m_tablename = sql.Substring(num1+5).Trim();
+					m_tablename = sql.Substring(fromPos+5).Trim();
 
 				// Skips "select " (7 characters) and the blank before "from": Substring(7, 11-8) =
 				// "a,b".
-				string[] strFields = sql.Substring(7,num1-8).Split(',');
+				string[] strFields = sql.Substring(7,fromPos-8).Split(',');
 				for ( int i=0; i < strFields.Length; i++)
 					m_selectField.Add(strFields[i].Trim() );
 
-				if ( -1 != num2 ) 
-					this.ParseWhere( sql.Substring( num2 ) );
+				if ( -1 != wherePos ) 
+					this.ParseWhere( sql.Substring( wherePos ) );
 
 				return true;
 			}
@@ -171,31 +171,31 @@ namespace MELNOVO.CDMS.Common
 		{
 			try
 			{
-				int num1 = sql.IndexOf("into",StringComparison.OrdinalIgnoreCase);
-				int num2 = sql.IndexOf('(');
-				int num3 = sql.IndexOf(')');
-				m_tablename = sql.Substring(num1 +5,num2-num1 - 5).Trim();
+				int intoPos = sql.IndexOf("into",StringComparison.OrdinalIgnoreCase);
+				int fieldsOpen = sql.IndexOf('(');
+				int fieldsClose = sql.IndexOf(')');
+				m_tablename = sql.Substring(intoPos +5,fieldsOpen-intoPos - 5).Trim();
 
-				int num5 = sql.IndexOf("values",StringComparison.OrdinalIgnoreCase);
-				if ( num2 >= num5 )
+				int valuesPos = sql.IndexOf("values",StringComparison.OrdinalIgnoreCase);
+				if ( fieldsOpen >= valuesPos )
 					return false;
 
-				int num6 = sql.IndexOf('(',num5);
-				int num7 = 0;
+				int valuesOpen = sql.IndexOf('(',valuesPos);
+				int valuesClose = 0;
 				// The last ')' closes the value list, so a ')' inside a value stays part of it.
-				for (int i = sql.Length-1; i >= num6; i--)
+				for (int i = sql.Length-1; i >= valuesOpen; i--)
 				{
 					if ( ')' == sql[i] )
 					{
-						num7 = i;
+						valuesClose = i;
 						break;
 					}
 				}
-				if ( num7 < num6 )
+				if ( valuesClose < valuesOpen )
 					return false;
 
-				String[] strFields = sql.Substring(num2+1,num3-num2-1).Split(',');
-				String[] strValues = sql.Substring(num6+1,num7-num6-1).Split(',');				
+				String[] strFields = sql.Substring(fieldsOpen+1,fieldsClose-fieldsOpen-1).Split(',');
+				String[] strValues = sql.Substring(valuesOpen+1,valuesClose-valuesOpen-1).Split(',');				
 
 				// The longer list decides the count. Missing names become "" and missing values
 				// get a fixed placeholder, so the lengths can differ without throwing.
@@ -247,23 +247,23 @@ namespace MELNOVO.CDMS.Common
 				m_sentence.ClearFields();
 				m_wheresentence.ClearFields();
 
-				int num1 = sql.IndexOf(' ');
-				int num2 = sql.IndexOf("set",StringComparison.OrdinalIgnoreCase);
+				int blankPos = sql.IndexOf(' ');
+				int setPos = sql.IndexOf("set",StringComparison.OrdinalIgnoreCase);
 				// The table name lies between the first blank after "update" and the blank before
 				// "set".
-				m_tablename = sql.Substring(num1 + 1, num2-1-num1-1).Trim();
-				int num3 = sql.IndexOf("where",StringComparison.OrdinalIgnoreCase);
-				if ( -1 != num3 )
+				m_tablename = sql.Substring(blankPos + 1, setPos-1-blankPos-1).Trim();
+				int wherePos = sql.IndexOf("where",StringComparison.OrdinalIgnoreCase);
+				if ( -1 != wherePos )
 				{
 					// -1 drops the blank before "where"; ParseSet removes the "set" keyword
 					// itself.
-					this.ParseSet( sql.Substring(num2, num3-num2-1).Trim());
+					this.ParseSet( sql.Substring(setPos, wherePos-setPos-1).Trim());
 				}
 				else
-					this.ParseSet(sql.Substring(num2).Trim() );
+					this.ParseSet(sql.Substring(setPos).Trim() );
 
-				if ( -1 != num3 )
-					this.ParseWhere( sql.Substring( num3 ));
+				if ( -1 != wherePos )
+					this.ParseWhere( sql.Substring( wherePos ));
 				
 				return true;
 			}
@@ -280,26 +280,26 @@ namespace MELNOVO.CDMS.Common
 		/// </summary>
 		/// <param name="sql"></param>
 		/// <returns></returns>
-		private bool ParserDelete(string sql)
+		private bool ParseDelete(string sql)
 		{
 			try
 			{
 				m_wheresentence.ClearFields();
 				m_sentence.ClearFields();
 
-				int num1 = sql.IndexOf("from",StringComparison.OrdinalIgnoreCase);
+				int fromPos = sql.IndexOf("from",StringComparison.OrdinalIgnoreCase);
 				// The table name ends at the first blank after "from ". Everything after that
 				// blank is treated as a WHERE clause.
-				int num2 = sql.IndexOf(' ', num1 + 5);
-				if ( -1 != num2 )
+				int blankPos = sql.IndexOf(' ', fromPos + 5);
+				if ( -1 != blankPos )
 				{				
-					m_tablename = sql.Substring(num1 + 5, num2-num1-5).Trim();
+					m_tablename = sql.Substring(fromPos + 5, blankPos-fromPos-5).Trim();
 				}
 				else
-					m_tablename = sql.Substring(num1 + 5).Trim();
+					m_tablename = sql.Substring(fromPos + 5).Trim();
 
-				if ( -1 != num2 )
-					this.ParseWhere( sql.Substring( num2+1 ) );
+				if ( -1 != blankPos )
+					this.ParseWhere( sql.Substring( blankPos+1 ) );
 				
 				return true;
 			}
