@@ -73,9 +73,8 @@ namespace MELNOVO.CDMS.Common
                 #region 全局查询 : 类型 6
                 if (null != dbs.RootGSchProjectList && dbs.RootGSchProjectList.Count > 0)
                 {
-                    foreach (Project rootProject in dbs.RootGSchProjectList)
+                    foreach (Project p in dbs.RootGSchProjectList)
                     {
-                        Project p = (Project)rootProject;
                         TreeNode tempNode = new TreeNode(p.Code);
                         tempNode.ImageIndex = 0;
                         tempNode.Tag = p;
@@ -95,9 +94,8 @@ namespace MELNOVO.CDMS.Common
                 #region 个人查询 : 类型 7
                 if (null != dbs.RootUSchProjectList && dbs.RootUSchProjectList.Count > 0)
                 {
-                    foreach (Project rootProject in dbs.RootUSchProjectList)
+                    foreach (Project p in dbs.RootUSchProjectList)
                     {
-                        Project p = (Project)rootProject;
                         TreeNode tempNode = new TreeNode(p.Code);
                         tempNode.ImageIndex = 0;
                         tempNode.Tag = p;
@@ -114,9 +112,8 @@ namespace MELNOVO.CDMS.Common
                 #region 项目
                 if (null != dbs.RootLocalProjectList && dbs.RootLocalProjectList.Count > 0)
                 {
-                    foreach (Project rootProject in dbs.RootLocalProjectList)
+                    foreach (Project p in dbs.RootLocalProjectList)
                     {
-                        Project p = (Project)rootProject;
                         TreeNode tempNode = new TreeNode(p.Code);
                         tempNode.SelectedImageIndex = tempNode.ImageIndex = iProjectImage;
                         tempNode.Tag = p;
@@ -133,9 +130,8 @@ namespace MELNOVO.CDMS.Common
                 #region 逻辑目录
                 if (null != dbs.RootGCustProjectList && dbs.RootGCustProjectList.Count > 0)
                 {
-                    foreach (Project rootProject in dbs.RootGCustProjectList)
+                    foreach (Project p in dbs.RootGCustProjectList)
                     {
-                        Project p = (Project)rootProject;
                         TreeNode tempNode = new TreeNode(p.Code);
                         tempNode.SelectedImageIndex = tempNode.ImageIndex = iProjectImage;
                         tempNode.Tag = p;
@@ -152,9 +148,8 @@ namespace MELNOVO.CDMS.Common
                 #region 个人工作台
                 if (null != dbs.RootUCustProjectList && dbs.RootUCustProjectList.Count > 0)
                 {
-                    foreach (Project rootProject in dbs.RootUCustProjectList)
+                    foreach (Project p in dbs.RootUCustProjectList)
                     {
-                        Project p = (Project)rootProject;
                         TreeNode tempNode = new TreeNode(p.Code);
                         tempNode.SelectedImageIndex = tempNode.ImageIndex = iProjectImage;
                         tempNode.Tag = p;

@@ -255,7 +255,7 @@ namespace MELNOVO.CDMS.Common
                         }
                         foreach (ListViewItem it in this.lsvObjectList.Items)
                         {
-                            if (it.Tag == (object)curDefPlugIn) { it.Remove(); break; }
+                            if (it.Tag == curDefPlugIn) { it.Remove(); break; }
                         }
                         curDefPlugIn = null;
                     }
@@ -571,7 +571,7 @@ namespace MELNOVO.CDMS.Common
                         }
                         foreach (ListViewItem it in this.lsvObjectList.Items)
                         {
-                            if (it.Tag == (object)curTaskTemp) { it.Remove(); break; }
+                            if (it.Tag == curTaskTemp) { it.Remove(); break; }
                         }
                         curTaskTemp = null;
                     }

@@ -59,8 +59,8 @@ namespace MELNOVO.CDMS.Common.PDFSign
                 {
                     try
                     {
-                        string sfield = pair.Key as string;
-                        AcroFields.Item ss = pair.Value as AcroFields.Item;
+                        string sfield = pair.Key;
+                        AcroFields.Item ss = pair.Value;
                         float[] fieldposition = stamper.AcroFields.GetFieldPositions(sfield);
                         Match match = reg_expession.Match(sfield.ToUpper());
                         if (match.Success)

@@ -466,7 +466,7 @@ namespace MELNOVO.CDMS.Common.PDFSign
                     {
                         iTextSharp.text.pdf.PdfContentByte overPage = stamper.GetOverContent(i);
                         overPage.BeginText();
-                        overPage.SetFontAndSize(baseFont, (float)short.Parse(SignTable["size"].ToString()));
+                        overPage.SetFontAndSize(baseFont, short.Parse(SignTable["size"].ToString()));
                         double textwidth = 0d;
                         double textWide = Convert.ToDouble(SignTable["textwide"].ToString());
                         textwidth = overPage.GetEffectiveStringWidth(SignTable["express"].ToString(), true);
