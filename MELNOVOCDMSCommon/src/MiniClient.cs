@@ -28,14 +28,14 @@ namespace MELNOVO.CDMS.Common
         private Doc selDoc = null;
         private List<Doc> selDocs = null;
         //后台属性可用于改变插件的标题。
-        private string bu = null;
+        private string windowTitle = null;
         //标题结束
         
         /// <summary>
         /// 获取或者设置窗体标题
         /// <para>2012-07-11</para>
         /// </summary>
-        public string WindowTitle { private get { return bu; } set { bu = value; } }
+        public string WindowTitle { private get { return windowTitle; } set { windowTitle = value; } }
 
         /// <summary>
         /// 获取或者设置定位索引关键字

@@ -18,7 +18,6 @@ using MELNOVO.CDMS.Server;
 using MELNOVO.CDMS.Common.ClientModule.ClientWorkFlow;
 using System.Collections.Generic;
 using MELNOVO.CDMS.Common.Forms;
-using DefUser = MELNOVO.CDMS.Server.User;
 #endregion Using Directives
     /// <summary>
     /// 该类整合了流程管理、信息传递的功能，是最上层的界面，定义流程类时用而已。2012.01.06
@@ -1744,7 +1743,7 @@ using DefUser = MELNOVO.CDMS.Server.User;
                        
                         foreach (WorkFlow wf in otherWFList)
                         {
-                            DefUser defUser = null;
+                            User initiator = null;
                             if (wf.AllAuditList != null && wf.AllAuditList.Count > 0)
                             {
                                 foreach (Audit audit in wf.AllAuditList)
@@ -1754,26 +1753,26 @@ using DefUser = MELNOVO.CDMS.Server.User;
                                     // first match wins.
                                     if (audit.O_actiontype == (int)enDBAction.WORKFLOWSTART_ACTION || (audit.O_comments.StartsWith("流程:") && audit.O_comments.EndsWith("启动")))
                                     {
-                                        defUser = audit.user;//发起人
+                                        initiator = audit.user;//发起人
                                         break;
                                     }
                                 }
                             }
                             // Label example: definition D started by U gives "D(U_" + creation
                             // time + ")". With no initiator found, the label is just D.
-                            string str1 = "";
-                            string str2 = "";
+                            string wfLabel = "";
+                            string wfStatus = "";
                             //流程名字
-                            str1 = wf.DefWorkFlow.ToString + (defUser != null ? ("(" + defUser.ToString + (wf.O_CreateDate != null ? ("_" + wf.O_CreateDate.Value.ToString() + ")") : ")")) : "");
+                            wfLabel = wf.DefWorkFlow.ToString + (initiator != null ? ("(" + initiator.ToString + (wf.O_CreateDate != null ? ("_" + wf.O_CreateDate.Value.ToString() + ")") : ")")) : "");
 
                             // Status column: the end label for ended workflows, otherwise the
                             // current state's name, otherwise empty.
                             if (wf.O_WorkFlowStatus == enWorkFlowStatus.END)
-                                str2 = "结束";
+                                wfStatus = "结束";
                             else if (wf.CuWorkState != null)
-                                str2 = wf.CuWorkState.ToString;
-                            ListViewItem lvitem = new ListViewItem(str1);
-                            lvitem.SubItems.Add(str2);
+                                wfStatus = wf.CuWorkState.ToString;
+                            ListViewItem lvitem = new ListViewItem(wfLabel);
+                            lvitem.SubItems.Add(wfStatus);
                             lvitem.SubItems.Add(wf.O_CreateDate.Value.ToString());
                             lvitem.Tag = wf;
                             lvitem.ImageIndex = 3;
