@@ -1052,15 +1052,15 @@ using MELNOVO.CDMS.Common.Forms;
                         // Only CHECK, MODIFY and VIEW add a suffix to the title, which is built anew
                         // on each show, as the remote path's is. Any other user status leaves it empty.
                         this.Text = "";
-                        switch ((int)workFlow.UserStatus)
+                        switch (workFlow.UserStatus)
                         {
-                            case (int)enWKUserStatus.CHECK:
+                            case enWKUserStatus.CHECK:
                                 this.Text += "(当前状态 : " + stateName + " 当前用户状态: 填写校审意见)";
                                 break;
-                            case (int)enWKUserStatus.MODIFY:
+                            case enWKUserStatus.MODIFY:
                                 this.Text += "(当前流程状态 : " + stateName + " 当前用户状态: 设计修改)";
                                 break;
-                            case (int)enWKUserStatus.VIEW:
+                            case enWKUserStatus.VIEW:
                                 this.Text += "(当前流程状态 : " + stateName + " 当前用户状态: 浏览)";
                                 break;
                         }
@@ -1262,7 +1262,7 @@ using MELNOVO.CDMS.Common.Forms;
                         {
                            // Each entry becomes a dropdown item, and DropDownItemClicked turns its
                            // text into a new audit.
-                           ToolStripItem toadd = ts_btAddAudit.DropDownItems.Add(str);
+                           ts_btAddAudit.DropDownItems.Add(str);
                         }
                     }
                 }
@@ -2784,7 +2784,6 @@ using MELNOVO.CDMS.Common.Forms;
         public void OnBranchButtonClick(object sender, EventArgs e)
         {
             WorkState workState;
-            WorkStateBranch brach;
             DBManager dbmanager;
             string strKeyword;
 
@@ -2893,10 +2892,9 @@ using MELNOVO.CDMS.Common.Forms;
                     #endregion
 
                     // 找到当前流程分支指定的下一个状态
-                    brach = wsb;
                     // All branch buttons were disabled just above. They come back enabled only
                     // when ShowWorkFlow rebuilds them after a successful step.
-                    if (brach.NextWorkState == null)
+                    if (wsb.NextWorkState == null)
                     {
                         MessageBox.Show("跳转失败,不存在下一状态!");
                         return;
@@ -2914,7 +2912,7 @@ using MELNOVO.CDMS.Common.Forms;
                     // 这里是主要的执行
                     WorkFlowThreadParam wfThreadParam = new WorkFlowThreadParam();
                     wfThreadParam.WorkFlow = workFlow;
-                    wfThreadParam.WorkStateBranch = brach;
+                    wfThreadParam.WorkStateBranch = wsb;
 
                     CDMS.Write("cc");
 
@@ -3774,7 +3772,7 @@ using MELNOVO.CDMS.Common.Forms;
                 WorkFlow wf = ws.WorkFlow;
                 
                 
-                foreach (WorkState wsList in wf.WorkStateList)
+                foreach (WorkState state in wf.WorkStateList)
                 {
                     if (wf.DocList != null && wf.DocList.Count() > 0)
                     {
@@ -3791,7 +3789,7 @@ using MELNOVO.CDMS.Common.Forms;
                                         // shortcut and O_iuser1 is unset or equals the state being
                                         // scanned. Its shortcut project is removed with it, and
                                         // failures are only logged.
-                                        if (s_doc.Project.O_type == enProjectType.SHORTCUT && (!s_doc.O_iuser1.HasValue || s_doc.O_iuser1 == wsList.ID))
+                                        if (s_doc.Project.O_type == enProjectType.SHORTCUT && (!s_doc.O_iuser1.HasValue || s_doc.O_iuser1 == state.ID))
                                         {
                                             if (!s_doc.Delete())
                                             {
@@ -3819,7 +3817,7 @@ using MELNOVO.CDMS.Common.Forms;
                             {
                                 // For a project-based workflow, matching shortcut projects created
                                 // after the cutoff are removed.
-                                if (prj.O_type == enProjectType.SHORTCUT && (!prj.O_iuser1.HasValue || prj.O_iuser1 == wsList.ID))
+                                if (prj.O_type == enProjectType.SHORTCUT && (!prj.O_iuser1.HasValue || prj.O_iuser1 == state.ID))
                                 {
                                     if (prj.O_credatetime > dt)
                                         prj.DeleteLogicProject();
@@ -3838,7 +3836,7 @@ using MELNOVO.CDMS.Common.Forms;
                             // Messages tied to a state carry its KeyWord in Note. Those sent after
                             // the cutoff are deleted.
                             List<MELNOVO.CDMS.Server.Message> MsgList = wf.dBSource.DContext.Message
-                                       .Where(m => m.Note == wsList.KeyWord)
+                                       .Where(m => m.Note == state.KeyWord)
                                        .ToList();
                             if (MsgList != null && MsgList.Count() > 0)
                             {
