@@ -363,9 +363,9 @@ namespace MELNOVO.CDMS.Common
                         }
                         if (lvi.Tag is Doc)
                         {
-                            Doc p = (Doc)lvi.Tag;
-                            if (p != null && !docs.Contains(p))
-                                docs.Add(p);
+                            Doc d = (Doc)lvi.Tag;
+                            if (d != null && !docs.Contains(d))
+                                docs.Add(d);
                         }
                     }
                 }
@@ -1306,9 +1306,9 @@ namespace MELNOVO.CDMS.Common
                         }
                         if (lvi.Tag is Doc)
                         {
-                            Doc p = (Doc)lvi.Tag;
-                            if (p != null && !docs.Contains(p))
-                                docs.Add(p);
+                            Doc d = (Doc)lvi.Tag;
+                            if (d != null && !docs.Contains(d))
+                                docs.Add(d);
                         }
                     }
                 }
