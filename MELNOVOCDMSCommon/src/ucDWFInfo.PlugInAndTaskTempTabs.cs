@@ -344,15 +344,15 @@ namespace MELNOVO.CDMS.Common
                     // The level enum is mapped to fixed combo positions: 0 is important, 1 is
                     // normal and 2 is unused. The New and Save handlers use the same order, so the
                     // combo items must keep it. Other values leave the selection unchanged.
-                    switch ((int)taskTemp.O_Level)
+                    switch (taskTemp.O_Level)
                     {
-                        case (int)enTaskLevel.TaskLevel_Imp:
+                        case enTaskLevel.TaskLevel_Imp:
                             this.cbLevel_Task.SelectedIndex = 0;
                             break;
-                        case (int)enTaskLevel.TaskLevel_Nomal:
+                        case enTaskLevel.TaskLevel_Nomal:
                             this.cbLevel_Task.SelectedIndex = 1;
                             break;
-                        case (int)enTaskLevel.TaskLevel_Unused:
+                        case enTaskLevel.TaskLevel_Unused:
                             this.cbLevel_Task.SelectedIndex = 2;
                             break;
                     }
