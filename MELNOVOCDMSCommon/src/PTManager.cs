@@ -40,14 +40,12 @@ namespace MELNOVO.CDMS.Common
                     {
                         if (subTempDefn.ChildTempDefnList != null && subTempDefn.ChildTempDefnList.Count > 0)
                         {
-                            foreach (TempDefn t1 in subTempDefn.ChildTempDefnList)
+                            foreach (TempDefn temp_childTempDefn in subTempDefn.ChildTempDefnList)
                             {
-                                TempDefn temp_childTempDefn = t1;
                                 if (projectList != null && projectList.Count > 0)
                                 {
-                                    foreach (Object o1 in projectList)
+                                    foreach (Object temp_object in projectList)
                                     {
-                                        Object temp_object = o1;
                                         if (temp_object is Project)
                                         {
                                             Project temp_pPrj = (Project)temp_object;
@@ -127,9 +125,8 @@ namespace MELNOVO.CDMS.Common
                             }
                             else
                             {
-                                foreach (String temp_code_Expr in temp_Code_Exprs)
+                                foreach (String temp_Code_Expr in temp_Code_Exprs)
                                 {
-                                    String temp_Code_Expr = temp_code_Expr;
                                     Project newProject = pProject.NewProject(temp_Code_Expr, "", null, subTempDefn);
                                     if (newProject == null)
                                         continue;
@@ -169,9 +166,8 @@ namespace MELNOVO.CDMS.Common
                             }
                             else
                             {
-                                foreach (String temp_desc_Expr in temp_Desc_Exprs)
+                                foreach (String temp_Desc_Expr in temp_Desc_Exprs)
                                 {
-                                    String temp_Desc_Expr = temp_desc_Expr;
                                     Project newProject = pProject.NewProject("", temp_Desc_Expr, null, subTempDefn);
                                     if (newProject == null)
                                         continue;
@@ -238,9 +234,8 @@ namespace MELNOVO.CDMS.Common
                             }
                             else
                             {
-                                foreach (String temp_code_Expr in temp_Code_Exprs)
+                                foreach (String temp_Code_Expr in temp_Code_Exprs)
                                 {
-                                    String temp_Code_Expr = temp_code_Expr;
                                     Doc newDoc = pProject.NewDoc(subTempDefn.FileName, temp_Code_Expr, "", subTempDefn);
                                     if (newDoc == null)
                                         continue;
@@ -279,9 +274,8 @@ namespace MELNOVO.CDMS.Common
                             }
                             else
                             {
-                                foreach (String temp_desc_Expr in temp_Desc_Exprs)
+                                foreach (String temp_Desc_Expr in temp_Desc_Exprs)
                                 {
-                                    String temp_Desc_Expr = temp_desc_Expr;
                                     // A single space is passed as the code, unlike the empty
                                     // string used for projects, when only descriptions exist.
                                     Doc newDoc = pProject.NewDoc(subTempDefn.FileName, " ", temp_Desc_Expr, subTempDefn);
@@ -306,14 +300,12 @@ namespace MELNOVO.CDMS.Common
                 {
                     if (subTempDefn.ChildTempDefnList != null && subTempDefn.ChildTempDefnList.Count > 0)
                     {
-                        foreach (TempDefn t1 in subTempDefn.ChildTempDefnList)
+                        foreach (TempDefn temp_childTempDefn in subTempDefn.ChildTempDefnList)
                         {
-                            TempDefn temp_childTempDefn = t1;
                             if (projectList != null && projectList.Count > 0)
                             {
-                                foreach (Object o1 in projectList)
+                                foreach (Object temp_object in projectList)
                                 {
-                                    Object temp_object = o1;
                                     // Only projects can hold child templates. Documents in the
                                     // list are skipped during recursion.
                                     if (temp_object is Project)

@@ -520,14 +520,12 @@ namespace MELNOVO.CDMS.Common
                             List<Object> defUserList = new List<object>();
                             if (retGroup.GroupList != null && retGroup.GroupList.Count > 0)
                             {
-                                foreach (Group g in retGroup.GroupList)
+                                foreach (Group g1 in retGroup.GroupList)
                                 {
-                                    Group g1 = g;
                                     if (g1.UserList != null && g1.UserList.Count > 0)
                                     {
-                                        foreach (User u in g1.UserList)
+                                        foreach (User u1 in g1.UserList)
                                         {
-                                            User u1 = u;
                                             defUserList.Add(u1);
                                         }
                                     }
@@ -548,9 +546,8 @@ namespace MELNOVO.CDMS.Common
                                         bool isInGroup = false;
                                         if (retGroup.GroupList != null && retGroup.GroupList.Count > 0)
                                         {
-                                            foreach (Group g in retGroup.GroupList)
+                                            foreach (Group g1 in retGroup.GroupList)
                                             {
-                                                Group g1 = g;
                                                 if (g1.UserList != null && g1.UserList.Contains((User)o)) isInGroup = true;
                                             }
                                         }

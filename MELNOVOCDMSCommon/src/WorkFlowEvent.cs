@@ -818,9 +818,8 @@ namespace MELNOVO.CDMS.Common
 						}
 						if (workFlow.CuWorkState.WorkAuditList != null && workFlow.CuWorkState.WorkAuditList.Count > 0)
 							return false;
-						foreach (WorkUser temp in workFlow.CuWorkState.PreWorkState.WorkUserList)
+						foreach (WorkUser item in workFlow.CuWorkState.PreWorkState.WorkUserList)
 						{
-							WorkUser item = temp;
 							// Only the presence of O_pass is checked, not its value. Any recorded
 							// decision by the login user on the previous state is enough.
 							if(item.O_pass.HasValue && item.User .ID ==workFlow.dBSource .LoginUser .ID )
@@ -1050,9 +1049,8 @@ namespace MELNOVO.CDMS.Common
 						if (curWorkState.WorkUserList != null && curWorkState.WorkUserList.Count > 0)
 						{
 							List<WorkUser> backList = new List<WorkUser>();
-							foreach (WorkUser backUser in curWorkState.WorkUserList)
+							foreach (WorkUser item in curWorkState.WorkUserList)
 							{
-								WorkUser item = backUser;
 								backList.Add(item);
 							}
 							foreach (WorkUser item in backList)

@@ -598,9 +598,8 @@ namespace MELNOVO.CDMS.Common
             {
                 if (allStringList != null && allStringList.Count > 0)
                 {
-                    foreach (string singStr in allStringList)
+                    foreach (string str in allStringList)
                     {
-                        string str = singStr;
                         // Items already in the selected list are left out of the available list,
                         // so one text appears on one side only. The check uses the trimmed text
                         // against the selected entries as given.
@@ -613,9 +612,8 @@ namespace MELNOVO.CDMS.Common
 
                 if (selStringList != null && selStringList.Count > 0)
                 {
-                    foreach (string singStr in selStringList)
+                    foreach (string str in selStringList)
                     {
-                        string str = singStr;
                         ListViewItem item = new ListViewItem(str.Trim());
                         this.lvSelStrings.Items.Add(item);
                     }

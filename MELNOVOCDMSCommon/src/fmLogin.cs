@@ -213,14 +213,13 @@ namespace MELNOVO.CDMS.Common
         private DBSource GetDBSource(string serverNameOrIP, string dbName)
         {
             DBSource source = null;
-            foreach (DBSource sce in m_DBSourceList)
+            foreach (DBSource candidate in m_DBSourceList)
             {
-                DBSource tem = sce;
-                if ((tem.DBAppServerName == serverNameOrIP
-                    || tem.DBAppServerIP == serverNameOrIP)
-                    && tem.DBName == dbName)
+                if ((candidate.DBAppServerName == serverNameOrIP
+                    || candidate.DBAppServerIP == serverNameOrIP)
+                    && candidate.DBName == dbName)
                 {
-                    source = tem;
+                    source = candidate;
                     break;
                 }
             }

@@ -645,18 +645,16 @@ namespace MELNOVO.CDMS.Common
                     }
                 }
                 //load group         
-                foreach (Group gp in parentGroup.GroupList)
+                foreach (Group g in parentGroup.GroupList)
                 {
-                    Group g = gp;
                     string Description = g.ToString;
                     TreeNode theTreeNode = new TreeNode(Description, m_GroupIconIndex, m_GroupIconIndex);
                     theTreeNode.Tag = g;
                     LoadUserAndGroup(g, theTreeNode, bShowUser);
                     parentNode.Nodes.Add(theTreeNode);
                 }
-                foreach (Group gp in parentGroup.ChildGroupList)
+                foreach (Group g in parentGroup.ChildGroupList)
                 {
-                    Group g = gp;
                     string Description = g.ToString;
                     TreeNode theTreeNode = new TreeNode(Description, m_GroupIconIndex, m_GroupIconIndex);
                     theTreeNode.Tag = g;
@@ -892,9 +890,8 @@ namespace MELNOVO.CDMS.Common
                 Group gu = (Group)objTag;
                 if (m_bMultiSel)
                 {
-                    foreach (User user in gu.UserList)
+                    foreach (User u in gu.UserList)
                     {
-                        User u = user;
                         if (!ExistsThisObject(u))
                         {
                             string User = u.ToString;
@@ -1003,9 +1000,8 @@ namespace MELNOVO.CDMS.Common
         {
             if (parentGroup == null)
                 return;
-            foreach (Group gp in parentGroup.GroupList)
+            foreach (Group g in parentGroup.GroupList)
             {
-                Group g = gp;
                 if (g.Code.ToLower().Contains(key)
                         || g.Description.ToLower().Contains(key))
                 {
@@ -1015,9 +1011,8 @@ namespace MELNOVO.CDMS.Common
                     tvGroupResult.Nodes.Add(theTreeNode);
                 }
             }
-            foreach (Group gp in parentGroup.ChildGroupList)
+            foreach (Group g in parentGroup.ChildGroupList)
             {
-                Group g = gp;
                 if (g.Code.ToLower().Contains(key) || g.Description.ToLower().Contains(key))
                 {
                     string Description = g.ToString;
@@ -1231,9 +1226,8 @@ namespace MELNOVO.CDMS.Common
                 {
                     TreeNode parentNode = new TreeNode("系统管理员组");
                     parentNode.Tag = "系统管理员组";
-                    foreach (Group gou in m_source.AllGroupList)
+                    foreach (Group g in m_source.AllGroupList)
                     {
-                        Group g = gou;
                         if (g.ParentGroup == null
                             && g.O_grouptype == enGroupType.admin)
                         {
@@ -1254,9 +1248,8 @@ namespace MELNOVO.CDMS.Common
                 {
                     TreeNode parentNode = new TreeNode("普通用户组");
                     parentNode.Tag = "普通用户组";
-                    foreach (Group gou in m_source.AllGroupList)
+                    foreach (Group g in m_source.AllGroupList)
                     {
-                        Group g = gou;
                         if (g.ParentGroup == null
                             && g.O_grouptype == enGroupType.ordinary)
                         {
@@ -1277,9 +1270,8 @@ namespace MELNOVO.CDMS.Common
                 {
                     TreeNode parentNode = new TreeNode("组织机构用户组");
                     parentNode.Tag = "组织机构用户组";
-                    foreach (Group gou in m_source.AllGroupList)
+                    foreach (Group g in m_source.AllGroupList)
                     {
-                        Group g = gou;
                         if (g.ParentGroup == null
                             && g.O_grouptype == enGroupType.constitution)
                         {
@@ -1300,9 +1292,8 @@ namespace MELNOVO.CDMS.Common
                 {
                     TreeNode parentNode = new TreeNode("项目组用户组");
                     parentNode.Tag = "项目组用户组";
-                    foreach (Group gou in m_source.AllGroupList)
+                    foreach (Group g in m_source.AllGroupList)
                     {
-                        Group g = gou;
                         if (g.ParentGroup == null
                             && g.O_grouptype == enGroupType.project)
                         {

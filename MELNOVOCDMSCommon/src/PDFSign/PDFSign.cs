@@ -111,13 +111,11 @@ namespace MELNOVO.CDMS.Common.PDFSign
                                     // "condition" element would be skipped.
                                     if (node.Name != null && node.Name.ToString().ToLower().Equals("codition"))
                                     {
-                                        foreach (XElement cknode in node.Elements())
+                                        foreach (XElement ckElement in node.Elements())
                                         {
-                                            XElement ckElement = cknode;
                                             Hashtable hashtable = new Hashtable();
-                                            foreach (XAttribute attr in ckElement.Attributes())
+                                            foreach (XAttribute attribute in ckElement.Attributes())
                                             {
-                                                XAttribute attribute = attr;
                                                 // Attribute names are lower-cased, so lookups
                                                 // elsewhere use lower-case keys such as "x1" and
                                                 // "type". A repeated attribute name is not possible
@@ -135,13 +133,11 @@ namespace MELNOVO.CDMS.Common.PDFSign
                                     }
                                     else if (node.Name != null && node.Name.ToString().ToLower().Equals("value"))
                                     {
-                                        foreach (XElement cknode in node.Elements())
+                                        foreach (XElement ckElement in node.Elements())
                                         {
-                                            XElement ckElement = cknode;
                                             Hashtable hashtable = new Hashtable();
-                                            foreach (XAttribute attr in ckElement.Attributes())
+                                            foreach (XAttribute attribute in ckElement.Attributes())
                                             {
-                                                XAttribute attribute = attr;
                                                 string attrValue;
                                                 if (attribute.Name.ToString().ToLower().Equals("express"))
                                                     attrValue = doc.dBSource.ParseExpression(this.doc, attribute.Value);
@@ -208,12 +204,10 @@ namespace MELNOVO.CDMS.Common.PDFSign
 
                 if (!System.IO.File.Exists(doc.WorkingFileName)) return false;
                 PDFConfig pdfconfig = null;
-                foreach (PDFConfig pdf in this.PDFConfigList)
+                foreach (PDFConfig config in this.PDFConfigList)
                 {
-                    PDFConfig config = pdf;
-                    foreach (Hashtable table in config.Condition)
+                    foreach (Hashtable pdfcondition in config.Condition)
                     {
-                        Hashtable pdfcondition = table;
                         // Count 1 means only "VALUE" is present, so the condition is treated as an
                         // expression. The first element of the evaluated result must read "TRUE",
                         // compared case-insensitively.
@@ -234,12 +228,10 @@ namespace MELNOVO.CDMS.Common.PDFSign
                 }
                 if (pdfconfig == null)
                 {
-                    foreach (PDFConfig pdf in this.PDFConfigList)
+                    foreach (PDFConfig pdfconfig1 in this.PDFConfigList)
                     {
-                        PDFConfig pdfconfig1 = pdf;
-                        foreach (Hashtable table in pdfconfig1.Condition)
+                        foreach (Hashtable pdfcondition in pdfconfig1.Condition)
                         {
-                            Hashtable pdfcondition = table;
                             // Conditions with attributes are treated as region matches; they need
                             // the x1, y1, x2 and y2 keys used by FindPDFFileText.
                             if (pdfcondition.Count >1 )

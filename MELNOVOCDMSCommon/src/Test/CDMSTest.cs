@@ -172,9 +172,8 @@ namespace MELNOVO.CDMS.Common.Test
                                 continue;
                             }
 
-                            foreach (string sTemp in sArray1)
+                            foreach (string stringTemp in sArray1)
                             {
-                                string stringTemp = sTemp;
                                 if (stringTemp.Trim().Length == 0) continue;
                                 int idTemp;
                                 if (!int.TryParse(stringTemp.Trim(), out idTemp)) idTemp = -1;
@@ -211,9 +210,8 @@ namespace MELNOVO.CDMS.Common.Test
                                 continue;
                             }
 
-                            foreach (string sTemp in sArray2)
+                            foreach (string stringTemp in sArray2)
                             {
-                                string stringTemp = sTemp;
                                 if (stringTemp.Trim().Length == 0) continue;
                                 int idTemp;
                                 if (!int.TryParse(stringTemp.Trim(), out idTemp)) idTemp = -1;
