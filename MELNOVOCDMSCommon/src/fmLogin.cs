@@ -246,11 +246,10 @@ namespace MELNOVO.CDMS.Common
 
                 WriteIPToConfig(ip);
 
-                foreach (var vSource in m_DBManager.DBSourceList)
+                foreach (DBSource candidate in m_DBManager.DBSourceList)
                 {
-                    DBSource temSource = vSource;
-                    if (temSource.DBName == dbName)
-                        source = temSource;
+                    if (candidate.DBName == dbName)
+                        source = candidate;
                 }
             }
             return source;
