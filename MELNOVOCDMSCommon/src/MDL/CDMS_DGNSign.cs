@@ -102,10 +102,8 @@ namespace MELNOVO.CDMS.Common.MDL
                 }
                 foreach (ExPression exp in explist)
                 {
-                    ExPression outexp = new ExPression();
-                    // This assignment replaces the new instance, so outexp is the same object as
-                    // exp and the list entry is edited in place.
-                    outexp = exp;
+                    // outexp is the same object as exp, so the list entry is edited in place.
+                    ExPression outexp = exp;
                     string valueExpression = ExplorerSelDoc.dBSource.ParseExpression(ExplorerSelDoc, exp.valueExpression);
                     if (outexp.style == "TEXT")
                     {
@@ -113,22 +111,21 @@ namespace MELNOVO.CDMS.Common.MDL
                     }
                     else if (outexp.style == "BMP")
                     {
-                        string LocalPath = "BMP\\" + valueExpression;
-                        string RemoteFilePathtemp = ExplorerSelDoc.dBSource.LoginUser.WorkingPath + valueExpression;
-                        // Despite the names, the first argument is the remote path under BMP\ and
-                        // the second the local working path; .dgn, then .jpg, then .bmp are tried
-                        // and the first that exists on the server wins.
-                        if (DownLoad(LocalPath + ".dgn", RemoteFilePathtemp + ".dgn", false))
+                        string remoteImagePath = "BMP\\" + valueExpression;
+                        string localImagePath = ExplorerSelDoc.dBSource.LoginUser.WorkingPath + valueExpression;
+                        // .dgn, then .jpg, then .bmp are tried under the server's BMP folder, and the
+                        // first that exists on the server wins.
+                        if (DownLoad(remoteImagePath + ".dgn", localImagePath + ".dgn", false))
                         {
-                            RemoteFilePathtemp += ".dgn";
+                            localImagePath += ".dgn";
                         }
-                        else if (DownLoad(LocalPath + ".jpg", RemoteFilePathtemp + ".jpg", false))
+                        else if (DownLoad(remoteImagePath + ".jpg", localImagePath + ".jpg", false))
                         {
-                            RemoteFilePathtemp += ".jpg";
+                            localImagePath += ".jpg";
                         }
-                        else if (DownLoad(LocalPath + ".bmp", RemoteFilePathtemp + ".bmp", false))
+                        else if (DownLoad(remoteImagePath + ".bmp", localImagePath + ".bmp", false))
                         {
-                            RemoteFilePathtemp += ".bmp";
+                            localImagePath += ".bmp";
                         }
                         else
                         {
@@ -138,7 +135,7 @@ namespace MELNOVO.CDMS.Common.MDL
                             mdlprog.AppQuit();
                             return;
                         }
-                        outexp.valueExpression = RemoteFilePathtemp;
+                        outexp.valueExpression = localImagePath;
 
 
                     }
@@ -245,8 +242,7 @@ namespace MELNOVO.CDMS.Common.MDL
                 }
                 foreach (ExPression exp in explist)
                 {
-                    ExPression outexp = new ExPression();
-                    outexp = exp;
+                    ExPression outexp = exp;
                     string valueExpression = "";
                     if (hashtable.Contains(exp.valueExpression))
                     {
@@ -264,19 +260,19 @@ namespace MELNOVO.CDMS.Common.MDL
                         {
                             continue;
                         }
-                        string LocalPath = "BMP\\" + valueExpression;
-                        string RemoteFilePathtemp = ExplorerSelDoc.dBSource.LoginUser.WorkingPath + valueExpression;
-                        if (DownLoad(LocalPath + ".dgn", RemoteFilePathtemp + ".dgn", false))
+                        string remoteImagePath = "BMP\\" + valueExpression;
+                        string localImagePath = ExplorerSelDoc.dBSource.LoginUser.WorkingPath + valueExpression;
+                        if (DownLoad(remoteImagePath + ".dgn", localImagePath + ".dgn", false))
                         {
-                            RemoteFilePathtemp += ".dgn";
+                            localImagePath += ".dgn";
                         }
-                        else if (DownLoad(LocalPath + ".jpg", RemoteFilePathtemp + ".jpg", false))
+                        else if (DownLoad(remoteImagePath + ".jpg", localImagePath + ".jpg", false))
                         {
-                            RemoteFilePathtemp += ".jpg";
+                            localImagePath += ".jpg";
                         }
-                        else if (DownLoad(LocalPath + ".bmp", RemoteFilePathtemp + ".bmp", false))
+                        else if (DownLoad(remoteImagePath + ".bmp", localImagePath + ".bmp", false))
                         {
-                            RemoteFilePathtemp += ".bmp";
+                            localImagePath += ".bmp";
                         }
                         else
                         {
@@ -284,7 +280,7 @@ namespace MELNOVO.CDMS.Common.MDL
                             mdlprog.AppQuit();
                             return;
                         }
-                        outexp.valueExpression = RemoteFilePathtemp;
+                        outexp.valueExpression = localImagePath;
 
 
                     }
