@@ -317,16 +317,14 @@ namespace MELNOVO.CDMS
             if (conditionAttrDataGrid.Rows.Count > 0)
             {
                 Hashtable ht = new Hashtable();
-                DataGridViewRow tmpRow;
                 TempDefn tmpTempDefn;
                 string tempTable;
 
                 foreach (DataGridViewRow row in conditionAttrDataGrid.Rows)
                 {
-                    tmpRow = row;
-                    if (!(bool)(tmpRow.Cells[0].Value)) continue;
-                    if (tmpRow.Tag == null || !(tmpRow.Tag is TempDefn)) continue;
-                    tmpTempDefn = tmpRow.Tag as TempDefn;
+                    if (!(bool)(row.Cells[0].Value)) continue;
+                    if (row.Tag == null || !(row.Tag is TempDefn)) continue;
+                    tmpTempDefn = row.Tag as TempDefn;
 
                     tempTable = !string.IsNullOrEmpty(tmpTempDefn.TableName) ? tmpTempDefn.TableName : tmpTempDefn.ParentTempDefn.TableName;
                     if (string.IsNullOrEmpty(tempTable))
@@ -334,13 +332,13 @@ namespace MELNOVO.CDMS
 
                     if (ht.Contains(tempTable.Trim().ToLower()))
                     {
-                        (ht[tempTable.Trim().ToLower()] as List<DataGridViewRow>).Add(tmpRow);
+                        (ht[tempTable.Trim().ToLower()] as List<DataGridViewRow>).Add(row);
                     }
                     else
                     {
                         List<DataGridViewRow> tmpList = new List<DataGridViewRow>();
                         ht.Add(tempTable.Trim().ToLower(), tmpList);
-                        tmpList.Add(tmpRow);
+                        tmpList.Add(row);
                     }
                 }
                 if (ht.Count <= 0)
@@ -353,7 +351,7 @@ namespace MELNOVO.CDMS
                 string docNoSqlString;
                 string tmpTempSQLString;
 
-                string tegString, typeString, attrCode, operateString, searchValue;
+                string tegString, typeString, connector, operateString, searchValue;
                 string subTempDefnString = " ( DefnID = {0} AND (Code {1} '%{2}%' OR Description {1} '%{2}%') ) ";//用于默认查询的语句
 
                 foreach (DictionaryEntry entry in ht)
@@ -378,12 +376,11 @@ namespace MELNOVO.CDMS
                         tmpTempSQLString = "";
                         foreach (DataGridViewRow row in rowList)
                         {
-                            tmpRow = row;
-                            if (tmpRow.Tag == null || !(tmpRow.Tag is TempDefn)) continue;
-                            attrCode = tmpRow.Cells[1].Value as string;
-                            operateString = tmpRow.Cells[3].Value as string;
-                            searchValue = EscapeSqlValue(tmpRow.Cells[4].Value as string);
-                            tmpTempDefn = tmpRow.Tag as TempDefn;
+                            if (row.Tag == null || !(row.Tag is TempDefn)) continue;
+                            connector = row.Cells[1].Value as string;
+                            operateString = row.Cells[3].Value as string;
+                            searchValue = EscapeSqlValue(row.Cells[4].Value as string);
+                            tmpTempDefn = row.Tag as TempDefn;
                             //如果是默认查询表格或者子模版的代码列和描述列都为空，则取默认的子模版方式查询
                             if (tempTable.ToLower() == strDefaultTable.ToLower()
                                 || string.IsNullOrEmpty(tmpTempDefn.FieldNameCODE) && string.IsNullOrEmpty(tmpTempDefn.FieldNameDESC))
@@ -394,7 +391,7 @@ namespace MELNOVO.CDMS
                                 }
                                 else
                                 {
-                                    tmpTempSQLString += attrCode + " " + string.Format(subTempDefnString, tmpTempDefn.DefnID, operateString, searchValue);
+                                    tmpTempSQLString += connector + " " + string.Format(subTempDefnString, tmpTempDefn.DefnID, operateString, searchValue);
                                 }
 
                             }
@@ -409,7 +406,7 @@ namespace MELNOVO.CDMS
                                 }
                                 else
                                 {
-                                    tmpTempSQLString += attrCode + " "
+                                    tmpTempSQLString += connector + " "
                                         + string.Format(defaultString, tmpTempDefn.FieldNameCODE, operateString, searchValue
                                         , string.IsNullOrEmpty(tmpTempDefn.FieldNameDESC) ? "" : " OR " + string.Format(defaultString, tmpTempDefn.FieldNameDESC, operateString, searchValue, ""));
                                 }
