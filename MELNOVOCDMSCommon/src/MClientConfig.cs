@@ -40,23 +40,23 @@ namespace MELNOVO.CDMS.Common
         }
         private List<MELNOVO.CDMS.Server.DBManager> dbmList = null;
         private XmlDocument xmlDoc = null;
-        private UInt64 uSleetTime = 0;
+        private UInt64 uSleepTime = 0;
         public UInt64 SleepTime
         {
             get
             {
                 // A value of 0 means not yet read, so a configured 0 is read again on every
                 // access. A missing, empty or unparsable value returns 1000 without being cached.
-                if ((uSleetTime == 0) && (XmlDoc != null))
+                if ((uSleepTime == 0) && (XmlDoc != null))
                 {
                     XmlNode node = XmlDoc.SelectSingleNode("//CDMS/MClient/SleepTime");
                     if (node == null || String.IsNullOrEmpty(node.InnerText))
                         return 1000;
-                    else if (UInt64.TryParse(node.InnerText, out uSleetTime))
-                        return uSleetTime;
+                    else if (UInt64.TryParse(node.InnerText, out uSleepTime))
+                        return uSleepTime;
                     else return 1000;
                 }
-                return uSleetTime;
+                return uSleepTime;
             }
         }
 

@@ -93,19 +93,19 @@ namespace MELNOVO.CDMS.Common
         /// Links this node under its parent and registers it once in the project's flat task list,
         /// creating either list on first use.
         /// </summary>
-        public MTask(MProject msProject, MTask msParentMask, string msName)
+        public MTask(MProject msProject, MTask msParentTask, string msName)
         {
             try
             {
                 // Counts every attempted construction, including ones whose linking later throws.
                 iTask++;
                 this.msProject = msProject;
-                if (msParentMask != null)
+                if (msParentTask != null)
                 {
-                    this.parentTask = msParentMask;
-                    if (msParentMask.childTaskList == null)
-                        msParentMask.childTaskList = new List<MTask>();
-                    msParentMask.childTaskList.Add(this);
+                    this.parentTask = msParentTask;
+                    if (msParentTask.childTaskList == null)
+                        msParentTask.childTaskList = new List<MTask>();
+                    msParentTask.childTaskList.Add(this);
                 }
 
                 if (msProject != null)
