@@ -1248,17 +1248,17 @@ namespace MELNOVO.CDMS.Common
 			try
 			{
                 if (objectList == null || objectList.Count <= 0 || tempDefn == null || tempDefn.ChildTempDefnList == null || tempDefn.ChildTempDefnList.Count <= 0) return false;
-                foreach (TempDefn t2 in tempDefn.ChildTempDefnList)
+                foreach (TempDefn childTempDefn in tempDefn.ChildTempDefnList)
                 {
-                    foreach (Object o1 in objectList)
+                    foreach (Object createdObject in objectList)
                     {
-                        if (o1 is Project)
+                        if (createdObject is Project)
                         {
-                            Project temp_pPrj22 = (Project)o1;
+                            Project createdProject = (Project)createdObject;
                             // Only projects whose template matches are used, so documents and
                             // items from other templates in the list are skipped.
-                            if (temp_pPrj22.TempDefn == tempDefn)
-                                CreateProjectListByTempDefn(temp_pPrj22, t2, mProject , isBuiltAll);
+                            if (createdProject.TempDefn == tempDefn)
+                                CreateProjectListByTempDefn(createdProject, childTempDefn, mProject , isBuiltAll);
                         }
                     }
                 }
