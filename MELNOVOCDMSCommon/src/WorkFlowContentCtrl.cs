@@ -3582,12 +3582,12 @@ using MELNOVO.CDMS.Common.Forms;
                for (int i = 6; i <= iNumRows; i++)
                 {
                     Microsoft.Office.Interop.Excel.Range oRange1 = ((Microsoft.Office.Interop.Excel.Range)oWorksheet.UsedRange.Cells[i, 2]);
-                    string ccNak = ((object)(oRange1.Text)).ToString();
+                    string comment = ((object)(oRange1.Text)).ToString();
                     // Reading stops at the first empty comment cell in column 2.
-                    if (string.IsNullOrEmpty(ccNak))
+                    if (string.IsNullOrEmpty(comment))
                         break;
                     else
-                        auditlist.Add(ccNak);
+                        auditlist.Add(comment);
                 }
                
             }
@@ -3602,8 +3602,8 @@ using MELNOVO.CDMS.Common.Forms;
                     if (string.IsNullOrEmpty(((object)(oRange1.Text)).ToString()))
                         break;
                     Microsoft.Office.Interop.Excel.Range oRange2 = ((Microsoft.Office.Interop.Excel.Range)oWorksheet.UsedRange.Cells[i, 3]);
-                    string ccNak = ((object)(oRange2.Text)).ToString();
-                    auditlist.Add(ccNak);
+                    string reply = ((object)(oRange2.Text)).ToString();
+                    auditlist.Add(reply);
                 }
             }
             ((Microsoft.Office.Interop.Excel._Application)oExcel.Application).Workbooks.Close();
