@@ -808,9 +808,8 @@ namespace MELNOVO.CDMS.Common
 				{
 					if (workFlow.CuWorkState != null && workFlow.CuWorkState.PreWorkState!=null)
 					{
-						foreach( WorkUser temp in workFlow.CuWorkState.WorkUserList)
+						foreach( WorkUser item in workFlow.CuWorkState.WorkUserList)
 						{
-							WorkUser item = temp;
 							// Once anyone on the current state has passed, withdrawing would undo
 							// their work, so it is refused.
 							if(item .O_pass.HasValue && item .O_pass.Value)
