@@ -297,9 +297,7 @@ namespace MELNOVO.CDMS.Common
                 if (!this.propertyNames.Contains(name) || !this.properties.Contains(name))
                     return null;
 
-                MTaskProperty pro = (MTaskProperty)this.properties[name];
-
-                return pro;
+                return (MTaskProperty)this.properties[name];
             }
             catch (Exception ext)
             {
