@@ -58,40 +58,40 @@ namespace MELNOVO.CDMS.Common
     {
         public AccordionItem()
         {
-            this.BackgroundStyle.BackColor1.Color = System.Drawing.Color.FromArgb(((int)(((byte)(232)))), ((int)(((byte)(232)))), ((int)(((byte)(232)))));
+            this.BackgroundStyle.BackColor1.Color = System.Drawing.Color.FromArgb(232, 232, 232);
             this.BackgroundStyle.BackColor2.Color = System.Drawing.Color.White;
             this.BackgroundStyle.Border = DevComponents.DotNetBar.eBorderType.Single;
-            this.BackgroundStyle.BorderColor.Color = System.Drawing.Color.FromArgb(((int)(((byte)(59)))), ((int)(((byte)(97)))), ((int)(((byte)(156)))));
+            this.BackgroundStyle.BorderColor.Color = System.Drawing.Color.FromArgb(59, 97, 156);
             this.HeaderHotStyle.Alignment = System.Drawing.StringAlignment.Center;
-            this.HeaderHotStyle.BackColor1.Color = System.Drawing.Color.FromArgb(((int)(((byte)(133)))), ((int)(((byte)(171)))), ((int)(((byte)(228)))));
-            this.HeaderHotStyle.BackColor2.Color = System.Drawing.Color.FromArgb(((int)(((byte)(221)))), ((int)(((byte)(236)))), ((int)(((byte)(254)))));
+            this.HeaderHotStyle.BackColor1.Color = System.Drawing.Color.FromArgb(133, 171, 228);
+            this.HeaderHotStyle.BackColor2.Color = System.Drawing.Color.FromArgb(221, 236, 254);
             this.HeaderHotStyle.Border = DevComponents.DotNetBar.eBorderType.Single;
-            this.HeaderHotStyle.BorderColor.Color = System.Drawing.Color.FromArgb(((int)(((byte)(59)))), ((int)(((byte)(97)))), ((int)(((byte)(156)))));
+            this.HeaderHotStyle.BorderColor.Color = System.Drawing.Color.FromArgb(59, 97, 156);
             this.HeaderHotStyle.GradientAngle = 90;
             this.HeaderSideHotStyle.Alignment = System.Drawing.StringAlignment.Center;
-            this.HeaderSideHotStyle.BackColor1.Color = System.Drawing.Color.FromArgb(((int)(((byte)(133)))), ((int)(((byte)(171)))), ((int)(((byte)(228)))));
-            this.HeaderSideHotStyle.BackColor2.Color = System.Drawing.Color.FromArgb(((int)(((byte)(221)))), ((int)(((byte)(236)))), ((int)(((byte)(254)))));
+            this.HeaderSideHotStyle.BackColor1.Color = System.Drawing.Color.FromArgb(133, 171, 228);
+            this.HeaderSideHotStyle.BackColor2.Color = System.Drawing.Color.FromArgb(221, 236, 254);
             this.HeaderSideHotStyle.Border = DevComponents.DotNetBar.eBorderType.Single;
-            this.HeaderSideHotStyle.BorderColor.Color = System.Drawing.Color.FromArgb(((int)(((byte)(59)))), ((int)(((byte)(97)))), ((int)(((byte)(156)))));
+            this.HeaderSideHotStyle.BorderColor.Color = System.Drawing.Color.FromArgb(59, 97, 156);
             this.HeaderSideHotStyle.BorderSide = DevComponents.DotNetBar.eBorderSide.Left | DevComponents.DotNetBar.eBorderSide.Right | DevComponents.DotNetBar.eBorderSide.Bottom;
             this.HeaderSideHotStyle.GradientAngle = 90;
             this.HeaderSideStyle.Alignment = System.Drawing.StringAlignment.Center;
-            this.HeaderSideStyle.BackColor1.Color = System.Drawing.Color.FromArgb(((int)(((byte)(200)))), ((int)(((byte)(220)))), ((int)(((byte)(248)))));
-            this.HeaderSideStyle.BackColor2.Color = System.Drawing.Color.FromArgb(((int)(((byte)(94)))), ((int)(((byte)(137)))), ((int)(((byte)(207)))));
+            this.HeaderSideStyle.BackColor1.Color = System.Drawing.Color.FromArgb(200, 220, 248);
+            this.HeaderSideStyle.BackColor2.Color = System.Drawing.Color.FromArgb(94, 137, 207);
             this.HeaderSideStyle.Border = DevComponents.DotNetBar.eBorderType.Single;
-            this.HeaderSideStyle.BorderColor.Color = System.Drawing.Color.FromArgb(((int)(((byte)(59)))), ((int)(((byte)(97)))), ((int)(((byte)(156)))));
+            this.HeaderSideStyle.BorderColor.Color = System.Drawing.Color.FromArgb(59, 97, 156);
             this.HeaderSideStyle.BorderSide = DevComponents.DotNetBar.eBorderSide.Left | DevComponents.DotNetBar.eBorderSide.Right | DevComponents.DotNetBar.eBorderSide.Bottom;
             this.HeaderSideStyle.GradientAngle = 90;
             this.HeaderStyle.Alignment = System.Drawing.StringAlignment.Center;
             // The normal header runs from light to dark (221,236,254 to 133,171,228). The hot
             // style reverses this, so the shading flips while the header is hot.
-            this.HeaderStyle.BackColor1.Color = System.Drawing.Color.FromArgb(((int)(((byte)(221)))), ((int)(((byte)(236)))), ((int)(((byte)(254)))));
-            this.HeaderStyle.BackColor2.Color = System.Drawing.Color.FromArgb(((int)(((byte)(133)))), ((int)(((byte)(171)))), ((int)(((byte)(228)))));
+            this.HeaderStyle.BackColor1.Color = System.Drawing.Color.FromArgb(221, 236, 254);
+            this.HeaderStyle.BackColor2.Color = System.Drawing.Color.FromArgb(133, 171, 228);
             this.HeaderStyle.Border = DevComponents.DotNetBar.eBorderType.Single;
-            this.HeaderStyle.BorderColor.Color = System.Drawing.Color.FromArgb(((int)(((byte)(59)))), ((int)(((byte)(97)))), ((int)(((byte)(156)))));
+            this.HeaderStyle.BorderColor.Color = System.Drawing.Color.FromArgb(59, 97, 156);
             this.HeaderStyle.BorderSide = DevComponents.DotNetBar.eBorderSide.Top | DevComponents.DotNetBar.eBorderSide.Right | DevComponents.DotNetBar.eBorderSide.Bottom;
             this.HeaderStyle.Font = new System.Drawing.Font("Arial", 9.0F, System.Drawing.FontStyle.Bold);
-            this.HeaderStyle.ForeColor.Color = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(51)))), ((int)(((byte)(102)))));
+            this.HeaderStyle.ForeColor.Color = System.Drawing.Color.FromArgb(0, 51, 102);
             this.HeaderStyle.GradientAngle = 90;
         }
 
