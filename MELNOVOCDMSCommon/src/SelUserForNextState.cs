@@ -38,11 +38,10 @@ namespace MELNOVO.CDMS.Common
                     {
                         foreach (MELNOVO.CDMS.Server.User user in ws.SelectUserList)
                         {
-                            MELNOVO.CDMS.Server.User tempUser = user;
                             if (possibleGroup == null)
                                 possibleGroup = ws.dBSource.NewGroup();
-                            if (!possibleGroup.ContainUser(tempUser))
-                                possibleGroup.AddUser(tempUser);
+                            if (!possibleGroup.ContainUser(user))
+                                possibleGroup.AddUser(user);
                         }
                     }
                 }
@@ -64,8 +63,7 @@ namespace MELNOVO.CDMS.Common
                         List<String> tempSelectedUserStrings = new List<string>();
                         foreach (MELNOVO.CDMS.Server.User user in possibleGroup.UserList)
                         {
-                            MELNOVO.CDMS.Server.User tempUser = user;
-                            tempSelectedUserStrings.Add(tempUser.ToString);
+                            tempSelectedUserStrings.Add(user.ToString);
                         }
                         MELNOVO.CDMS.Server.Group group = null;
 
@@ -79,14 +77,13 @@ namespace MELNOVO.CDMS.Common
                             {
                                 foreach (MELNOVO.CDMS.Server.User user in possibleGroup.UserList)
                                 {
-                                    MELNOVO.CDMS.Server.User tempUser = user;
                                     // Picked strings are matched back to users by display text,
                                     // ignoring case; users with identical text are all added.
-                                    if (str.ToUpper() == tempUser.ToString.ToUpper())
+                                    if (str.ToUpper() == user.ToString.ToUpper())
                                     {
                                         if (group == null)
-                                            group = tempUser.dBSource.NewGroup();
-                                        MELNOVO.CDMS.Server.Group tempGroup = tempUser.dBSource.NewGroup(tempUser);
+                                            group = user.dBSource.NewGroup();
+                                        MELNOVO.CDMS.Server.Group tempGroup = user.dBSource.NewGroup(user);
                                         // Each chosen user becomes its own subgroup, so the result
                                         // is in GroupList and its UserList may be empty.
                                         group.GroupList.Add(tempGroup);
@@ -155,11 +152,10 @@ namespace MELNOVO.CDMS.Common
                 {
                     foreach (MELNOVO.CDMS.Server.User user in ws.SelectUserList)
                     {
-                        MELNOVO.CDMS.Server.User tempUser = user;
                         if (possibleGroup == null)
                             possibleGroup = ws.dBSource.NewGroup();
-                        if (!possibleGroup.ContainUser(tempUser))
-                            possibleGroup.AddUser(tempUser);
+                        if (!possibleGroup.ContainUser(user))
+                            possibleGroup.AddUser(user);
                     }
                 }
             }
@@ -236,12 +232,11 @@ namespace MELNOVO.CDMS.Common
                         Hashtable userHash = new Hashtable();
                         foreach (MELNOVO.CDMS.Server.Project proj in projs)
                         {
-                            MELNOVO.CDMS.Server.Project tempProj = proj;
-                            if (userHash.ContainsKey(tempProj.ToString))
+                            if (userHash.ContainsKey(proj.ToString))
                                 continue;
-                            tempSelectedUserStrings.Add(tempProj.ToString);
+                            tempSelectedUserStrings.Add(proj.ToString);
                             // Projects that share the same display text are listed once.
-                            userHash.Add(tempProj.ToString, tempProj);
+                            userHash.Add(proj.ToString, proj);
                         }
                         fmSelString fm = new fmSelString(tempSelectedUserStrings, null, true);
                         // projs[0] is safe here because the list is non-empty.
@@ -264,12 +259,11 @@ namespace MELNOVO.CDMS.Common
                             group = ws.dBSource.NewGroup();
                             foreach (MELNOVO.CDMS.Server.Project oneProj in selectedProjects)
                             {
-                                MELNOVO.CDMS.Server.Project tempProj = oneProj;
                                 // Sets the title prefix so each per-project dialog names its
                                 // project; it remains set for later calls until reset.
-                                ProjectDesc = "为 " + tempProj.ToString + " ";
+                                ProjectDesc = "为 " + oneProj.ToString + " ";
 
-                                MELNOVO.CDMS.Server.Group tempGroup = SelUserOnOneProject(ws, tempProj, defnArr[1], false);
+                                MELNOVO.CDMS.Server.Group tempGroup = SelUserOnOneProject(ws, oneProj, defnArr[1], false);
 
                                 if (tempGroup != null)
                                 {

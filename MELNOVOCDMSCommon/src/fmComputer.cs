@@ -95,7 +95,6 @@ namespace MELNOVO.CDMS.Common
                 using (DirectoryEntry entryPC = new DirectoryEntry())
                 {
                     entryPC.Path = "WinNT://" + sNodeText;
-                    TreeNode tmpnode = treenode;
                     TreeNode childnode;
                     foreach (DirectoryEntry child in entryPC.Children)
                     {
@@ -109,7 +108,7 @@ namespace MELNOVO.CDMS.Common
                                 childnode.ImageIndex = 1;
                                 childnode.SelectedImageIndex = 1;
                                 childnode.Text = child.Name;
-                                tmpnode.Nodes.Add(childnode);
+                                treenode.Nodes.Add(childnode);
                             }
                         }
                     }
