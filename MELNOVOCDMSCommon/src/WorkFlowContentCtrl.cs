@@ -18,7 +18,6 @@ using MELNOVO.CDMS.Server;
 using MELNOVO.CDMS.Common.ClientModule.ClientWorkFlow;
 using System.Collections.Generic;
 using MELNOVO.CDMS.Common.Forms;
-using DefUser = MELNOVO.CDMS.Server.User;
 #endregion Using Directives
     /// <summary>
     /// 该类整合了流程管理、信息传递的功能，是最上层的界面，定义流程类时用而已。2012.01.06
@@ -1053,15 +1052,15 @@ using DefUser = MELNOVO.CDMS.Server.User;
                         // Only CHECK, MODIFY and VIEW add a suffix to the title, which is built anew
                         // on each show, as the remote path's is. Any other user status leaves it empty.
                         this.Text = "";
-                        switch ((int)workFlow.UserStatus)
+                        switch (workFlow.UserStatus)
                         {
-                            case (int)enWKUserStatus.CHECK:
+                            case enWKUserStatus.CHECK:
                                 this.Text += "(当前状态 : " + stateName + " 当前用户状态: 填写校审意见)";
                                 break;
-                            case (int)enWKUserStatus.MODIFY:
+                            case enWKUserStatus.MODIFY:
                                 this.Text += "(当前流程状态 : " + stateName + " 当前用户状态: 设计修改)";
                                 break;
-                            case (int)enWKUserStatus.VIEW:
+                            case enWKUserStatus.VIEW:
                                 this.Text += "(当前流程状态 : " + stateName + " 当前用户状态: 浏览)";
                                 break;
                         }
@@ -1263,7 +1262,7 @@ using DefUser = MELNOVO.CDMS.Server.User;
                         {
                            // Each entry becomes a dropdown item, and DropDownItemClicked turns its
                            // text into a new audit.
-                           ToolStripItem toadd = ts_btAddAudit.DropDownItems.Add(str);
+                           ts_btAddAudit.DropDownItems.Add(str);
                         }
                     }
                 }
@@ -1744,7 +1743,7 @@ using DefUser = MELNOVO.CDMS.Server.User;
                        
                         foreach (WorkFlow wf in otherWFList)
                         {
-                            DefUser defUser = null;
+                            User initiator = null;
                             if (wf.AllAuditList != null && wf.AllAuditList.Count > 0)
                             {
                                 foreach (Audit audit in wf.AllAuditList)
@@ -1754,26 +1753,26 @@ using DefUser = MELNOVO.CDMS.Server.User;
                                     // first match wins.
                                     if (audit.O_actiontype == (int)enDBAction.WORKFLOWSTART_ACTION || (audit.O_comments.StartsWith("流程:") && audit.O_comments.EndsWith("启动")))
                                     {
-                                        defUser = audit.user;//发起人
+                                        initiator = audit.user;//发起人
                                         break;
                                     }
                                 }
                             }
                             // Label example: definition D started by U gives "D(U_" + creation
                             // time + ")". With no initiator found, the label is just D.
-                            string str1 = "";
-                            string str2 = "";
+                            string wfLabel = "";
+                            string wfStatus = "";
                             //流程名字
-                            str1 = wf.DefWorkFlow.ToString + (defUser != null ? ("(" + defUser.ToString + (wf.O_CreateDate != null ? ("_" + wf.O_CreateDate.Value.ToString() + ")") : ")")) : "");
+                            wfLabel = wf.DefWorkFlow.ToString + (initiator != null ? ("(" + initiator.ToString + (wf.O_CreateDate != null ? ("_" + wf.O_CreateDate.Value.ToString() + ")") : ")")) : "");
 
                             // Status column: the end label for ended workflows, otherwise the
                             // current state's name, otherwise empty.
                             if (wf.O_WorkFlowStatus == enWorkFlowStatus.END)
-                                str2 = "结束";
+                                wfStatus = "结束";
                             else if (wf.CuWorkState != null)
-                                str2 = wf.CuWorkState.ToString;
-                            ListViewItem lvitem = new ListViewItem(str1);
-                            lvitem.SubItems.Add(str2);
+                                wfStatus = wf.CuWorkState.ToString;
+                            ListViewItem lvitem = new ListViewItem(wfLabel);
+                            lvitem.SubItems.Add(wfStatus);
                             lvitem.SubItems.Add(wf.O_CreateDate.Value.ToString());
                             lvitem.Tag = wf;
                             lvitem.ImageIndex = 3;
@@ -2785,7 +2784,6 @@ using DefUser = MELNOVO.CDMS.Server.User;
         public void OnBranchButtonClick(object sender, EventArgs e)
         {
             WorkState workState;
-            WorkStateBranch brach;
             DBManager dbmanager;
             string strKeyword;
 
@@ -2894,10 +2892,9 @@ using DefUser = MELNOVO.CDMS.Server.User;
                     #endregion
 
                     // 找到当前流程分支指定的下一个状态
-                    brach = wsb;
                     // All branch buttons were disabled just above. They come back enabled only
                     // when ShowWorkFlow rebuilds them after a successful step.
-                    if (brach.NextWorkState == null)
+                    if (wsb.NextWorkState == null)
                     {
                         MessageBox.Show("跳转失败,不存在下一状态!");
                         return;
@@ -2915,7 +2912,7 @@ using DefUser = MELNOVO.CDMS.Server.User;
                     // 这里是主要的执行
                     WorkFlowThreadParam wfThreadParam = new WorkFlowThreadParam();
                     wfThreadParam.WorkFlow = workFlow;
-                    wfThreadParam.WorkStateBranch = brach;
+                    wfThreadParam.WorkStateBranch = wsb;
 
                     CDMS.Write("cc");
 
@@ -3585,12 +3582,12 @@ using DefUser = MELNOVO.CDMS.Server.User;
                for (int i = 6; i <= iNumRows; i++)
                 {
                     Microsoft.Office.Interop.Excel.Range oRange1 = ((Microsoft.Office.Interop.Excel.Range)oWorksheet.UsedRange.Cells[i, 2]);
-                    string ccNak = ((object)(oRange1.Text)).ToString();
+                    string comment = ((object)(oRange1.Text)).ToString();
                     // Reading stops at the first empty comment cell in column 2.
-                    if (string.IsNullOrEmpty(ccNak))
+                    if (string.IsNullOrEmpty(comment))
                         break;
                     else
-                        auditlist.Add(ccNak);
+                        auditlist.Add(comment);
                 }
                
             }
@@ -3605,8 +3602,8 @@ using DefUser = MELNOVO.CDMS.Server.User;
                     if (string.IsNullOrEmpty(((object)(oRange1.Text)).ToString()))
                         break;
                     Microsoft.Office.Interop.Excel.Range oRange2 = ((Microsoft.Office.Interop.Excel.Range)oWorksheet.UsedRange.Cells[i, 3]);
-                    string ccNak = ((object)(oRange2.Text)).ToString();
-                    auditlist.Add(ccNak);
+                    string reply = ((object)(oRange2.Text)).ToString();
+                    auditlist.Add(reply);
                 }
             }
             ((Microsoft.Office.Interop.Excel._Application)oExcel.Application).Workbooks.Close();
@@ -3775,7 +3772,7 @@ using DefUser = MELNOVO.CDMS.Server.User;
                 WorkFlow wf = ws.WorkFlow;
                 
                 
-                foreach (WorkState wsList in wf.WorkStateList)
+                foreach (WorkState state in wf.WorkStateList)
                 {
                     if (wf.DocList != null && wf.DocList.Count() > 0)
                     {
@@ -3792,7 +3789,7 @@ using DefUser = MELNOVO.CDMS.Server.User;
                                         // shortcut and O_iuser1 is unset or equals the state being
                                         // scanned. Its shortcut project is removed with it, and
                                         // failures are only logged.
-                                        if (s_doc.Project.O_type == enProjectType.SHORTCUT && (!s_doc.O_iuser1.HasValue || s_doc.O_iuser1 == wsList.ID))
+                                        if (s_doc.Project.O_type == enProjectType.SHORTCUT && (!s_doc.O_iuser1.HasValue || s_doc.O_iuser1 == state.ID))
                                         {
                                             if (!s_doc.Delete())
                                             {
@@ -3820,7 +3817,7 @@ using DefUser = MELNOVO.CDMS.Server.User;
                             {
                                 // For a project-based workflow, matching shortcut projects created
                                 // after the cutoff are removed.
-                                if (prj.O_type == enProjectType.SHORTCUT && (!prj.O_iuser1.HasValue || prj.O_iuser1 == wsList.ID))
+                                if (prj.O_type == enProjectType.SHORTCUT && (!prj.O_iuser1.HasValue || prj.O_iuser1 == state.ID))
                                 {
                                     if (prj.O_credatetime > dt)
                                         prj.DeleteLogicProject();
@@ -3839,7 +3836,7 @@ using DefUser = MELNOVO.CDMS.Server.User;
                             // Messages tied to a state carry its KeyWord in Note. Those sent after
                             // the cutoff are deleted.
                             List<MELNOVO.CDMS.Server.Message> MsgList = wf.dBSource.DContext.Message
-                                       .Where(m => m.Note == wsList.KeyWord)
+                                       .Where(m => m.Note == state.KeyWord)
                                        .ToList();
                             if (MsgList != null && MsgList.Count() > 0)
                             {

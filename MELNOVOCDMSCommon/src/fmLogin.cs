@@ -213,13 +213,13 @@ namespace MELNOVO.CDMS.Common
         private DBSource GetDBSource(string serverNameOrIP, string dbName)
         {
             DBSource source = null;
-            foreach (DBSource dbs in m_DBSourceList)
+            foreach (DBSource candidate in m_DBSourceList)
             {
-                if ((dbs.DBAppServerName == serverNameOrIP
-                    || dbs.DBAppServerIP == serverNameOrIP)
-                    && dbs.DBName == dbName)
+                if ((candidate.DBAppServerName == serverNameOrIP
+                    || candidate.DBAppServerIP == serverNameOrIP)
+                    && candidate.DBName == dbName)
                 {
-                    source = dbs;
+                    source = candidate;
                     break;
                 }
             }
@@ -246,10 +246,10 @@ namespace MELNOVO.CDMS.Common
 
                 WriteIPToConfig(ip);
 
-                foreach (var vSource in m_DBManager.DBSourceList)
+                foreach (DBSource candidate in m_DBManager.DBSourceList)
                 {
-                    if (vSource.DBName == dbName)
-                        source = vSource;
+                    if (candidate.DBName == dbName)
+                        source = candidate;
                 }
             }
             return source;
