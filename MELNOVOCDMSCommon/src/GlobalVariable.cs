@@ -136,7 +136,7 @@ namespace MELNOVO.CDMS.Common
         /// <summary>
         /// Entries are all lower case, so a type name must be lowered before it is looked up here.
         /// </summary>
-        public static string[] NeedQuote_DataType = new string[9] { "system.string", "char", "nchar", "ntext", "nvarchar", "text", "system.datetime", "datetime", "smalldatetime" };
+        public static string[] NeedYin_DataType = new string[9] { "system.string", "char", "nchar", "ntext", "nvarchar", "text", "system.datetime", "datetime", "smalldatetime" };
 
         public static string MELNOVOTitle = "CDMS网络协同工作系统";
 

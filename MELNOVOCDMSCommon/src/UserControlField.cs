@@ -107,7 +107,7 @@ namespace MELNOVO.CDMS.Common
                 {
                     string name = Convert.ToString(r.Cells[1].Value);
                     string value = Convert.ToString(r.Cells[2].Value);
-                    if (GlobalVariable.NeedQuote_DataType.Contains(UserControlWhereSentence.GetFieldType(name, Table)))
+                    if (GlobalVariable.NeedYin_DataType.Contains(UserControlWhereSentence.GetFieldType(name, Table)))
                         value = "'" + value + "'";
                     return new Field(name, value);
                 }).ToArray();

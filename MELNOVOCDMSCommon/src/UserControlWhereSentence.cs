@@ -287,7 +287,7 @@ namespace MELNOVO.CDMS.Common
                         // The type is looked up by name in m_table; an unknown name gives "" and
                         // the value is left unquoted.
                         string fieldType = GetFieldType(FieldName, m_table);
-                        if (GlobalVariable.NeedQuote_DataType.Contains(fieldType))//需要加引号的类型
+                        if (GlobalVariable.NeedYin_DataType.Contains(fieldType))//需要加引号的类型
                             FieldValue = "'" + FieldValue + "'";
                         WhereField field = new WhereField(FieldName, FieldValue, FieldOperaor, Logical);//建立wherefiled字段
                         m_sentence.AddField(field);//添加语句类
