@@ -146,8 +146,8 @@ namespace MELNOVO.CDMS.Common
 
                         }
                     }
-                    user.pwdlastset = user.samaccountname; //域密码暂且等于用户名
-                    user.pwdDomain = cryptoStr.Encrypting(user.samaccountname, "<ENCRYPTION_KEY>");
+                    user.pwdlastset = Guid.NewGuid().ToString("N"); //域密码暂且为随机值，管理员另设密码后方可登录
+                    user.pwdDomain = cryptoStr.Encrypting(user.pwdlastset, "<ENCRYPTION_KEY>");
                     return user;
                 }
             }
@@ -273,8 +273,8 @@ namespace MELNOVO.CDMS.Common
                                 user.sAMAccountType = de.Properties[column][0].ToString();
                             }
                         }
-                        user.pwdlastset = user.samaccountname; //域密码暂且等于用户名
-                        user.pwdDomain = cryptoStr.Encrypting(user.samaccountname, "<ENCRYPTION_KEY>");
+                        user.pwdlastset = Guid.NewGuid().ToString("N"); //域密码暂且为随机值，管理员另设密码后方可登录
+                        user.pwdDomain = cryptoStr.Encrypting(user.pwdlastset, "<ENCRYPTION_KEY>");
                         de.Close();
                         if (userList == null) userList = new List<DnsUser>();
                         userList.Add(user);
@@ -855,8 +855,8 @@ namespace MELNOVO.CDMS.Common
                         if(de.Properties.Contains("distinguishedName")) user.description = de.Properties["distinguishedName"].Value.ToString();
                         if(de.Properties.Contains("sAMAccountType")) user.sAMAccountType = de.Properties["sAMAccountType"].Value.ToString();
                         
-                        user.pwdlastset = user.samaccountname; //域密码暂且等于用户名
-                        user.pwdDomain = cryptoStr.Encrypting(user.samaccountname, "<ENCRYPTION_KEY>");
+                        user.pwdlastset = Guid.NewGuid().ToString("N"); //域密码暂且为随机值，管理员另设密码后方可登录
+                        user.pwdDomain = cryptoStr.Encrypting(user.pwdlastset, "<ENCRYPTION_KEY>");
                         dnsOrg.UserList.Add(user);
                     }
                 }
