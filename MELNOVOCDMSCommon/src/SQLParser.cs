@@ -215,7 +215,7 @@ namespace MELNOVO.CDMS.Common
 						// An empty value throws here and makes ParseInsert return false.
 						if ( fieldValue[0] == '\'' && fieldValue[fieldValue.Length-1] == '\'')
 						{
-							fieldValue = fieldValue.Substring(1,fieldValue.Length-2);
+							fieldValue = fieldValue.Substring(1,fieldValue.Length-2).Replace("''", "'");
 						}
 
 						field.FieldValue = fieldValue;
@@ -347,7 +347,7 @@ namespace MELNOVO.CDMS.Common
 							str_array[1] = str_array[1].Trim();
 							if ( str_array[1][0] == '\''  && str_array[1][str_array[1].Length-1] == '\'') //去掉值的" ' "
 							{
-								str_array[1] = str_array[1].Substring(1,str_array[1].Length-2);
+								str_array[1] = str_array[1].Substring(1,str_array[1].Length-2).Replace("''", "'");
 							}
 							where_field.FieldValue = str_array[1];
 						}
@@ -355,7 +355,7 @@ namespace MELNOVO.CDMS.Common
 						{
 							if ( temp[0] == '\''  && temp[temp.Length-1] == '\'')           //去掉值的" ' "
 							{
-								temp = temp.Substring(1,temp.Length-2);
+								temp = temp.Substring(1,temp.Length-2).Replace("''", "'");
 							}
 							where_field.FieldValue = temp;
 						}
@@ -385,6 +385,7 @@ namespace MELNOVO.CDMS.Common
 			}
 			catch ( System.Exception eo)
 			{
+				throw;
 			}
 		}
 
@@ -409,7 +410,7 @@ namespace MELNOVO.CDMS.Common
 
 					if ( fieldValue[0] == '\'' && fieldValue[fieldValue.Length-1] == '\'' )		//去掉值的" ' "
 					{
-						fieldValue = fieldValue.Substring(1, fieldValue.Length-2);
+						fieldValue = fieldValue.Substring(1, fieldValue.Length-2).Replace("''", "'");
 					}
 
 					field.FieldValue = fieldValue;

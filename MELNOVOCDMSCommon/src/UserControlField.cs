@@ -108,7 +108,7 @@ namespace MELNOVO.CDMS.Common
                     string name = Convert.ToString(r.Cells[1].Value);
                     string value = Convert.ToString(r.Cells[2].Value);
                     if (GlobalVariable.NeedYin_DataType.Contains(UserControlWhereSentence.GetFieldType(name, Table)))
-                        value = "'" + value + "'";
+                        value = "'" + value.Replace("'", "''") + "'";
                     return new Field(name, value);
                 }).ToArray();
         }

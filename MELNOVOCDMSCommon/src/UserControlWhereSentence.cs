@@ -288,7 +288,7 @@ namespace MELNOVO.CDMS.Common
                         // the value is left unquoted.
                         string fieldType = GetFieldType(FieldName, m_table);
                         if (GlobalVariable.NeedYin_DataType.Contains(fieldType))//需要加引号的类型
-                            FieldValue = "'" + FieldValue + "'";
+                            FieldValue = "'" + FieldValue.Replace("'", "''") + "'";
                         WhereField field = new WhereField(FieldName, FieldValue, FieldOperaor, Logical);//建立wherefiled字段
                         m_sentence.AddField(field);//添加语句类
                     }

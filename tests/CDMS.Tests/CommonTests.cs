@@ -27,6 +27,11 @@ namespace CDMS.Tests
             Assert.True(parser.Parse("CDMS:select a from t where name = 'two words' and x1=1"));
             Assert.Equal(new[] { "name", "=", "two words", "x1", "=", "1" }, Enumerable.Range(0, parser.WhereSentence.Count)
                 .Select(i => (WhereField)parser.WhereSentence[i]).SelectMany(w => new[] { w.FieldName, w.Operator, w.FieldValue }));
+
+            // A doubled quote is one quote of the value; a condition the parser cannot read fails the parse.
+            Assert.True(parser.Parse("CDMS:select a from t where name = 'it''s'"));
+            Assert.Equal("it's", ((WhereField)parser.WhereSentence[0]).FieldValue);
+            Assert.False(parser.Parse("CDMS:select a from t where x is null"));
         }
 
         [Fact]
