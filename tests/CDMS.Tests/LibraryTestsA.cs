@@ -182,6 +182,10 @@ namespace CDMS.Tests
             Assert.False(sign.PDFSign());
             Assert.Contains("没有找到合适的配置", sign.LastError);
             Assert.EndsWith(".dwg", other.O_filename);
+            // A document whose PDF is not stored fails with a reason, which the menu shows instead of success.
+            sign = new PDFSignature(NewDoc(TestDb.Unique("p") + ".dwg"));
+            Assert.False(sign.PDFSign());
+            Assert.NotEmpty(sign.LastError);
         }
 
         [Fact]

@@ -202,7 +202,11 @@ namespace MELNOVO.CDMS.Common.PDFSign
                     System.IO.File.Delete(doc.WorkingFileName);
                 doc.DownLoadFile();
 
-                if (!System.IO.File.Exists(doc.WorkingFileName)) return false;
+                if (!System.IO.File.Exists(doc.WorkingFileName))
+                {
+                    this.LastError += "\n文件:" + doc.O_filename + " 下载失败!";
+                    return false;
+                }
                 PDFConfig pdfconfig = null;
                 foreach (PDFConfig config in this.PDFConfigList)
                 {
@@ -241,7 +245,11 @@ namespace MELNOVO.CDMS.Common.PDFSign
                                     // The Acrobat document is opened at most once across all
                                     // region conditions and closed before iTextSharp rewrites the
                                     // file.
-                                    if (!pddoc.Open(doc.WorkingFileName)) return false;
+                                    if (!pddoc.Open(doc.WorkingFileName))
+                                    {
+                                        this.LastError += "\n文件:" + doc.WorkingFileName + " 无法打开!";
+                                        return false;
+                                    }
                                     isopenfile = true;
                                 }
                                 string textviewvalue = doc.dBSource.ParseExpression(doc, (string)pdfcondition["VALUE"]);
@@ -292,8 +300,9 @@ namespace MELNOVO.CDMS.Common.PDFSign
                 }
                 return true;
             }
-            catch
+            catch (Exception e)
             {
+                this.LastError += "\n错误:" + e.ToString();
                 return false;
             }
             finally
