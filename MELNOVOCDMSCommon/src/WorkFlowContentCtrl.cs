@@ -2107,10 +2107,10 @@ using MELNOVO.CDMS.Common.Forms;
                     {
                         break;
                     }
-                    WorkAudit wkAudit = (WorkAudit)(this.wfDataGridView.SelectedRows[0].Tag);
+                    WorkAudit wkAudit = this.wfDataGridView.SelectedRows[0].Tag as WorkAudit;
                     if (wkAudit == null)
                     {
-                        //不可能运行到此
+                        //远程方式下行以序号标记
                         int indexW = (int)(this.wfDataGridView.SelectedRows[0].Tag);
                         wkAudit = workFlow.AllWorkAuditList[indexW];
                     }
@@ -2293,7 +2293,7 @@ using MELNOVO.CDMS.Common.Forms;
                 }
 
                 // 修改已有的意见
-                WorkAudit wkAudit = (WorkAudit)rowTag;
+                WorkAudit wkAudit = rowTag as WorkAudit;
                 if (wkAudit == null)
                 {
                     int index = (int)rowTag;
@@ -2352,7 +2352,7 @@ using MELNOVO.CDMS.Common.Forms;
                     return;
                 if (this.wfDataGridView.Rows[e.RowIndex].Tag != null)
                 {
-                    WorkAudit wkAudit = (WorkAudit)this.wfDataGridView.Rows[e.RowIndex].Tag;
+                    WorkAudit wkAudit = this.wfDataGridView.Rows[e.RowIndex].Tag as WorkAudit;
                     if (wkAudit == null)
                     {
                         int index = (int)this.wfDataGridView.Rows[e.RowIndex].Tag;
@@ -3509,13 +3509,29 @@ using MELNOVO.CDMS.Common.Forms;
             {
                 return;
             }
-            // Each imported line becomes a new audit, 100 ms apart, and the panel is redrawn
-            // afterwards.
+            // A checking user's lines become new audits, 100 ms apart; a modifying user's replies
+            // go by position to the previous state's audits, as in BeforeWorkBookClose. The panel
+            // is redrawn afterwards.
             List<string> auditlist = GEDIImportAudit(ofd.FileNames[0]);
-            foreach (string audit in auditlist)
+            if (workFlow.UserStatus == enWKUserStatus.MODIFY)
             {
-                workFlow.NewAudit(audit, 0);
-                Thread.Sleep(100);
+                int indexn = 0;
+                foreach (WorkAudit wkaudit in workFlow.CuWorkState.PreWorkState.WorkAuditList)
+                {
+                    if (indexn < auditlist.Count)
+                    {
+                        wkaudit.O_DesignerCom = auditlist[indexn++];
+                        wkaudit.Modify();
+                    }
+                }
+            }
+            else
+            {
+                foreach (string audit in auditlist)
+                {
+                    workFlow.NewAudit(audit, 0);
+                    Thread.Sleep(100);
+                }
             }
             MessageBox.Show("导入成功！");
             ShowWorkFlow(workFlow);
@@ -3700,7 +3716,7 @@ using MELNOVO.CDMS.Common.Forms;
                 {
                     DataGridViewCell cell = wfDataGridView.Rows[e.RowIndex].Cells[e.ColumnIndex];
                     string oldValue = cell.Value == null ? string.Empty : cell.Value.ToString();
-                    string toDesigner = e.ColumnIndex == 2 ? null : wfDataGridView.Rows[e.RowIndex].Cells[2].Value.ToString();
+                    string toDesigner = e.ColumnIndex == 2 ? null : Convert.ToString(wfDataGridView.Rows[e.RowIndex].Cells[2].Value);
                     WorkAudit wkaudit = wfDataGridView.Rows[e.RowIndex].Tag as WorkAudit;
                     if (wkaudit == null)
                     {
@@ -3759,15 +3775,15 @@ using MELNOVO.CDMS.Common.Forms;
                 }
                 wfTree.SelectedNode.Text += " [←当前状态]";
                 DateTime dt = DateTime.Now;
-                // Cutoff time is the state's finish date, otherwise its send date. Shortcuts and
-                // messages created after it are removed below.
+                // Cutoff time is the state's finish date, otherwise its send date, otherwise (a state
+                // never reached) now. Shortcuts and messages created after it are removed below.
                 if (ws.O_FinishDate != null)
                 {
                     dt = ws.O_FinishDate.Value;
                 }
                 else
                 {
-                    dt = ws.O_SendDate.Value;
+                    dt = ws.O_SendDate ?? dt;
                 }
                 WorkFlow wf = ws.WorkFlow;
                 

@@ -90,6 +90,28 @@ namespace CDMS.Tests
             Assert.IsType<AuditTextBox>(grid.EditingControl).Text = "title block is wrong";
             Assert.True(grid.EndEdit());
             Assert.Equal("title block is wrong", TestDb.LoginAdmin().GetWorkFlowByID(wf.O_WorkFlowno).AllWorkAuditList.Single().O_Problom);
+
+            // In remote mode the rows carry the audits' indexes, and an edited comment is stored too.
+            grid = F<DataGridView>(Show(TestDb.LoginAdmin().GetWorkFlowByID(wf.O_WorkFlowno), true), "wfDataGridView");
+            grid.CurrentCell = grid[2, 0];
+            Assert.True(grid.BeginEdit(true));
+            Assert.IsType<AuditTextBox>(grid.EditingControl).Text = "title block is right";
+            Assert.True(grid.EndEdit());
+            Assert.Equal("title block is right", TestDb.LoginAdmin().GetWorkFlowByID(wf.O_WorkFlowno).AllWorkAuditList.Single().O_Problom);
+        }
+
+        [Fact]
+        public void WorkflowIsSetToAStateItHasNotReached()
+        {
+            DefStateBranch pass;
+            WorkFlow wf = InCheck(TestDb.LoginAdmin(), out pass);
+            wf.CuWorkState.workStateBranchList.Single().NextStateAddGroup(wf.dBSource.NewGroup(new List<User> { wf.dBSource.LoginUser }));
+            WorkFlowContentCtrl ctl = Show(TestDb.LoginAdmin().GetWorkFlowByID(wf.O_WorkFlowno), false);
+            ctl.SetWorkFlowPagesData();
+            TreeView tree = F<TreeView>(ctl, "wfTree");
+            tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Tag is WorkState && ((WorkState)n.Tag).Code == "END");
+            Call(ctl, "SetCurrentWorkState_Click", new ToolStripMenuItem("设为当前状态"), EventArgs.Empty);
+            Assert.Equal("END", TestDb.LoginAdmin().GetWorkFlowByID(wf.O_WorkFlowno).CuWorkState.Code);
         }
 
         [Fact]
