@@ -1,7 +1,8 @@
 /*
  * Writes to the on-disk Lucene index: it adds, replaces or deletes documents built by TorrivelFile,
  * each found by its exact key term. Every call opens its own directory and IndexWriter on
- * IndexDirectory and closes them before returning, so no writer stays open between calls.
+ * IndexDirectory and closes them before returning, so no writer stays open between calls, and
+ * calls run one at a time.
  * IndexDirectory must be set first, through the constructor or the property. Failures are logged
  * through CDMS.Write rather than returned to the caller.
  */
@@ -65,6 +66,12 @@ namespace MELNOVO.CDMS.Server
             }
         }
 
+        /// <summary>
+        /// One writer at a time for all instances, so clearing a leftover write lock after a
+        /// writer closes never removes the lock of another live writer.
+        /// </summary>
+        private static readonly object writeLock = new object();
+
         private Analyzer manalyzer;//分词器是线程安全的可以直接使用;
         public Analyzer analyzer
         {
@@ -116,6 +123,7 @@ namespace MELNOVO.CDMS.Server
         private void AddUpdateFile(string fileNameOrData, string keyWord, bool update)
         {
 
+            lock (writeLock)
             try{
 
             DateTime dtStartTime = DateTime.Now;
@@ -190,6 +198,7 @@ namespace MELNOVO.CDMS.Server
         /// <param name="keyword"></param>
         public void DeleteFile(string keyword)
         {
+            lock (writeLock)
             try{
             Lucene.Net.Store.Directory tmpdir = global::Lucene.Net.Store.FSDirectory.Open(new DirectoryInfo(indexDirectory));//创建索引的文件夹地址;
                 
