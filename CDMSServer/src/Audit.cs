@@ -34,7 +34,7 @@ namespace MELNOVO.CDMS.Server
 
 		private int _O_objno;
 
-		private System.Nullable<int> _O_objno1;
+		private int _O_objno1;
 
 		private System.DateTime _O_acttime;
 		
@@ -108,7 +108,7 @@ namespace MELNOVO.CDMS.Server
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Name="o_objno1", Storage="_O_objno1", DbType="Int NOT NULL", IsPrimaryKey=true)]
-		public System.Nullable<int> O_objno1
+		public int O_objno1
 		{
 			get
 			{

@@ -49,7 +49,7 @@ namespace MELNOVO.CDMS.Server
 
         private System.Nullable<System.DateTime> _ReplyDate;
 
-        private int _ReplyID;
+        private System.Nullable<int> _ReplyID;
 
         #region Batis定义
         private PropertyChangingEventHandler propertyChangingHandler;
@@ -177,7 +177,7 @@ namespace MELNOVO.CDMS.Server
         /// 回复消息ID
         /// </summary>
         [Column(Storage = "_ReplyID", DbType = "Int", UpdateCheck = UpdateCheck.Never)]
-        public int ReplyID
+        public System.Nullable<int> ReplyID
         {
             get
             {
