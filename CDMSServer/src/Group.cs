@@ -1647,11 +1647,13 @@ namespace MELNOVO.CDMS.Server
                         DelGroupm.Add(gm);
                         // The cached UserList loses the user only when the row is queued for
                         // deletion; Contains and Remove use User's equality, so the given instance
-                        // must match a cached one.
+                        // must match a cached one. The transitive user cache is reset, as in
+                        // AddUser.
                         if (this.UserList != null && this.UserList.Contains(user))
                         {
                             this.UserList.Remove(user);
                         }
+                        mAllUserList = null;
                     }
                 }
                 return true;
@@ -1690,8 +1692,8 @@ namespace MELNOVO.CDMS.Server
                             && mg.O_memberno == @group.O_groupno
                             select mg;
                 // No count handling here: a matching row gets count 0 and is queued for deletion,
-                // and the group leaves the cached GroupList. A missing row makes Single throw and
-                // the call return false.
+                // and the group leaves the cached GroupList; both transitive caches are reset, as
+                // in AddGroup. A missing row makes Single throw and the call return false.
                 Groupm gm = query.Single();
                 if (gm != null)
                 {
@@ -1702,6 +1704,8 @@ namespace MELNOVO.CDMS.Server
                     {
                         this.GroupList.Remove(group);
                     }
+                    mAllUserList = null;
+                    mAllGroupList = null;
                 }
                 return true;
             }

@@ -85,8 +85,10 @@ namespace CDMS.Tests
 
             Group back = TestDb.LoginAdmin().GetGroupByID(group.O_groupno);
             Assert.Equal(new[] { user.O_userno }, back.UserList.Select(u => u.O_userno).ToArray());
-            Assert.True(back.DeleteGroup(back.GroupList.Single(g => g.O_groupno == inner.O_groupno)) && back.Write());
+            Assert.True(back.ContainUser(user) && back.ContainGroup(inner));
+            Assert.True(back.DeleteGroup(back.GroupList.Single(g => g.O_groupno == inner.O_groupno)) && back.DeleteUser(user) && back.Write());
             Assert.Empty(TestDb.LoginAdmin().GetGroupByID(group.O_groupno).GroupList);
+            Assert.False(back.ContainUser(user) || back.ContainGroup(inner));
         }
     }
 }
