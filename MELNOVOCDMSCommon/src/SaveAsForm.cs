@@ -336,9 +336,9 @@ namespace MELNOVO.CDMS.Common
         }
 
         /// <summary>
-        /// Selection logic runs on mouse click, not AfterSelect, so keyboard navigation does not
-        /// update selProject or the buttons. Every click first re-enables OK and clears selProject,
-        /// so a previous selection never carries over.
+        /// Selection logic runs on mouse click, and OnSelectTreeView runs it for a node selected
+        /// any other way, such as by keyboard. Every click first re-enables OK and clears
+        /// selProject, so a previous selection never carries over.
         /// </summary>
         private void OnClickTreeView(object sender, MouseEventArgs e)
         {
@@ -430,6 +430,16 @@ namespace MELNOVO.CDMS.Common
             {
             	
             }
+        }
+
+        /// <summary>
+        /// A node selected other than by mouse is handled as a click on it, so selProject and the
+        /// buttons follow the highlighted node.
+        /// </summary>
+        private void OnSelectTreeView(object sender, TreeViewEventArgs e)
+        {
+            if (e.Action != TreeViewAction.ByMouse)
+                OnClickTreeView(sender, new MouseEventArgs(MouseButtons.None, 0, e.Node.Bounds.X + 1, e.Node.Bounds.Y + 1, 0));
         }
 
         /// <summary>
@@ -526,6 +536,7 @@ namespace MELNOVO.CDMS.Common
             this.searchProjectTree.Size = new System.Drawing.Size(380, 286);
             this.searchProjectTree.TabIndex = 0;
             this.searchProjectTree.MouseClick += new System.Windows.Forms.MouseEventHandler(this.OnClickTreeView);
+            this.searchProjectTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OnSelectTreeView);
             // 
             // imageListSearchProject
             // 

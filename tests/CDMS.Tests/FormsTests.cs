@@ -102,6 +102,34 @@ namespace CDMS.Tests
             Assert.Empty(form.GetFindedDocList());
         }
 
+        /// <summary>
+        /// A search saved at 全局查询, then a second one after a click on the first and a move of the
+        /// selection to 个人查询 without a click: the second goes where the selection is.
+        /// </summary>
+        [Fact]
+        public void SearchIsSavedWhereTheTreeSelectionIs()
+        {
+            string first = TestDb.Unique("s"), second = TestDb.Unique("s");
+            foreach (string name in new[] { first, second })
+            {
+                SaveAsForm form = new SaveAsForm(TestDb.LoginAdmin(), "select 1");
+                form.Show();
+                TreeView tree = F<TreeView>(form, "searchProjectTree");
+                Action<TreeNode> click = n => { n.EnsureVisible(); tree.SelectedNode = n; Call(form, "OnClickTreeView", tree, new MouseEventArgs(MouseButtons.Left, 1, n.Bounds.X + 1, n.Bounds.Y + 1, 0)); };
+                click(tree.Nodes[3]);
+                if (name == second)
+                {
+                    click(tree.Nodes[3].Nodes.Cast<TreeNode>().Single(n => n.Text == first));
+                    F<CheckBox>(form, "checkBoxAddChild").Checked = true;
+                    tree.SelectedNode = tree.Nodes[4];
+                }
+                F<TextBox>(form, "newSearchChildName").Text = name;
+                Call(form, "BTOK_Click", null, EventArgs.Empty);
+                form.Close();
+            }
+            Assert.Contains(TestDb.LoginAdmin().RootUSchProjectList, p => p.O_projectname == second);
+        }
+
         [Fact]
         public void RecycleFormListsOnlyItemsDeletedBetweenPickedDates()
         {
@@ -150,9 +178,12 @@ namespace CDMS.Tests
             DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "o_databasetype");
             row.Cells[0].Value = true;
             row.Cells[2].Value = "2";
+            DataGridViewRow code = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "o_code");
+            code.Cells[0].Value = true;
+            code.Cells[2].Value = "it's";
             Call(fields, "dgvField_CurrentCellDirtyStateChanged", null, EventArgs.Empty);
             Call(form, "btnOK_Click", null, EventArgs.Empty);
-            Assert.Equal("insert into cdms_adocon (o_databasetype) values (2)", form.GetInsertSql());
+            Assert.Equal("insert into cdms_adocon (o_databasetype,o_code) values (2,'it''s')", form.GetInsertSql());
         }
 
         [Fact]
